@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+using com.ootii.Messages;
+
+public class CIAPManager : MonoBehaviour
+{
+	public void InitializePurchasing_google(ArrayList wares, bool bReInit = false)
+	{ 
+    }		
+
+	public void BuyProductID(string sid, int gold, float rmb)
+	{ 
+    }
+		
+	public void SetAddress(string szURL)
+	{
+	}
+}

@@ -1,0 +1,246 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Scene-side half of a unit: binds its transform, animator and controller to the CUnit and drives
+/// the unit's per-frame update.
+/// </summary>
+public class CUnitComponent : MonoBehaviour
+{
+	public Transform Head;
+
+	public Transform RightHand;
+
+	public Transform LeftHand;
+
+	public Transform BodyCenter;
+
+	public Transform BodyModel;
+
+	public Transform Weapon_Right;
+
+	public Transform Weapon_Left;
+
+	public Transform[] Bones;
+
+	public float fBodyWidth;
+
+	protected CUnit unit;
+
+	private int m_iSkillEffectSkillID;
+
+	private bool m_bShow = true;
+
+	private bool m_bShowWeapon_right = true;
+
+	private bool m_bShowWeapon_left = true;
+
+	public virtual void Init(CUnit _unit)
+	{
+		if (_unit == (CUnit)null)
+		{
+			return;
+		}
+		this.unit = _unit;
+		// Position is copied from the unit before the unit adopts this transform, so the model
+		// starts where the logic placed it.
+		this.transform.position = _unit.GetPosition();
+		_unit.transform = this.transform;
+		_unit.animator = this.transform.GetComponent<Animator>();
+		_unit.controller = this.transform.GetComponent<CharacterController>();
+		_unit.component = this;
+		_unit.shadow = (object)this.transform.GetComponent("CUnitShadow") as CUnitShadow;
+		_unit.InitAnimator();
+		// Re-applied after the unit takes this transform, so parenting uses the new scene object.
+		_unit.SetParent(_unit.parent, false);
+		// Units with a nonzero unit ID are named by it; others fall back to the user ID.
+		if (_unit.m_iUnitID != 0)
+		{
+			this.name = "unit_" + _unit.m_iUnitID;
+		}
+		else
+		{
+			this.name = "user_" + _unit.m_uUserID;
+		}
+		this.transform.gameObject.name = this.name;
+	}
+
+	public void DestroyUnit()
+	{
+		// Cleared first so a late Update or animation event on this frame does nothing.
+		this.unit = (CUnit)null;
+		UnityEngine.Object.Destroy(this.gameObject);
+	}
+
+	public CUnit GetUnit()
+	{
+		return this.unit;
+	}
+
+	public Transform GetHead()
+	{
+		return this.Head;
+	}
+
+	public Transform GetRightHand()
+	{
+		return this.RightHand;
+	}
+
+	public Transform GetLeftHand()
+	{
+		return this.LeftHand;
+	}
+
+	public Transform GetBodyCenter()
+	{
+		return this.BodyCenter;
+	}
+
+	public Transform GetBodyModel()
+	{
+		return this.BodyModel;
+	}
+
+	public Transform GetWeaponModel_right()
+	{
+		return this.Weapon_Right;
+	}
+
+	public Transform GetWeaponModel_left()
+	{
+		return this.Weapon_Left;
+	}
+
+	public Transform[] GetBones()
+	{
+		return this.Bones;
+	}
+
+	private void Update()
+	{
+		if (this.unit == (CUnit)null)
+		{
+			return;
+		}
+		this.unit.Update(Time.deltaTime);
+	}
+
+	private void SkillEffectEvent(int effectID)
+	{
+		// Effect ID 0 is treated as no effect.
+		if (this.unit == (CUnit)null || effectID == 0)
+		{
+			Debug.Log("SkillEffectEvent " + effectID + " . error!");
+			return;
+		}
+		GameObject effect = EffectManager.Inst().GetEffect(effectID);
+		if (effect == (GameObject)null)
+		{
+			return;
+		}
+		Component component = effect.GetComponent("CEffectActEvent");
+		if (component != (Component)null)
+		{
+			CEffectActEvent cEffectActEvent = (CEffectActEvent)component;
+			if (cEffectActEvent != (CEffectActEvent)null)
+			{
+				cEffectActEvent.InitEvent(this.unit);
+			}
+		}
+		effect.SetActive(true);
+	}
+
+	/// <summary>
+	/// Expects "skillID:effectID" pairs separated by commas, e.g. "12:300,15:301"; with skill ID 12
+	/// set, only effect 300 fires.
+	/// </summary>
+	private void SkillEffectSkillIDEvent(string szEffect)
+	{
+		if (this.unit == (CUnit)null || szEffect == null || szEffect.Length == 0)
+		{
+			Debug.Log("SkillEffectSkillIDEvent " + szEffect + " . error!");
+			return;
+		}
+		string[] array = szEffect.Split(',');
+		if (array.Length == 0)
+		{
+			return;
+		}
+		string[] array2 = array;
+		foreach (string text in array2)
+		{
+			string[] array3 = text.Split(':');
+			if (array3.Length == 2)
+			{
+				// Non-numeric parts make Convert.ToInt32 throw.
+				int num = Convert.ToInt32(array3[0]);
+				if (num == this.m_iSkillEffectSkillID)
+				{
+					int effectID = Convert.ToInt32(array3[1]);
+					this.SkillEffectEvent(effectID);
+				}
+			}
+		}
+	}
+
+	public void SetSkillEffectSkillID(int skillID)
+	{
+		this.m_iSkillEffectSkillID = skillID;
+	}
+
+	public void SetShow(bool bShow)
+	{
+		if (this.m_bShow == bShow)
+		{
+			return;
+		}
+		this.m_bShow = bShow;
+		if (this.BodyModel != (Transform)null)
+		{
+			this.BodyModel.gameObject.SetActive(bShow);
+		}
+		// Showing restores only the weapons whose own flag allows it; hiding hides both
+		// regardless.
+		if (bShow)
+		{
+			if (this.Weapon_Right != (Transform)null && this.m_bShowWeapon_right)
+			{
+				this.Weapon_Right.gameObject.SetActive(bShow);
+			}
+			if (this.Weapon_Left != (Transform)null && this.m_bShowWeapon_left)
+			{
+				this.Weapon_Left.gameObject.SetActive(bShow);
+			}
+		}
+		else
+		{
+			if (this.Weapon_Right != (Transform)null)
+			{
+				this.Weapon_Right.gameObject.SetActive(bShow);
+			}
+			if (this.Weapon_Left != (Transform)null)
+			{
+				this.Weapon_Left.gameObject.SetActive(bShow);
+			}
+		}
+	}
+
+	public bool IsShow()
+	{
+		return this.m_bShow;
+	}
+
+	/// <summary>
+	/// Only records the flag; it takes effect on the next SetShow(true).
+	/// </summary>
+	public void SetShow_weaponRight(bool bShow)
+	{
+		this.m_bShowWeapon_right = bShow;
+	}
+
+	public void SetShow_weaponLeft(bool bShow)
+	{
+		this.m_bShowWeapon_left = bShow;
+	}
+}

@@ -1,0 +1,120 @@
+using System.Collections;
+using System.Collections.Generic;
+using Network;
+using UnityEngine;
+
+public class FriendSort : IComparer, IComparer<CFriendInfo>
+{
+	/// <summary>
+	/// Puts friends whose m_iGet is zero first; the combined Compare computes this result but
+	/// overwrites it before use.
+	/// </summary>
+	public class IsGetTili : IComparer<CFriendInfo>
+	{
+		public int Compare(CFriendInfo x, CFriendInfo y)
+		{
+			if (x == null || y == null)
+			{
+				return 0;
+			}
+			if (x.m_iGet == y.m_iGet)
+			{
+				return 0;
+			}
+			if (x.m_iGet != 0)
+			{
+				return 1;
+			}
+			return -1;
+		}
+	}
+
+	public class IsOnline : IComparer<CFriendInfo>
+	{
+		/// <summary>
+		/// Online friends come before offline ones; among offline friends the larger m_iOfflineTime
+		/// comes first. Two offline friends with equal times return 1 both ways, so the order is
+		/// not symmetric.
+		/// </summary>
+		public int Compare(CFriendInfo x, CFriendInfo y)
+		{
+			if (x == null || y == null)
+			{
+				return 0;
+			}
+			if (!x.m_bIsOnline && !y.m_bIsOnline)
+			{
+				if (x.m_iOfflineTime > y.m_iOfflineTime)
+				{
+					return -1;
+				}
+				return 1;
+			}
+			if (x.m_bIsOnline && y.m_bIsOnline)
+			{
+				return 0;
+			}
+			if (x.m_bIsOnline)
+			{
+				return -1;
+			}
+			return 1;
+		}
+	}
+
+	public class LevelMaxToMin : IComparer<CFriendInfo>
+	{
+		public int Compare(CFriendInfo x, CFriendInfo y)
+		{
+			if (x == null || y == null)
+			{
+				return 0;
+			}
+			// Both levels widen to int before subtracting, so the result cannot overflow: level 30
+			// vs 12 gives -18, putting x first.
+			return y.m_iLevel - x.m_iLevel;
+		}
+	}
+
+	/// <summary>
+	/// Online state decides first and level breaks ties; a null on either side counts as equal.
+	/// </summary>
+	public int Compare(CFriendInfo x, CFriendInfo y)
+	{
+		if (x == null || y == null)
+		{
+			return 0;
+		}
+		int num = new IsGetTili().Compare(x, y);
+		num = new IsOnline().Compare(x, y);
+		if (num != 0)
+		{
+			return num;
+		}
+		num = new LevelMaxToMin().Compare(x, y);
+		if (num != 0)
+		{
+			return num;
+		}
+		return num;
+	}
+
+	/// <summary>
+	/// Non-generic entry for ArrayList.Sort and similar; anything that is not a CFriendInfo
+	/// compares as equal.
+	/// </summary>
+	public int Compare(object x, object y)
+	{
+		if (x == null || y == null)
+		{
+			return 0;
+		}
+		CFriendInfo cFriendInfo = x as CFriendInfo;
+		CFriendInfo cFriendInfo2 = y as CFriendInfo;
+		if (cFriendInfo == null || cFriendInfo2 == null)
+		{
+			return 0;
+		}
+		return this.Compare(cFriendInfo, cFriendInfo2);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FubenModeMapIDAndType : FubenModeMapID
+{
+    public GameDefine.FubenType fubenType;
+}

@@ -1,0 +1,244 @@
+using UnityEngine;
+
+public class Login
+{
+	public string m_sAccount = string.Empty;
+	public byte m_iAdult = 1;
+
+	public string m_sHost = string.Empty;
+
+	public string m_sHttpLoginUrl;
+
+	public int m_iPort;
+
+	public bool m_bLogin;
+
+	public int m_serverID;
+
+	public bool m_bBindAccount;
+
+	private bool m_bBindAccountResult;
+
+	private ushort m_iReconnectCount;
+
+	private const ushort MAX_RECONNET_COUNT = 3;
+
+	private bool m_bGameOver;
+
+	public Login()
+	{
+		m_bGameOver = false;
+		GameGlobal.IniClientSocket();
+		EventManager.Inst();
+		EventManager.Inst().Bind(PUBLIC_AGREEMENT.SC_GW_TO_CLIENT_LOGIN_OK, OnLoginedOk);
+		EventManager.Inst().Bind(INSIDE_MSG_AGREEMENT.CONNECT_FAIL, ConnetFail);
+		EventManager.Inst().Bind(PUBLIC_AGREEMENT.SC_GW_TO_CLIENT_ACCOUNT_RESULT, OnAccountResult);
+	}
+
+	public void LoginGateWay()
+	{
+		if (m_iPort == 0 || m_sHost == string.Empty)
+		{
+			MsgBox.Inst().ShowMsgBox(DataManager.Inst().GetSystemTextByKey(4), MsgBox._Mark._OK, OnExitGame);
+			return;
+		}
+		ClientSocket clientSocket = GameGlobal.GetClientSocket();
+		if (clientSocket != null)
+		{
+			clientSocket.ConnetToServer(m_sHost, m_iPort, ConnetSuccess);
+			Debug.Log("开始登录网关: " + m_sHost + ":" + m_iPort);
+		}
+	}
+
+	private void OnLoginedOk(MsgPacket msg)
+	{
+		uint roleId = (uint)msg.Pop('I');
+		if ((bool)GameGlobal.g_main)
+		{
+			GameGlobal.g_main._serverTimeZone = (int)msg.Pop('i');
+		}
+		Debug.Log("登陆成功 玩家ID " + roleId);
+		GameGlobal.g_userData = new UserData();
+		GameGlobal.g_userData.SetUserState((int)msg.Pop('i'), (uint)msg.Pop('I'));
+		if (GameGlobal.g_userData.CheckUserState(GameDefine.EUSER_STATE.USER_STATE_LIMIT) && GameGlobal.g_userData.GetUserStateTime(GameDefine.EUSER_STATE.USER_STATE_LIMIT) != 0)
+		{
+			string text = string.Empty;
+			text = ((GameGlobal.g_userData.GetUserStateTime(GameDefine.EUSER_STATE.USER_STATE_LIMIT) != uint.MaxValue) ? string.Format(DataManager.Inst().GetSystemTextByKey(1061), GameApi.TimeStampToString(GameGlobal.g_userData.GetUserStateTime(GameDefine.EUSER_STATE.USER_STATE_LIMIT))) : DataManager.Inst().GetSystemTextByKey(1062));
+			MsgBox.Inst().ShowMsgBox(text, MsgBox._Mark._OK);
+			return;
+		}
+		int num = (int)msg.Pop('i');
+		int[] array = new int[num];
+		for (int i = 0; i < num; i++)
+		{
+			array[i] = (byte)msg.Pop('B');
+		}
+		int num2 = (int)msg.Pop('i');
+		int[] array2 = new int[num2];
+		for (int j = 0; j < num2; j++)
+		{
+			array2[j] = (byte)msg.Pop('B');
+		}
+		GameGlobal.GetClientSocket()._sendRc4.Setup(array);
+		GameGlobal.GetClientSocket()._readRc4.Setup(array2);
+		uint serverTime = (uint)msg.Pop('I');
+		if ((bool)GameGlobal.g_main)
+		{
+			GameGlobal.g_main.SetLoginServerUTCTime(serverTime);
+		}
+		CLoadingProgress.Inst().SetRadio(30);
+		if (roleId == 0)
+		{
+			if ((bool)GameGlobal.g_main)
+			{
+				GameGlobal.g_main.ChangeToCreateChracter();
+			}
+			return;
+		}
+		MsgPacket msgPacket = new MsgPacket();
+		msgPacket.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_WORLD_FIND_USER_DATA);
+		msgPacket.Push('I', roleId);
+		GameGlobal.SendMsg(msgPacket);
+	}
+
+	private void ConnetFail()
+	{
+		Debug.Log("连接服务器失败 : " + m_iReconnectCount);
+		if (m_iReconnectCount < 3)
+		{
+			m_iReconnectCount++;
+			LoginGateWay();
+		}
+		else
+		{
+			MsgBox.Inst().ShowMsgBox(DataManager.Inst().GetSystemTextByKey(2), MsgBox._Mark._OK, OnExitGame);
+		}
+	}
+
+	private void ConnetSuccess()
+	{
+		if (!m_bLogin)
+		{
+			m_bLogin = true;
+			m_sAccount = GameApi.ModifyString(m_sAccount);
+			if ((bool)GameGlobal.g_sdk)
+			{
+				GameGlobal.g_sdk.Device_imei = GameApi.ModifyString(GameGlobal.g_sdk.Device_imei);
+				GameGlobal.g_sdk.Device_model = GameApi.ModifyString(GameGlobal.g_sdk.Device_model);
+				GameGlobal.g_sdk.Device_brand = GameApi.ModifyString(GameGlobal.g_sdk.Device_brand);
+			}
+			MsgPacket msgPacket = new MsgPacket();
+			msgPacket.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_GW_TEST_LOGIN);
+			sbyte value = 1;
+			msgPacket.Push('b', value);
+			GameGlobal.SendMsg(msgPacket);
+			msgPacket = new MsgPacket();
+			msgPacket.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_GW_REQUEST_LOGIN);
+			msgPacket.Push('s', m_sAccount);
+			msgPacket.Push('B', m_iAdult);
+			bool flag = false;
+			if (!IsAccoutYouKe(m_sAccount) && (bool)GameGlobal.g_sdk)
+			{
+				flag = GameGlobal.g_sdk.IsServerCheckAccount();
+			}
+			msgPacket.Push('b', (sbyte)(flag ? 1 : 0));
+			msgPacket.Push('i', m_serverID);
+			string o = string.Empty;
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				o = "android";
+			}
+			else if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				o = "ios";
+			}
+			else if (Application.platform == RuntimePlatform.WindowsWebPlayer)
+			{
+				o = "web";
+			}
+			else if (Application.platform == RuntimePlatform.WP8Player)
+			{
+				o = "wp";
+			}
+			else
+			{
+				o = "pc";
+			}
+			msgPacket.Push('s', o);
+			string str = string.Empty;
+			string str2 = string.Empty;
+			string str3 = string.Empty;
+			string str4 = string.Empty;
+			if ((bool)GameGlobal.g_sdk)
+			{
+				str = GameGlobal.g_sdk.Device_imei;
+				str2 = GameGlobal.g_sdk.Device_model;
+				str3 = GameGlobal.g_sdk.Device_brand;
+				str4 = GameGlobal.g_sdk.GetQuDaoName();
+			}
+			msgPacket.Push('s', str);
+			msgPacket.Push('s', str2);
+			msgPacket.Push('s', str3);
+			msgPacket.Push('s', str4);
+			msgPacket.Push('b', (sbyte)(m_bBindAccount ? 1 : 0));
+			GameGlobal.SendMsg(msgPacket);
+		}
+	}
+
+	public void OnConnectLost()
+	{
+		if (!m_bGameOver)
+		{
+			m_bGameOver = true;
+			MsgBox.Inst().ShowMsgBox(DataManager.Inst().GetSystemTextByKey(3), MsgBox._Mark._OK, OnExitGame);
+		}
+	}
+
+	public void OnExitGame(MsgBox._Mark mark)
+	{
+		if ((bool)GameGlobal.g_main)
+		{
+			GameGlobal.g_main.OnReLoadGame();
+		}
+		else
+		{
+			Application.Quit();
+		}
+	}
+
+	private void OnAccountResult(MsgPacket msg)
+	{
+		string text = (string)msg.Pop('s');
+		m_bBindAccountResult = msg.ReadBool();
+		if (text.Length > 0)
+		{
+			m_sAccount = text;
+			GameGlobal.g_sdk.MyAccount = text;
+			GameGlobal.config.SetLoginName(text);
+			GameGlobal.g_sdk.TalkingData_InitUser();
+		}
+		else
+		{
+			MsgBox.Inst().ShowMsgBox(PingyingToChinese.GetStartSceneLanguage("accountcheckerror"), MsgBox._Mark._OK, OnExitGame);
+		}
+	}
+
+	public static bool IsAccoutYouKe(string szAccount)
+	{
+		return szAccount.Length > 2 && szAccount.Substring(0, 3) == GetAccoutYouKe();
+	}
+
+	public static string GetAccoutYouKe()
+	{
+		return "sob";
+	}
+
+	public void CheckBindAccount()
+	{
+		if (m_bBindAccount && m_bBindAccountResult)
+		{
+			m_bBindAccountResult = false;
+			MsgBox.Inst().ShowMsgBox(PingyingToChinese.GetStartSceneLanguage("bindAccountOK"), MsgBox._Mark._OK);
+		}
+	}
+}
