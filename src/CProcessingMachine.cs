@@ -136,7 +136,6 @@ public partial class CProcessingMachine : CUIObject
     #endregion
 
     #region Resolve Control
-    private CWare _resolveWare = null;
 
     private bool Resolve_IsSendMsg = false;
     private bool Resolve_IsPlayEffect = false;
