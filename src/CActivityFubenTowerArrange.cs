@@ -1,7 +1,3 @@
-using TelneTro.Data.GameMission;
-using Assets.Scripts.Sound;
-using Protocol;
-using ProtoTable;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

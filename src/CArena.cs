@@ -662,7 +662,7 @@ public class CArena : CUIObject {
 
         // Clones the hidden template row; the clone is handed to info, which owns and later
         // destroys it.
-        Toggle to = Instantiate(m_rankToggle) as Toggle;
+        Toggle to = GameObject.Instantiate(m_rankToggle) as Toggle;
 
         info.CreateAreaRankToggle(to, m_listPanel);
 

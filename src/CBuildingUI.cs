@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using com.game.module.core;
-using com.game.Public.Message;
-using com.game.module.test;
-using Cross;
 
 public class CBuildingUI : CUIObject
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppGlobal;
 
 public class CBullet : MonoBehaviour
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 
 public class CDungeons : CUIObject
 {

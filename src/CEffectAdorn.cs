@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppGlobal;
 
 /// <summary>
 /// 技能引导特效

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppGlobal;
 
 /// <summary>
 /// buff特效

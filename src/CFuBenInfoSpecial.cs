@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Module.Log;
-using Module.Scene;
-using Scene;
 
 /// <summary>
 /// Singleton panel for a special dungeon. Open loads data for a dungeon type, then Show fills the

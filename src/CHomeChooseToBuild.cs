@@ -432,7 +432,7 @@ public class CHomeChooseToBuild : CUIObject
         m_towerIntroText.text=m_towerList[index].m_describe;
         m_towerImage.gameObject.SetActive(true);
         //CModelShow显示模型
-        CModelShow.Inst().ShowModel_tower(m_towerList[index].m_modelId);
+        CModelShow.Inst().ShowModel_tower(m_towerList[index].m_modelId, 1);
 
         // The time is shown as the raw number followed by the text returned by GetMiao for that
         // value.

@@ -21,6 +21,11 @@ public class CHome_BuildBase
     //CHome = 0,
     //CHomeTower = 1,
     protected int m_iHomeBuildType;
+    public enum HOME_TYPE
+    {
+        HOME_TYPE_FARM = GameDefine.EHOMEBUILD_TYPE.HOMEBUILD_PLANT,
+        HOME_TYPE_TOWER = GameDefine.EHOMEBUILD_TYPE.HOMEBUILD_TOWER,
+    }
     protected GameObject m_objBuild;
     protected bool m_bDestroyed = false;
     protected Building m_buildTemplate = null;

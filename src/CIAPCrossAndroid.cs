@@ -2,12 +2,10 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using com.ootii.Messages;
 
 //IAP2.0
 #if UNITY_ANDROID
 using IAPC.Android.Core;
-using IAPC.Android.Util;
 #endif
 
 public class CIAPCrossAndroid : MonoBehaviour

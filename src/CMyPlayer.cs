@@ -406,7 +406,7 @@ public class CMyPlayer : CPlayer {
 		}
         Control_BeginMove(vec, bSend);
     }
-    public void Control_BeginMove( Vector3 endVec, bool bSend ) {
+    public void Control_BeginMove( Vector3 endVec, bool bSend = true ) {
         Vector3 vec1 = GetPosition();
         vec1.y = 0f;
         endVec.y = 0f;

@@ -1,8 +1,6 @@
-using Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using LitJson;
 
 /// <summary>
 /// Singleton overlay that shows health, mana and stamina bars, the team and guild bonus tooltips,

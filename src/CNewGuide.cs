@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using ProtoTable;
 
 /// <summary>
 /// A singleton modal overlay. For each TYPEID tutorial it highlights one rectangle of a 1360x768

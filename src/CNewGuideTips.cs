@@ -1,6 +1,4 @@
 using UnityEngine;
-using ProtoTable;
-using Network;
 
 /// <summary>
 /// Singleton overlay that draws a blinking frame around the next button a new player should press,

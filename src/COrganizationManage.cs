@@ -1,7 +1,5 @@
-using DataTable;
 using UnityEngine;
 using UnityEngine.UI;
-using Games.LogicObj;
 
 //军团管理弹出框
 public class COrganizationManage : CUIObject

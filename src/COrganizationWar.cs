@@ -1,4 +1,4 @@
-using GameDefine;
+using static GameDefine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Common.Pattern;
 using System.Text;
 
 //资源编号表

@@ -800,7 +800,7 @@ public partial class CProcessingMachine : CUIObject
 		if (isAKey)
 		{
 			ArrayList wareList = CUserItemData.Inst()
-				.GetWareList(GameDefine.ITEM_LOC_TYPE.ITEM_TYPE_USE, false, false, 9, 6, 0);
+				.GetWareList((int)GameDefine.ITEM_LOC_TYPE.ITEM_TYPE_USE, false, false, 9, 6, 0);
 			if (wareList == null || wareList.Count == 0)
 			{
 				CSystemPrompt.Inst()

@@ -90,8 +90,8 @@ public partial class CProcessingMachine : CUIObject
             {
                 if (type == EType.Old)
                 {
-                    CommonBag.Inst().Show(GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT, false, 9, RARE_TYPE.RARE_TYPE_NULL, 0);
-                    if (CUserItemData.Inst().GetWareList((int)ResType.RES_FIGHT_EQUIPMENT, false, true, 9, RARE_TYPE.RARE_TYPE_NULL, 0).Count == 0)
+                    CommonBag.Inst().Show(GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT, false, 9, (int)GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_ALL, 0);
+                    if (CUserItemData.Inst().GetWareList((int)GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT, false, true, 9, (int)GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_ALL, 0).Count == 0)
                     {
                          CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, PingyingToChinese.GetTipsStr("meiyoukejichengzhuangbei"));
                     }
@@ -106,7 +106,7 @@ public partial class CProcessingMachine : CUIObject
                     CommonBag.Inst().Show(GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT, true, oldWare.fpgTmp.type, oldWare.template.m_iQuality, oldWare.fpgTmp.needLvl);
                     // The warning fires at one or fewer matches, not zero, because the source
                     // piece can match its own filter and then counts as one.
-                    if (CUserItemData.Inst().GetWareList((int)ResType.RES_FIGHT_EQUIPMENT, true, true, oldWare.fpgTmp.type, oldWare.template.m_iQuality, oldWare.fpgTmp.needLvl).Count <= 1)
+                    if (CUserItemData.Inst().GetWareList((int)GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT, true, true, oldWare.fpgTmp.type, oldWare.template.m_iQuality, oldWare.fpgTmp.needLvl).Count <= 1)
                     {
                         CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, PingyingToChinese.GetTipsStr("meiyoukebeijichengzhuangbei"));
                     }
@@ -343,7 +343,7 @@ public partial class CProcessingMachine : CUIObject
             }
             if (ware == null)
                 return;
-            if (ware.template == null || ware.template.m_iType != (int)ResType.RES_FIGHT_EQUIPMENT)
+            if (ware.template == null || ware.template.m_iType != (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT)
             {
                 Debug.Log("物品不是装备");
                 // A rejected item still gets its in-use mark released, so it remains selectable.
@@ -393,7 +393,7 @@ public partial class CProcessingMachine : CUIObject
             }
             if (ware == null)
                 return;
-            if (ware.template == null || ware.template.m_iType != (int)ResType.RES_FIGHT_EQUIPMENT)
+            if (ware.template == null || ware.template.m_iType != (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT)
             {
                 Debug.Log("物品不是装备");
                 ware.m_bIsUse = false;

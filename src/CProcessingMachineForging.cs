@@ -1,7 +1,4 @@
-using FastBuf;
-using GameDefine;
-using Network;
-using StageDll;
+using static GameDefine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;

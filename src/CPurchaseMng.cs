@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Security.Cryptography;
-using Common;
 
 public class CPurchaseData
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using behaviac;
 using System;
 
 public class CRevival : CUIObject

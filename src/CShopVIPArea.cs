@@ -72,7 +72,7 @@ public class CShopVIPArea
             return false;
         }
 
-        GameObject Perfab = GameGlobal.g_res.Load_UIPerfab(PerfabName);
+        GameObject Perfab = GameGlobal.g_res.Load_UIPerfab(PerfabName) as GameObject;
 
         if (Perfab == null)
         {

@@ -36,19 +36,19 @@ public class CSkillAI
         }
 
         //盾拳械医
-        if (weaponType == (int)CGlobeDef.WEAPON_TYPE.SHIELD)
+        if (weaponType == (int)GameDefine.EWEAPON_TYPE.WEAPON_SHIELD)
         {
            return Cast_shield(self,target, skill1, skill2, skill3, skill4);
         }
-        if (weaponType == (int)CGlobeDef.WEAPON_TYPE.HANDS)
+        if (weaponType == (int)GameDefine.EWEAPON_TYPE.WEAPON_HANDS)
         {
             return Cast_hands(self, target, skill1, skill2, skill3, skill4);
         }
-        if (weaponType == (int)CGlobeDef.WEAPON_TYPE.GUN)
+        if (weaponType == (int)GameDefine.EWEAPON_TYPE.WEAPON_GUN)
         {
             return Cast_gun(self, target, skill1, skill2, skill3, skill4);
         }
-        if (weaponType == (int)CGlobeDef.WEAPON_TYPE.STAFF)
+        if (weaponType == (int)GameDefine.EWEAPON_TYPE.WEAPON_STAFF)
         {
             return Cast_staff(self, target, skill1, skill2, skill3, skill4);
         }

@@ -52,6 +52,7 @@ public class CSkillBar : CUIObject
 		ORGANIZATION = 8,
 		RESCUE = 9,
 		AUTO = 10,
+		_MINVALUE = NONE,	//不在技能栏上
 	};
 
 	/// <summary>

@@ -989,7 +989,7 @@ public class CUiApi {
 	/// <param name="allLength">总长度</param>
 	/// <param name="spacing">间距</param>
 	/// <returns></returns>
-    public static float CalcScrollbarPageHeight(float showLength, float allLength, float spacing)
+    public static float CalcScrollbarPageHeight(float showLength, float allLength, float spacing = 0)
     {
         // Visible length as a share of the length left after taking away the view and one spacing.
         // For example, 200 / (540 - 200 - 10) ≈ 0.606.

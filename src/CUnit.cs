@@ -7,6 +7,20 @@ using UnityEngine;
 public class CUnit : CModel 
 {
 	protected const float m_bGravity = 19.6f;
+
+	//动作状态，与 GameDefine.EUNIT_STATE 相同
+	public enum State
+	{
+		S_Run			= GameDefine.EUNIT_STATE.UNIT_STATE_MOVE,
+		S_CastSkill		= GameDefine.EUNIT_STATE.UNIT_STATE_CAST,
+		S_Vertigo		= GameDefine.EUNIT_STATE.UNIT_STATE_VERTIGO,
+		S_Dead			= GameDefine.EUNIT_STATE.UNIT_STATE_DEAD,
+	}
+
+	public enum UnitType
+	{
+		Adorn = GameDefine.EUNIT_TYPE.UNIT_TYPE_ADORN,
+	}
 	
 	//--------------------------------------------------------------
 	//	buff list

@@ -1079,7 +1079,7 @@ public class CUserButton : CUIObject
 	public void Gonghui()
 	{
 		PlaySound.Play(PlaySound.SoundType.Ui_OpenUI);
-		if (GameGlobal.g_userData.IGuildID == 0uL)
+		if (GameGlobal.g_userData.IGuildID == 0)
 		{
 			if (!CGuildSystem.Inst().IsVisible())
 			{
@@ -1368,6 +1368,7 @@ public class CUserButton : CUIObject
 		haoyou,
 		gonghui,
 		tianti,
-		fujinwanjia
+		fujinwanjia,
+		MiddleButton_1 = none,	//空位
 	}
 }

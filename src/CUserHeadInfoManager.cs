@@ -65,10 +65,10 @@ public class CUserHeadInfoManager : CUIObject
     public CUserHeadInfoManager()
     {
         m_sObjectName = "userheadinfomanager";
-        m_iNoCoexistUi = (int) UI_INDEX.UI_INDEX_NONE;
+        m_iNoCoexistUi = false;
         // Fixed draw order for this window; the value is passed on to CUIObject.
         m_iConstOrder = -98;
-        m_iIsCloseNoCoexistUi = (int) UI_INDEX.UI_INDEX_NONE;
+        m_iIsCloseNoCoexistUi = false;
         m_bIsDestroy = false;
     }
 

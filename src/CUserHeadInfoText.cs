@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using EPPlayerState = _ENTITY_PLAYER_STATE;
-using EPType = _ENTITY_PROPERTY_TYPE;
-using EGain = _ENTITY_GAIN_TIPS_;
 using UnityEngine.UI;
 
 public class CUserHeadInfoText : System.Collections.Generic.IComparer<CUserHeadInfoText>

@@ -92,7 +92,7 @@ public class CWare
         {
             return false;
         }
-        if (template.m_iType != (int)ItemType.ATTRADVANCE_TYPE)
+        if (template.m_iType != (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT)
         {
             return false;
         }
@@ -269,16 +269,16 @@ public class CWeapon
         this.m_iItemType = type;
         switch (m_iItemType)
         {
-            case (int)(ItemType.WEAPON_DUNJIA_TYPE):
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_SHIELD:
                 CreateSHIELDSkill();
                 break;
-            case (int)(ItemType.WEAPON_DAO_TYPE):
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_HANDS:
                 CreateHANDSSkill();
                 break;
-            case (int)(ItemType.WEAPON_QIANG_TYPE):
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_GUN:
                 CreateGUNSkill();
                 break;
-            case (int)(ItemType.WEAPON_ZHANG_TYPE):
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_STAFF:
                 CreateSTAFFSkill();
                 break;
         }
@@ -389,28 +389,28 @@ public class CWeapon
         this.m_iExp = wpLvlData.m_iMaxWeaponExp;
         switch (m_iItemType)
         {
-            case (int)ItemType.WEAPON_DUNJIA_TYPE:
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_SHIELD:
                 weaponAttributeMap[3] = wpLvlData.m_iShieldMinHurt;
                 weaponAttributeMap[4] = wpLvlData.m_iShieldMaxHurt;
                 weaponAttributeMap[46] = wpLvlData.m_iShieldPrecision;
                 weaponAttributeMap[6] = wpLvlData.m_iShieldCritProba;
                 weaponAttributeMap[7] = wpLvlData.m_iShieldCritMagnification;
                 break;
-            case (int)ItemType.WEAPON_DAO_TYPE:
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_HANDS:
                 weaponAttributeMap[3] = wpLvlData.m_iHandsMinHurt;
                 weaponAttributeMap[4] = wpLvlData.m_iHandsMaxHurt;
                 weaponAttributeMap[46] = wpLvlData.m_iHandsPrecision;
                 weaponAttributeMap[6] = wpLvlData.m_iHandsCritProba;
                 weaponAttributeMap[7] = wpLvlData.m_iHandsCritMagnification;
                 break;
-            case (int)ItemType.WEAPON_QIANG_TYPE:
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_GUN:
                 weaponAttributeMap[3] = wpLvlData.m_iGunMinHurt;
                 weaponAttributeMap[4] = wpLvlData.m_iGunMaxHurt;
                 weaponAttributeMap[46] = wpLvlData.m_iGunPrecision;
                 weaponAttributeMap[6] = wpLvlData.m_iGunCritProba;
                 weaponAttributeMap[7] = wpLvlData.m_iGunCritMagnification;
                 break;
-            case (int)ItemType.WEAPON_ZHANG_TYPE:
+            case (int)GameDefine.EWEAPON_TYPE.WEAPON_STAFF:
                 weaponAttributeMap[3] = wpLvlData.m_iStaffMinHurt;
                 weaponAttributeMap[4] = wpLvlData.m_iStaffMaxHurt;
                 weaponAttributeMap[46] = wpLvlData.m_iStaffPrecision;
@@ -729,4 +729,613 @@ public class CWeapon
         }
         return expCpstList;
     }
+}
+
+/// <summary>
+/// The player's stores: wares (bag items), weapons (one per weapon type), clothes, and the
+/// main-board gear pages (instance IDs per slot). Filled by the world data handlers.
+/// </summary>
+public class CUserItemData
+{
+    private static CUserItemData self = null;
+    public static CUserItemData Inst()
+    {
+        if (self == null)
+        {
+            self = new CUserItemData();
+        }
+        return self;
+    }
+
+    private CUserItemData()
+    {
+    }
+
+    //物品
+    private List<CWare> m_wareList = new List<CWare>();
+    //武器，按武器类型排列
+    private ArrayList m_weaponList = new ArrayList();
+    private int m_iWearWeaponType = 0;
+    //服装
+    private ArrayList m_clothesList = new ArrayList();
+    private int m_iWearClothesID = 0;
+    //战斗力装备：每页一组，每组按格子存实例ID
+    private List<int[]> m_fightPowerGrow = new List<int[]>();
+    //已开启的装备页数 / 当前激活的装备页(从1开始)
+    public int m_iNowBuyFightPowerToggle = 0;
+    public int m_iNowActiveFightPowerToggle = 0;
+
+    #region 物品
+    public void AddWare(CWare ware)
+    {
+        // A ware with the same instance ID replaces the old one.
+        for (int i = 0; i < m_wareList.Count; i++)
+        {
+            if (m_wareList[i].m_iInstID == ware.m_iInstID)
+            {
+                m_wareList[i] = ware;
+                ware.m_bIsWear = IsInFightPowerGrow(ware.m_iInstID);
+                return;
+            }
+        }
+        ware.m_bIsWear = IsInFightPowerGrow(ware.m_iInstID);
+        m_wareList.Add(ware);
+    }
+
+    public void DeleWare(int instID)
+    {
+        CWare ware = GetWareByInstID(instID);
+        if (ware != null)
+        {
+            m_wareList.Remove(ware);
+        }
+    }
+
+    public CWare GetWareByInstID(int instID)
+    {
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.m_iInstID == instID)
+            {
+                return ware;
+            }
+        }
+        return null;
+    }
+
+    //取第一个该模板的物品，isGetWear为false时跳过已穿戴的
+    public CWare GetWareByTempID(int tempID, bool isGetWear = false)
+    {
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.m_iItemID == tempID && (isGetWear || !ware.IsWear()))
+            {
+                return ware;
+            }
+        }
+        return null;
+    }
+
+    public List<CWare> GetAllWareByTempID(int tempID)
+    {
+        List<CWare> list = new List<CWare>();
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.m_iItemID == tempID)
+            {
+                list.Add(ware);
+            }
+        }
+        return list;
+    }
+
+    //某模板物品的总数
+    public int GetAllWareSum(int tempID, bool isGetWear = false)
+    {
+        int sum = 0;
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.m_iItemID == tempID && (isGetWear || !ware.IsWear()))
+            {
+                sum += ware.m_iNum;
+            }
+        }
+        return sum;
+    }
+
+    /// <summary>
+    /// Instance IDs of the stacks (not worn) that together cover num of the template, in list
+    /// order. The last stack may hold more than is still needed.
+    /// </summary>
+    public int[] CalcUseWareInstID(int tempID, int num)
+    {
+        List<int> ids = new List<int>();
+        foreach (CWare ware in m_wareList)
+        {
+            if (num <= 0)
+            {
+                break;
+            }
+            if (ware.m_iItemID != tempID || ware.IsWear() || ware.m_iNum <= 0)
+            {
+                continue;
+            }
+            ids.Add(ware.m_iInstID);
+            num -= ware.m_iNum;
+        }
+        return ids.ToArray();
+    }
+
+    /// <summary>
+    /// Wares of a template type (22 = ITEM_TYPE_MAX: every type). isGetWear keeps worn gear,
+    /// isGetUse keeps wares already placed in a slot (m_bIsUse). equipType (9 = all), quality
+    /// (6 = all) and needLv (0 = all) filter main-board gear only.
+    /// </summary>
+    public ArrayList GetWareList(int type, bool isGetWear, bool isGetUse = true, int equipType = 9, int quality = 6, int needLv = 0)
+    {
+        ArrayList list = new ArrayList();
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.template == null)
+            {
+                continue;
+            }
+            if (type != (int)GameDefine.EITEM_TYPE.ITEM_TYPE_MAX && ware.template.m_iType != type)
+            {
+                continue;
+            }
+            if ((!isGetWear && ware.IsWear()) || (!isGetUse && ware.IsUsed()))
+            {
+                continue;
+            }
+            if (quality != (int)GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_ALL && ware.template.m_iQuality != quality)
+            {
+                continue;
+            }
+            if (ware.IsFightPowerGrow() && ware.fpgTmp != null)
+            {
+                if (equipType != (int)GameDefine.EMAINBOARDEQUIP_TYPE.MAINBOARDEQUIP_TYPE_MAX && ware.fpgTmp.type != equipType)
+                {
+                    continue;
+                }
+                if (needLv != 0 && ware.fpgTmp.needLvl != needLv)
+                {
+                    continue;
+                }
+            }
+            list.Add(ware);
+        }
+        return list;
+    }
+
+    //某品质的装备(未穿戴)
+    public List<CWare> GetEquipForQuality(GameDefine.EITEM_QUALITY_TYPE quality)
+    {
+        List<CWare> list = new List<CWare>();
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.IsFightPowerGrow() && !ware.IsWear() && ware.template.m_iQuality == (int)quality)
+            {
+                list.Add(ware);
+            }
+        }
+        return list;
+    }
+
+    //某部位的装备(当前装备页未穿戴)，好的在前
+    public List<CWare> GetFightWareList(int type)
+    {
+        List<CWare> list = new List<CWare>();
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.IsFightPowerGrow() && ware.fpgTmp != null && ware.fpgTmp.type == type && !IsWearByInstID(ware.m_iInstID))
+            {
+                list.Add(ware);
+            }
+        }
+        list.Sort(new FightDefultSort());
+        return list;
+    }
+
+    //创建一个不入包的物品(显示用)，无模板时返回null
+    public CWare InitWare(int tempID, int num = 1)
+    {
+        CWare ware = new CWare();
+        ware.m_iItemID = tempID;
+        ware.m_iNum = num;
+        ware.UpdateTemplate();
+        if (ware.template == null)
+        {
+            return null;
+        }
+        ware.UpdateAttr();
+        return ware;
+    }
+
+    public bool HasNewItem()
+    {
+        foreach (CWare ware in m_wareList)
+        {
+            if (ware.m_bIsNew)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    //整理背包
+    public void SortWareKey()
+    {
+        m_wareList.Sort(new WareDefultSort());
+    }
+
+    //把该模板的物品放到背包第一格(新手引导)
+    public bool PutWareInFirst(int tempID)
+    {
+        CWare ware = GetWareByTempID(tempID, true);
+        if (ware == null)
+        {
+            return false;
+        }
+        m_wareList.Remove(ware);
+        m_wareList.Insert(0, ware);
+        return true;
+    }
+    #endregion
+
+    #region 武器
+    public void AddWeapon(CWeapon weapon)
+    {
+        // Kept in weapon type order: the role screen's toggles index this list by type.
+        int i = 0;
+        for (; i < m_weaponList.Count; i++)
+        {
+            CWeapon old = (CWeapon)m_weaponList[i];
+            if (old.GetItemType() == weapon.GetItemType())
+            {
+                m_weaponList[i] = weapon;
+                return;
+            }
+            if (old.GetItemType() > weapon.GetItemType())
+            {
+                break;
+            }
+        }
+        m_weaponList.Insert(i, weapon);
+    }
+
+    public CWeapon GetWeapon(int weaponType)
+    {
+        foreach (CWeapon weapon in m_weaponList)
+        {
+            if (weapon.GetItemType() == weaponType)
+            {
+                return weapon;
+            }
+        }
+        return null;
+    }
+
+    public ArrayList GetWeaponList()
+    {
+        return m_weaponList;
+    }
+
+    public void OnMasterChangeWeapon(int weaponType)
+    {
+        m_iWearWeaponType = weaponType;
+    }
+
+    public CWeapon GetWearWeapon()
+    {
+        return GetWeapon(m_iWearWeaponType);
+    }
+
+    public int GetWearWeaponTypeID()
+    {
+        return m_iWearWeaponType;
+    }
+
+    //新得武器外观，加入对应类型的武器
+    public WeaponShapeData AddWeaponShape(int shapeID)
+    {
+        WeaponShapeData data = DataManager.Inst().GetWeaponShapeDataByKey(shapeID);
+        if (data == null)
+        {
+            return null;
+        }
+        CWeapon weapon = GetWeapon(data.m_iWeaponType);
+        if (weapon != null && !weapon.ownShape.Contains(shapeID))
+        {
+            weapon.AddShape(shapeID);
+        }
+        return data;
+    }
+
+    public bool IsHasWeaponShape(int shapeID)
+    {
+        foreach (CWeapon weapon in m_weaponList)
+        {
+            if (weapon.ownShape.Contains(shapeID))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public List<int> GetWeaponShapeByWeaponType(int weaponType)
+    {
+        CWeapon weapon = GetWeapon(weaponType);
+        if (weapon == null)
+        {
+            return new List<int>();
+        }
+        return weapon.ownShape;
+    }
+    #endregion
+
+    #region 服装
+    public CClothes AddClothes(int clothesID)
+    {
+        CClothes clothes = GetClothes(clothesID);
+        if (clothes == null)
+        {
+            clothes = new CClothes();
+            clothes.m_iItemID = clothesID;
+            clothes.UpdateTemplate();
+            m_clothesList.Add(clothes);
+        }
+        return clothes;
+    }
+
+    public void DeleClothes(int clothesID)
+    {
+        CClothes clothes = GetClothes(clothesID);
+        if (clothes != null)
+        {
+            m_clothesList.Remove(clothes);
+        }
+    }
+
+    public CClothes GetClothes(int clothesID)
+    {
+        foreach (CClothes clothes in m_clothesList)
+        {
+            if (clothes.m_iItemID == clothesID)
+            {
+                return clothes;
+            }
+        }
+        return null;
+    }
+
+    public int GetClothesCount()
+    {
+        return m_clothesList.Count;
+    }
+
+    public ArrayList GetClothesList()
+    {
+        return m_clothesList;
+    }
+
+    public void OnMasterChangeClothes(int clothesID)
+    {
+        m_iWearClothesID = clothesID;
+    }
+
+    public CClothes GetWearClothes()
+    {
+        return GetClothes(m_iWearClothesID);
+    }
+
+    //当前服装模板ID，没有时为0
+    public int GetWearClothesTempID()
+    {
+        CClothes clothes = GetWearClothes();
+        return clothes == null ? 0 : clothes.m_iItemID;
+    }
+    #endregion
+
+    #region 战斗力装备(主板)
+    //page从0开始，slot为GameDefine.EEQUIP_POS_TYPE
+    public void SetFightPowerGorwItem(int page, uint slot, int instID)
+    {
+        if (page < 0 || slot >= (uint)PUBLIC_CONST.FIGHTPOWERGROW_PART_TYPE.FIGHTPOWERGROW_PART_TYPE_NUMBER)
+        {
+            return;
+        }
+        while (m_fightPowerGrow.Count <= page)
+        {
+            m_fightPowerGrow.Add(new int[(int)PUBLIC_CONST.FIGHTPOWERGROW_PART_TYPE.FIGHTPOWERGROW_PART_TYPE_NUMBER]);
+        }
+        m_fightPowerGrow[page][slot] = instID;
+        CWare ware = GetWareByInstID(instID);
+        if (ware != null)
+        {
+            ware.m_bIsWear = true;
+        }
+    }
+
+    //卸下当前装备页的该格子
+    public void TakeOffFightPowerGrowItem(uint slot, int instID)
+    {
+        int[] list = GetFightPowerGrowList();
+        if (slot < list.Length && list[slot] == instID)
+        {
+            list[slot] = 0;
+        }
+        CWare ware = GetWareByInstID(instID);
+        if (ware != null)
+        {
+            ware.m_bIsWear = IsInFightPowerGrow(instID);
+        }
+    }
+
+    //全部数据到齐后标记穿戴中的物品(任一装备页)
+    public void SetFightPowerGrowItemWear()
+    {
+        foreach (CWare ware in m_wareList)
+        {
+            ware.m_bIsWear = IsInFightPowerGrow(ware.m_iInstID);
+        }
+    }
+
+    private bool IsInFightPowerGrow(int instID)
+    {
+        return GetFightPowerIndexLabel(instID) != 0;
+    }
+
+    //当前装备页各格子的实例ID
+    public int[] GetFightPowerGrowList()
+    {
+        int page = m_iNowActiveFightPowerToggle - 1;
+        if (page < 0 || page >= m_fightPowerGrow.Count)
+        {
+            return new int[0];
+        }
+        return m_fightPowerGrow[page];
+    }
+
+    public int GetFightPowerGrowItemInstIDByIndex(int slot)
+    {
+        int[] list = GetFightPowerGrowList();
+        if (slot < 0 || slot >= list.Length)
+        {
+            return 0;
+        }
+        return list[slot];
+    }
+
+    public CWare GetFightPowerGrowItemByIndex(uint slot)
+    {
+        int instID = GetFightPowerGrowItemInstIDByIndex((int)slot);
+        if (instID == 0)
+        {
+            return null;
+        }
+        return GetWareByInstID(instID);
+    }
+
+    //在当前装备页中的格子，没有时为-1
+    public int GetFightPowerPosType(int instID)
+    {
+        int[] list = GetFightPowerGrowList();
+        for (int i = 0; i < list.Length; i++)
+        {
+            if (instID != 0 && list[i] == instID)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    //穿在第几装备页(从1开始)，没有时为0
+    public int GetFightPowerIndexLabel(int instID)
+    {
+        if (instID == 0)
+        {
+            return 0;
+        }
+        for (int page = 0; page < m_fightPowerGrow.Count; page++)
+        {
+            if (Array.IndexOf(m_fightPowerGrow[page], instID) >= 0)
+            {
+                return page + 1;
+            }
+        }
+        return 0;
+    }
+
+    //是否穿在当前装备页
+    public bool IsWearByInstID(int instID)
+    {
+        return GetFightPowerPosType(instID) != -1;
+    }
+    #endregion
+
+    #region 排序
+    //背包默认排序：品质高的在前，再按类型、模板ID、强化等级
+    public class WareDefultSort : IComparer<CWare>
+    {
+        public int Compare(CWare x, CWare y)
+        {
+            if (x == null || y == null)
+            {
+                return (x == null ? 1 : 0) - (y == null ? 1 : 0);
+            }
+            int qx = x.template == null ? -1 : x.template.m_iQuality;
+            int qy = y.template == null ? -1 : y.template.m_iQuality;
+            if (qx != qy)
+            {
+                return qy - qx;
+            }
+            int tx = x.template == null ? 0 : x.template.m_iType;
+            int ty = y.template == null ? 0 : y.template.m_iType;
+            if (tx != ty)
+            {
+                return tx - ty;
+            }
+            if (x.m_iItemID != y.m_iItemID)
+            {
+                return x.m_iItemID - y.m_iItemID;
+            }
+            return y.m_iNowLevel - x.m_iNowLevel;
+        }
+    }
+
+    //装备排序：品质高的在前，再按需求等级、强化等级从高到低
+    public class FightDefultSort : IComparer<CWare>
+    {
+        public int Compare(CWare x, CWare y)
+        {
+            if (x == null || y == null)
+            {
+                return (x == null ? 1 : 0) - (y == null ? 1 : 0);
+            }
+            int qx = x.template == null ? -1 : x.template.m_iQuality;
+            int qy = y.template == null ? -1 : y.template.m_iQuality;
+            if (qx != qy)
+            {
+                return qy - qx;
+            }
+            int lx = x.fpgTmp == null ? 0 : x.fpgTmp.needLvl;
+            int ly = y.fpgTmp == null ? 0 : y.fpgTmp.needLvl;
+            if (lx != ly)
+            {
+                return ly - lx;
+            }
+            return y.m_iNowLevel - x.m_iNowLevel;
+        }
+    }
+
+    //配方排序：按产出物品的品质从高到低，再按配方ID
+    public class FormulaQualitySort : IComparer<int>
+    {
+        public int Compare(int x, int y)
+        {
+            int qx = GetQuality(x);
+            int qy = GetQuality(y);
+            if (qx != qy)
+            {
+                return qy - qx;
+            }
+            return x - y;
+        }
+
+        private int GetQuality(int formulaID)
+        {
+            FormulaData data = DataManager.Inst().GetFormulaData(formulaID);
+            if (data == null)
+            {
+                return -1;
+            }
+            BaseGoodsTemplate template = DataManager.Inst().GetItemDataByKey(data._templateId);
+            return template == null ? -1 : template.m_iQuality;
+        }
+    }
+    #endregion
 }

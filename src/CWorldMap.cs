@@ -1,4 +1,4 @@
-using GameDefine;
+using static GameDefine;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Games.Fuben;
-using Games.GlobeDefine;
-using Module.Log;
-using Games;
-using DataTable;
 
 /// <summary>
 /// World map screen for area 3: places its dungeon buttons, labels them and wires their clicks, and

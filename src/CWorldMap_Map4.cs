@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Games.GlobeDefine;
-using DataTable;
 
 /// <summary>
 /// World map screen for area 4: labels all sixteen places, keeps routine dungeons non-interactable,

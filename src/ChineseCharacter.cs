@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDefine;
 
 /// <summary>
 /// Static text accessors for the UI. Each call looks its text up again at the moment it is called,

@@ -2,12 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using ProtoCmd;
 using System;
-using ADT;
-using DataReader;
-using Command;
-using UI_COMMAND;
 
 public class CreateRole : MonoBehaviour 
 {

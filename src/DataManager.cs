@@ -545,11 +545,11 @@ public class DataManager
     {
       // Collects each distinct item id in the farm package once, keeping first-seen order.
       List<int> mylist= new List<int>();
-      List<CWare> tmpList = CUserItemData.Inst().GetWareList((int)GameDefine.PACKAGE_GRID_TYPE.PACKAGE_GRID_TYPE_FARM, false);
+      ArrayList tmpList = CUserItemData.Inst().GetWareList((int)GameDefine.PACKAGE_GRID_TYPE.PACKAGE_GRID_TYPE_FARM, false);
       for (int i = 0; i < tmpList.Count; i++)
       {
 
-          int iter = tmpList[i].m_iItemID;
+          int iter = ((CWare)tmpList[i]).m_iItemID;
           if (true == mylist.Contains(iter))
               continue;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Network;
 using UnityEngine;
 
 public class FriendSort : IComparer, IComparer<CFriendInfo>

@@ -6,6 +6,12 @@ using System.Text;
 
 public class GameApi
 {
+    //GetCheckTerrianPos 的检测次数: Down 为从高处向下检测一次
+    public enum CheckTerrianType
+    {
+        Down = 1,
+    }
+
     /// <summary>
     /// This flag is set once by SetScreenAbout on mobile platforms and is never cleared afterwards.
     /// GetMousePosition and IsWifi both read it, so it must be set before either of them is called.
@@ -996,7 +1002,7 @@ public class GameApi
     static public uint GetWeaponScore(CWeapon weapon)
     {
         if (null == weapon) return 0;
-        return weapon.m_HLevel * 100 + (uint)(1000 * (weapon.m_iWeaponPhase * weapon.m_iWeaponPhase));
+        return (uint)weapon.m_HLevel * 100 + (uint)(1000 * (weapon.m_iWeaponPhase * weapon.m_iWeaponPhase));
     }
 
     //获取武器技能加点属性

@@ -34,6 +34,7 @@ public enum INSIDE_MSG_AGREEMENT : ushort
     SC_BEGIN = 0,		//声明 SC开头的为逻辑层返回
     SERVER_CONNET_LOST,	//服务器连接丢失信息
     CONNET_SERVER_FAIL,	//服务器连接失败
+    CONNECT_FAIL = CONNET_SERVER_FAIL,
 };
 
 #endregion

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Txt;
-using LitJson;
 
 // 物品属性面板 & 当前武器面板
 public class ItemTipsContrast : ItemTipsBase

@@ -287,7 +287,7 @@ public class MoveMsg
 		Vector3 curPos = new Vector3(curPosx, 0, curPosz);
 		Vector3 destPos = new Vector3(desPosx, 0, desPosz);
 
-		GameApi.ModifiUnitPos(unit,curPos);
+		GameApi.ModifiUnitPos(unit,curPos,3f);
 
 		// Units without a ranger component are only repositioned and never animated toward the
 		// destination.

@@ -168,7 +168,7 @@ public class MsgBox : CUIBase
 		return true;
 	}
 	
-	public void ShowMsgBox(string msg, MsgBox._Mark mark, MsgBox.MsgBoxBack func = null)
+	public void ShowMsgBox(string msg, MsgBox._Mark mark = MsgBox._Mark._OK, MsgBox.MsgBoxBack func = null)
 	{
 		// Nothing is shown or queued if any required texture fails to load. The message is dropped
 		// and the callback never fires.

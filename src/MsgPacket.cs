@@ -46,6 +46,10 @@ public class MsgPacket
     {
         _cmd = (ushort)cmd;
     }
+    public void SetCmd(ushort cmd)
+    {
+        _cmd = cmd;
+    }
     public byte[] getBytes()
     {
         return data.ToArray();

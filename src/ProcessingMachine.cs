@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DataCenter;
-using GameDefine;
+using static GameDefine;
 
 public partial class CProcessingMachine : CUIObject
 {
@@ -404,7 +403,7 @@ delegate ()
 
         // Only the count of this list is used, to choose between the "choose an item" prompt and
         // the "none available" prompt.
-        List<CWare> titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
+        System.Collections.ArrayList titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
         if (titleList.Count != 0)
         {
             CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, ChineseCharacter.GetChooseForging());
@@ -436,7 +435,7 @@ delegate ()
     if (_forgingNowWare == null)
     {
         PlaySound.Play(PlaySound.SoundType.Ui_common);
-        List<CWare> titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
+        System.Collections.ArrayList titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
         if (titleList.Count != 0)
         {
             CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, ChineseCharacter.GetChooseForging());
@@ -480,7 +479,7 @@ delegate ()
     {
         PlaySound.Play(PlaySound.SoundType.Ui_common2);
         //选择强化物品
-        List<CWare> titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
+        System.Collections.ArrayList titleList = CUserItemData.Inst().GetWareList(14, true, true, 9, 6, 0);
         if (titleList.Count != 0)
         {
             CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, ChineseCharacter.GetChooseForging());
@@ -679,7 +678,7 @@ delegate ()
         {
             PlaySound.Play(PlaySound.SoundType.Ui_common2);
             //选择分解物品
-            List<CWare> titleList = CUserItemData.Inst().GetWareList(14, false, false, 9, 6, 0);
+            System.Collections.ArrayList titleList = CUserItemData.Inst().GetWareList(14, false, false, 9, 6, 0);
             if (titleList.Count != 0)
             {
                 CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, ChineseCharacter.GetChooseResolve());

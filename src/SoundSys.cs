@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Games.Global;
 
 /// <summary>
 /// Loaded sound clip plus its flags; the clip can be null until loading finishes.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 
 //任务API
 public class TaskApi

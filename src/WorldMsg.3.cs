@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
-using Assets.Scripts.DataCenter;
 using System.Collections.Generic;
-using Assets.Scripts.UI;
-using DataCenter;
 
 /// <summary>
 /// 区服登录消息解释类
@@ -625,7 +622,7 @@ partial class WorldMsg
         WeaponShapeData newShapData = CUserItemData.Inst().AddWeaponShape(iFaceadeID);
         if (newShapData != null)
         {
-            CGainItemManager.Inst().Add(ChineseCharacter.GetWeaponShape() + ": " + newShapData.m_sName, 1);
+            CGainItemManager.Inst().Add(ChineseCharacter.GetWeaponShape() + ": " + newShapData.m_sName, 1, false);
 
             //刷新用红点数据为真
             newShapData.m_bIsNew = true;

@@ -2,18 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Games;
-using Games.Network;
-using Games.GlobeDefine;
-using Games.Global;
-using Games.LogicObj;
-using Games.UI;
-using Games.Scene;
-using Games.Role;
-using Games.Item;
-using Games.UnionPvP;
-using Games.Skill;
-using Games.ResourceManager;
 
 partial class WorldMsg
 {
