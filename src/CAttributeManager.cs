@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The player's attributes as the property screen shows them.
 /// Main values (attack, defense, energy) come from the server. Second attributes (GameDefine

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SDK;
 
 /// <summary>
 /// Singleton arena lobby: shows stats and challenges left, lets the player pick a difficulty, then

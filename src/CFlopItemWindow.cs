@@ -114,7 +114,7 @@ public class CFlopItemWindow : CUIObject
                 break;
             }
         }
-        if (CHomeManager.Inst().GetHomeState() == GameDefine.ClassIDForWorldSceneBuild.Home_Singal)
+        if (CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.FIGHT)
         {
             HomeBattleResult.Inst().Show();
         }

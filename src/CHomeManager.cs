@@ -12,6 +12,8 @@ public class CHomeManager //单例
     {
         FIGHT = 0,
         NORMAL,
+        HOME_STATE_BUILD,   // 建造模式 (nothing sets it yet)
+        HOME_STATE_NULL,    // 无状态 (never set: GetHomeState always has a state)
     }
     /// <summary>
     /// Starts as NORMAL; StartHomeTrain and StartHomeTianTiMode refuse to send anything while this

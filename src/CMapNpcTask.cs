@@ -183,7 +183,7 @@ public class CMapNpcTask : MonoBehaviour
 		{
 			// Hand-off needs a home state other than EHOME_NULL and uses fTaskArea without the
 			// player radius.
-			if(CHomeManager.Inst().GetHomeState() != CHomeManager.EHOME_STATE.EHOME_NULL
+			if(CHomeManager.Inst().GetHomeState() != CHomeManager.HOME_STATE.HOME_STATE_NULL
 				&& Vector3.Distance(gameObject.transform.position, player.GetPosition()) < fTaskArea)	
 			{
 				//正要去做的任务..

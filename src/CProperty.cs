@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Linq;
-using DataFormula;
 public class CProperty : CUIObject
 {
 	#region 枚举

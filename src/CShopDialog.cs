@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Module.Log;
-using ProtoTable;
-using Network;
 
 //购买信息
 public class BuyInfo

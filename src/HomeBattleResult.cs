@@ -135,7 +135,7 @@ public class HomeBattleResult : CUIObject
 
             // Only when the home state is the enum's default value is it switched to normal and
             // the home music restarted.
-            if (default(HomeState) == CHomeManager.Inst().GetHomeState())
+            if (default(CHomeManager.HOME_STATE) == CHomeManager.Inst().GetHomeState())
             {
                 CHomeManager.Inst().SetHomeState_Noamal();
                 PlaySound.Play(PlaySound.SoundType.Music_home);

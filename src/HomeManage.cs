@@ -671,7 +671,7 @@ public class HomeManage : CUIObject
     {
         // Training needs a home state to be set. The stamina check comes before the first-time
         // movie, so the movie also needs enough stamina.
-        if (CHomeManager.eHomeState.HOMESTATE_NULL == CHomeManager.Inst().GetHomeState())
+        if (CHomeManager.HOME_STATE.HOME_STATE_NULL == CHomeManager.Inst().GetHomeState())
         {
             return;
         }

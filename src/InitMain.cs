@@ -25,7 +25,7 @@ public class InitMain : MonoBehaviour
             Instantiate(mainObj);
             GameGlobal.s_bIsMainInit = true;
         }
-		
+		LoadInit();
     }
 	
 	void LoadError(MsgBox._Mark mark)

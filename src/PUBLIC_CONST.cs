@@ -19,9 +19,9 @@ public class PUBLIC_CONST
     /// </summary>
     public enum WARE_TYPE
     {
-        WARE_TYPE_TOWERDATA_ITEM = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_MATERIAL,   //材料 11
-        WARE_TYPE_CLOSING_CHEST = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE,     //礼包 13
-        WARE_TYPE_BLUEPRINTS = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FORMULA,        //配方 15
-        WARE_TYPE_TOWER_NADA = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_SHI_JI,         //事迹 20
+        WARE_TYPE_TOWERDATA_ITEM = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_MATERIAL,  //材料 11
+        WARE_TYPE_CLOSING_CHEST = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE,    //礼包 13
+        WARE_TYPE_BLUEPRINTS = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FORMULA,       //配方 15
+        WARE_TYPE_TOWER_NADA = (int)GameDefine.EITEM_TYPE.ITEM_TYPE_SHI_JI,        //事迹 20
     }
 }

@@ -2143,7 +2143,7 @@ public class PlaySound
 		else if (GameMap.IsInMap_home())
 		{
 			// 不是 建造模式
-			if ((int)CHomeManager.Inst().GetHomeState() == (int)eHomeState.Normal)
+			if ((int)CHomeManager.Inst().GetHomeState() == (int)CHomeManager.HOME_STATE.NORMAL)
 			{
 				GameGlobal.g_sound.PlaySound_load((int)SoundType.Music_1quFangYu);
 			}

@@ -9,11 +9,12 @@ public static class EShopType
 }
 
 /// <summary>
-/// Item kind of a shop entry: a main-board equipment piece (ItemType.ATTRADVANCE_TYPE).
+/// Item kind of a shop entry: main-board equipment, item type 14 (GameApi.CheckEquipContrast
+/// lists worn equipment with GetWareList(14, ...)).
 /// </summary>
 public enum enShopItemType
 {
-    EShopItemType_Equip = ItemType.ATTRADVANCE_TYPE,
+    EShopItemType_Equip = GameDefine.EITEM_TYPE.ITEM_TYPE_FIGHT,
 }
 
 /// <summary>

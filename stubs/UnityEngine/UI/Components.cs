@@ -132,7 +132,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		[SerializeField] float m_Alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
 		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
 	}
 
@@ -154,7 +153,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] Material m_Material;
-		bool m_Instanced;
+		[NonSerialized] bool m_Instanced;
 		public bool enabled = true;
 
 		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Instanced = false; } }

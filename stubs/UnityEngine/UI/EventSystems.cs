@@ -50,7 +50,14 @@ namespace UnityEngine.EventSystems
 		}
 
 		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-		public void SetSelectedGameObject(GameObject selected) { m_CurrentSelected = selected; }
+		// the object that loses the selection ends its edit, as uGUI's deselect does
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			GameObject old = m_CurrentSelected;
+			m_CurrentSelected = selected;
+			if (old != null && old != selected)
+				foreach (UnityEngine.UI.InputField f in old.GetComponents<UnityEngine.UI.InputField>()) f.DeactivateInputField();
+		}
 		// true while the host's tap is over a UI object
 		public bool IsPointerOverGameObject(int pointerId) { return m_PointerOver; }
 		public bool IsPointerOverGameObject() { return m_PointerOver; }

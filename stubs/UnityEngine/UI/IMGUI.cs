@@ -82,6 +82,7 @@ namespace UnityEngine
 		public float CalcHeight(GUIContent content, float width) { return TextMetrics.Size(content.text, fontSize, richText, wordWrap ? width : 0).y; }
 	}
 
+	[Serializable]
 	public class RectOffset
 	{
 		public int left, right, top, bottom;

@@ -1,0 +1,214 @@
+// The host: does Unity's part for the game in src/ (settings, scenes, frames) and turns a player's commands
+// into the engine stand-in's input. Program.cs runs it from a console; tests use it directly.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HostSettings
+{
+	public int HttpPort = 9990;                                  // the server stand-in's HTTP port (StartScene's inspector port)
+	public string DataDir;                                       // Application.persistentDataPath; null: a temporary folder
+	public RuntimePlatform Platform = RuntimePlatform.LinuxPlayer; // a desktop player unless told Android
+	public string Channel;                                       // CSDK._qudao (a CSDK.QuDao name); given, the start screen leaves test mode
+	public string RepoRoot;                                      // the folder holding Assets/; null: found from here
+
+	// --http PORT, --data DIR, --platform NAME, --channel NAME
+	public static HostSettings FromArgs(string[] args)
+	{
+		HostSettings s = new HostSettings();
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			string v = args[i + 1];
+			switch (args[i])
+			{
+				case "--http": s.HttpPort = int.Parse(v); break;
+				case "--data": s.DataDir = v; break;
+				case "--platform": s.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), v, true); break;
+				case "--channel": s.Channel = v; break;
+				default: throw new ArgumentException("unknown option " + args[i]);
+			}
+		}
+		if (args.Length % 2 != 0) throw new ArgumentException("option without a value: " + args[args.Length - 1]);
+		return s;
+	}
+}
+
+public class GameHost
+{
+	public const int FRAME_MS = 33;       // ~30 frames a second
+	public HostSettings Settings { get; private set; }
+	public bool Quit { get { return m_bQuit || EngineHost.QuitRequested; } }
+	bool m_bQuit;
+
+	// the folder with Assets/StreamingAssets, from the working folder or the program's folder upwards
+	public static string FindRepoRoot()
+	{
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, "Assets", "StreamingAssets"))) return d.FullName;
+		throw new DirectoryNotFoundException("no Assets/StreamingAssets above " + Directory.GetCurrentDirectory());
+	}
+
+	// sets the engine's settings, registers the scenes and loads the first one (as the player starts)
+	public void Boot(HostSettings settings)
+	{
+		Settings = settings;
+		EngineHost.Reset();
+		string root = settings.RepoRoot ?? FindRepoRoot();
+		EngineHost.Platform = settings.Platform;
+		EngineHost.DataPath = Path.Combine(root, "Assets");
+		EngineHost.StreamingAssetsPath = Path.Combine(root, "Assets", "StreamingAssets");
+		EngineHost.PersistentDataPath = settings.DataDir ?? Path.Combine(Path.GetTempPath(), "game-host-" + Process.GetCurrentProcess().Id);
+		Scenes.Register(settings);
+		EngineHost.LoadFirstScene(GameMap.START_SCENE);
+	}
+
+	public void RunFrames(int n) { EngineHost.RunFrames(n); }
+
+	// runs frames at the frame rate for a while (network replies and timers need real time)
+	public void RunFor(float seconds)
+	{
+		Stopwatch w = Stopwatch.StartNew();
+		while (w.Elapsed.TotalSeconds < seconds && !Quit) Frame();
+	}
+
+	// one frame, then the rest of its time slice asleep
+	public void Frame()
+	{
+		Stopwatch w = Stopwatch.StartNew();
+		EngineHost.RunFrame();
+		int rest = FRAME_MS - (int)w.ElapsedMilliseconds;
+		if (rest > 0) Thread.Sleep(rest);
+	}
+
+	// one player's command; returns what to print
+	public string Command(string line)
+	{
+		line = line.Trim();
+		if (line.Length == 0 || line.StartsWith("#")) return "";
+		int sp = line.IndexOf(' ');
+		string cmd = sp < 0 ? line : line.Substring(0, sp);
+		string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+		switch (cmd)
+		{
+			case "screen": return EngineHost.Describe();
+			case "click": return Click(arg);
+			case "toggle": return ToggleCmd(arg);
+			case "type": return TypeCmd(arg);
+			case "key": return Key(arg);
+			case "wait": return Wait(arg);
+			case "quit": m_bQuit = true; return "bye";
+			default: return "commands: screen | click PATH|LABEL | toggle PATH | type PATH|FIELD TEXT | key KEYCODE | wait N | wait Ns | quit";
+		}
+	}
+
+	string Click(string what)
+	{
+		GameObject go = FindObject(what);
+		if (go != null) return EngineHost.Click(go) ? "clicked " + PathOf(go) : "nothing takes a click at " + PathOf(go);
+		string key = GuiButton(what);
+		if (key == null) return "no object or button " + what;
+		EngineHost.ClickGui(key);
+		return "clicked gui " + what;
+	}
+
+	string ToggleCmd(string path)
+	{
+		GameObject go = FindObject(path);
+		Toggle t = go != null ? go.GetComponent<Toggle>() : null;
+		if (t == null) return "no toggle " + path;
+		EngineHost.Click(go);
+		return "toggle " + PathOf(go) + (t.isOn ? " [on]" : " [off]");
+	}
+
+	string TypeCmd(string arg)
+	{
+		int sp = arg.IndexOf(' ');
+		string field = sp < 0 ? arg : arg.Substring(0, sp), text = sp < 0 ? "" : arg.Substring(sp + 1);
+		GameObject go = FindObject(field);
+		if (go != null) return EngineHost.Type(go, text) ? "typed into " + PathOf(go) : "no input field takes text at " + PathOf(go);
+		EngineHost.TypeGui(field, text);
+		return "typed into gui " + field;
+	}
+
+	string Key(string name)
+	{
+		KeyCode key;
+		if (!Enum.TryParse(name, true, out key)) return "no key " + name;
+		EngineHost.KeyDown(key);
+		Frame();
+		EngineHost.KeyUp(key);
+		return "key " + key;
+	}
+
+	// wait N: N frames; wait Ns: N seconds
+	string Wait(string arg)
+	{
+		float n;
+		bool seconds = arg.EndsWith("s");
+		if (!float.TryParse(seconds ? arg.Substring(0, arg.Length - 1) : arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n)) return "wait N or wait Ns";
+		if (seconds) RunFor(n);
+		else for (int i = 0; i < (int)n && !Quit; i++) Frame();
+		return "";
+	}
+
+	// an IMGUI button for the next frame: by its text, by "#N", or by a label drawn over it (the game draws
+	// most button captions as labels on a blank button)
+	static string GuiButton(string label)
+	{
+		IReadOnlyList<EngineHost.GuiCall> calls = EngineHost.GuiCalls;
+		foreach (EngineHost.GuiCall c in calls)
+			if (c.Kind == "button" && c.Text == label) return label;
+		if (label.StartsWith("#")) return label;
+		foreach (EngineHost.GuiCall l in calls)
+		{
+			if (l.Kind != "label" || l.Text.Trim() != label) continue;
+			Vector2 centre = new Vector2(l.Rect.x + l.Rect.width / 2, l.Rect.y + l.Rect.height / 2);
+			EngineHost.GuiCall hit = null;
+			foreach (EngineHost.GuiCall b in calls)
+				if (b.Kind == "button" && b.Rect.Contains(centre)) hit = b;   // the last drawn is on top
+			if (hit != null) return "#" + hit.Index;
+		}
+		return null;
+	}
+
+	// a scene object by its path from a root ("BottomCanvas/mainmenuwindow(Clone)/..."), else the shown
+	// object whose path ends with it
+	public static GameObject FindObject(string path)
+	{
+		if (path.Length == 0) return null;
+		GameObject go = EngineHost.Find(path);
+		if (go != null) return go;
+		string tail = "/" + path.Trim('/');
+		foreach (GameObject root in EngineHost.AllRoots())
+		{
+			GameObject hit = FindTail(root, tail);
+			if (hit != null) return hit;
+		}
+		return null;
+	}
+
+	static GameObject FindTail(GameObject go, string tail)
+	{
+		if (!go.activeInHierarchy) return null;
+		if (("/" + PathOf(go)).EndsWith(tail)) return go;
+		foreach (Transform c in go.transform)
+		{
+			GameObject hit = FindTail(c.gameObject, tail);
+			if (hit != null) return hit;
+		}
+		return null;
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		StringBuilder sb = new StringBuilder(go.name);
+		for (Transform t = go.transform.parent; t != null; t = t.parent) sb.Insert(0, t.name + "/");
+		return sb.ToString();
+	}
+}
