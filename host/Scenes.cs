@@ -23,7 +23,7 @@ public static class Scenes
 	static void StartScene(HostSettings s)
 	{
 		Build b = new Build();
-		GameObject cam = b.Obj("Main Camera", typeof(Camera), typeof(AudioListener));
+		GameObject cam = b.Obj("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";
 		StartScene start = cam.AddComponent<StartScene>();
 		start.m_sFuwuqiIP = "127.0.0.1";
@@ -57,7 +57,7 @@ public static class Scenes
 		b.Obj("SoundManger", typeof(SoundManger));
 		b.Obj("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule), typeof(CEventSystem));
 		foreach (string canvas in new[] { "BottomCanvas", "MiddleCanvas", "TopCanvas", "WorldCanvas", "CloudCanvas" })
-			b.Obj(canvas, typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+			b.Obj(canvas, typeof(RectTransform), typeof(Canvas));
 	}
 
 	static Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
@@ -66,7 +66,7 @@ public static class Scenes
 	static void MainScene()
 	{
 		Build b = new Build();
-		b.Obj("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+		b.Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
 		GameObject main = Prefab.Parse(".: Main\nJoystick: GUITexture, JoystickC", "Main");
 		main.GetComponent<Main>().m_joystick = main.transform.Find("Joystick").GetComponent<JoystickC>();
 		b.Obj("InitMain", typeof(InitMain)).GetComponent<InitMain>().mainObj = main;
@@ -78,7 +78,7 @@ public static class Scenes
 	{
 		Build b = new Build();
 		b.Obj("Directional light", typeof(Light));
-		GameObject cam = b.Obj("Main Camera", typeof(Camera), typeof(AudioListener), typeof(BloomOptimized));
+		GameObject cam = b.Obj("Main Camera", typeof(Camera), typeof(BloomOptimized));
 		cam.tag = "MainCamera";
 		CCreateCharacterInit init = cam.AddComponent<CCreateCharacterInit>();
 		init.pos_player = b.Obj("pos_player").transform;
@@ -86,7 +86,7 @@ public static class Scenes
 		init.weapons = new int[] { 1, 1 };   // weapon model id shown with each outfit
 
 		const string P = "CreateRoleWindows/CreateRolePanel/";
-		init.TheUIOBject = b.Obj("CreateRoleWindows", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster));
+		init.TheUIOBject = b.Obj("CreateRoleWindows", typeof(RectTransform), typeof(Canvas));
 		CreateRole cr = b.Obj(P.TrimEnd('/'), typeof(Animator), typeof(CreateRole)).GetComponent<CreateRole>();
 		cr.CreateRolePanelAnimator = cr.GetComponent<Animator>();
 		cr.CreateRole_Role = b.Obj(P + "CreateRole_Role");
@@ -169,7 +169,7 @@ public static class Scenes
 	{
 		Build b = new Build();
 		b.Obj("Directional light", typeof(Light));
-		b.Obj("Main Camera", typeof(Camera), typeof(AudioListener), typeof(CUserControl), typeof(SceneInit), typeof(OpeningMovie)).tag = "MainCamera";
+		b.Obj("Main Camera", typeof(Camera), typeof(CUserControl), typeof(SceneInit), typeof(OpeningMovie)).tag = "MainCamera";
 	}
 
 	// makes objects by their path from a root of the scene, with the components named; a child of a

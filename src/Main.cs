@@ -32,6 +32,7 @@ public class Main : MonoBehaviour
         // Creating the handler singletons binds their messages.
         WorldMsg.Inst();
         GameMsg.Inst();
+        MoveMsg.Inst();     // 22002-22005, 32002-32003 (move server)
     }
 
     void Update()

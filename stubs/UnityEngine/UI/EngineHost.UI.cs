@@ -40,8 +40,8 @@ namespace UnityEngine
 		{
 			Event.current = null;
 			s_GuiCalls = s_GuiFrame;
-			foreach (GuiInput i in s_FrameClicks) Debug.LogWarning("No IMGUI button " + i.Key + " in this frame");
-			foreach (GuiInput i in s_FrameTexts) Debug.LogWarning("No IMGUI text field " + i.Key + " in this frame");
+			foreach (GuiInput i in s_FrameClicks) Debug.LogWarning("No IMGUI button " + i.Key + " took the click in this frame");
+			foreach (GuiInput i in s_FrameTexts) Debug.LogWarning("No IMGUI text field " + i.Key + " took the text in this frame");
 			s_FrameClicks.Clear();
 			s_FrameTexts.Clear();
 		}

@@ -44,7 +44,7 @@ namespace UnityEngine.EventSystems
 			get
 			{
 				s_All.RemoveAll(e => e == null);
-				foreach (EventSystem e in s_All) if (e.isActiveAndEnabled) return e;
+				foreach (EventSystem e in s_All) if (!e.m_go.m_asset && e.isActiveAndEnabled) return e;
 				return null;
 			}
 		}

@@ -153,20 +153,21 @@ namespace UnityEngine.UI
 
 		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
-		// the active toggles of this group (uGUI registers them on enable; here they are looked up from the root)
-		List<Toggle> ActiveToggles()
+		// the active toggles of this group (uGUI registers them on enable; here they are looked up from the roots)
+		List<Toggle> ActiveToggles(Toggle other)
 		{
 			List<Toggle> l = new List<Toggle>();
-			if (transform == null) return l;
-			foreach (Toggle t in transform.root.GetComponentsInChildren<Toggle>(false))
-				if (t.group == this && t.IsActive()) l.Add(t);
+			foreach (Transform root in new[] { transform.root, other != null ? other.transform.root : null })
+				if (root != null)
+					foreach (Toggle t in root.GetComponentsInChildren<Toggle>(false))
+						if (t.group == this && t.IsActive() && !l.Contains(t)) l.Add(t);
 			return l;
 		}
 		internal void NotifyToggleOn(Toggle toggle)
 		{
-			foreach (Toggle t in ActiveToggles()) if (t != toggle) t.isOn = false;
+			foreach (Toggle t in ActiveToggles(toggle)) if (t != toggle) t.isOn = false;
 		}
-		public bool AnyTogglesOn() { return ActiveToggles().Exists(t => t.isOn); }
+		public bool AnyTogglesOn() { return ActiveToggles(null).Exists(t => t.isOn); }
 	}
 
 	public class InputField : Selectable, IPointerClickHandler
