@@ -27,7 +27,7 @@ public class HostSettings
 			switch (args[i])
 			{
 				case "--http": s.HttpPort = int.Parse(v); break;
-				case "--data": s.DataDir = v; break;
+				case "--data": s.DataDir = Path.GetFullPath(v); break;
 				case "--platform": s.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), v, true); break;
 				case "--channel": s.Channel = v; break;
 				default: throw new ArgumentException("unknown option " + args[i]);
@@ -96,15 +96,40 @@ public class GameHost
 		string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
 		switch (cmd)
 		{
-			case "screen": return EngineHost.Describe();
+			case "screen": return Screen();
 			case "click": return Click(arg);
 			case "toggle": return ToggleCmd(arg);
 			case "type": return TypeCmd(arg);
 			case "key": return Key(arg);
 			case "wait": return Wait(arg);
+			case "errors": return Errors();
 			case "quit": m_bQuit = true; return "bye";
-			default: return "commands: screen | click PATH|LABEL | toggle PATH | type PATH|FIELD TEXT | key KEYCODE | wait N | wait Ns | quit";
+			default: return "commands: screen | click PATH|LABEL | toggle PATH | type PATH|FIELD TEXT | key KEYCODE | wait N | wait Ns | errors | quit";
 		}
+	}
+
+	// what the player sees; the game draws an IMGUI caption five times (an outline, CUIManager.LabelStroke): once is enough
+	static string Screen()
+	{
+		List<string> lines = new List<string>();
+		string last = null;
+		foreach (string l in EngineHost.Describe().Split('\n'))
+		{
+			string label = l.StartsWith("gui label ") ? l.Substring(l.IndexOf('"')) : null;
+			if (label != null && label.Substring(0, label.LastIndexOf('"') + 1) == last) lines[lines.Count - 1] = l;
+			else if (l.Length > 0) lines.Add(l);
+			last = label == null ? null : label.Substring(0, label.LastIndexOf('"') + 1);
+		}
+		return string.Join("\n", lines);
+	}
+
+	// the exceptions that the game's code threw since the last time (the game turns its own log off)
+	static string Errors()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (Exception e in EngineHost.Exceptions) sb.Append(e).Append('\n');
+		EngineHost.Exceptions.Clear();
+		return sb.Length == 0 ? "no errors" : sb.ToString();
 	}
 
 	string Click(string what)
@@ -182,24 +207,27 @@ public class GameHost
 	public static GameObject FindObject(string path)
 	{
 		if (path.Length == 0) return null;
-		GameObject go = EngineHost.Find(path);
+		// "PATH[N]": the Nth (from 0) shown object whose path ends with PATH, e.g. one of a template's copies
+		int n = 0, b = path.LastIndexOf('[');
+		if (b > 0 && path.EndsWith("]") && int.TryParse(path.Substring(b + 1, path.Length - b - 2), out n)) path = path.Substring(0, b);
+		GameObject go = n == 0 ? EngineHost.Find(path) : null;
 		if (go != null) return go;
 		string tail = "/" + path.Trim('/');
 		foreach (GameObject root in EngineHost.AllRoots())
 		{
-			GameObject hit = FindTail(root, tail);
+			GameObject hit = FindTail(root, tail, ref n);
 			if (hit != null) return hit;
 		}
 		return null;
 	}
 
-	static GameObject FindTail(GameObject go, string tail)
+	static GameObject FindTail(GameObject go, string tail, ref int n)
 	{
 		if (!go.activeInHierarchy) return null;
-		if (("/" + PathOf(go)).EndsWith(tail)) return go;
+		if (("/" + PathOf(go)).EndsWith(tail) && n-- == 0) return go;
 		foreach (Transform c in go.transform)
 		{
-			GameObject hit = FindTail(c.gameObject, tail);
+			GameObject hit = FindTail(c.gameObject, tail, ref n);
 			if (hit != null) return hit;
 		}
 		return null;

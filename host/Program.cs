@@ -35,7 +35,9 @@ public static class Program
 			string line;
 			if (lines.TryTake(out line))
 			{
-				string output = host.Command(line);
+				string output;
+				try { output = host.Command(line); }
+				catch (Exception e) { output = "error: " + e.Message; }
 				if (output.Length > 0) Console.WriteLine(output.TrimEnd('\n'));
 			}
 			else host.Frame();

@@ -16,7 +16,10 @@ public static class Scenes
 		EngineHost.RegisterScene(GameMap.MAIN_SCENE, MainScene);
 		EngineHost.RegisterScene(GameMap.CREATE_CHARACTER_SCENE, CreateCharacterScene);
 		foreach (GameMap.GameSceneID id in Enum.GetValues(typeof(GameMap.GameSceneID)))
-			EngineHost.RegisterScene(GameMap.GAME_SCENE + (int)id, GameScene);
+		{
+			int scene = (int)id;
+			EngineHost.RegisterScene(GameMap.GAME_SCENE + scene, () => GameScene(scene));
+		}
 	}
 
 	// !StartScene: the IMGUI start screen on the main camera, the notice board, and the objects that live on
@@ -52,8 +55,17 @@ public static class Scenes
 		b.Get<Text>("BoardCanvas/board/Board_ButtonOk/Board_ButtonOkText").text = "OK";
 
 		b.Obj("GameRes", typeof(GameRes));
-		b.Obj("CSDK", typeof(CSDK)).GetComponent<CSDK>()._qudao = s.Channel == null ? CSDK.QuDao.None : (CSDK.QuDao)Enum.Parse(typeof(CSDK.QuDao), s.Channel, true);
-		if (s.Platform == RuntimePlatform.Android) b.Obj("CIAPCrossAndroid", typeof(CIAPCrossAndroid));
+		CSDK sdk = b.Obj("CSDK", typeof(CSDK)).GetComponent<CSDK>();
+		sdk._qudao = s.Channel == null ? CSDK.QuDao.None : (CSDK.QuDao)Enum.Parse(typeof(CSDK.QuDao), s.Channel, true);
+		if (s.Platform == RuntimePlatform.Android)
+		{
+			// the Android player: the app's activity with the channel SDKs (stubs/Sdk/Android.cs), analytics on
+			// (the TalkingData stand-in only records), and Google Play purchases
+			AndroidActivity.Install();
+			sdk.TKDataAppID = "HostAnalytics";
+			sdk.TKDataChannel = sdk._qudao.ToString();
+			b.Obj("CIAPCrossAndroid", typeof(CIAPCrossAndroid));
+		}
 		b.Obj("SoundManger", typeof(SoundManger));
 		b.Obj("EventSystem", typeof(EventSystem), typeof(StandaloneInputModule), typeof(CEventSystem));
 		foreach (string canvas in new[] { "BottomCanvas", "MiddleCanvas", "TopCanvas", "WorldCanvas", "CloudCanvas" })
@@ -165,11 +177,48 @@ public static class Scenes
 	}
 
 	// gamescene_N: the map's main camera with the player control, the scene start and the opening movie
-	static void GameScene()
+	static void GameScene(int scene)
 	{
 		Build b = new Build();
 		b.Obj("Directional light", typeof(Light));
 		b.Obj("Main Camera", typeof(Camera), typeof(CUserControl), typeof(SceneInit), typeof(OpeningMovie)).tag = "MainCamera";
+		// the ground the units stand and walk on: a flat box whose top is y = 0 (layer 0, as GameApi.GetCheckTerrianPos casts for)
+		GameObject ground = b.Obj("Terrain", typeof(Collider));
+		ground.transform.position = new Vector3(0f, -0.5f, 0f);
+		ground.transform.localScale = new Vector3(2000f, 1f, 2000f);
+		if (scene == 1) { CampTaskNpc(b); CampStoreNpc(b); }
+		if (scene == (int)GameMap.GameSceneID.GameSceneID_home_1) HomeScene.Build();
+	}
+
+	// the camp's storekeeper, three steps north of the start point (W walks there): CMapNpcShop opens his store
+	// (CStore, store type 106) when the player comes within its fTaskArea
+	static void CampStoreNpc(Build b)
+	{
+		GameObject npc = b.Obj("npc_storekeeper", typeof(CMapNpc), typeof(CMapNpcShop));
+		npc.transform.position = new Vector3(25, 0, 22);
+		CMapNpc mapNpc = npc.GetComponent<CMapNpc>();
+		mapNpc.NpcModelID = 5;
+		mapNpc.MyName = "g1005";
+		mapNpc.bMoveEnable = false;
+		npc.GetComponent<CMapNpcShop>().ShopType = GameDefine.ESHOP_LABEL_TYPE.SHOP_LABEL_NPC_QUARTERMASTER;
+	}
+
+	// the camp's quest giver, a map NPC placed in the scene beside the start point (tasks 25/26 of the task table):
+	// CMapNpcTask opens the quest dialog (CTaskDetailt) when the player stands within its fTaskArea
+	static void CampTaskNpc(Build b)
+	{
+		GameObject npc = b.Obj("npc_quartermaster", typeof(CMapNpc), typeof(CMapNpcTask));
+		npc.transform.position = new Vector3(27, 0, 25);
+		CMapNpc mapNpc = npc.GetComponent<CMapNpc>();
+		mapNpc.NpcModelID = 5;
+		mapNpc.MyName = "g1001";
+		mapNpc.bMoveEnable = false;
+		CMapNpcTask task = npc.GetComponent<CMapNpcTask>();
+		task.taskIDList_accept = new[] { 26 };
+		task.taskSpeakList_accept = new[] { "g1004" };
+		task.taskSpeakList_accepted = new[] { "g1004" };
+		task.taskIDList_done = new[] { 26 };
+		task.taskSpeakList_done = new[] { "g1004" };
 	}
 
 	// makes objects by their path from a root of the scene, with the components named; a child of a

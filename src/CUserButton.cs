@@ -1264,6 +1264,11 @@ public class CUserButton : CUIObject
 	/// </summary>
 	public bool GetMainButtonEnable()
 	{
+		// Mended: a level change (21031) that comes before the HUD is made found no close button.
+		if (!this.IsIni())
+		{
+			return false;
+		}
 		return (GameMap.IsInMap_move() && this.UserButton_Close.gameObject.activeSelf) || (GameMap.IsInMap_home() && CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.NORMAL && this.UserButton_Close.gameObject.activeSelf);
 	}
 

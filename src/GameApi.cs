@@ -1955,7 +1955,8 @@ public class GameApi
     //连续签到多倍
     static public float YesterdaySignMultiple(int sum)
     {
-        return sum * 0.005f;
+        // sum / 200, not sum * 0.005f: 0.005f is a little short, so 20 gave 0.099999994 and showed x9%
+        return sum / 200f;
     }
 
     //昨日签到多倍

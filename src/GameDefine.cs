@@ -838,16 +838,17 @@ public class GameDefine
 		/// members.
 		/// </summary>
 		ITEM_TYPE_MAX,
-		EITEM_TYPE_WEAPON = ITEM_TYPE_WEAPON,
+		// CCheckIn tells wares (>=) from currencies (3-5) by it, so it is the first ware type, not 1
+		EITEM_TYPE_WEAPON = ITEM_TYPE_REAL,
 		ITEM_TYPE_ALL_RES = ITEM_TYPE_REAL,	//从这里起是物品，之前是资源(货币)
-		//背包页签
+		//背包页签 (CBag tab N shows type N; the tab labels are the type names of ChineseCharacter.GetItemTypeName)
 		ITEM_ALL = ITEM_TYPE_MAX,	//不分类型
 		ITEM_EQUIP = ITEM_TYPE_FIGHT,
-		ITEM_DRUG = ITEM_TYPE_PROP,
-		ITEM_MATERIAL = ITEM_TYPE_MATERIAL,
-		ITEM_FEAT = ITEM_TYPE_SHI_JI,
-		ITEM_STONE = 23,
-		ITEM_TASK = 24,
+		ITEM_DRUG = ITEM_TYPE_MATERIAL,	//tab 2, label 295
+		ITEM_MATERIAL = ITEM_TYPE_SHI_JI,	//tab 3, label 835 (no type name of its own)
+		ITEM_STONE = ITEM_TYPE_PROP,	//tab 4, label 296
+		ITEM_FEAT = ITEM_TYPE_PACKAGE,	//tab 5, label 297; CBag.Close drops the BAG_PACKAGE guide that new packs raise
+		ITEM_TASK = ITEM_TYPE_SEED,	//tab 6, label 300
 	}
     public enum EMonster_TYPE
     {

@@ -33,6 +33,8 @@ public class Main : MonoBehaviour
         WorldMsg.Inst();
         GameMsg.Inst();
         MoveMsg.Inst();     // 22002-22005, 32002-32003 (move server)
+        // The dungeon kinds' map ids (normal/hard/end), which the world map, CDungeons and GameMap read.
+        GameMap.InitFubenModeMapID();
     }
 
     void Update()
@@ -153,6 +155,17 @@ public class Main : MonoBehaviour
         if (GameMap.IsInMap_home())
         {
             CUIManager.Inst().SetUIState(CUIManager.UIState.UIState_Home);
+            // a ladder floor chosen outside the home starts once the home is in (CDefensiveLadder.JoinHome),
+            // after the home's opening movie (StartHomeTianT plays its own)
+            if (CDefensiveLadder.Inst().GetIsStart())
+            {
+                OpeningMovie movie = GetCamera().GetComponent<OpeningMovie>();
+                while (movie != null && movie.BeInMovie() && iCount == m_iChangeMapCount)
+                {
+                    yield return null;
+                }
+                CDefensiveLadder.Inst().StartHomeTianT();
+            }
         }
         else if (GameMap.IsInMap_move())
         {

@@ -13,11 +13,15 @@ public class SceneInit : MonoBehaviour
 		{
 			player.OnAfterSceneInit();
 		}
-		// 开场动画 (it takes control away again until it ends)
+		// 开场动画 of a dungeon (it takes control away again until it ends)
 		OpeningMovie movie = GetComponent<OpeningMovie>();
-		if (movie != null)
+		if (movie != null && GameMap.IsInMap_fb())
 		{
 			movie.StartOpeningMovie();
 		}
+		// what waited for the player: a town's own windows (first charge, sign-in, the be-strong guide after a
+		// lost fight) and a tutorial that a task asked for before the player was in (kept for GoOn)
+		GameApi.MoveSceneSelfShowUi();
+		CNewGuide.Inst().GoOn();
 	}
 }

@@ -59,6 +59,7 @@ public class GameServer
 	}
 
 	readonly Dictionary<string, string> m_http = new Dictionary<string, string>();
+	readonly Dictionary<string, string> m_httpDirs = new Dictionary<string, string>();   // path prefix -> folder
 	readonly Dictionary<string, List<List<Act>>> m_on = new Dictionary<string, List<List<Act>>>();
 	readonly TextWriter m_log;
 	TcpListener m_httpListener, m_tcpListener;
@@ -134,6 +135,14 @@ public class GameServer
 		Log("http " + first[0] + " " + path);
 		string body;
 		int code = 200;
+		byte[] file = DirFile(path.Split('?')[0]);
+		if (file != null)
+		{
+			byte[] fhead = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: application/octet-stream\r\nContent-Length: " + file.Length + "\r\nConnection: close\r\n\r\n");
+			s.Write(fhead, 0, fhead.Length);
+			s.Write(file, 0, file.Length);
+			return;
+		}
 		if (!m_http.TryGetValue(path, out body) && !m_http.TryGetValue(path.Split('?')[0], out body))
 		{
 			code = 404;
@@ -145,6 +154,28 @@ public class GameServer
 			"\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
 		s.Write(head, 0, head.Length);
 		s.Write(data, 0, data.Length);
+	}
+
+	// the bytes of the file that an `httpdir` line serves at this path; null when none does
+	byte[] DirFile(string path)
+	{
+		foreach (KeyValuePair<string, string> d in m_httpDirs)
+		{
+			if (!path.StartsWith(d.Key + "/") || path.Contains("..")) continue;
+			string f = Path.Combine(d.Value, Uri.UnescapeDataString(path.Substring(d.Key.Length + 1)));
+			if (File.Exists(f)) return File.ReadAllBytes(f);
+		}
+		return null;
+	}
+
+	// a relative folder of an `httpdir` line, from the working directory or the program's folder upwards
+	static string FindDir(string dir)
+	{
+		if (Path.IsPathRooted(dir)) return dir;
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, dir))) return Path.Combine(d.FullName, dir);
+		throw new DirectoryNotFoundException("no folder " + dir + " here or above");
 	}
 
 	// ---- TCP: frames [u16 len][u16 ENCODE][u16 cmd][body], big-endian, len = frame bytes - 2,
@@ -240,7 +271,9 @@ public class GameServer
 					continue;
 				}
 				List<string> tok = Tokens(line);
-				if (tok[0] == "on" && tok.Count == 2)
+				if (tok[0] == "httpdir" && tok.Count == 3)
+					m_httpDirs[tok[1].TrimEnd('/')] = FindDir(tok[2]);
+				else if (tok[0] == "on" && tok.Count == 2)
 				{
 					List<List<Act>> blocks;
 					if (!m_on.TryGetValue(tok[1], out blocks)) m_on[tok[1]] = blocks = new List<List<Act>>();

@@ -145,6 +145,11 @@ def main():
         with open(os.path.join(HERE, dst), "w", encoding="utf-8", newline="") as f:
             f.write(sep.join(words))   # no trailing newline: it would end up inside the last word
         print("%-28s %d entries" % (dst, len(words)))
+    # the update host's version list on a phone (CPerfabVersion.ReadVersionBytes; world.txt serves StreamingAssets
+    # as the update host): no bundles, the version number, no data files, so nothing is downloaded
+    with open(os.path.join(HERE, "..", "dataversion.chuan"), "wb") as f:
+        f.write(struct.pack("<iii", 0, 20160712, 0))
+    print("%-28s empty" % "../dataversion.chuan")
 
 
 if __name__ == "__main__":

@@ -9,7 +9,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	// A prefab is plain text: one line per object, "path: Comp, Comp" ("." is the root, "-" before the path: starts inactive, "#" comments).
+	// A prefab is plain text: one line per object, "path: Comp, Comp" ("." is the root, "-" before the path: starts inactive, "#" comments;
+	// "Comp(Field=Value Field=Value)" sets inspector values of the component's fields, "Field=@path" a reference).
 	public static class Prefab
 	{
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -19,7 +20,7 @@ namespace UnityEngine
 		{
 			Type found;
 			if (s_types.TryGetValue(name, out found) && found != null) return found;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Component).Assembly).Assemblies)
 			{
 				Type[] types;
 				try { types = a.GetTypes(); }
@@ -65,13 +66,28 @@ namespace UnityEngine
 				foreach (string comp in line.Value)
 				{
 					if (comp.Length == 0 || comp == "Transform" || comp == "RectTransform" || comp == "GameObject") continue;
-					Type t = FindType(comp);
+					// "Comp(Field=Value Field=Value)": the inspector values of a component's fields
+					int b = comp.IndexOf('(');
+					Type t = FindType(b < 0 ? comp : comp.Substring(0, b).Trim());
 					if (t == null) Debug.LogError("The prefab " + name + " names a component that no class is: " + comp);
-					else go.AddComponent(t);
+					else SetFields(go.AddComponent(t), b < 0 ? "" : comp.Substring(b + 1).TrimEnd(')'), made, rects);
 				}
 			}
 			foreach (string p in inactive) made[p].m_activeSelf = false;
 			return root;
+		}
+
+		static void SetFields(Component c, string fields, Dictionary<string, GameObject> made, HashSet<string> rects)
+		{
+			foreach (string f in fields.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] kv = f.Split('=');
+				FieldInfo fi = c.GetType().GetField(kv[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				if (fi == null) { Debug.LogError(c.GetType().Name + " has no field " + kv[0]); continue; }
+				// "Field=@path": the object at that path of the prefab (a line above it), or its component of the field's type
+				if (kv[1].StartsWith("@")) { GameObject r = Get(kv[1].Substring(1), made, rects); fi.SetValue(c, fi.FieldType == typeof(GameObject) ? (object)r : r.GetComponent(fi.FieldType)); continue; }
+				fi.SetValue(c, fi.FieldType.IsEnum ? Enum.Parse(fi.FieldType, kv[1]) : Convert.ChangeType(kv[1], fi.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+			}
 		}
 
 		static GameObject Get(string path, Dictionary<string, GameObject> made, HashSet<string> rects)
@@ -93,7 +109,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 
-		public static Object Load(string path) { return LoadPrefab(path); }
+		// untyped: a prefab; under Ui/Image/ (art only, GameRes.Load_UIImage) the texture that Unity would give
+		public static Object Load(string path) { return LoadPrefab(path) ?? (path.StartsWith("Ui/Image/") ? Placeholder(typeof(Texture2D), path) : null); }
 		public static T Load<T>(string path) where T : Object
 		{
 			Type t = typeof(T);

@@ -51,6 +51,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in all)
 				if (Engine.Callable(mb) && !mb.m_started) { mb.m_started = true; Engine.Send(mb, "Start"); }
 			Engine.RunCoroutines(0);
+			DeliverJavaMessages();
 			Engine.ProcessDestroys();
 			foreach (MonoBehaviour mb in all) if (Engine.Callable(mb) && mb.m_started) Engine.Send(mb, "Update");
 			Engine.RunInvokes();
@@ -83,6 +84,34 @@ namespace UnityEngine
 		public static GameObject Find(string path) { return Engine.FindPath(path, false); }
 		public static List<GameObject> AllRoots() { return Engine.Roots(); }
 
+		// the Java side of an Android player: what Java classes' static fields hold ("class.field"), objects whose
+		// calls go to a handler, and UnityPlayer.UnitySendMessage (the method of the named object's scripts gets the
+		// text in the next frame)
+		public static readonly Dictionary<string, object> JavaStatics = new Dictionary<string, object>();
+		static readonly List<string[]> s_javaMessages = new List<string[]>();
+		public static AndroidJavaObject JavaObject(string className, Action<string, object[]> onCall) { return new AndroidJavaObject(className) { m_onCall = onCall }; }
+		public static void UnitySendMessage(string objectName, string method, string text) { lock (s_javaMessages) s_javaMessages.Add(new[] { objectName, method, text }); }
+		static void DeliverJavaMessages()
+		{
+			string[][] messages;
+			lock (s_javaMessages) { messages = s_javaMessages.ToArray(); s_javaMessages.Clear(); }
+			foreach (string[] m in messages)
+			{
+				GameObject go = GameObject.Find(m[0]);
+				bool sent = false;
+				if (go != null)
+					foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+					{
+						System.Reflection.MethodInfo method = mb.GetType().GetMethod(m[1], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+						if (method == null) continue;
+						sent = true;
+						try { method.Invoke(mb, new object[] { m[2] }); }
+						catch (System.Reflection.TargetInvocationException e) { Engine.LogException(e.InnerException); }
+					}
+				if (!sent) Debug.LogWarning("UnitySendMessage: no object " + m[0] + " with a method " + m[1]);
+			}
+		}
+
 		// destroys every object and clears the engine's state, so that a test can boot the game again
 		public static void Reset()
 		{
@@ -96,6 +125,8 @@ namespace UnityEngine
 			Screen.s_width = 1360;
 			Screen.s_height = 768;
 			Debug.s_logger.logEnabled = true;
+			JavaStatics.Clear();
+			lock (s_javaMessages) s_javaMessages.Clear();
 			OnReset();
 		}
 	}

@@ -117,11 +117,52 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	// there is no physics scene: nothing is ever hit
+	// no physics scene: a ray hits only the boxes of the scene's solid colliders (its ground), never the units'
+	// character controllers; the other queries hit nothing
 	public static class Physics
 	{
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+		internal static List<Collider> Solids(int layerMask)
+		{
+			List<Collider> l = new List<Collider>();
+			foreach (GameObject root in Engine.Roots())
+				foreach (GameObject go in root.Subtree(false))
+					foreach (Collider c in go.GetComponents<Collider>())
+						if (c.enabled && !(c is CharacterController) && (layerMask & (1 << go.layer)) != 0) l.Add(c);
+			return l;
+		}
+		static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, -1); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			Vector3 d = direction.normalized;
+			bool hit = false;
+			foreach (Collider c in Solids(layerMask))
+			{
+				// the slab test: the ray enters the box at t (a ray that starts inside it does not hit it, as in Unity)
+				Bounds b = c.bounds;
+				float tIn = float.NegativeInfinity, tOut = float.PositiveInfinity;
+				int axis = 0;
+				for (int i = 0; i < 3; i++)
+				{
+					float o = At(origin, i), di = At(d, i), lo = At(b.min, i), hi = At(b.max, i);
+					if (Mathf.Abs(di) < 1e-6f)
+					{
+						if (o < lo || o > hi) tOut = -1f;
+						continue;
+					}
+					float t1 = (lo - o) / di, t2 = (hi - o) / di;
+					if (Mathf.Min(t1, t2) > tIn) { tIn = Mathf.Min(t1, t2); axis = i; }
+					tOut = Mathf.Min(tOut, Mathf.Max(t1, t2));
+				}
+				if (tIn < 0f || tIn > tOut || tIn > maxDistance || (hit && tIn >= hitInfo.distance)) continue;
+				float side = At(d, axis) > 0f ? -1f : 1f;
+				Vector3 n = new Vector3(axis == 0 ? side : 0f, axis == 1 ? side : 0f, axis == 2 ? side : 0f);
+				hitInfo = new RaycastHit { point = origin + d * tIn, normal = n, distance = tIn, collider = c };
+				hit = true;
+			}
+			return hit;
+		}
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return new RaycastHit[0]; }
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = new RaycastHit(); return false; }
 	}

@@ -87,6 +87,8 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				m_localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
 			}
+			// a layout group places its children inside itself, wherever they were before
+			if (p != null && p.m_go.GetComponent<UnityEngine.UI.LayoutGroup>() != null) localPosition = Vector3.zero;
 			if (was != m_go.activeInHierarchy) Engine.ActiveChanged(m_go, !was);
 		}
 

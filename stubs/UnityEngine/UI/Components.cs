@@ -201,11 +201,22 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public float height = 2f, radius = 0.5f;
-		// there is no other collider to meet, so the move always goes all the way
+		// the move goes all the way, except that a fall stops on the top of the highest solid collider under
+		// the controller (the scene's ground; Physics.Solids), which is a collision below
 		public CollisionFlags Move(Vector3 motion)
 		{
-			transform.position = transform.position + motion;
-			return CollisionFlags.None;
+			Vector3 from = transform.position, to = from + motion;
+			CollisionFlags flags = CollisionFlags.None;
+			if (motion.y < 0f)
+				foreach (Collider c in Physics.Solids(-1))
+				{
+					Bounds b = c.bounds;
+					if (to.x < b.min.x || to.x > b.max.x || to.z < b.min.z || to.z > b.max.z || b.max.y > from.y + 0.01f || b.max.y < to.y) continue;
+					to.y = b.max.y;
+					flags = CollisionFlags.CollidedBelow;
+				}
+			transform.position = to;
+			return flags;
 		}
 	}
 
@@ -244,12 +255,20 @@ namespace UnityEngine
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
 	}
 
-	// no Java virtual machine here: calls do nothing and fields read as their default
+	// no Java virtual machine here: a static field reads as the object that EngineHost.JavaStatics holds under
+	// "class.field" (an Android host puts the app's activity there) and a call goes to that object's handler;
+	// other fields read as their default and other calls do nothing
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
-		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		readonly string m_class;
+		internal Action<string, object[]> m_onCall;
+		public AndroidJavaObject(string className, params object[] args) { m_class = className; }
+		public void Call(string methodName, params object[] args) { if (m_onCall != null) m_onCall(methodName, args); }
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			object v;
+			return EngineHost.JavaStatics.TryGetValue(m_class + "." + fieldName, out v) && v is FieldType ? (FieldType)v : default(FieldType);
+		}
 		public void Dispose() { }
 	}
 

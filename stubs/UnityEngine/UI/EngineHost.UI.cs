@@ -191,6 +191,9 @@ namespace UnityEngine
 		// under a canvas group of alpha 0, nothing shows
 		static bool Hidden(GameObject go)
 		{
+			// moved off the screen, where the game parks what it closes (CUIObject.vecLocal x 2000, the chat panel x 1400)
+			Vector3 p = go.transform.position;
+			if (Mathf.Abs(p.x) >= Screen.width || Mathf.Abs(p.y) >= Screen.height) return true;
 			for (Transform t = go.transform; t != null; t = t.parent)
 			{
 				CanvasGroup g = t.GetComponent<CanvasGroup>();

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+// Job 5: moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
+// the world map (CWorldMap, region pages CWorldMap_Map1-4), auto-moving through the walk grid (FindMapPath,
+// CAutoMapPath, CMyPlayerAutoPath) - tests/data/job05_move.txt (level 20, one teleport card).
+public class Job05_MoveTests
+{
+	const string Transfer = "transferwindow(Clone)/";
+	const string Map1 = "worldmap(Clone)/WorldMap_PanelMap/worldmap_panelmap_map1(Clone)/WorldMap_PanelMap_Map1_PanelPlace/";
+
+	// a client message body, big-endian as MsgPacket pushes it
+	internal sealed class Body
+	{
+		readonly byte[] m_b;
+		int m_i;
+		public Body(byte[] b) { m_b = b; }
+		public uint U32() { m_i += 4; return (uint)(m_b[m_i - 4] << 24 | m_b[m_i - 3] << 16 | m_b[m_i - 2] << 8 | m_b[m_i - 1]); }
+		public int I32() { return (int)U32(); }
+		public float F32() { return BitConverter.Int32BitsToSingle(I32()); }
+		public sbyte I8() { return (sbyte)m_b[m_i++]; }
+		public bool End { get { return m_i == m_b.Length; } }
+	}
+
+	// the game's own singletons and statics (the game runs in a load context of its own)
+	internal static dynamic Inst(TestGame g, string type) { return g.GameType(type).GetMethod("Inst").Invoke(null, null); }
+	internal static object Static(TestGame g, string type, string method, params object[] args)
+	{
+		return g.GameType(type).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+	}
+	internal static dynamic User(TestGame g) { return g.GameType("GameGlobal").GetField("g_userData").GetValue(null); }
+	internal static int MapId(TestGame g) { return (int)Static(g, "GameMap", "GetMapID"); }
+
+	static TestGame InCamp()
+	{
+		TestGame g = TestGame.EnterWorld("job05_move.txt");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
+		return g;
+	}
+
+	static void OpenTransferFromWorldMap(TestGame g)
+	{
+		g.Command("click UserButtonBottomButton_moshi");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #1")));
+		g.Command("click WorldMap_ButtonTransfer");
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Transfer + "Transfer_PanelLastCamp/Transfer_ToggleGroupTransferPosition/Toggle0/Label: Camp Square")));
+	}
+
+	static void ChooseElevatorHall(TestGame g)
+	{
+		g.Command("toggle Transfer_ToggleGroupCards_PanelElevatorPassageway/Mask/Toggle");
+		Assert.Contains("Transfer_PanelElevatorPassageway/Transfer_ToggleGroupTransferPosition/Toggle0/Label: Elevator Hall", g.Screen());
+		g.Command("toggle Transfer_PanelElevatorPassageway/Transfer_ToggleGroupTransferPosition/Toggle0");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Teleport to Elevator Hall?")));
+		g.Command("click #0");                 // the message box's first button: OK
+		g.Frames(3);
+	}
+
+	[Fact]
+	public void Job05_WalkingSendsTheMoveAndTheWorldMapsTeleportChangesTheMap()
+	{
+		using TestGame g = InCamp();
+		Assert.Equal(31, MapId(g));
+
+		// W walks the player on the camp (a town map: 43003) and the server walks the Quartermaster (33002)
+		g.Command("key W");
+		Assert.True(g.WaitRecv(43003));
+		Body m = new Body(g.Recv(43003)[0]);
+		Assert.Equal(1001u, m.U32());
+		Assert.Equal(new[] { 25f, 0f, 25f }, new[] { m.F32(), m.F32(), m.F32() });
+		float ex = m.F32(), ey = m.F32(), ez = m.F32();
+		Assert.Equal(7.5f, Math.Sqrt((ex - 25) * (ex - 25) + (ez - 25) * (ez - 25)), 3);   // 1.5 x speed 5 ahead
+		Assert.Empty(g.Recv(42003));
+		dynamic npc = Inst(g, "CUnitManager").GetCUnit(2);
+		Assert.True(g.RunUntil(() => (float)npc.GetPosition().x > 30.9f && (float)npc.GetPosition().z > 28.9f));
+
+		// the world map's first region, then its teleport button
+		OpenTransferFromWorldMap(g);
+		string s = g.Screen();
+		Assert.Contains(Map1 + "Button_TheEastValley/Text: Canyon (普通)", s);
+		Assert.Contains(Map1 + "Button_TheWasteBricks [disabled]", s);          // opens once the Canyon is passed
+		Assert.Contains(Transfer + "Transfer_TextCostNum: 1", s);
+
+		ChooseElevatorHall(g);
+		Assert.True(g.WaitRecv(41002) && g.WaitRecv(41061));
+		Body c = new Body(g.Recv(41002)[0]);
+		Assert.Equal(1001u, c.U32());
+		Assert.Equal(61, c.I32());                                              // the elevator, a town map
+		Assert.Equal(new[] { 25f, 0f, 25f, 0f, 0f, 1f }, new[] { c.F32(), c.F32(), c.F32(), c.F32(), c.F32(), c.F32() });
+		Assert.True(c.End);
+
+		// 23002 loads gamescene_2, the client asks for its data with 43002 (the last map, the camp, in it)
+		Assert.True(g.WaitRecv(43002, 1800, 2));
+		Body j = new Body(g.Recv(43002)[1]);
+		Assert.Equal(1001u, j.U32());
+		Assert.Equal(31, j.I32());
+		Assert.True(g.RunUntil(() => Inst(g, "CUnitManager")._MyPlayer != null && MapId(g) == 61));
+		Assert.Equal("gamescene_2", ((dynamic)Static(g, "UnityEngine.SceneManagement.SceneManager", "GetActiveScene")).name);
+		Assert.DoesNotContain(Transfer, g.Screen());
+	}
+
+	[Fact]
+	public void Job05_WithoutATeleportCardTheWindowSaysSoAndNothingIsSent()
+	{
+		using TestGame g = InCamp();
+		OpenTransferFromWorldMap(g);
+		ChooseElevatorHall(g);
+		Assert.True(g.WaitRecv(43002, 1800, 2) && g.RunUntil(() => MapId(g) == 61 && g.Screen().Contains("UserButton_MiddleButton3_1/Text: Teleport")));
+
+		// the card is spent: the teleport button of the menu opens the window with none left
+		g.Command("click UserButton_MiddleButton3_1");
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Transfer + "Transfer_TextCostNum: 0")));
+		ChooseElevatorHall(g);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("You have no teleport card.")));
+		g.Frames(30);
+		Assert.Single(g.Recv(41002));
+		Assert.Single(g.Recv(41061));
+		Assert.Equal(61, MapId(g));
+	}
+
+	[Fact]
+	public void Job05_AutoPathGoesRoundTheRockOfTheDungeonGrid()
+	{
+		using TestGame g = InCamp();
+		// the Canyon's walk grid (mapdata scene 13, part 0): a rock blocks x, z in [38.4, 41.6)
+		dynamic data = Inst(g, "DataManager").GetMapDataTemp(13, 0);
+		dynamic grid = Inst(g, "FindMapPath");
+		grid.InitMap(data);
+		Type v3 = g.GameType("UnityEngine.Vector3");
+		Func<float, float, object> at = (x, z) => Activator.CreateInstance(v3, x, 0f, z);
+		dynamic path = Activator.CreateInstance(typeof(List<>).MakeGenericType(v3));
+
+		Assert.False(grid.IsPathNoBlock(at(45, 45), at(21, 16)));
+		Assert.True(grid.FindPath(at(45, 45), at(21, 16), path));
+		Assert.True(path.Count >= 2);                                          // a corner round the rock, then the end
+		object from = at(45, 45);
+		foreach (object p in path)
+		{
+			Assert.True(grid.IsPathNoBlock(from, p));                          // each leg is clear of the rock
+			from = p;
+		}
+		Assert.Equal(21f, (float)((dynamic)from).x, 3);
+		Assert.Equal(16f, (float)((dynamic)from).z, 3);
+
+		// a target inside the rock ends at the nearest walkable cell; one inside the outer wall likewise
+		Assert.True(grid.FindPath(at(30, 30), at(40, 40), path));
+		dynamic last = path[path.Count - 1];
+		Assert.True((float)last.x < 38.4f || (float)last.z < 38.4f || (float)last.x >= 41.6f || (float)last.z >= 41.6f);
+		Assert.True(grid.IsPathNoBlock(at(30, 30), at(30, 30)));
+
+		// without a grid (town maps) the path is the target alone
+		grid.Clear();
+		Assert.True(grid.FindPath(at(45, 45), at(21, 16), path));
+		Assert.Equal(1, (int)path.Count);
+	}
+}

@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Job 19: the welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
+// window (CActive: 41136) with its text and redeem code events (Activity_OnlyText, Activity_Coding: 41138) -
+// tests/data/job19_welfare.txt. The player is level 5.
+public class Job19_WelfareTests
+{
+	const string Rows = "ContentMask/ContentGroup/LevelContent(Clone)";
+	const string Coding = "activity(Clone)/content/activity_coding(Clone)/";
+
+	static TestGame OpenWelfare()
+	{
+		TestGame g = TestGame.EnterWorld("job19_welfare.txt");
+		g.Command("click MainMenu_ECFuliButton");
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Rows + "/Text1: Reach level 10")));
+		return g;
+	}
+
+	static TestGame OpenEvents()
+	{
+		TestGame g = TestGame.EnterWorld("job19_welfare.txt");
+		g.Command("click MainMenu_EChuodongButton");
+		Assert.True(g.WaitRecv(41136));
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Coding + "title: Gift codes")));
+		return g;
+	}
+
+	// the OK button of the message box: the first IMGUI button drawn after its "Notice" title
+	static string MsgBoxOk(string screen)
+	{
+		return Regex.Match(screen.Substring(screen.IndexOf("\"Notice\"")), @"gui button (#\d+)").Groups[1].Value;
+	}
+
+	[Fact]
+	public void Job19_AReachedLevelRewardIsClaimedFromTheWelfarePlatform()
+	{
+		using TestGame g = OpenWelfare();
+		string s = g.Screen();
+		Assert.Contains("LeftBtnGroup/ButtonG(Clone)/Btn/BtnName: Level rewards", s);
+		Assert.Contains(Rows + "/Text1: Reach level 5", s);
+		Assert.Contains(Rows + "/WarePanel/WareG(Clone)/Sum: 200", s);
+		g.Command("click " + Rows + "/Receive[0]");
+		Assert.True(g.WaitRecv(41141));
+		// [I uid, i reward 1]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 1 }, g.Recv(41141)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Receive/ReceiveText: Received")));
+		Assert.Contains("MainMenu_CoinsNum: 12,545", g.Screen());
+	}
+
+	[Fact]
+	public void Job19_ALevelNotReachedAndAClaimedRewardAreRefusedWithoutAsking()
+	{
+		using TestGame g = OpenWelfare();
+		g.Command("click " + Rows + "/Receive[1]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Reach level 10 first.")));
+		g.Command("click " + Rows + "/Receive[0]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Receive/ReceiveText: Received")));
+		g.Command("click " + Rows + "/Receive[0]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Already claimed.")));
+		g.Frames(10);
+		Assert.Single(g.Recv(41141));
+	}
+
+	[Fact]
+	public void Job19_TheEventsButtonListsTheEventsInTheirOrderAndShowsEach()
+	{
+		using TestGame g = OpenEvents();
+		// [I uid, i kind 6 = all events]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 6 }, g.Recv(41136)[0]);
+		string s = g.Screen();
+		string[] buttons = Regex.Matches(s, @"ActivityType\(Clone\)/Button/Text: ([^\n]*)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(new[] { "Redeem Code", "Camp News" }, buttons);
+		Assert.Contains(Coding + "inf: Codes come with the camp newsletter.", s);
+		g.Command("click ActivityType(Clone)/Button[1]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_onlytext(Clone)/title: News from the camp")));
+		s = g.Screen();
+		Assert.Contains("activity_onlytext(Clone)/infGroup/infShowRect/inf: The supply convoy arrives on Friday.", s);
+		Assert.Contains("TimeInfBg/TimeInf: From ", s);
+		Assert.DoesNotContain("activity_coding(Clone)", s);
+	}
+
+	[Fact]
+	public void Job19_AShortCodeIsRefusedAtOnceAWrongOneByTheServerAndAGoodOneGivesItsRewards()
+	{
+		using TestGame g = OpenEvents();
+		g.Command("click " + Coding + "lingqu");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Enter the 16-character code.")));
+		g.Command("click " + MsgBoxOk(g.Screen()));
+		g.Command("type " + Coding + "shuruKuang ABCD1234");
+		g.Command("click " + Coding + "lingqu");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Enter the 16-character code.")));
+		g.Command("click " + MsgBoxOk(g.Screen()));
+		g.Frames(10);
+		Assert.Empty(g.Recv(41138));
+
+		g.Command("type " + Coding + "shuruKuang ABCD1234EFGH5678");
+		g.Command("click " + Coding + "lingqu");
+		Assert.True(g.WaitRecv(41138));
+		// [I uid, s code]
+		byte[] code = Encoding.UTF8.GetBytes("ABCD1234EFGH5678");
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 16 }.Concat(code).ToArray(), g.Recv(41138)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("This code is not valid.")));
+		Assert.DoesNotContain("itemAllRect/Item(Clone)", g.Screen());
+		g.Command("click " + MsgBoxOk(g.Screen()));
+
+		g.Command("click " + Coding + "lingqu");
+		Assert.True(g.WaitRecv(41138, 900, 2));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("itemAllRect/Item(Clone)/Item/Text: 3")));
+		string[] rewards = Regex.Matches(g.Screen(), @"itemAllRect/Item\(Clone\)/Item/Text: (\d+)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(new[] { "100", "10", "3" }, rewards);
+		Assert.Contains("MainMenu_RMBNum: 688", g.Screen());
+		Assert.Contains(Coding + "shuruKuang: \n", g.Screen());
+	}
+}
