@@ -1229,7 +1229,10 @@ public class COrganizationMain : CUIObject
 
     public void CheckGuildInviteList()
     {
-        if (m_GuildInviteInfoList.Count > 0)
+        // Mended: a second invitation opened its box over the first one and took its place as
+        // the current invitation, so the answer to the first box went to the second inviter. The
+        // next invitation now waits until the open box is answered.
+        if (m_GuildInviteInfoList.Count > 0 && null == m_NowGuildInviteInfo)
         {
             // While the player is in the map that GameMap.IsInMap_fb reports, invitations stay
             // queued and no box opens. A later call to CheckGuildInviteList has to bring them out.
@@ -1276,7 +1279,9 @@ public class COrganizationMain : CUIObject
         GameGlobal.SendMsg(msg);
 
         // Accepting drops every other queued invitation, so no second box opens. Declining moves
-        // straight on to the next invitation in the queue.
+        // straight on to the next invitation in the queue (mended: the answered invitation is
+        // cleared first, since clearing it afterwards dropped the next one's box unanswered).
+        m_NowGuildInviteInfo = null;
         if (isAgree)
         {
             m_GuildInviteInfoList.Clear();
@@ -1285,9 +1290,5 @@ public class COrganizationMain : CUIObject
         {
             CheckGuildInviteList();
         }
-        // The current invitation is cleared only after the list has been handled. So while
-        // CheckGuildInviteList runs on a decline, m_NowGuildInviteInfo still holds the old entry
-        // until it is replaced.
-        m_NowGuildInviteInfo = null;
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 // Job 5: moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
@@ -24,14 +26,29 @@ public class Job05_MoveTests
 		public bool End { get { return m_i == m_b.Length; } }
 	}
 
-	// the game's own singletons and statics (the game runs in a load context of its own)
-	internal static dynamic Inst(TestGame g, string type) { return g.GameType(type).GetMethod("Inst").Invoke(null, null); }
+	// the game's own singletons, statics and members, by reflection (the game runs in a load context of its own,
+	// and some of its classes are not public)
+	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+	internal static object Inst(TestGame g, string type) { return g.GameType(type).GetMethod("Inst", All).Invoke(null, null); }
 	internal static object Static(TestGame g, string type, string method, params object[] args)
 	{
-		return g.GameType(type).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+		return g.GameType(type).GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
 	}
-	internal static dynamic User(TestGame g) { return g.GameType("GameGlobal").GetField("g_userData").GetValue(null); }
+	internal static object Call(object o, string method, params object[] args)
+	{
+		return o.GetType().GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(o, args);
+	}
+	internal static object Get(object o, string member)
+	{
+		FieldInfo f = o.GetType().GetField(member, All);
+		return f != null ? f.GetValue(o) : o.GetType().GetProperty(member, All).GetValue(o);
+	}
+	internal static object User(TestGame g) { return g.GameType("GameGlobal").GetField("g_userData").GetValue(null); }
 	internal static int MapId(TestGame g) { return (int)Static(g, "GameMap", "GetMapID"); }
+	internal static object Unit(TestGame g, int id) { return Call(Inst(g, "CUnitManager"), "GetCUnit", id); }
+	internal static object MyPlayer(TestGame g) { return Get(Inst(g, "CUnitManager"), "_MyPlayer"); }
+	internal static float X(object v) { return (float)Get(v, "x"); }
+	internal static float Z(object v) { return (float)Get(v, "z"); }
 
 	static TestGame InCamp()
 	{
@@ -73,8 +90,8 @@ public class Job05_MoveTests
 		float ex = m.F32(), ey = m.F32(), ez = m.F32();
 		Assert.Equal(7.5f, Math.Sqrt((ex - 25) * (ex - 25) + (ez - 25) * (ez - 25)), 3);   // 1.5 x speed 5 ahead
 		Assert.Empty(g.Recv(42003));
-		dynamic npc = Inst(g, "CUnitManager").GetCUnit(2);
-		Assert.True(g.RunUntil(() => (float)npc.GetPosition().x > 30.9f && (float)npc.GetPosition().z > 28.9f));
+		object npc = Unit(g, 2);
+		Assert.True(g.RunUntil(() => X(Call(npc, "GetPosition")) > 30.9f && Z(Call(npc, "GetPosition")) > 28.9f));
 
 		// the world map's first region, then its teleport button
 		OpenTransferFromWorldMap(g);
@@ -96,8 +113,8 @@ public class Job05_MoveTests
 		Body j = new Body(g.Recv(43002)[1]);
 		Assert.Equal(1001u, j.U32());
 		Assert.Equal(31, j.I32());
-		Assert.True(g.RunUntil(() => Inst(g, "CUnitManager")._MyPlayer != null && MapId(g) == 61));
-		Assert.Equal("gamescene_2", ((dynamic)Static(g, "UnityEngine.SceneManagement.SceneManager", "GetActiveScene")).name);
+		Assert.True(g.RunUntil(() => MyPlayer(g) != null && MapId(g) == 61));
+		Assert.Equal("gamescene_2", Get(Static(g, "UnityEngine.SceneManagement.SceneManager", "GetActiveScene"), "name"));
 		Assert.DoesNotContain(Transfer, g.Screen());
 	}
 
@@ -125,34 +142,36 @@ public class Job05_MoveTests
 	{
 		using TestGame g = InCamp();
 		// the Canyon's walk grid (mapdata scene 13, part 0): a rock blocks x, z in [38.4, 41.6)
-		dynamic data = Inst(g, "DataManager").GetMapDataTemp(13, 0);
-		dynamic grid = Inst(g, "FindMapPath");
-		grid.InitMap(data);
-		Type v3 = g.GameType("UnityEngine.Vector3");
+		object grid = Inst(g, "FindMapPath");
+		Call(grid, "InitMap", Call(Inst(g, "DataManager"), "GetMapDataTemp", 13, 0));
+		Type v3 = grid.GetType().GetMethod("IsPathNoBlock").GetParameters()[0].ParameterType;
 		Func<float, float, object> at = (x, z) => Activator.CreateInstance(v3, x, 0f, z);
-		dynamic path = Activator.CreateInstance(typeof(List<>).MakeGenericType(v3));
+		IList path = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(v3));
+		Func<object, object, bool> clear = (a, b) => (bool)Call(grid, "IsPathNoBlock", a, b);
 
-		Assert.False(grid.IsPathNoBlock(at(45, 45), at(21, 16)));
-		Assert.True(grid.FindPath(at(45, 45), at(21, 16), path));
+		Assert.False(clear(at(45, 45), at(21, 16)));
+		Assert.True((bool)Call(grid, "FindPath", at(45, 45), at(21, 16), path));
 		Assert.True(path.Count >= 2);                                          // a corner round the rock, then the end
 		object from = at(45, 45);
 		foreach (object p in path)
 		{
-			Assert.True(grid.IsPathNoBlock(from, p));                          // each leg is clear of the rock
+			Assert.True(clear(from, p));                                       // each leg is clear of the rock
 			from = p;
 		}
-		Assert.Equal(21f, (float)((dynamic)from).x, 3);
-		Assert.Equal(16f, (float)((dynamic)from).z, 3);
+		Assert.Equal(21f, X(from), 3);
+		Assert.Equal(16f, Z(from), 3);
 
-		// a target inside the rock ends at the nearest walkable cell; one inside the outer wall likewise
-		Assert.True(grid.FindPath(at(30, 30), at(40, 40), path));
-		dynamic last = path[path.Count - 1];
-		Assert.True((float)last.x < 38.4f || (float)last.z < 38.4f || (float)last.x >= 41.6f || (float)last.z >= 41.6f);
-		Assert.True(grid.IsPathNoBlock(at(30, 30), at(30, 30)));
+		// a target inside the rock ends at the nearest walkable cell, next to the rock
+		Assert.True((bool)Call(grid, "FindPath", at(30, 30), at(40, 40), path));
+		object last = path[path.Count - 1];
+		Assert.True(X(last) < 38.4f || Z(last) < 38.4f || X(last) >= 41.6f || Z(last) >= 41.6f);
+		Assert.True(Math.Abs(X(last) - 40f) < 2.5f && Math.Abs(Z(last) - 40f) < 2.5f);
+		// the outer ring is a wall too
+		Assert.False(clear(at(30, 30), at(30, 51)));
 
 		// without a grid (town maps) the path is the target alone
-		grid.Clear();
-		Assert.True(grid.FindPath(at(45, 45), at(21, 16), path));
-		Assert.Equal(1, (int)path.Count);
+		Call(grid, "Clear");
+		Assert.True((bool)Call(grid, "FindPath", at(45, 45), at(21, 16), path));
+		Assert.Equal(1, path.Count);
 	}
 }

@@ -21,18 +21,22 @@ public class Job06_FightTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Dungeons_EnterText: Enter")));
 		g.Command("click Dungeons_Enter");
 		Assert.True(g.WaitRecv(42002, 1800));
-		Assert.True(g.RunUntil(() => g.Screen().Contains("skillbarwindow(Clone)") && Job05_MoveTests.MapId(g) == 103
-			&& Job05_MoveTests.Inst(g, "CUnitManager")._MyPlayer != null && (bool)Job05_MoveTests.Inst(g, "CUnitManager")._MyPlayer.IsCanControl()));
+		// the first visit plays the Canyon's opening shots; the map's name comes up after them
+		Assert.True(g.RunUntil(() => g.Screen().Contains("FadeTips_FuBenName: Canyon") && Job05_MoveTests.MapId(g) == 103, 1800));
+		g.Frames(5);
 		g.Command("key W");
-		Assert.True(g.RunUntil(() => Job05_MoveTests.Inst(g, "CUnitManager").GetCUnit(3) != null));
+		Assert.True(g.RunUntil(() => Job05_MoveTests.Unit(g, 3) != null));
 		g.Frames(15);
 		return g;
 	}
 
 	static void Attack(TestGame g, int count)
 	{
+		// as a player would, once the player stands ready again (after a revival it stands up first)
+		Assert.True(g.RunUntil(() => (bool)Job05_MoveTests.Call(Job05_MoveTests.MyPlayer(g), "IsState_stand")));
+		g.Frames(5);
 		g.Command("click SkillBar_Attack/SkillDown");
-		Assert.True(g.WaitRecv(42005, 900, count));
+		Assert.True(g.WaitRecv(42005, 900, count), string.Join("\n", g.ServerLines().Where(l => l.StartsWith("recv"))) + "\n" + g.Screen() + g.Command("errors"));
 	}
 
 	// attack, die, revive, kill the raider: the result and the flip card are up
@@ -63,7 +67,7 @@ public class Job06_FightTests
 		// 33008 chose the raider: its head; 33011 twice: the damage numbers and the player's HP
 		Assert.True(g.RunUntil(() => g.Screen().Contains("targetHead_MonsterPannel/targetHead_MonsterName: Canyon Raider")));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Damage: -120") && g.Screen().Contains("PlayerInfo_HpNumberText: 400/1000")));
-		Assert.Equal(180, (int)Job05_MoveTests.Inst(g, "CUnitManager").GetCUnit(3).GetCurHP());
+		Assert.Equal(180, (int)Job05_MoveTests.Call(Job05_MoveTests.Unit(g, 3), "GetCurHP"));
 
 		// the attack goes on; the raider's blow kills the player: the revival window, its first revival free
 		Assert.True(g.WaitRecv(42005, 900, 2));
@@ -74,7 +78,7 @@ public class Job06_FightTests
 		Assert.True(g.WaitRecv(42007));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9 }, g.Recv(42007)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("PlayerInfo_HpNumberText: 1000/1000")));
-		Assert.False((bool)Job05_MoveTests.Inst(g, "CUnitManager")._MyPlayer.IsDead());
+		Assert.False((bool)Job05_MoveTests.Call(Job05_MoveTests.MyPlayer(g), "IsDead"));
 
 		// the third attack kills the raider: the result (21042) and the flip card (21099)
 		Attack(g, 3);
@@ -83,7 +87,7 @@ public class Job06_FightTests
 		Assert.Contains(Over + "Text_Content1: Cleared:Canyon (普通)", s);
 		Assert.Contains("Item_PlayerInfo(Clone)/TextName: Tester", s);
 		Assert.Contains("Item_PlayerInfo(Clone)/TextAllDamage: 300", s);
-		Assert.True((bool)Job05_MoveTests.User(g).IsPassFuben(103));          // the Canyon counts as passed
+		Assert.True((bool)Job05_MoveTests.Call(Job05_MoveTests.User(g), "IsPassFuben", 103));          // the Canyon counts as passed
 
 		// take the card: the item is won and the team is told (41086: I user, i PLAYER_PICKUP, i item, i count)
 		g.Command("click FlopItem_Button");

@@ -48,8 +48,8 @@ public class Job10_BagTests
 		// I user id 1001, i inst id 103
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 103 }, g.Recv(41029)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Item2/Count: 2") && g.Screen().Contains("Item0/Count: 7")));
-		Assert.Contains("MainMenu_CoinsNum: 12,445", g.Screen());
-		Assert.Contains("Received: Iron Ore×2", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Received: Iron Ore×2")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,445")));   // the counter rolls up
 		Assert.DoesNotContain("ItemTips_Name", g.Screen());
 	}
 
@@ -95,9 +95,8 @@ public class Job10_BagTests
 		Assert.True(g.WaitRecv(41089));
 		// I user id, i inst id 103, i count 3
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 103, 0, 0, 0, 3 }, g.Recv(41089)[0]);
-		Assert.True(g.RunUntil(() => Slots(g) == 5));
-		Assert.Contains("Item0/Count: 11", g.Screen());
-		Assert.Contains("MainMenu_CoinsNum: 12,645", g.Screen());
+		Assert.True(g.RunUntil(() => Slots(g) == 5 && g.Screen().Contains("Item0/Count: 11")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,645")));
 	}
 
 	[Fact]

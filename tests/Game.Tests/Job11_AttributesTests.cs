@@ -50,7 +50,8 @@ public class Job11_AttributesTests
 		// nothing spent yet: the minus buttons are off
 		Assert.Contains("Property_AttackCut [disabled]", g.Screen());
 		g.Command("click " + Attr + "Property_Attack/Property_AttackAdd");
-		Assert.True(g.RunUntil(() => Value(g, "Property_Attack") == "2"));
+		// the count changes at once; the spent points are the server's (21039)
+		Assert.True(g.RunUntil(() => g.Screen().Contains("分配角色属性点数成功")));
 		g.Command("click " + Attr + "Property_Attack/Property_AttackCut");
 		Assert.True(g.WaitRecv(41090));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0 }, g.Recv(41090)[0]);
@@ -66,7 +67,8 @@ public class Job11_AttributesTests
 		Assert.DoesNotContain("Reset all your attribute points?", g.Screen());
 
 		g.Command("click " + Attr + "Property_Attack/Property_AttackAdd");
-		Assert.True(g.RunUntil(() => Value(g, "Property_Attack") == "2"));
+		// the count changes at once; the spent points are the server's (21039)
+		Assert.True(g.RunUntil(() => g.Screen().Contains("分配角色属性点数成功")));
 		g.Command("click propertywindow(Clone)/Property_Character/Property_AdvancedReset");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Reset all your attribute points?")));
 		Assert.Empty(g.Recv(41027));

@@ -3,7 +3,8 @@ using Xunit;
 
 // Job 16: the mall (CShop and its pages, through ShopData: 41068 first page, 41018 a tab, 41019 buy) -
 // tests/data/job16_mall.txt; the camp storekeeper's store (CStore, CShopDialog: 41018, 41019, sell 41062) -
-// tests/data/job16_store.txt. The player has 12,345 coins and 678 gold and wears the Camp Uniform (2001).
+// tests/data/job16_store.txt; the home store (HomeStore, from the Home button's window) - tests/data/job16_homestore.txt.
+// The player has 12,345 coins and 678 gold and wears the Camp Uniform (2001).
 public class Job16_ShopTests
 {
 	const string Clothes = "shopweaponclothes(Clone)/ShopWeaponClothes_CommodityMask/ShopWeaponClothes_CommodityAnimator1/ShopWeaponClothes_CommodityGroup1/";
@@ -50,14 +51,14 @@ public class Job16_ShopTests
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 3, 0, 0, 0, 2, 0, 0, 7, 0xd2, 0, 0, 0, 1, 0, 0, 1, 0x2c, 0, 0, 0, 1 }, g.Recv(41019)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Shop_HomeRMBText: 378")));
 		s = g.Screen();
-		Assert.Contains("MainMenu_RMBNum: 378", s);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_RMBNum: 378")));
 		// bought: the coat shows as owned and can no longer be bought
 		Assert.Contains(Coat + "ShopWeaponClothes_CommoditySeal/ShopWeaponClothes_CommoditySealText: Owned", s);
 		Assert.DoesNotContain(Coat + "ShopWeaponClothes_CommodityBuyButton", s);
 	}
 
 	[Fact]
-	public void Job16_AnOwnedOutfitCannotBeBoughtAndCancellingSendsNothing()
+	public void Job16_OwnedOutfitsAndUsedUpBuysCannotBeBoughtAndCancellingSendsNothing()
 	{
 		using TestGame g = OpenMall();
 		g.Command("toggle Shop_LabelToggle2");
@@ -77,6 +78,19 @@ public class Job16_ShopTests
 		g.Frames(10);
 		Assert.Empty(g.Recv(41019));
 		Assert.DoesNotContain("Spend 300 Gold", g.Screen());
+
+		// sale packs (label 5): goods with no buys left today are refused, the others open the buy dialog
+		g.Command("toggle Shop_LabelToggle4");
+		Assert.True(g.WaitRecv(41018, 900, 2));
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 5 }, g.Recv(41018)[1]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("CommodityShowPanel1/CommodityName: Small Potion")));
+		g.Command("click CommodityShowPanel1/CommodityBuyButton");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("今日购买次数已用完")));
+		Assert.DoesNotContain("ShopDialog_WareName", g.Screen());
+		g.Command("click CommodityShowPanel0/CommodityBuyButton");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ShopDialog_WareName: Supply Pack")));
+		// 50 at 80%
+		Assert.Contains("ShopDialog_AllPrice: 40", g.Screen());
 	}
 
 	static TestGame WalkToTheStore()
@@ -121,7 +135,7 @@ public class Job16_ShopTests
 		// [I uid, i 1 ware, i inst 802, i count 5]
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 1, 0, 0, 3, 0x22, 0, 0, 0, 5 }, g.Recv(41062)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("StoreWindow_Sale_HintNum: 0")));
-		Assert.Contains("MainMenu_CoinsNum: 12,370", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,370")));
 	}
 
 	[Fact]
@@ -142,5 +156,26 @@ public class Job16_ShopTests
 		g.Frames(5);
 		Assert.Empty(g.Recv(41019));
 		Assert.DoesNotContain("ShopDialog_WareName", g.Screen());
+	}
+
+	[Fact]
+	public void Job16_TheHomeStoreSellsForTtBeans()
+	{
+		using TestGame g = TestGame.EnterWorld("job16_homestore.txt");
+		Assert.True(g.WaitRecv(41069));
+		g.Command("click UserButtonBottomButton_jiayuan");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("homejoinwindow(Clone)/Panel/shangdian")));
+		g.Command("click homejoinwindow(Clone)/Panel/shangdian");
+		Assert.True(g.WaitRecv(41018));
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 1, 0xf5 }, g.Recv(41018)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("HomeStore_ItemName: Supply Pack")));
+		Assert.Contains("HomeStore_TTNum: 500", g.Screen());
+		g.Command("click homestore_item(Clone)/HomeStore_ItemBuy[1]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ShopDialog_WareName: Supply Pack")));
+		g.Command("click ShopDialog_Buy");
+		Assert.True(g.WaitRecv(41019));
+		// [I uid, i store 501, i item type 13, i goods 3101, I count 1, I unit price 80, i price type 2 TT beans]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 1, 0xf5, 0, 0, 0, 13, 0, 0, 0x0c, 0x1d, 0, 0, 0, 1, 0, 0, 0, 80, 0, 0, 0, 2 }, g.Recv(41019)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("HomeStore_TTNum: 420")));
 	}
 }

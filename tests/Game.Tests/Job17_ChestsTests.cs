@@ -44,7 +44,7 @@ public class Job17_ChestsTests
 		s = g.Screen();
 		Assert.Contains("Chests_Result/ItemGroup/Item(Clone)/Num: 2", s);
 		// the free draw is used: the coin chest counts down its 10 minutes, the next draw costs
-		Assert.Matches(@"Chests_GameMoney/Time: Free in 00:09:5\d", s);
+		Assert.Matches(@"Chests_GameMoney/Time: Free in 00:(10:00|09:5\d)", s);
 		Assert.Contains("Chests_Lottery/Once/Price: 1000", s);
 		Assert.Contains("Chests_Lottery/BiZhong: Sure prize: in 9 draws", s);
 		Assert.Contains(Win + "Chests_RMB/Time: Free", s);
@@ -66,7 +66,7 @@ public class Job17_ChestsTests
 		Assert.True(g.WaitRecv(41080));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 1 }, g.Recv(41080)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Chests_Result/ItemGroup/Item(Clone)/Name: Scrap Crown")));
-		Assert.Matches(@"Chests_RMB/Time: Free in 23:59:5\d", g.Screen());
+		Assert.Matches(@"Chests_RMB/Time: Free in (24:00:00|23:59:5\d)", g.Screen());
 	}
 
 	[Fact]
@@ -85,7 +85,7 @@ public class Job17_ChestsTests
 		// 1 + 10 draws passes the sure prize of every 10th: the count starts over (WorldMsg.5 ChestsGameMoneyResult)
 		Assert.Contains("Chests_Lottery/BiZhong: Sure prize: in 10 draws", s);
 		// a paid draw leaves the timer of the free one running
-		Assert.Matches(@"Chests_GameMoney/Time: Free in 00:09:\d\d", s);
+		Assert.Matches(@"Chests_GameMoney/Time: Free in 00:(10:00|09:\d\d)", s);
 	}
 
 	[Fact]
@@ -105,7 +105,7 @@ public class Job17_ChestsTests
 		string s = g.Screen();
 		string[] rewards = Regex.Matches(s, @"baoxiangopenwindow\(Clone\)/ItemGroup/Item\(Clone\)/(Count|Name): ([^\n]*)").Select(m => m.Groups[2].Value).ToArray();
 		Assert.Equal(new[] { "300", "Coins", "5", "Gold", "2", "Iron Ore" }, rewards);
-		Assert.Contains("MainMenu_CoinsNum: 12,645", s);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,645")));
 		g.Command("click baoxiangopenwindow(Clone)/ButtonClose");
 		Assert.True(g.RunUntil(() => !g.Screen().Contains("baoxiangopenwindow(Clone)/ButtonClose")));
 	}

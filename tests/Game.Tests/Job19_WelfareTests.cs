@@ -28,10 +28,13 @@ public class Job19_WelfareTests
 		return g;
 	}
 
-	// the OK button of the message box: the first IMGUI button drawn after its "Notice" title
-	static string MsgBoxOk(string screen)
+	// clicks the OK button of the message box (the first IMGUI button drawn after its "Notice" title) and waits
+	// for the box to go
+	static void MsgBoxOk(TestGame g)
 	{
-		return Regex.Match(screen.Substring(screen.IndexOf("\"Notice\"")), @"gui button (#\d+)").Groups[1].Value;
+		string s = g.Screen();
+		g.Command("click " + Regex.Match(s.Substring(s.IndexOf("\"Notice\"")), @"gui button (#\d+)").Groups[1].Value);
+		Assert.True(g.RunUntil(() => !g.Screen().Contains("\"Notice\"")));
 	}
 
 	[Fact]
@@ -47,7 +50,7 @@ public class Job19_WelfareTests
 		// [I uid, i reward 1]
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 1 }, g.Recv(41141)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Receive/ReceiveText: Received")));
-		Assert.Contains("MainMenu_CoinsNum: 12,545", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,545")));
 	}
 
 	[Fact]
@@ -88,11 +91,11 @@ public class Job19_WelfareTests
 		using TestGame g = OpenEvents();
 		g.Command("click " + Coding + "lingqu");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Enter the 16-character code.")));
-		g.Command("click " + MsgBoxOk(g.Screen()));
+		MsgBoxOk(g);
 		g.Command("type " + Coding + "shuruKuang ABCD1234");
 		g.Command("click " + Coding + "lingqu");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Enter the 16-character code.")));
-		g.Command("click " + MsgBoxOk(g.Screen()));
+		MsgBoxOk(g);
 		g.Frames(10);
 		Assert.Empty(g.Recv(41138));
 
@@ -104,14 +107,14 @@ public class Job19_WelfareTests
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 16 }.Concat(code).ToArray(), g.Recv(41138)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("This code is not valid.")));
 		Assert.DoesNotContain("itemAllRect/Item(Clone)", g.Screen());
-		g.Command("click " + MsgBoxOk(g.Screen()));
+		MsgBoxOk(g);
 
 		g.Command("click " + Coding + "lingqu");
 		Assert.True(g.WaitRecv(41138, 900, 2));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("itemAllRect/Item(Clone)/Item/Text: 3")));
 		string[] rewards = Regex.Matches(g.Screen(), @"itemAllRect/Item\(Clone\)/Item/Text: (\d+)").Select(m => m.Groups[1].Value).ToArray();
 		Assert.Equal(new[] { "100", "10", "3" }, rewards);
-		Assert.Contains("MainMenu_RMBNum: 688", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_RMBNum: 688")));
 		Assert.Contains(Coding + "shuruKuang: \n", g.Screen());
 	}
 }

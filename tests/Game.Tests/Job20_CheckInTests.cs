@@ -36,7 +36,7 @@ public class Job20_CheckInTests
 		Assert.Contains("CheckIn_ButtonCheckIn/Text: Signed in", s);
 		// the streak is shown one up once signed
 		Assert.Contains("CheckIn_TextContinueCheckInTimeNum: 3", s);
-		Assert.Contains("MainMenu_RMBNum: 698", s);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_RMBNum: 698")));
 	}
 
 	[Fact]

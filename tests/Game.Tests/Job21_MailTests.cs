@@ -51,18 +51,18 @@ public class Job21_MailTests
 		// [I uid, b delete (0: claim the attachments), i 1, i mail 11]
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 0, 1, 0, 0, 0, 11 }, g.Recv(41104)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Email_ButtonDelete/Text: Delete")));
-		Assert.Contains("MainMenu_CoinsNum: 12,845", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,845")));
 		Assert.Contains("TextTitle: Welcome gift", g.Screen());
 
 		g.Command("click " + Right + "Email_ButtonDelete");
 		Assert.True(g.WaitRecv(41104, 900, 2));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 1, 0, 0, 0, 1, 0, 0, 0, 11 }, g.Recv(41104)[1]);
-		Assert.True(g.RunUntil(() => g.Screen().Contains(Right + "PanelText/TextTitle: Maintenance")));
+		// a system mail shows the client's own notice text and has nothing to claim
+		Assert.True(g.RunUntil(() => g.Screen().Contains("TextContent: A notice from the camp office.")));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 12 }, g.Recv(41103).Last());
 		string s = g.Screen();
+		Assert.Contains(Right + "PanelText/TextTitle: Maintenance", s);
 		Assert.DoesNotContain("Welcome gift", s);
-		// a system mail shows the client's own notice text and has nothing to claim
-		Assert.Contains("TextContent: A notice from the camp office.", s);
 		Assert.DoesNotContain("ButtonItem(Clone)", s);
 	}
 

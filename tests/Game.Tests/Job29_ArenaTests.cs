@@ -77,14 +77,14 @@ public class Job29_ArenaTests
 		using TestGame g = OpenArena();
 		string s = g.Screen();
 		// the server sent ranks 2, 3, 1: the rows come in rank order
-		int aria = s.IndexOf("TextName: Aria"), me = s.IndexOf("TextName: Tester"), brock = s.IndexOf("TextName: Brock");
+		int aria = s.IndexOf("(Clone)/TextName: Aria"), me = s.IndexOf("(Clone)/TextName: Tester"), brock = s.IndexOf("(Clone)/TextName: Brock");
 		Assert.True(aria < me && me < brock, s);
 		// two challenge buttons: none on the player's own row
 		Assert.Equal(2, Count(s, "/ButtonChallenge\n"));
 		string own = s.Substring(me, brock - me);
 		Assert.DoesNotContain("ButtonChallenge", own);
 		// the daily reward countdown runs down from the server's 3600 s
-		Assert.Matches(@"Arena_TextCountDownNum: 00:59:[0-5]\d", s);
+		Assert.True(g.RunUntil(() => System.Text.RegularExpressions.Regex.IsMatch(g.Screen(), @"Arena_TextCountDownNum: 00:59:[0-5]\d")));
 		Assert.Contains(Win + "Arena_TextWinPercent: 0 / 0", s);
 	}
 

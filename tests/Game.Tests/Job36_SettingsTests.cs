@@ -110,10 +110,10 @@ public class Job36_SettingsTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Please answer question 1.")));
 
 		// the answers: "Weekly" to the first question, "Yes" to the second
-		dynamic host = g.GameType("UnityEngine.EngineHost");
-		dynamic content = host.Find("MiddleCanvas/systemsettings_survey(Clone)/Panel/PanelQuestionScroll/ScrollRect").transform;
-		host.Click(content.GetChild(2).Find("ToggleGroup/Toggle1").gameObject);
-		host.Click(content.GetChild(3).Find("ToggleGroup/Toggle0").gameObject);
+		Type host = g.GameType("UnityEngine.EngineHost");
+		dynamic content = host.GetMethod("Find").Invoke(null, new object[] { "MiddleCanvas/systemsettings_survey(Clone)/Panel/PanelQuestionScroll/ScrollRect" });
+		host.GetMethod("Click").Invoke(null, new object[] { content.transform.GetChild(1).Find("ToggleGroup/Toggle1").gameObject });
+		host.GetMethod("Click").Invoke(null, new object[] { content.transform.GetChild(2).Find("ToggleGroup/Toggle0").gameObject });
 		g.Command("click " + S + "SendSurveyButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Please enter a valid phone number or e-mail address.")));
 		g.Command("type " + S + "PanelQuestionScroll/ScrollRect/ContentTelephone/InputField 12345");
@@ -156,13 +156,15 @@ static class Camp
 	public static TestGame Enter(string script, string dataDir = null)
 	{
 		TestGame g = TestGame.Start(script, dataDir);
-		g.RunUntil(() => g.Screen().Contains("Board_ButtonOk"));
+		g.RunUntil(() => g.Screen().Contains("TextDetails: "));   // the notice is in
 		g.Command("click Board_ButtonOk");
 		g.RunUntil(() => g.Screen().Contains("textfield"));
 		g.Command("type shuru alice");
 		g.Frames(2);
 		g.Command("click 开始游戏");
 		g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart") && g.Screen().Contains("gui textfield"), 1800);
+		g.Command("type 0 Alice");   // the character's name (the IMGUI field of CreateRole)
+		g.Frames(2);
 		g.Command("click CreateRole_RoleNext");
 		g.WaitRecv(40006);
 		g.Frames(30);

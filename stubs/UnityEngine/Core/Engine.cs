@@ -234,6 +234,24 @@ namespace UnityEngine
 		{
 			s_invokes.Add(new Invocation { owner = owner, method = method, time = s_time + time });
 		}
+		// animation clip events (Animator.m_ClipEvent): the clock starts when the object shows and stops when it hides
+		internal static void RunClipEvents()
+		{
+			foreach (GameObject root in Roots())
+				foreach (GameObject go in new List<GameObject>(root.Subtree(true)))
+					foreach (Component c in go.m_comps.ToArray())
+					{
+						Animator a = c as Animator;
+						if (a == null || string.IsNullOrEmpty(a.m_ClipEvent)) continue;
+						if (!go.activeInHierarchy) { a.m_ClipStart = -1f; continue; }
+						if (a.m_ClipStart < 0f) { a.m_ClipStart = s_time; continue; }
+						if (float.IsNaN(a.m_ClipStart) || s_time - a.m_ClipStart < a.m_ClipEventTime) continue;
+						a.m_ClipStart = float.NaN;   // once for each showing
+						foreach (Component m in go.m_comps.ToArray())
+							if (m is MonoBehaviour && Callable((MonoBehaviour)m)) Send((MonoBehaviour)m, a.m_ClipEvent);
+					}
+		}
+
 		internal static void RunInvokes()
 		{
 			foreach (Invocation i in s_invokes.ToArray())

@@ -55,6 +55,7 @@ namespace UnityEngine
 			Engine.ProcessDestroys();
 			foreach (MonoBehaviour mb in all) if (Engine.Callable(mb) && mb.m_started) Engine.Send(mb, "Update");
 			Engine.RunInvokes();
+			Engine.RunClipEvents();
 			Engine.RunCoroutines(1);
 			Engine.ProcessDestroys();
 			foreach (MonoBehaviour mb in all) if (Engine.Callable(mb) && mb.m_started) Engine.Send(mb, "LateUpdate");

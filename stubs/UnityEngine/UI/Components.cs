@@ -29,6 +29,11 @@ namespace UnityEngine
 		int m_State;
 		float m_StateStart;
 		public float speed = 1f;
+		// the event of the clip the object plays when shown, from the prefab (Animator(m_ClipEvent=Method
+		// m_ClipEventTime=0.5)): sent once to the object's behaviours that long after it became active
+		public string m_ClipEvent;
+		public float m_ClipEventTime;
+		internal float m_ClipStart = -1f;
 
 		// Unity hashes names with CRC-32
 		public static int StringToHash(string name)

@@ -197,10 +197,14 @@ namespace UnityEngine.UI
 				if (s == m_Text) return;
 				m_Text = s;
 				caretPosition = Math.Min(caretPosition, s.Length);
+				if (m_TextComponent != null) m_TextComponent.text = s;
 				m_OnValueChanged.Invoke(m_Text);
 			}
 		}
 
+		// the Text that shows the typed text (the inspector's Text Component; a prefab line sets it: InputField(m_TextComponent=@path))
+		[SerializeField] Text m_TextComponent;
+		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 		public void MoveTextEnd(bool shift) { caretPosition = m_Text.Length; }
 		public void ActivateInputField() { if (IsActive() && IsInteractable()) m_Focused = true; }
 		public void DeactivateInputField()
