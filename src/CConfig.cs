@@ -41,7 +41,9 @@ public class CConfig
         // and save methods return before using it.
         if (Application.platform == RuntimePlatform.Android)
         {
-			m_sPath = Application.dataPath + "/StreamingAssets/config";
+			// mended: was Application.dataPath + "/StreamingAssets/config", a folder inside the APK, which
+			// can't be written, so a phone never kept a setting or its guest account
+			m_sPath = Application.persistentDataPath;
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {

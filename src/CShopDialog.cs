@@ -482,8 +482,7 @@ public class CShopDialog : CUIObject {
     }
 
     /// <summary>
-    /// Guild variant sets only the display and the count; the unit price and currency are not set
-    /// here and keep their earlier values.
+    /// Guild variant sets the display, the count and the merit price.
     /// </summary>
     private void SetContent(COrganizationStore.GuildShopInfo gsi)
     {
@@ -503,6 +502,9 @@ public class CShopDialog : CUIObject {
         this.ShopDialog_WareName.color = GameApi.GetWareQualityColor(_guildShopInfo.ware.template.m_iQuality);
         m_iCount = 1;
         this.ShopDialog_Inputfield.text = m_iCount.ToString();
+        // Mended: nothing binds the currency handler below, so the guild store's unit price stayed 0
+        // and the dialog showed a total of 0; its merit branch now sets the price and the total.
+        UseCurrencyOnValueChange(false);
     }
 
     /// <summary>

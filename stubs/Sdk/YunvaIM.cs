@@ -77,11 +77,17 @@ namespace YunvaIM
 		string m_sPlayExt;
 		float m_fPlayEnd;
 
+		// answers the SDK gives from its own loop, a frame later (as the stop of a recording)
+		static readonly List<Action> s_pending = new List<Action>();
+
 		// plays out the clip that is playing, frame by frame (the SDK's own object in the scene)
 		class Player : MonoBehaviour
 		{
 			void Update()
 			{
+				List<Action> due = new List<Action>(s_pending);
+				s_pending.Clear();
+				foreach (Action a in due) a();
 				instance.UpdatePlay();
 				foreach (YunVaImSDK user in new List<YunVaImSDK>(s_users.Values))
 					if (user != instance) user.UpdatePlay();
@@ -163,7 +169,10 @@ namespace YunvaIM
 				resp.strfilepath = m_sRecordPath;
 			}
 			if (callBack != null)
-				callBack(resp);
+			{
+				if (s_player != null) s_pending.Add(() => callBack(resp));
+				else callBack(resp);
+			}
 		}
 
 		// plays a local file or a sent clip's url; the callback comes when it has played out or is stopped

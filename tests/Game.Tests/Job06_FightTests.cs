@@ -30,13 +30,15 @@ public class Job06_FightTests
 		return g;
 	}
 
+	// the attack button, pressed again as a player would while the attack is still cooling down
 	static void Attack(TestGame g, int count)
 	{
-		// as a player would, once the player stands ready again (after a revival it stands up first)
-		Assert.True(g.RunUntil(() => (bool)Job05_MoveTests.Call(Job05_MoveTests.MyPlayer(g), "IsState_stand")));
-		g.Frames(5);
-		g.Command("click SkillBar_Attack/SkillDown");
-		Assert.True(g.WaitRecv(42005, 900, count), string.Join("\n", g.ServerLines().Where(l => l.StartsWith("recv"))) + "\n" + g.Screen() + g.Command("errors"));
+		for (int i = 0; i < 30 && g.Recv(42005).Count < count; i++)
+		{
+			g.Command("click SkillBar_Attack/SkillDown");
+			g.WaitRecv(42005, 10, count);
+		}
+		Assert.Equal(count, g.Recv(42005).Count);
 	}
 
 	// attack, die, revive, kill the raider: the result and the flip card are up

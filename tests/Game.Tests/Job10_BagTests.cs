@@ -148,4 +148,22 @@ public class Job10_BagTests
 		g.Command("click itemdropquerywindow(Clone)/Mask");
 		Assert.DoesNotContain("itemdropquerywindow", g.Screen());
 	}
+
+	[Fact]
+	public void Job10_GearIsComparedAndWornFromItsTips()
+	{
+		using TestGame g = OpenBag();
+		Tip(g, 5, "Scrap Crown (3)");
+		string s = g.Screen();
+		Assert.Contains(Tips + "ItemTips_Type: Main-board Gear: Reagent", s);
+		Assert.Contains(Tips + "ItemTips_NeedLvAndUpgrade/ItemTips_NeedLv: Level needed: 1", s);
+		Assert.Contains("ItemTips_Attr0/Name: 物理伤害", s);
+		g.Command("click " + Buttons + "ItemTips_ButtonWear");
+		Assert.True(g.WaitRecv(41033));
+		// I user id, i inst 106, I slot 0 (the reagent slot, GameApi.ShowNewEquipBox)
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 106, 0, 0, 0, 0 }, g.Recv(41033)[0]);
+		// the gear screen opens on the slot, which the answer (21050) fills
+		Assert.True(g.RunUntil(() => g.Screen().Contains("FightEquipment_ChooseItem/FightEquipment_ChooseItemName: Scrap Crown")));
+		Assert.DoesNotContain("ItemTips_Name", g.Screen());
+	}
 }

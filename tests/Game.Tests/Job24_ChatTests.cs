@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
 
 // Job 24: chat (CChat: world / team / guild / private channels, 44003 speak, 44002 whisper, 30003/24002/24003 from the
-// server), notices 31002/31003 (CSystemPrompt, CChattipsBig) and bubbles 33010 (CChatBubbles) - tests/data/job24_chat.txt
+// server), notices 31002/31003 (CSystemPrompt, CChattipsBig), bubbles 33010 (CChatBubbles) and voice (CChatVoiceEvent,
+// CYunWaVoice over the YunvaIM stand-in; on a phone only) - tests/data/job24_chat.txt
 public class Job24_ChatTests
 {
 	// a client message body, big-endian as MsgPacket pushes it
@@ -128,5 +130,65 @@ public class Job24_ChatTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ContentShow: 您的等级不足10级")));
 		g.Frames(30);
 		Assert.Empty(g.Recv(44003));
+	}
+
+	// the character is made and the camp entered as TestGame.EnterWorld does it, on the phone platform (voice is on
+	// only there: CSDK.Awake)
+	static TestGame EnterWorldOnAPhone(string script)
+	{
+		TestGame g = TestGame.Start(script, platform: "Android");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Board_ButtonOk"), 1800));
+		g.Frames(90);
+		g.Command("click Board_ButtonOk");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("\"开始游戏\""), 1800));
+		g.Command("click 开始游戏");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart"), 1800));
+		g.Frames(30);
+		g.Command("click CreateRole_Dice");
+		g.Frames(30);
+		g.Command("click CreateRole_RoleNext");
+		Assert.True(g.WaitRecv(40006), g.Screen());
+		g.Frames(30);
+		g.Command("click CreateRole_WeaponStart");
+		Assert.True(g.WaitRecv(43002, 1800) && g.RunUntil(() => g.Screen().Contains("head_Name: Tester")));
+		return g;
+	}
+
+	[Fact]
+	public void Job24_VoiceClipsGoThroughTheVoiceService()
+	{
+		using TestGame g = EnterWorldOnAPhone("job24_chat.txt");
+		// Rook, another user of the voice service, listens on the world channel
+		dynamic rook = Activator.CreateInstance(g.GameType("YunvaIM.YunVaImSDK"));
+		rook.YunVa_Init(0, 1u, Path.GetTempPath(), false);
+		rook.YunVaOnLogin("{\"uid\":\"1002\",\"nickname\":\"Rook\"}", "1", new[] { "world" }, 0, null, null);
+		OpenChat(g);
+
+		// a tap is too short a recording: the code says so and nothing is sent
+		g.Command("click Chat_ChatVoice");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("\"Hold for at least 1 second to record.\"")));
+		g.Frames(5);
+		Assert.Equal(0, (int)rook.Received.Count);
+
+		// held for over a second (the host's click can only tap: the button's own press and release are called)
+		object button = g.GameType("UnityEngine.EngineHost").GetMethod("Find").Invoke(null, new object[] { "MiddleCanvas/chatwindow(Clone)/Chat_ChatLeftDown/Chat_ChatVoice" });
+		dynamic voice = ((dynamic)button).GetComponent(g.GameType("CChatVoiceEvent"));
+		voice.OnPointerDown(null);
+		g.Frames(45);
+		voice.OnPointerUp(null);
+		Assert.True(g.RunUntil(() => (int)rook.Received.Count == 1));
+		dynamic clip = rook.Received[0];
+		Assert.Equal("world", (string)clip.wildcard);
+		Assert.StartsWith("Tester,", (string)clip.ext1);   // the sender's card: name, voice id, head, sex, user, level, vip
+		Assert.True(g.RunUntil(() => g.Screen().Contains("[World]Tester:[语音消息]")));
+
+		// Rook's clip comes in on the world channel
+		string file = Path.Combine(Path.GetTempPath(), "job24-" + Guid.NewGuid().ToString("N") + ".amr");
+		File.WriteAllBytes(file, new byte[] { 0x23, 0x21, 0x41, 0x4D, 0x52, 0x0A });
+		Assert.Equal(0, (int)rook.SendChannelVoiceMessage(file, 2000, "world", "", null, "Rook,7,1,0,1002,14,2", ""));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("[World]Rook:[语音消息]")));
+		string[] clips = g.Screen().Split('\n').Where(l => l.Contains("Chat_WorldGroup/Chat_Chatcontenttext(Clone)/Content/ContentShow:")).Select(l => l.Substring(l.IndexOf("ContentShow:") + 12).Trim()).ToArray();
+		Assert.Equal(new[] { "1s", "2s" }, clips);   // the clips' lengths
+		File.Delete(file);
 	}
 }

@@ -62,9 +62,10 @@ public class Job34_BeStrongTests
 		Assert.Equal(new[] { "Home defence", "Mall", "VIP" }, Shown(g, ROWS, "Title"));
 		ClickChild(g, TABS, 3, "");   // Materials: three rows, so one of the four row copies stays hidden
 		Assert.Equal(new[] { "Weapon materials", "Equipment materials", "Sweep" }, Shown(g, ROWS, "Title"));
-		ClickChild(g, TABS, 4, "");
+		ClickChild(g, TABS, 4, "");   // back: the tabs are one group, so this one comes on again
+		Assert.Equal(new[] { "Home defence", "Mall", "VIP" }, Shown(g, ROWS, "Title"));
 		ClickChild(g, ROWS, 2, "GoButton");   // Mall
-		Assert.True(g.WaitRecv(41068));   // the mall asks for its first page (ShopData)
+		Assert.True(g.RunUntil(() => g.Screen().Contains("shopwindow(Clone)/Shop_Top/Shop_TopText: Mall")));
 		Assert.False(Visible(g, "CBeStrong"));
 	}
 

@@ -60,7 +60,8 @@ public sealed class TestGame : IDisposable
 		settings.HttpPort = m_server.HttpPort;
 		settings.DataDir = DataDir;
 		settings.RepoRoot = Root;
-		if (platform != null) settings.Platform = Enum.Parse(GameType("UnityEngine.RuntimePlatform"), platform);
+		if (platform != null)   // (an enum of the game's load context: set through reflection, not dynamic)
+			m_hostAsm.GetType("HostSettings").GetField("Platform").SetValue(settings, Enum.Parse(GameType("UnityEngine.RuntimePlatform"), platform));
 		settings.Channel = channel;
 		m_host = Activator.CreateInstance(m_hostAsm.GetType("GameHost"));
 		m_host.Boot(settings);

@@ -2,22 +2,20 @@ using System.Linq;
 using Xunit;
 public class ZzJ10Debug
 {
-	static string F(TestGame g) { return string.Join("\n", g.Screen().Split('\n').Where(l => !l.Contains("mainmenuwindow") && !l.Contains("headwindow") && !l.Contains("userbuttonwindow") && !l.Contains("chatwindow"))); }
 	[Fact]
 	public void ZzJ10Dbg()
 	{
-		using TestGame g = TestGame.EnterWorld("job14_gear.txt");
-		g.RunUntil(() => g.Screen().Contains("head_LV: 12"));
-		g.Frames(30);
-		string a = F(g);
-		g.Command("click UserButtonMainButton_juese");
+		using TestGame g = TestGame.EnterWorld("job15_machine.txt");
+		g.RunUntil(() => g.Screen().Contains("head_LV: 20"));
 		g.Frames(10);
-		g.Command("toggle Role_MainBoardEquip");
-		g.Frames(10);
-		string b = F(g);
-		g.Command("click FightEquipment_YaopingGroup/FightEquipment_geziButton");
-		g.Frames(10);
-		string c = F(g);
-		System.IO.File.WriteAllText("/tmp/j10/dbg2.txt", a + "\n=====\n" + b + "\n=====\n" + c + "\n" + g.Command("errors"));
+		var sw = new System.IO.StringWriter();
+		var old = System.Console.Out;
+		System.Console.SetOut(sw);
+		object pm = g.GameType("CProcessingMachine").GetMethod("Inst").Invoke(null, null);
+		string r = "";
+		try { g.Command("click UserButtonMainButton_zhizao"); } catch (System.Exception e) { r = e.ToString(); }
+		g.Frames(5);
+		System.Console.SetOut(old);
+		System.IO.File.WriteAllText("/tmp/j10/dbg2.txt", r + " vis=" + pm.GetType().GetMethod("IsVisible").Invoke(pm, null) + " ini=" + pm.GetType().GetMethod("IsIni").Invoke(pm, null) + "\n" + sw.ToString() + g.Command("errors"));
 	}
 }

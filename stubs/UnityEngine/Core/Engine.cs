@@ -65,6 +65,9 @@ namespace UnityEngine
 		internal static void ActiveChanged(GameObject go, bool active)
 		{
 			if (go.m_asset) return;
+			if (active)   // shown again: the clips start over (Animator.m_ClipEvent)
+				foreach (GameObject o in go.Subtree(false))
+					foreach (Component c in o.m_comps) if (c is Animator) ((Animator)c).m_ClipStart = -1f;
 			if (active) Wake(go); else Sleep(go);
 		}
 		internal static void Wake(GameObject go)
@@ -234,7 +237,8 @@ namespace UnityEngine
 		{
 			s_invokes.Add(new Invocation { owner = owner, method = method, time = s_time + time });
 		}
-		// animation clip events (Animator.m_ClipEvent): the clock starts when the object shows and stops when it hides
+		// animation clip events (Animator.m_ClipEvent): the clock starts when the object shows (or the animator is
+		// enabled, or plays a state) and stops when it hides
 		internal static void RunClipEvents()
 		{
 			foreach (GameObject root in Roots())
@@ -243,7 +247,7 @@ namespace UnityEngine
 					{
 						Animator a = c as Animator;
 						if (a == null || string.IsNullOrEmpty(a.m_ClipEvent)) continue;
-						if (!go.activeInHierarchy) { a.m_ClipStart = -1f; continue; }
+						if (!go.activeInHierarchy || !a.enabled) { a.m_ClipStart = -1f; continue; }
 						if (a.m_ClipStart < 0f) { a.m_ClipStart = s_time; continue; }
 						if (float.IsNaN(a.m_ClipStart) || s_time - a.m_ClipStart < a.m_ClipEventTime) continue;
 						a.m_ClipStart = float.NaN;   // once for each showing

@@ -87,6 +87,7 @@ namespace UnityEngine
 				if (m_enabled == value) return;
 				m_enabled = value;
 				if (this is MonoBehaviour) Engine.EnabledChanged((MonoBehaviour)this);
+				else if (value && this is Animator) ((Animator)this).m_ClipStart = -1f;   // its clip starts over
 			}
 		}
 		public bool isActiveAndEnabled { get { return m_enabled && m_go != null && m_go.activeInHierarchy; } }

@@ -55,7 +55,7 @@ namespace UnityEngine
 		public void SetInteger(int id, int value) { m_Ints[id] = value; }
 		// no controller consumes the trigger here, so it stays set
 		public void SetTrigger(string name) { m_Bools[StringToHash(name)] = true; }
-		public void Play(int stateNameHash) { m_State = stateNameHash; m_StateStart = Time.time; }
+		public void Play(int stateNameHash) { m_State = stateNameHash; m_StateStart = Time.time; m_ClipStart = -1f; }
 		// with no clips the current state counts one loop a second, scaled by speed
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
