@@ -23,6 +23,7 @@ public class CMyPlayerAutoPath
 		s_iTargetMapID = mapId;
 		s_vTargetPos = pos;
 		g_bInAutoPath = true;
+		CAutomaticPrompt.Inst().ShowMove();		// 自动寻路提示, with its cancel
 		if (mapId != GameMap.GetMapID())
 		{
 			GameApi.RequestMapChange(mapId, GetEntranceTargetPos(mapId), GetEntranceTargetDir(mapId));
@@ -52,6 +53,7 @@ public class CMyPlayerAutoPath
 
 	public static void Close()
 	{
+		CAutomaticPrompt.Inst().Close();
 		g_bInAutoPath = false;
 		s_iTargetMapID = 0;
 		s_vTargetPos = Vector3.zero;

@@ -45,7 +45,8 @@ public partial class CProcessingMachine : CUIObject
     // enum control
     private CProcessingMachine.EPROCESSING_MACHINE m_nowType;
 
-    CProcessingMachine.EPROCESSING_MACHINE LastOpenTab;
+    // UPGRADE as ResetData sets it: left NONE until the window first loaded, OpenLastPanel (the HUD button) opened nothing
+    CProcessingMachine.EPROCESSING_MACHINE LastOpenTab = CProcessingMachine.EPROCESSING_MACHINE.UPGRADE;
 
     #region Upgrade Control
     /// <summary>

@@ -97,7 +97,8 @@ public class Job05_MoveTests
 		OpenTransferFromWorldMap(g);
 		string s = g.Screen();
 		Assert.Contains(Map1 + "Button_TheEastValley/Text: Canyon (普通)", s);
-		Assert.Contains(Map1 + "Button_TheWasteBricks [disabled]", s);          // opens once the Canyon is passed
+		Assert.Contains(Map1 + "Button_TheWasteBricks/Text: Mine (普通)", s);   // open: the Canyon is passed
+		Assert.Contains(Map1 + "Button_TheVillainCave [disabled]", s);          // opens once the Mine is passed
 		Assert.Contains(Transfer + "Transfer_TextCostNum: 1", s);
 
 		ChooseElevatorHall(g);
@@ -173,5 +174,85 @@ public class Job05_MoveTests
 		Call(grid, "Clear");
 		Assert.True((bool)Call(grid, "FindPath", at(45, 45), at(21, 16), path));
 		Assert.Equal(1, path.Count);
+	}
+
+	[Fact]
+	public void Job05_TheAutoFightWalksAnEmptyDungeonToItsEndAlongTheGrid()
+	{
+		using TestGame g = InCamp();
+		g.Command("click UserButtonBottomButton_moshi");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Button_TheWasteBricks/Text: Mine")));
+		g.Command("click Button_TheWasteBricks");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Dungeons_InfoTitle: Mine")));
+		g.Command("click Dungeons_Enter");
+		Assert.True(g.WaitRecv(41003));
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 104 }, g.Recv(41003)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("FadeTips_FuBenName: Mine") && MapId(g) == 104, 1800));
+		g.Frames(5);
+
+		// no enemy: the auto fight heads for the Mine's end (11.79, 53.95), which lies beyond the grid's last row;
+		// FindMapPath ends the way at the nearest walkable cell's centre (10.8, 50.0), inside the outer wall
+		g.Command("click SkillBar_GuaJi");
+		Assert.True(g.WaitRecv(42003));
+		Body m = new Body(g.Recv(42003)[0]);
+		Assert.Equal(1001u, m.U32());
+		Assert.Equal(new[] { 25f, 0f, 25f }, new[] { m.F32(), m.F32(), m.F32() });
+		Assert.Equal(new[] { 10.8f, 0f, 50f }, new[] { m.F32(), m.F32(), m.F32() });
+		object player = MyPlayer(g);
+		Assert.True(g.RunUntil(() => Math.Abs(X(Call(player, "GetPosition")) - 10.8f) < 0.1f && Math.Abs(Z(Call(player, "GetPosition")) - 50f) < 0.1f));
+		Assert.True((bool)Call(player, "IsGuaJi"));
+	}
+
+	[Fact]
+	public void Job05_AnAutoPathShowsItsSignAndItsCancelStopsThePlayer()
+	{
+		using TestGame g = InCamp();
+		object player = MyPlayer(g);
+		Type v3 = g.GameType("UnityEngine.Vector3");
+		// the way a quest is followed (UserTask.FollowTask): to a place on this map (the camp: no grid, straight there)
+		Static(g, "CMyPlayerAutoPath", "LetsGo", 31, Activator.CreateInstance(v3, 10f, 0f, 30f));
+		Assert.True(g.WaitRecv(43003));
+		Body m = new Body(g.Recv(43003)[0]);
+		m.U32();
+		Assert.Equal(new[] { 25f, 0f, 25f, 10f, 0f, 30f }, new[] { m.F32(), m.F32(), m.F32(), m.F32(), m.F32(), m.F32() });
+		Assert.True(g.RunUntil(() => g.Screen().Contains("automaticprompt(Clone)/AutomaticPromptGroup/AutomaticPrompt_cancel")));
+		Assert.True((bool)g.GameType("CMyPlayerAutoPath").GetField("g_bInAutoPath").GetValue(null));
+
+		// the sign's cancel stops the walk where the player is (a second 43003 to the current place)
+		g.Frames(10);
+		g.Command("click AutomaticPrompt_cancel");
+		Assert.True(g.WaitRecv(43003, 900, 2));
+		Body stop = new Body(g.Recv(43003)[1]);
+		stop.U32();
+		float fx = stop.F32(), fy = stop.F32(), fz = stop.F32();
+		Assert.Equal(new[] { fx, fy, fz }, new[] { stop.F32(), stop.F32(), stop.F32() });
+		Assert.True(fx < 25f && fx > 10f);
+		Assert.False((bool)g.GameType("CMyPlayerAutoPath").GetField("g_bInAutoPath").GetValue(null));
+		Assert.True(g.RunUntil(() => !g.Screen().Contains("AutomaticPrompt_cancel")));
+	}
+
+	[Fact]
+	public void Job05_TheWorldMapPagesOnlyBetweenReachedRegions()
+	{
+		// the account of job 8: the second region's last dungeon (127) is passed, so the map opens on the third
+		using TestGame g = TestGame.EnterWorld("job08_public.txt");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
+		g.Command("click UserButtonBottomButton_moshi");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #3")));
+		Assert.Contains("worldmap_panelmap_map3(Clone)/WorldMap_PanelMap_Map3_PanelPlace/Button_FiveMeterPublic", g.Screen());
+		// right of the third: the fourth is not reached by paging
+		g.Command("click WorldMap_ButtonRight");
+		Assert.Contains("WorldMap_TextAreaNum: Area #3", g.Screen());
+		g.Command("click WorldMap_ButtonLeft");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #2")));
+		Assert.Contains("worldmap_panelmap_map2(Clone)/WorldMap_PanelMap_Map2_PanelPlace/Button_NoTwoPath", g.Screen());
+		g.Command("click WorldMap_ButtonLeft");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #1")));
+		g.Command("click WorldMap_ButtonLeft");
+		Assert.Contains("WorldMap_TextAreaNum: Area #1", g.Screen());
+		// the first region's last dungeon (112) is not passed: paging right stops there
+		g.Command("click WorldMap_ButtonRight");
+		g.Frames(3);
+		Assert.Contains("WorldMap_TextAreaNum: Area #1", g.Screen());
 	}
 }

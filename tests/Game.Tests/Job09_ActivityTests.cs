@@ -10,6 +10,13 @@ public class Job09_ActivityTests
 	const string Tower = "activityfubentowerarrange(Clone)/";
 	const string Over = "activityfubenover(Clone)/";
 
+	// the player is in and may move (activity maps play no opening shots)
+	static bool Ready(TestGame g)
+	{
+		object p = Job05_MoveTests.MyPlayer(g);
+		return p != null && (bool)Job05_MoveTests.Call(p, "IsCanControl") && (bool)Job05_MoveTests.Call(p, "IsGrounded");
+	}
+
 	static void OpenCoinRun(TestGame g)
 	{
 		g.Command("click UserButtonBottomButton_tansuo");
@@ -27,8 +34,7 @@ public class Job09_ActivityTests
 		g.Command("click ExplorationMessage_Enter");
 		Assert.True(g.WaitRecv(41085));
 		Assert.True(g.WaitRecv(42002, 1800));
-		Assert.True(g.RunUntil(() => g.Screen().Contains("FadeTips_FuBenName: ") && Job05_MoveTests.MapId(g) == 4101, 1800));
-		g.Frames(5);
+		Assert.True(g.RunUntil(() => Job05_MoveTests.MapId(g) == 4101 && Ready(g), 1800));
 		g.Command("key W");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Tower + "ActivityFubenTowerArrange_TextTitle: Place your towers")));
 		return g;
@@ -52,9 +58,7 @@ public class Job09_ActivityTests
 		Assert.True(g.WaitRecv(41085));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0x10, 0x05 }, g.Recv(41085)[0]);
 		Assert.True(g.WaitRecv(42002, 1800));
-		Assert.True(g.RunUntil(() => Job05_MoveTests.MapId(g) == 4101, 1800));
-		Assert.True(g.RunUntil(() => g.Screen().Contains("FadeTips_FuBenName: "), 1800));
-		g.Frames(5);
+		Assert.True(g.RunUntil(() => Job05_MoveTests.MapId(g) == 4101 && Ready(g), 1800));
 
 		// 23008 (twice): the home's towers to place; the Gun Tower is chosen and the run started (42010: I user, i count, i tower)
 		g.Command("key W");

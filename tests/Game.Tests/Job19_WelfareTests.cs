@@ -4,7 +4,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 19: the welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
-// window (CActive: 41136) with its text and redeem code events (Activity_OnlyText, Activity_Coding: 41138) -
+// window (CActive: 41136) with its text, redeem code and stamina gift events (Activity_OnlyText, Activity_Coding:
+// 41138, Activity_TiNeng: 41137) -
 // tests/data/job19_welfare.txt. The player is level 5.
 public class Job19_WelfareTests
 {
@@ -75,7 +76,7 @@ public class Job19_WelfareTests
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 6 }, g.Recv(41136)[0]);
 		string s = g.Screen();
 		string[] buttons = Regex.Matches(s, @"ActivityType\(Clone\)/Button/Text: ([^\n]*)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Equal(new[] { "Redeem Code", "Camp News" }, buttons);
+		Assert.Equal(new[] { "Redeem Code", "Camp News", "Stamina Gift", "Daily Surprise" }, buttons);
 		Assert.Contains(Coding + "inf: Codes come with the camp newsletter.", s);
 		g.Command("click ActivityType(Clone)/Button[1]");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_onlytext(Clone)/title: News from the camp")));
@@ -83,6 +84,12 @@ public class Job19_WelfareTests
 		Assert.Contains("activity_onlytext(Clone)/infGroup/infShowRect/inf: The supply convoy arrives on Friday.", s);
 		Assert.Contains("TimeInfBg/TimeInf: From ", s);
 		Assert.DoesNotContain("activity_coding(Clone)", s);
+		// a daily surprise: its tier with its rewards (100 coins, 2 Iron Ore), not yet to claim
+		g.Command("click ActivityType(Clone)/Button[3]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("EveryJiangliItem(Clone)/title/titleText: Log in today")));
+		string[] rewards = Regex.Matches(g.Screen(), @"EveryJiangliItem\(Clone\)/itemGroup/Item\d/Item/Text: (\d+)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(new[] { "100", "2" }, rewards);
+		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", g.Screen());
 	}
 
 	[Fact]
@@ -116,5 +123,27 @@ public class Job19_WelfareTests
 		Assert.Equal(new[] { "100", "10", "3" }, rewards);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_RMBNum: 688")));
 		Assert.Contains(Coding + "shuruKuang: \n", g.Screen());
+	}
+
+	[Fact]
+	public void Job19_TheStaminaGiftIsClaimedInItsHoursAndThenShownClaimed()
+	{
+		using TestGame g = OpenEvents();
+		g.Command("click ActivityType(Clone)/Button[2]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_tineng(Clone)/title: Free stamina")));
+		string s = g.Screen();
+		// the tier's hours are the server's day (UTC+8) shown in the player's time zone
+		Assert.Matches(@"activity_tineng\(Clone\)/ShowBg/Text: Stamina gift from \d\d:00 to \d\d:59: 30 stamina", s);
+		Assert.Contains("activity_tineng(Clone)/lingqu\n", s);
+		Assert.Contains("activity_tineng(Clone)/lingqu/Text: Claim", s);
+		g.Command("click activity_tineng(Clone)/lingqu");
+		Assert.True(g.WaitRecv(41137));
+		// [I uid, i event 3, i tier 0]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 3, 0, 0, 0, 0 }, g.Recv(41137)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_tineng(Clone)/lingqu [disabled]")));
+		s = g.Screen();
+		Assert.Contains("activity_tineng(Clone)/lingqu/unText: Claimed", s);
+		Assert.Contains("Claimed!", s);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_TiliValue: 90 / 100")));
 	}
 }

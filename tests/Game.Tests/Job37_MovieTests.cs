@@ -20,12 +20,17 @@ public class Job37_MovieTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Dungeons_EnterText: Enter")));
 		g.Command("click Dungeons_Enter");
 		Assert.True(g.WaitRecv(42002, 1800, visit));
-		// the Canyon's player is in (CMyPlayer.OnInitMasterOK starts the scene: SceneInit.StartTheScene)
+		PlayerIn(g, 103, "gamescene_13");
+	}
+
+	// the player of the map is in (CMyPlayer.OnInitMasterOK starts the scene: SceneInit.StartTheScene)
+	static void PlayerIn(TestGame g, int map, string scene)
+	{
 		Type um = g.GameType("CUnitManager");   // (not public: read through reflection)
 		object units = um.GetMethod("Inst").Invoke(null, null);
 		Func<dynamic> player = () => um.GetField("_MyPlayer").GetValue(units);
-		Assert.True(g.RunUntil(() => (int)((dynamic)g.GameType("GameGlobal").GetField("g_userData").GetValue(null)).m_iMapID == 103
-			&& player() != null && (bool)player().IsInitMasterOk() && (string)g.GameType("UnityEngine.EngineHost").GetProperty("ActiveScene").GetValue(null) == "gamescene_13", 1800));
+		Assert.True(g.RunUntil(() => (int)((dynamic)g.GameType("GameGlobal").GetField("g_userData").GetValue(null)).m_iMapID == map
+			&& player() != null && (bool)player().IsInitMasterOk() && (string)g.GameType("UnityEngine.EngineHost").GetProperty("ActiveScene").GetValue(null) == scene, 1800));
 	}
 
 	[Fact]
@@ -51,6 +56,7 @@ public class Job37_MovieTests
 			g.Command("click " + Regex.Match(g.Screen().Substring(g.Screen().IndexOf("\"Notice\"")), @"gui button (#\d+)").Groups[1].Value);
 			Assert.True(g.WaitRecv(42004));
 			Assert.True(g.WaitRecv(43002, 1800, 2));
+			PlayerIn(g, 31, "gamescene_1");
 			EnterCanyon(g, 2);
 			g.Frames(10);
 			Assert.False((bool)Movie(g).BeInMovie());
