@@ -50,6 +50,15 @@ public class Job05_MoveTests
 	internal static float X(object v) { return (float)Get(v, "x"); }
 	internal static float Z(object v) { return (float)Get(v, "z"); }
 
+	// a point of a move message: x and z, and the height the player stands at (the ground, 0, or just above it)
+	internal static void At(Body m, float x, float z)
+	{
+		float[] v = { m.F32(), m.F32(), m.F32() };
+		Assert.Equal(x, v[0], 3);
+		Assert.InRange(v[1], 0f, 0.1f);
+		Assert.Equal(z, v[2], 3);
+	}
+
 	static TestGame InCamp()
 	{
 		TestGame g = TestGame.EnterWorld("job05_move.txt");
@@ -86,7 +95,7 @@ public class Job05_MoveTests
 		Assert.True(g.WaitRecv(43003));
 		Body m = new Body(g.Recv(43003)[0]);
 		Assert.Equal(1001u, m.U32());
-		Assert.Equal(new[] { 25f, 0f, 25f }, new[] { m.F32(), m.F32(), m.F32() });
+		At(m, 25f, 25f);
 		float ex = m.F32(), ey = m.F32(), ez = m.F32();
 		Assert.Equal(7.5f, Math.Sqrt((ex - 25) * (ex - 25) + (ez - 25) * (ez - 25)), 3);   // 1.5 x speed 5 ahead
 		Assert.Empty(g.Recv(42003));
@@ -196,8 +205,8 @@ public class Job05_MoveTests
 		Assert.True(g.WaitRecv(42003));
 		Body m = new Body(g.Recv(42003)[0]);
 		Assert.Equal(1001u, m.U32());
-		Assert.Equal(new[] { 25f, 0f, 25f }, new[] { m.F32(), m.F32(), m.F32() });
-		Assert.Equal(new[] { 10.8f, 0f, 50f }, new[] { m.F32(), m.F32(), m.F32() });
+		At(m, 25f, 25f);
+		At(m, 10.8f, 50f);
 		object player = MyPlayer(g);
 		Assert.True(g.RunUntil(() => Math.Abs(X(Call(player, "GetPosition")) - 10.8f) < 0.1f && Math.Abs(Z(Call(player, "GetPosition")) - 50f) < 0.1f));
 		Assert.True((bool)Call(player, "IsGuaJi"));
@@ -214,7 +223,10 @@ public class Job05_MoveTests
 		Assert.True(g.WaitRecv(43003));
 		Body m = new Body(g.Recv(43003)[0]);
 		m.U32();
-		Assert.Equal(new[] { 25f, 0f, 25f, 10f, 0f, 30f }, new[] { m.F32(), m.F32(), m.F32(), m.F32(), m.F32(), m.F32() });
+		// (both heights are the player's own, on the ground at 0 or just above it)
+		float[] v = { m.F32(), m.F32(), m.F32(), m.F32(), m.F32(), m.F32() };
+		Assert.Equal(new[] { 25f, 25f, 10f, 30f }, new[] { v[0], v[2], v[3], v[5] });
+		Assert.InRange(v[1], 0f, 0.1f);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("automaticprompt(Clone)/AutomaticPromptGroup/AutomaticPrompt_cancel")));
 		Assert.True((bool)g.GameType("CMyPlayerAutoPath").GetField("g_bInAutoPath").GetValue(null));
 

@@ -3,7 +3,7 @@ using Xunit;
 using Body = Job05_MoveTests.Body;
 
 // Job 7: choosing a dungeon (CDungeons: difficulties, drops, enter 41003 / 41101, sweep once / ten times 41060 / 41144,
-// strategies 45002 / 45003, publishing 41025) - tests/data/job07_dungeons.txt (the Canyon passed, 3 sweep cards,
+// strategies 45002 / 45003, publishing 41025) - tests/data/job07_dungeons.txt (the first region passed, 12 sweep cards,
 // 60 stamina; its hard mode costs 58).
 public class Job07_DungeonsTests
 {
@@ -58,24 +58,32 @@ public class Job07_DungeonsTests
 		s = g.Screen();
 		Assert.Contains(Info + "Dungeons_InfoContent: Raiders hide among the red rocks east of the camp.", s);
 		Assert.Contains(Info + "Dungeons_InfoTiLi: Stamina: 5", s);
-		Assert.Contains(Info + "Dungeons_InfoSweepCard: Sweep cards: 3", s);
+		Assert.Contains(Info + "Dungeons_InfoSweepCard: Sweep cards: 12", s);
 		Assert.Contains(Info + "Dungeons_InfoSweepConsumptionText: Each sweep uses 1 sweep card(s).", s);
 
 		// one sweep (41060: I user, i map): the loot with its luck bonus, the cards and stamina left
 		SweepOnce(g);
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 103 }, g.Recv(41060)[0]);
-		Assert.True(g.RunUntil(() => g.Screen().Contains(Info + "Dungeons_InfoSweepCard: Sweep cards: 2")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Info + "Dungeons_InfoSweepCard: Sweep cards: 11")));
 		s = g.Screen();
 		Assert.Contains("Dungeons_SweepResultData(Clone)/Sum: 2+1", s);
-		Assert.Contains(Sweep + "Dungeons_SweepResultSweepCard: 2", s);
+		Assert.Contains(Sweep + "Dungeons_SweepResultSweepCard: 11", s);
 		Assert.Contains(Sweep + "Dungeons_SweepResultAgainTen/Text: 10", s);
 		Assert.Contains("MainMenu_TiliValue: 55 / 100", s);
 
-		// ten sweeps need ten cards: the code refuses by itself
+		// ten sweeps again from the result (41144: I user, i map): ten cards spent, two kinds of loot
+		g.Command("click Dungeons_SweepResultAgainTen");
+		Assert.True(g.WaitRecv(41144));
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 103 }, g.Recv(41144)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Dungeons_SweepResultData(Clone)/Sum: 20+5")));
+		Assert.Contains("Dungeons_SweepResultData(Clone)/WareName: Small Potion", g.Screen());
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Sweep + "Dungeons_SweepResultSweepCard: 1\n")));
+
+		// ten more need ten cards, one is left: the code refuses by itself and asks nothing
 		g.Command("click Dungeons_SweepResultAgainTen");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Sweep + "SweepResultFailedTips: Not enough sweep cards.")));
 		g.Frames(10);
-		Assert.Empty(g.Recv(41144));
+		Assert.Single(g.Recv(41144));
 		Assert.Single(g.Recv(41060));
 		g.Command("click Dungeons_SweepResultClose");
 
