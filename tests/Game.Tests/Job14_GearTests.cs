@@ -46,6 +46,14 @@ public class Job14_GearTests
 		Assert.Contains(Chosen + "FightEquipment_ChooseItemTackOff", g.Screen());
 		Assert.DoesNotContain("FightEquipment_item3", g.Screen());   // the worn piece left the list
 
+		// another piece for the slot is shown beside the worn one (ItemTipsContrast), its score compared
+		g.Command("click " + Bag + "FightEquipment_itemGroup/FightEquipment_item2");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ItemTips_Name: Scrap Crown (3)")));
+		string s = g.Screen();
+		Assert.Contains("ItemTips_Name: Tuned Crown (1)", s);
+		Assert.Contains("ItemTips_Title: Currently worn", s);
+		Assert.Matches(@"ItemTips_Score: [0-9.]+\(<color=#[0-9a-f]+>[+-]?[0-9.]+</color>\)", s);
+
 		g.Command("click " + Chosen + "FightEquipment_ChooseItemTackOff");
 		Assert.True(g.WaitRecv(41034));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 142, 0, 0, 0, 0 }, g.Recv(41034)[0]);
