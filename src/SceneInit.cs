@@ -6,15 +6,24 @@ using UnityEngine;
 /// </summary>
 public class SceneInit : MonoBehaviour
 {
+	bool m_bStarted = false;
+
 	public void StartTheScene()
 	{
 		CMyPlayer player = CUnitManager.Inst()._MyPlayer;
-		if (player != null)
+		OpeningMovie movie = GetComponent<OpeningMovie>();
+		if (player != null && (movie == null || !movie.BeInMovie()))
 		{
 			player.OnAfterSceneInit();
 		}
+		// a cached model loads at once, and the player's is loaded twice (CPlayer.LoadEmptyModelDone, then
+		// CUnitManager.CheckScreenUnitNumMax), each load taking control away: a later call only gives it back
+		if (m_bStarted)
+		{
+			return;
+		}
+		m_bStarted = true;
 		// 开场动画 of a dungeon (it takes control away again until it ends)
-		OpeningMovie movie = GetComponent<OpeningMovie>();
 		if (movie != null && GameMap.IsInMap_fb())
 		{
 			movie.StartOpeningMovie();

@@ -43,7 +43,7 @@ public class Job34_BeStrongTests
 	[Fact]
 	public void Job34_TheGuideShowsTheOpenTabsAndItsGoButtonOpensTheFeature()
 	{
-		using TestGame g = Camp.Enter("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
 		OpenGuide(g);
 		// level 20, no dungeon passed: no equipment tab (team dungeons, sweeps and the open world are still shut)
 		Assert.Equal(new[] { "Experience", "Coins", "Materials", "TT beans" }, Shown(g, TABS, "Text"));
@@ -56,7 +56,7 @@ public class Job34_BeStrongTests
 	[Fact]
 	public void Job34_ATabListsOnlyItsOpenRowsAndEachGoButtonOpensItsOwnFeature()
 	{
-		using TestGame g = Camp.Enter("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
 		OpenGuide(g);
 		ClickChild(g, TABS, 4, "");   // TT beans (child 0 is the hidden template)
 		Assert.Equal(new[] { "Home defence", "Mall", "VIP" }, Shown(g, ROWS, "Title"));
@@ -72,7 +72,7 @@ public class Job34_BeStrongTests
 	[Fact]
 	public void Job34_TheGoldDungeonWithNoRunsLeftAnswersWithAPrompt()
 	{
-		using TestGame g = Camp.Enter("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
 		OpenGuide(g);
 		ClickChild(g, TABS, 2, "");   // Coins
 		Assert.Equal(new[] { "Gold dungeon" }, Shown(g, ROWS, "Title"));
@@ -84,7 +84,7 @@ public class Job34_BeStrongTests
 	[Fact]
 	public void Job34_BelowLevel15ThereIsNoGuide()
 	{
-		using TestGame g = Camp.Enter(null);   // world.txt alone: level 5
+		using TestGame g = TestGame.EnterWorld(null);   // world.txt alone: level 5
 		Assert.DoesNotContain("MainMenu_ECBeStrongButton", g.Screen());
 		Type guide = g.GameType("CBeStrong");
 		guide.GetMethod("ShowWindow").Invoke(guide.GetMethod("Inst").Invoke(null, null), new[] { g.GameType("CBeStrong+ETAB_TYPE").GetField("Exp").GetValue(null) });
@@ -95,7 +95,7 @@ public class Job34_BeStrongTests
 	public void Job34_DoNotShowAgainIsKeptForTheNextStart()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job34-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = Camp.Enter("job34_bestrong.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job34_bestrong.txt", dir))
 		{
 			OpenGuide(g);
 			Assert.Contains("toggle MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_Prompt [off]", g.Screen());
@@ -103,7 +103,7 @@ public class Job34_BeStrongTests
 			ClickChild(g, ROWS, 1, "GoButton");   // leaving through a Go button closes the guide
 			Assert.False(Visible(g, "CBeStrong"));
 		}
-		using (TestGame g = Camp.Enter("job34_bestrong.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job34_bestrong.txt", dir))
 		{
 			OpenGuide(g);
 			Assert.Contains("toggle MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_Prompt [on]", g.Screen());
@@ -114,7 +114,7 @@ public class Job34_BeStrongTests
 	[Fact]
 	public void Job34_ANewFunctionTipOpensItsFeatureAndFollowsTheTutorialSetting()
 	{
-		using TestGame g = Camp.Enter("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
 		// the first ping comes after 30 s of the game's clock; the answer brings points to spend
 		g.GameType("UnityEngine.EngineHost").GetMethod("SkipTime").Invoke(null, new object[] { 31f });
 		Assert.True(g.WaitRecv(40005));

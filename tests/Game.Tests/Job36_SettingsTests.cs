@@ -31,7 +31,7 @@ public class Job36_SettingsTests
 	public void Job36_SettingsChangedInTheWindowAreReadBackAfterARestart()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job36-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = Camp.Enter("job36_settings.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job36_settings.txt", dir))
 		{
 			OpenSettings(g);
 			Assert.EndsWith(": On", Line(g, "SystemSetting_SoundText"));
@@ -46,7 +46,7 @@ public class Job36_SettingsTests
 			Assert.True(File.Exists(Path.Combine(dir, "alice_config.chuan")));
 		}
 		// the host started again over the same persistent folder, the same account typed in
-		using (TestGame g = Camp.Enter("job36_settings.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job36_settings.txt", dir))
 		{
 			OpenSettings(g);
 			Assert.EndsWith(": Off", Line(g, "SystemSetting_SoundText"));
@@ -60,7 +60,7 @@ public class Job36_SettingsTests
 	[Fact]
 	public void Job36_PlayerCountStopsAtTheEndsOfItsList()
 	{
-		using TestGame g = Camp.Enter("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
 		OpenSettings(g);
 		for (int i = 0; i < 5; i++) g.Command("click SystemSetting_PeopleSubtractButton");
 		Assert.EndsWith(": 0", Line(g, "SystemSetting_PeopleNumberText"));
@@ -73,7 +73,7 @@ public class Job36_SettingsTests
 	[Fact]
 	public void Job36_AnEmptyBugReportIsRefusedAndAFilledOneIsSent()
 	{
-		using TestGame g = Camp.Enter("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_BugReportButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ImageTitle/Text: Report a bug")));
@@ -96,7 +96,7 @@ public class Job36_SettingsTests
 	[Fact]
 	public void Job36_TheSurveyWantsEveryAnswerAndAPhoneThenSendsThemForTheReward()
 	{
-		using TestGame g = Camp.Enter("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_SurveyButton");
 		Assert.True(g.WaitRecv(41151));
@@ -140,7 +140,7 @@ public class Job36_SettingsTests
 	[Fact]
 	public void Job36_SwitchingAccountAsksFirstThenGoesBackToTheStartScreen()
 	{
-		using TestGame g = Camp.Enter("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_ChangeUserButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Log out and switch to another account?")));
@@ -150,27 +150,3 @@ public class Job36_SettingsTests
 	}
 }
 
-// (temporary) the way into the camp that a player takes with the defaults of character creation
-static class Camp
-{
-	public static TestGame Enter(string script, string dataDir = null)
-	{
-		TestGame g = TestGame.Start(script, dataDir);
-		g.RunUntil(() => g.Screen().Contains("TextDetails: "));   // the notice is in
-		g.Command("click Board_ButtonOk");
-		g.RunUntil(() => g.Screen().Contains("textfield"));
-		g.Command("type shuru alice");
-		g.Frames(2);
-		g.Command("click 开始游戏");
-		g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart") && g.Screen().Contains("gui textfield"), 1800);
-		g.Command("type 0 Alice");   // the character's name (the IMGUI field of CreateRole)
-		g.Frames(2);
-		g.Command("click CreateRole_RoleNext");
-		g.WaitRecv(40006);
-		g.Frames(30);
-		g.Command("click CreateRole_WeaponStart");
-		if (!g.WaitRecv(43002, 1800) || !g.RunUntil(() => g.Screen().Contains("head_Name: Tester")))
-			throw new System.InvalidOperationException("the game did not reach the camp:\n" + g.Screen() + "\n" + g.Command("errors"));
-		return g;
-	}
-}

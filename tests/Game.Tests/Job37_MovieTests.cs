@@ -37,7 +37,7 @@ public class Job37_MovieTests
 	public void Job37_TheFirstVisitPlaysTheOpeningWhichSkipsToTheMapNameAndLaterVisitsDoNot()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job37-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = Camp.Enter("job37_movie.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job37_movie.txt", dir))
 		{
 			EnterCanyon(g, 1);
 			Assert.True(g.RunUntil(() => (bool)Movie(g).BeInMovie()));
@@ -63,7 +63,7 @@ public class Job37_MovieTests
 			Assert.True(Controlled(g));
 		}
 		// started again over the same persistent folder: the Canyon is still a visited dungeon
-		using (TestGame g = Camp.Enter("job37_movie.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("job37_movie.txt", dir))
 		{
 			EnterCanyon(g, 1);
 			g.Frames(10);
@@ -76,7 +76,7 @@ public class Job37_MovieTests
 	[Fact]
 	public void Job37_TheOpeningEndsByItselfAfterItsShots()
 	{
-		using TestGame g = Camp.Enter("job37_movie.txt");
+		using TestGame g = TestGame.EnterWorld("job37_movie.txt");
 		EnterCanyon(g, 1);
 		Assert.True(g.RunUntil(() => (bool)Movie(g).BeInMovie()));
 		// the Canyon's shots last 8.5 s of real time (MovieCamera's timer), then 1.5 s of fading in
