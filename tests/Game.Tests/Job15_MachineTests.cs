@@ -133,4 +133,34 @@ public class Job15_MachineTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("制作物品成功")));
 		Assert.Contains("ProcessingMachine_SynthesisDataGroup/Data0/Text: 3/3", g.Screen());
 	}
+
+	[Fact]
+	public void Job15_ARecastPropertyIsChosenAndKept()
+	{
+		using TestGame g = EnterWorld();
+		g.Command("click UserButton_MiddleButton2_2");   // the HUD's "Gear Recast"
+		Assert.True(g.RunUntil(() => g.Screen().Contains("CommonBagItemLevel2: +3")));
+		g.Command("click commonbagwindow(Clone)/CommonBagGroup/CommonBagItemList/CommonBagItem1");
+		const string Recast = Forging + "ProcessingMachine_ForgingRecast/";
+		// it needs 2 Iron Ore (fightpowergrowrecast); 6 are held
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Recast + "ProcessingMachine_ForgingRecastDataMask/ProcessingMachine_ForgingRecastDataGroup/Data0/Text: 6/2")));
+		const string Panel = Recast + "ProcessingMachine_ForgingRecastPropertyRecastPanel/";
+		Assert.Contains(Recast + "ProcessingMachine_ForgingRecastPropertyGroupMask/ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: +1", g.Screen());
+		// the first property is chosen; the request goes when the effect ends
+		g.Command("click " + Recast + "ProcessingMachine_ForgingRecastButtonRecast");
+		Assert.True(g.WaitRecv(41041));
+		// I user id, i inst 151, i property 12, B 1 material, B 1 stack, i inst 153 (Iron Ore)
+		Assert.Equal(Uid.Concat(new byte[] { 0, 0, 0, 151, 0, 0, 0, 12, 1, 1, 0, 0, 0, 153 }), g.Recv(41041)[0]);
+		// the server's three offers, each with its range around the percent
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Panel + "ProcessingMachine_ForgingRecastPropertyRecastOptionalGroup/Property1/NameAndButton: HP: 18  (162~198)")));
+		g.Command("click " + Panel + "ProcessingMachine_ForgingRecastPropertyRecastOptionalGroup/Property2/NameAndButton");
+		g.Command("click " + Panel + "ProcessingMachine_ForgingRecastButtonRecastEnter");
+		Assert.True(g.WaitRecv(41044));
+		// I user id, i inst 151, i property 12, i new property 17, i percent 950
+		Assert.Equal(Uid.Concat(new byte[] { 0, 0, 0, 151, 0, 0, 0, 12, 0, 0, 0, 17, 0, 0, 3, 182 }), g.Recv(41044)[0]);
+		// the forced result rebuilds the crown's properties
+		// and the prompt names the crown (system text 726 is not in the table)
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: +18")
+			&& g.Screen().Contains("\"Tuned Crown \" (")));
+	}
 }

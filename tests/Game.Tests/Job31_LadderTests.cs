@@ -68,4 +68,24 @@ public class Job31_LadderTests
 		Assert.Contains("HighLadder_TabRole [on]", g.Screen());
 		Assert.Contains("HighLadder_TabAchievement [off]", g.Screen());
 	}
+
+	[Fact]
+	public void Job31_TheUpPageButtonFlipsTheRowsAndTheirClipAsksForThePreviousPage()
+	{
+		using TestGame g = OpenLadder();
+		g.Command("click HighLadder_SportsRankingText");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("HighLadder_Page: <color=#c6ff18ff>2</color>/2")));
+		// the button only starts the rows' flip animation; its clip event (0.3 s on) sends the request
+		g.Command("click HighLadder_UpPage");
+		Assert.Equal(2, g.Recv(45004).Count);
+		Assert.True(g.WaitRecv(45004, 900, 3));
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 3, 0, 0, 0, 1 }, g.Recv(45004)[2]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("HighLadder_SportsRankingContentGroup/Content0/Animator/Text1: Dana")));
+		string s = g.Screen();
+		Assert.Contains("HighLadder_SportsRankingContentGroup/Content1/Animator/Text3: 1800", s);
+		Assert.Contains("HighLadder_Page: <color=#c6ff18ff>1</color>/2", s);
+		// one flip, one request
+		g.Frames(30);
+		Assert.Equal(3, g.Recv(45004).Count);
+	}
 }

@@ -238,7 +238,7 @@ namespace UnityEngine
 			s_invokes.Add(new Invocation { owner = owner, method = method, time = s_time + time });
 		}
 		// animation clip events (Animator.m_ClipEvent): the clock starts when the object shows (or the animator is
-		// enabled, or plays a state) and stops when it hides
+		// enabled, plays a state, or m_ClipWhile's parameter enters its values) and stops when it hides
 		internal static void RunClipEvents()
 		{
 			foreach (GameObject root in Roots())
@@ -247,7 +247,7 @@ namespace UnityEngine
 					{
 						Animator a = c as Animator;
 						if (a == null || string.IsNullOrEmpty(a.m_ClipEvent)) continue;
-						if (!go.activeInHierarchy || !a.enabled) { a.m_ClipStart = -1f; continue; }
+						if (!go.activeInHierarchy || !a.enabled || !a.ClipPlays()) { a.m_ClipStart = -1f; continue; }
 						if (a.m_ClipStart < 0f) { a.m_ClipStart = s_time; continue; }
 						if (float.IsNaN(a.m_ClipStart) || s_time - a.m_ClipStart < a.m_ClipEventTime) continue;
 						a.m_ClipStart = float.NaN;   // once for each showing

@@ -34,6 +34,16 @@ namespace UnityEngine
 		public string m_ClipEvent;
 		public float m_ClipEventTime;
 		internal float m_ClipStart = -1f;
+		// the clip of the states an integer parameter leads to (m_ClipWhile=State:1|3): its clock runs only while
+		// the parameter holds one of those values, so setting it there plays the clip
+		public string m_ClipWhile;
+		internal bool ClipPlays()
+		{
+			if (string.IsNullOrEmpty(m_ClipWhile)) return true;
+			string[] p = m_ClipWhile.Split(':');
+			int v; m_Ints.TryGetValue(StringToHash(p[0]), out v);
+			return Array.IndexOf(p[1].Split('|'), v.ToString()) >= 0;
+		}
 
 		// Unity hashes names with CRC-32
 		public static int StringToHash(string name)
