@@ -190,16 +190,23 @@ public static class Scenes
 		if (scene == (int)GameMap.GameSceneID.GameSceneID_home_1) HomeScene.Build();
 	}
 
+	// a standing camp NPC (model 5) with its part (shop or quest giver)
+	static GameObject CampNpc(Build b, string name, Type part, Vector3 pos, string myName)
+	{
+		GameObject npc = b.Obj(name, typeof(CMapNpc), part);
+		npc.transform.position = pos;
+		CMapNpc mapNpc = npc.GetComponent<CMapNpc>();
+		mapNpc.NpcModelID = 5;
+		mapNpc.MyName = myName;
+		mapNpc.bMoveEnable = false;
+		return npc;
+	}
+
 	// the camp's storekeeper, three steps north of the start point (W walks there): CMapNpcShop opens his store
 	// (CStore, store type 106) when the player comes within its fTaskArea
 	static void CampStoreNpc(Build b)
 	{
-		GameObject npc = b.Obj("npc_storekeeper", typeof(CMapNpc), typeof(CMapNpcShop));
-		npc.transform.position = new Vector3(25, 0, 22);
-		CMapNpc mapNpc = npc.GetComponent<CMapNpc>();
-		mapNpc.NpcModelID = 5;
-		mapNpc.MyName = "g1005";
-		mapNpc.bMoveEnable = false;
+		GameObject npc = CampNpc(b, "npc_storekeeper", typeof(CMapNpcShop), new Vector3(25, 0, 22), "g1005");
 		npc.GetComponent<CMapNpcShop>().ShopType = GameDefine.ESHOP_LABEL_TYPE.SHOP_LABEL_NPC_QUARTERMASTER;
 	}
 
@@ -207,12 +214,7 @@ public static class Scenes
 	// CMapNpcTask opens the quest dialog (CTaskDetailt) when the player stands within its fTaskArea
 	static void CampTaskNpc(Build b)
 	{
-		GameObject npc = b.Obj("npc_quartermaster", typeof(CMapNpc), typeof(CMapNpcTask));
-		npc.transform.position = new Vector3(27, 0, 25);
-		CMapNpc mapNpc = npc.GetComponent<CMapNpc>();
-		mapNpc.NpcModelID = 5;
-		mapNpc.MyName = "g1001";
-		mapNpc.bMoveEnable = false;
+		GameObject npc = CampNpc(b, "npc_quartermaster", typeof(CMapNpcTask), new Vector3(27, 0, 25), "g1001");
 		CMapNpcTask task = npc.GetComponent<CMapNpcTask>();
 		task.taskIDList_accept = new[] { 26 };
 		task.taskSpeakList_accept = new[] { "g1004" };
