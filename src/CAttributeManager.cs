@@ -1,9 +1,11 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The player's attributes as the property screen shows them.
 /// Main values (attack, defense, energy) come from the server. Second attributes (GameDefine
-/// EATTRIBUTE_TYPE 12-41) are summed by Count from three parts: the main values, the worn
-/// main-board equipment, and the main-board core, whose level adds its per-mille to that
-/// equipment. Life attributes (diplomacy, lucky, vitality, knowledge) are summed by LifeAttrCount
+/// EATTRIBUTE_TYPE 12-41) are summed by Count from four parts: the main values, the worn
+/// main-board equipment, the main-board core, whose level adds its per-mille to that
+/// equipment, and the guild's attributes, each of which raises its main value by its per cent. Life attributes (diplomacy, lucky, vitality, knowledge) are summed by LifeAttrCount
 /// from the worn clothes, the worn weapon's shape and the VIP level.
 /// </summary>
 public class CAttributeManager
@@ -24,6 +26,7 @@ public class CAttributeManager
     public CSecondAttribute EquipmentSecondAttribute = new CSecondAttribute();   //主板装备
     public CSecondAttribute MainBorderSecondAttribute = new CSecondAttribute();  //主板核心
     public CSecondAttribute TotalSecondAttribute = new CSecondAttribute();
+    CSecondAttribute m_GuildSecondAttribute = new CSecondAttribute();                //公会属性增幅
 
     /// <summary>
     /// type: TabFormulaType (0 attack, 1 defense, 2 energy).
@@ -114,10 +117,25 @@ public class CAttributeManager
             }
         }
 
+        // The guild's attrMap is keyed by EGUILD_ATTRIBUTE_TYPE: attack 0, defense 1, energy 2, as the main values.
+        m_GuildSecondAttribute.Clear();
+        COrganization.OrganizationInfo guild = COrganization.Inst().GetOrganizationInfo();
+        if (guild != null && GameGlobal.g_userData.IGuildID != 0)
+        {
+            foreach (KeyValuePair<int, int> kvp in guild.attrMap)
+            {
+                for (int i = 0; kvp.Key >= 0 && kvp.Key < m_iMainValue.Length && i < MAIN_ATTR_COUNT; i++)
+                {
+                    m_GuildSecondAttribute.AddValue(s_mainFirstAttr[kvp.Key] + i, m_iMainValue[kvp.Key] * kvp.Value / 100);
+                }
+            }
+        }
+
         TotalSecondAttribute.Clear();
         TotalSecondAttribute.Add(PointSecondAttribute);
         TotalSecondAttribute.Add(EquipmentSecondAttribute);
         TotalSecondAttribute.Add(MainBorderSecondAttribute);
+        TotalSecondAttribute.Add(m_GuildSecondAttribute);
     }
 
     /// <summary>

@@ -633,6 +633,7 @@ public class COrganization : CUIObject
         // overwritten by the server reply.
         m_OrganizationInfo = organization;
         m_bIsApplyData = false;
+        GameGlobal.g_userData.attribute.Count();
 
         UpdateOrganizationInof();
 
@@ -824,6 +825,7 @@ public class COrganization : CUIObject
 
         // Adds the attribute when absent and overwrites it otherwise.
         m_OrganizationInfo.attrMap[(int)type] = val;
+        GameGlobal.g_userData.attribute.Count();
     }
 
 

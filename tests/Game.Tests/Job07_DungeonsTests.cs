@@ -156,6 +156,8 @@ public class Job07_DungeonsTests
 		Assert.Empty(g.Recv(41101));
 		Assert.Empty(g.Recv(41003));
 		Assert.Equal(31, Job05_MoveTests.MapId(g));
+		g.Command("click Dungeons_Close");   // the close clip's event (DungeonsEvent.Close) closes it
+		Assert.True(g.RunUntil(() => !g.Screen().Contains(Panel)));
 	}
 
 	[Fact]

@@ -315,6 +315,11 @@ public class Job28_GuildTests
 		g.Command("click OrganizationSkillSelect2/SkillImage");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("公会等级不足 3 级")));
 		Assert.Single(g.Recv(41129));
+		// the guild's attack, now 6 per cent, raises the damages of the member's attack of 200: 200 + 12
+		g.Command("click UserButtonMainButton_juese");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Property_CharacterLevel: Level:")));
+		g.Command("click Property_AttackDetailed");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Property_DetailedGroup/Row0/Value: 212")));
 	}
 
 	[Fact]

@@ -107,6 +107,8 @@ public class Job34_BeStrongTests
 		{
 			OpenGuide(g);
 			Assert.Contains("toggle MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_Prompt [on]", g.Screen());
+			g.Command("click BeStrong_Close");   // the close clip's event (PlayEnd) closes it
+			Assert.True(g.RunUntil(() => !Visible(g, "CBeStrong")));
 		}
 		Directory.Delete(dir, true);
 	}

@@ -34,15 +34,16 @@ namespace UnityEngine
 		public string m_ClipEvent;
 		public float m_ClipEventTime;
 		internal float m_ClipStart = -1f;
-		// the clip of the states an integer parameter leads to (m_ClipWhile=State:1|3): its clock runs only while
-		// the parameter holds one of those values, so setting it there plays the clip
+		// the clip of the states an integer or bool parameter leads to (m_ClipWhile=State:1|3, IsClose:true): its
+		// clock runs only while the parameter holds one of those values, so setting it there plays the clip
 		public string m_ClipWhile;
 		internal bool ClipPlays()
 		{
 			if (string.IsNullOrEmpty(m_ClipWhile)) return true;
 			string[] p = m_ClipWhile.Split(':');
-			int v; m_Ints.TryGetValue(StringToHash(p[0]), out v);
-			return Array.IndexOf(p[1].Split('|'), v.ToString()) >= 0;
+			int v, h = StringToHash(p[0]); bool b;
+			string now = m_Bools.TryGetValue(h, out b) ? (b ? "true" : "false") : (m_Ints.TryGetValue(h, out v) ? v : 0).ToString();
+			return Array.IndexOf(p[1].Split('|'), now) >= 0;
 		}
 
 		// Unity hashes names with CRC-32
