@@ -5,8 +5,9 @@ using Xunit;
 
 // Job 19: the welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
 // window (CActive: 41136) with its text, redeem code and stamina gift events (Activity_OnlyText, Activity_Coding:
-// 41138, Activity_TiNeng: 41137) -
-// tests/data/job19_welfare.txt. The player is level 5.
+// 41138, Activity_TiNeng: 41137) - tests/data/job19_welfare.txt; the daily surprise claim (41137), the strongest-guild
+// and daily recharge events (Activity_StrongEmblem, Activity_EveryDayChongzhi) - tests/data/job19_events.txt.
+// The player is level 5.
 public class Job19_WelfareTests
 {
 	const string Rows = "ContentMask/ContentGroup/LevelContent(Clone)";
@@ -27,6 +28,21 @@ public class Job19_WelfareTests
 		Assert.True(g.WaitRecv(41136));
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Coding + "title: Gift codes")));
 		return g;
+	}
+
+	// the events window of job19_events.txt: the daily surprise is shown first
+	static TestGame OpenEventPanels()
+	{
+		TestGame g = TestGame.EnterWorld("job19_events.txt");
+		g.Command("click MainMenu_EChuodongButton");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("EveryJiangliItem(Clone)/title/titleText: Log in today")));
+		return g;
+	}
+
+	// the reward counts of the shown event's tiers, in order
+	static string[] TierRewards(TestGame g)
+	{
+		return Regex.Matches(g.Screen(), @"EveryJiangliItem\(Clone\)/itemGroup/Item\d/Item/Text: (\d+)").Select(m => m.Groups[1].Value).ToArray();
 	}
 
 	// clicks the OK button of the message box (the first IMGUI button drawn after its "Notice" title) and waits
@@ -87,8 +103,7 @@ public class Job19_WelfareTests
 		// a daily surprise: its tier with its rewards (100 coins, 2 Iron Ore), not yet to claim
 		g.Command("click ActivityType(Clone)/Button[3]");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("EveryJiangliItem(Clone)/title/titleText: Log in today")));
-		string[] rewards = Regex.Matches(g.Screen(), @"EveryJiangliItem\(Clone\)/itemGroup/Item\d/Item/Text: (\d+)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Equal(new[] { "100", "2" }, rewards);
+		Assert.Equal(new[] { "100", "2" }, TierRewards(g));
 		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", g.Screen());
 	}
 
@@ -145,5 +160,51 @@ public class Job19_WelfareTests
 		Assert.Contains("activity_tineng(Clone)/lingqu/unText: Claimed", s);
 		Assert.Contains("Claimed!", s);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_TiliValue: 90 / 100")));
+	}
+
+	[Fact]
+	public void Job19_ADailySurpriseTierToClaimIsClaimedAndThenShownClaimed()
+	{
+		using TestGame g = OpenEventPanels();
+		Assert.Contains("EveryJiangliItem(Clone)/lingqu/Text: Receive", g.Screen());
+		g.Command("click EveryJiangliItem(Clone)/lingqu");
+		Assert.True(g.WaitRecv(41137));
+		// [I uid, i event 4, i tier 0]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 4, 0, 0, 0, 0 }, g.Recv(41137)[0]);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("EveryJiangliItem(Clone)/unlingqu/Text: Received")));
+		string s = g.Screen();
+		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", s);
+		Assert.Contains("Claimed!", s);
+		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 12,445")));
+	}
+
+	[Fact]
+	public void Job19_TheStrongestGuildEventShowsItsRankTiersNotYetReached()
+	{
+		using TestGame g = OpenEventPanels();
+		g.Command("click ActivityType(Clone)/Button[1]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_strongemblem(Clone)/title: The strongest guild")));
+		string s = g.Screen();
+		Assert.Contains("activity_strongemblem(Clone)/inf: The guild that holds most ground on Sunday wins.", s);
+		Assert.Equal(new[] { "Rank 1", "Rank 2 to 3" }, Regex.Matches(s, @"EveryJiangliItem\(Clone\)/title/titleText: ([^\n]*)").Select(m => m.Groups[1].Value).ToArray());
+		// rank 1: 50 gold, 100 honour, 3 Small Potions; ranks 2-3: 20 gold; neither to claim
+		Assert.Equal(new[] { "50", "100", "3", "20" }, TierRewards(g));
+		Assert.Equal(2, Regex.Matches(s, @"unlingqu/Text: Receive\n").Count);
+		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", s);
+	}
+
+	[Fact]
+	public void Job19_TheDailyRechargeEventShowsItsTierClaimed()
+	{
+		using TestGame g = OpenEventPanels();
+		g.Command("click ActivityType(Clone)/Button[2]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_everydaychongzhi(Clone)/title: Recharge today")));
+		string s = g.Screen();
+		Assert.Contains("activity_everydaychongzhi(Clone)/inf: Recharge gold today for a gift.", s);
+		Assert.Contains("EveryJiangliItem(Clone)/title/titleText: Recharge 60 gold", s);
+		// 300 coins and 10 stamina, already claimed today
+		Assert.Equal(new[] { "300", "10" }, TierRewards(g));
+		Assert.Contains("EveryJiangliItem(Clone)/unlingqu/Text: Received", s);
+		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", s);
 	}
 }
