@@ -55,7 +55,7 @@ public class Job15_MachineInheritTests
 		// the cost shows red; asked to pay, the code's message box answers
 		Assert.Contains(Pane + "ConsumeGameMoney: Cost: <color=#ff0000ff>400</color>", g.Screen());
 		g.Command("click " + Pane + "Enter");
-		Assert.True(g.RunUntil(() => g.Screen().Contains("is not enough.")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Coins is not enough.")));
 		g.Frames(30);
 		Assert.Empty(g.Recv(41147));
 	}

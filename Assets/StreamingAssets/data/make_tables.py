@@ -122,7 +122,8 @@ def build(table):
     count = 0
     src = os.path.join(SRC, table + ".txt")
     for n, line in lines(src):
-        fields = [f.strip() for f in line.split("|")]
+        # one space pads each side of a "|"; a second one before a text belongs to it (" is not enough.")
+        fields = [f[1:].rstrip() if f.startswith("  ") else f.strip() for f in line.split("|")]
         try:
             encode(LAYOUTS[table], fields, out, [])
             if fields:
