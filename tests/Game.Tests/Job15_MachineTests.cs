@@ -145,7 +145,7 @@ public class Job15_MachineTests
 		// it needs 2 Iron Ore (fightpowergrowrecast); 6 are held
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Recast + "ProcessingMachine_ForgingRecastDataMask/ProcessingMachine_ForgingRecastDataGroup/Data0/Text: 6/2")));
 		const string Panel = Recast + "ProcessingMachine_ForgingRecastPropertyRecastPanel/";
-		Assert.Contains(Recast + "ProcessingMachine_ForgingRecastPropertyGroupMask/ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: +1", g.Screen());
+		Assert.Contains(Recast + "ProcessingMachine_ForgingRecastPropertyGroupMask/ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: Physical damage+18", g.Screen());
 		// the first property is chosen; the request goes when the effect ends
 		g.Command("click " + Recast + "ProcessingMachine_ForgingRecastButtonRecast");
 		Assert.True(g.WaitRecv(41041));
@@ -160,7 +160,7 @@ public class Job15_MachineTests
 		Assert.Equal(Uid.Concat(new byte[] { 0, 0, 0, 151, 0, 0, 0, 12, 0, 0, 0, 17, 0, 0, 3, 182 }), g.Recv(41044)[0]);
 		// the forced result rebuilds the crown's properties
 		// and the prompt names the crown (system text 726 is not in the table)
-		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: +18")
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_ForgingRecastPropertyGroup/Property0/NameAndButton: Physical damage+18")
 			&& g.Screen().Contains("\"Tuned Crown \" (")));
 	}
 }
