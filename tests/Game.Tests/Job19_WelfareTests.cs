@@ -179,7 +179,7 @@ public class Job19_WelfareTests
 	}
 
 	[Fact]
-	public void Job19_TheStrongestGuildEventShowsItsRankTiersNotYetReached()
+	public void Job19_TheStrongestGuildShowsItsRankTiersNotYetReachedAndTheDailyRechargeItsTierClaimed()
 	{
 		using TestGame g = OpenEventPanels();
 		g.Command("click ActivityType(Clone)/Button[1]");
@@ -191,15 +191,11 @@ public class Job19_WelfareTests
 		Assert.Equal(new[] { "50", "100", "3", "20" }, TierRewards(g));
 		Assert.Equal(2, Regex.Matches(s, @"unlingqu/Text: Receive\n").Count);
 		Assert.DoesNotContain("EveryJiangliItem(Clone)/lingqu", s);
-	}
 
-	[Fact]
-	public void Job19_TheDailyRechargeEventShowsItsTierClaimed()
-	{
-		using TestGame g = OpenEventPanels();
+		// the daily recharge: its tier already claimed
 		g.Command("click ActivityType(Clone)/Button[2]");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("activity_everydaychongzhi(Clone)/title: Recharge today")));
-		string s = g.Screen();
+		s = g.Screen();
 		Assert.Contains("activity_everydaychongzhi(Clone)/inf: Recharge gold today for a gift.", s);
 		Assert.Contains("EveryJiangliItem(Clone)/title/titleText: Recharge 60 gold", s);
 		// 300 coins and 10 stamina, already claimed today
