@@ -5,8 +5,9 @@ using System.Collections.Generic;
 /// Main values (attack, defense, energy) come from the server. Second attributes (GameDefine
 /// EATTRIBUTE_TYPE 12-41) are summed by Count from four parts: the main values, the worn
 /// main-board equipment, the main-board core, whose level adds its per-mille to that
-/// equipment, and the guild's attributes, each of which raises its main value by its per cent. Life attributes (diplomacy, lucky, vitality, knowledge) are summed by LifeAttrCount
-/// from the worn clothes, the worn weapon's shape and the VIP level.
+/// equipment, and the guild's attributes, each of which raises its main value by its per cent.
+/// Life attributes (diplomacy, lucky, vitality, knowledge) are summed by LifeAttrCount from the
+/// worn clothes, the worn weapon's shape and the VIP level.
 /// </summary>
 public class CAttributeManager
 {
@@ -82,10 +83,7 @@ public class CAttributeManager
         PointSecondAttribute.Clear();
         for (int type = 0; type < m_iMainValue.Length; type++)
         {
-            for (int i = 0; i < MAIN_ATTR_COUNT; i++)
-            {
-                PointSecondAttribute.AddValue(s_mainFirstAttr[type] + i, m_iMainValue[type]);
-            }
+            AddMain(PointSecondAttribute, type, m_iMainValue[type]);
         }
 
         EquipmentSecondAttribute.Clear();
@@ -124,9 +122,9 @@ public class CAttributeManager
         {
             foreach (KeyValuePair<int, int> kvp in guild.attrMap)
             {
-                for (int i = 0; kvp.Key >= 0 && kvp.Key < m_iMainValue.Length && i < MAIN_ATTR_COUNT; i++)
+                if (kvp.Key >= 0 && kvp.Key < m_iMainValue.Length)
                 {
-                    m_GuildSecondAttribute.AddValue(s_mainFirstAttr[kvp.Key] + i, m_iMainValue[kvp.Key] * kvp.Value / 100);
+                    AddMain(m_GuildSecondAttribute, kvp.Key, m_iMainValue[kvp.Key] * kvp.Value / 100);
                 }
             }
         }
@@ -136,6 +134,15 @@ public class CAttributeManager
         TotalSecondAttribute.Add(EquipmentSecondAttribute);
         TotalSecondAttribute.Add(MainBorderSecondAttribute);
         TotalSecondAttribute.Add(m_GuildSecondAttribute);
+    }
+
+    // A main value (TabFormulaType) adds to each of the five second attributes it raises.
+    void AddMain(CSecondAttribute attr, int type, int value)
+    {
+        for (int i = 0; i < MAIN_ATTR_COUNT; i++)
+        {
+            attr.AddValue(s_mainFirstAttr[type] + i, value);
+        }
     }
 
     /// <summary>
