@@ -14,9 +14,7 @@ public class Job15_MachineInheritTests
 	{
 		TestGame g = TestGame.EnterWorld("job15_inherit.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
-		g.Command("click UserButtonMainButton_zhizao");
-		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_Tab1 [off]")));
-		g.Command("toggle processingmachinewindow(Clone)/ProcessingMachine_Pos/ProcessingMachine_TabGroup/ProcessingMachine_Tab0Mask1/ProcessingMachine_Tab1");
+		Job15_MachineSkillTests.OpenTheForgingTab(g);
 		g.Command("click ProcessingMachine_ForgingButtonEquipInherit");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("CommonBagItemLevel4: +1") && g.Screen().Contains(Pane + "Enter [disabled]")));
 		g.Command("click " + Bag + oldItem);

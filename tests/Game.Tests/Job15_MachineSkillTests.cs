@@ -8,8 +8,8 @@ public class Job15_MachineSkillTests
 	const string Skill = "processingmachinewindow(Clone)/ProcessingMachine_Pos/ProcessingMachine_Forging/ProcessingMachine_ForgingEquipSkill/";
 	const string Bag = "commonbagwindow(Clone)/CommonBagGroup/CommonBagItemList/CommonBagItem";
 
-	// the HUD's machine button, its forging tab, then the pane's button
-	static void OpenThePane(TestGame g)
+	// the HUD's machine button, then its forging tab (where the equipment skill and inherit buttons are)
+	internal static void OpenTheForgingTab(TestGame g)
 	{
 		g.Command("click UserButtonMainButton_zhizao");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_Tab1 [off]")));
@@ -22,7 +22,7 @@ public class Job15_MachineSkillTests
 	{
 		TestGame g = TestGame.EnterWorld("job15_skill.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
-		OpenThePane(g);
+		OpenTheForgingTab(g);
 		g.Command("click ProcessingMachine_ForgingButtonEquipSkill");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Skill + "SkillWareTips: Skill chip") && g.Screen().Contains(Bag + "2")));
 		g.Command("click " + Bag + chip);
@@ -74,9 +74,8 @@ public class Job15_MachineSkillTests
 	[Fact]
 	public void Job15_TheSkillPaneIsShutBelowLevel30()
 	{
-		using TestGame g = TestGame.EnterWorld("job15_machine.txt");
-		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
-		OpenThePane(g);
+		using TestGame g = Job15_MachineTests.EnterWorld();
+		OpenTheForgingTab(g);
 		Assert.Contains("ProcessingMachine_ForgingButtonEquipSkill [disabled]", g.Screen());
 		g.Command("click ProcessingMachine_ForgingButtonForgingEquipSkillNotOpen");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Equipment skills open at level 30.")));

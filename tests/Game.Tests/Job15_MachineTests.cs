@@ -11,7 +11,7 @@ public class Job15_MachineTests
 	const string Reserve = "akeyreservewindow(Clone)/AKeyReservePanel/";
 	static readonly byte[] Uid = { 0, 0, 3, 0xe9 };
 
-	static TestGame EnterWorld()
+	internal static TestGame EnterWorld()
 	{
 		TestGame g = TestGame.EnterWorld("job15_machine.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
