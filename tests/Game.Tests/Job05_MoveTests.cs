@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Xunit;
+using Body = TestGame.Body;
 
 // Job 5: moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
 // the world map (CWorldMap, region pages CWorldMap_Map1-4), auto-moving through the walk grid (FindMapPath,
@@ -12,19 +13,6 @@ public class Job05_MoveTests
 {
 	const string Transfer = "transferwindow(Clone)/";
 	const string Map1 = "worldmap(Clone)/WorldMap_PanelMap/worldmap_panelmap_map1(Clone)/WorldMap_PanelMap_Map1_PanelPlace/";
-
-	// a client message body, big-endian as MsgPacket pushes it
-	internal sealed class Body
-	{
-		readonly byte[] m_b;
-		int m_i;
-		public Body(byte[] b) { m_b = b; }
-		public uint U32() { m_i += 4; return (uint)(m_b[m_i - 4] << 24 | m_b[m_i - 3] << 16 | m_b[m_i - 2] << 8 | m_b[m_i - 1]); }
-		public int I32() { return (int)U32(); }
-		public float F32() { return BitConverter.Int32BitsToSingle(I32()); }
-		public sbyte I8() { return (sbyte)m_b[m_i++]; }
-		public bool End { get { return m_i == m_b.Length; } }
-	}
 
 	// the game's own singletons, statics and members, by reflection (the game runs in a load context of its own,
 	// and some of its classes are not public)
@@ -93,7 +81,7 @@ public class Job05_MoveTests
 		// W walks the player on the camp (a town map: 43003) and the server walks the Quartermaster (33002)
 		g.Command("key W");
 		Assert.True(g.WaitRecv(43003));
-		Body m = new Body(g.Recv(43003)[0]);
+		Body m = g.Sent(43003);
 		Assert.Equal(1001u, m.U32());
 		At(m, 25f, 25f);
 		float ex = m.F32(), ey = m.F32(), ez = m.F32();
@@ -112,7 +100,7 @@ public class Job05_MoveTests
 
 		ChooseElevatorHall(g);
 		Assert.True(g.WaitRecv(41002) && g.WaitRecv(41061));
-		Body c = new Body(g.Recv(41002)[0]);
+		Body c = g.Sent(41002);
 		Assert.Equal(1001u, c.U32());
 		Assert.Equal(61, c.I32());                                              // the elevator, a town map
 		Assert.Equal(new[] { 25f, 0f, 25f, 0f, 0f, 1f }, new[] { c.F32(), c.F32(), c.F32(), c.F32(), c.F32(), c.F32() });
@@ -120,7 +108,7 @@ public class Job05_MoveTests
 
 		// 23002 loads gamescene_2, the client asks for its data with 43002 (the last map, the camp, in it)
 		Assert.True(g.WaitRecv(43002, 1800, 2));
-		Body j = new Body(g.Recv(43002)[1]);
+		Body j = g.Sent(43002, 1);
 		Assert.Equal(1001u, j.U32());
 		Assert.Equal(31, j.I32());
 		Assert.True(g.RunUntil(() => MyPlayer(g) != null && MapId(g) == 61));
@@ -203,7 +191,7 @@ public class Job05_MoveTests
 		// FindMapPath ends the way at the nearest walkable cell's centre (10.8, 50.0), inside the outer wall
 		g.Command("click SkillBar_GuaJi");
 		Assert.True(g.WaitRecv(42003));
-		Body m = new Body(g.Recv(42003)[0]);
+		Body m = g.Sent(42003);
 		Assert.Equal(1001u, m.U32());
 		At(m, 25f, 25f);
 		At(m, 10.8f, 50f);
@@ -221,7 +209,7 @@ public class Job05_MoveTests
 		// the way a quest is followed (UserTask.FollowTask): to a place on this map (the camp: no grid, straight there)
 		Static(g, "CMyPlayerAutoPath", "LetsGo", 31, Activator.CreateInstance(v3, 10f, 0f, 30f));
 		Assert.True(g.WaitRecv(43003));
-		Body m = new Body(g.Recv(43003)[0]);
+		Body m = g.Sent(43003);
 		m.U32();
 		// (both heights are the player's own, on the ground at 0 or just above it)
 		float[] v = { m.F32(), m.F32(), m.F32(), m.F32(), m.F32(), m.F32() };
@@ -234,7 +222,7 @@ public class Job05_MoveTests
 		g.Frames(10);
 		g.Command("click AutomaticPrompt_cancel");
 		Assert.True(g.WaitRecv(43003, 900, 2));
-		Body stop = new Body(g.Recv(43003)[1]);
+		Body stop = g.Sent(43003, 1);
 		stop.U32();
 		float fx = stop.F32(), fy = stop.F32(), fz = stop.F32();
 		Assert.Equal(new[] { fx, fy, fz }, new[] { stop.F32(), stop.F32(), stop.F32() });

@@ -1,6 +1,6 @@
 using System.Linq;
 using Xunit;
-using Body = Job05_MoveTests.Body;
+using Body = TestGame.Body;
 
 // Job 6: fighting in a dungeon: the skill bar (CSkillBar, CMyPlayer: 42005; 33008 / 33011 update HP and the damage
 // numbers), the target head (CTargetHead), death and revival (33003, CRevival: 42007 / 42009, 33022), the result
@@ -62,7 +62,7 @@ public class Job06_FightTests
 		using TestGame g = InCanyonWithTheRaider("job06_fight.txt");
 		Attack(g, 1);
 		// I user, i skill (the shield's normal attack), i target (the nearest enemy: the raider), f look x, z, f pos x, z
-		Body a = new Body(g.Recv(42005)[0]);
+		Body a = g.Sent(42005);
 		Assert.Equal(1001u, a.U32());
 		Assert.Equal(101, a.I32());
 		Assert.Equal(3, a.I32());
@@ -94,7 +94,7 @@ public class Job06_FightTests
 		// take the card: the item is won and the team is told (41086: I user, i PLAYER_PICKUP, i item, i count)
 		g.Command("click FlopItem_Button");
 		Assert.True(g.WaitRecv(41086));
-		Body f = new Body(g.Recv(41086)[0]);
+		Body f = g.Sent(41086);
 		Assert.Equal(new[] { 1001, 2, 3001, 1 }, new[] { f.I32(), f.I32(), f.I32(), f.I32() });
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Received: Small Potion×1")));
 		Assert.DoesNotContain("FlopItem_Button", g.Screen());
@@ -106,7 +106,7 @@ public class Job06_FightTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Over + "Panel_receiveAward/Text_Num: 2")));
 		g.Command("click Panel_First/Button_Quit");
 		Assert.True(g.WaitRecv(42004));
-		Body q = new Body(g.Recv(42004)[0]);
+		Body q = g.Sent(42004);
 		Assert.Equal(1001u, q.U32());
 		Assert.Equal(0, q.I32());                             // no map given: the server decides
 		Assert.True(g.WaitRecv(43002, 1800, 2));

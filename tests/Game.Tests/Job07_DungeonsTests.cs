@@ -1,6 +1,5 @@
 using System.Text;
 using Xunit;
-using Body = Job05_MoveTests.Body;
 
 // Job 7: choosing a dungeon (CDungeons: difficulties, drops, enter 41003 / 41101, sweep once / ten times 41060 / 41144,
 // strategies 45002 / 45003, publishing 41025) - tests/data/job07_dungeons.txt (the first region passed, 12 sweep cards,

@@ -1,5 +1,5 @@
 using Xunit;
-using Body = Job05_MoveTests.Body;
+using Body = TestGame.Body;
 
 // Job 8: public maps (CFubenInfoPublic: areas, channels 41081, boss search 41140, entering 41003) -
 // tests/data/job08_public.txt (level 30, 60 stamina; Front Line's boss costs 10 stamina, Institute's 80).
@@ -41,7 +41,7 @@ public class Job08_PublicTests
 		Assert.Contains(Channels + "ToggleChannel(Clone)/ImageName/Text: Channel2", s);
 
 		// its bosses on that line are searched (41140: I user, i the boss map on line 1, B count, i boss)
-		Body b = new Body(g.Recv(41140)[0]);
+		Body b = g.Sent(41140);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1500001, b.I32());
 		Assert.Equal(1, b.I8());

@@ -1,5 +1,4 @@
 using Xunit;
-using Body = Job05_MoveTests.Body;
 
 // Job 9: activity dungeons (CExploration, CExplorationMessage: enter 41085; CActivityFubenOver: 21111, leave 42004)
 // and placing towers (CActivityFubenTowerArrange: 23008, start 42010) - tests/data/job09_activity.txt (level 20, a

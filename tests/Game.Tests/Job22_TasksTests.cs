@@ -9,7 +9,6 @@ public class Job22_TasksTests
 {
 	const string Detail = "MiddleCanvas/taskdetail(Clone)/";
 
-	static Job24_ChatTests.Body Sent(TestGame g, ushort cmd, int i = 0) { return new Job24_ChatTests.Body(g.Recv(cmd)[i]); }
 
 	[Fact]
 	public void Job22_TheQuestGiverGivesAQuestAndTakesItBack()
@@ -27,12 +26,12 @@ public class Job22_TasksTests
 
 		g.Command("click TaskDetail_accept");
 		Assert.True(g.WaitRecv(41015));
-		Job24_ChatTests.Body b = Sent(g, 41015);
+		TestGame.Body b = g.Sent(41015);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(26, b.I32());
 		// 21025: accepted; CheakTask26 finds it finishable at once (41143), and the giver asks for it back
 		Assert.True(g.WaitRecv(41143));
-		b = Sent(g, 41143);
+		b = g.Sent(41143);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(26, b.I32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Detail + "TaskDetail_finsih")));
@@ -41,7 +40,7 @@ public class Job22_TasksTests
 
 		g.Command("click TaskDetail_finsih");
 		Assert.True(g.WaitRecv(41016));
-		b = Sent(g, 41016);
+		b = g.Sent(41016);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(26, b.I32());
 		// 21038: the new coin and gold totals; the chain ends, so the tracker goes
@@ -68,7 +67,7 @@ public class Job22_TasksTests
 		// closed without accepting or handing in: CheakTask25 runs, map 414 is passed, so the quest is finishable
 		g.Command("click TaskDetail_close");
 		Assert.True(g.WaitRecv(41143));
-		Job24_ChatTests.Body b = Sent(g, 41143);
+		TestGame.Body b = g.Sent(41143);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(25, b.I32());
 		Assert.DoesNotContain("taskdetail(Clone)", g.Screen());
@@ -96,7 +95,7 @@ public class Job22_TasksTests
 		// Go on Visit Home asks to enter the home (41004); the server counts the task done (21112)
 		g.Command("click DailyTask_ItemButton");
 		Assert.True(g.WaitRecv(41004));
-		Job24_ChatTests.Body b = Sent(g, 41004);
+		TestGame.Body b = g.Sent(41004);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1001u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("dayTask/Text: Daily tasks  2 / 2")));

@@ -10,7 +10,6 @@ public class Job23_AchievementsTests
 	const string Book = "historybook(Clone)/Background/";
 	const string Ach = "achievementwindow(Clone)/";
 
-	static Job24_ChatTests.Body Sent(TestGame g, ushort cmd, int i = 0) { return new Job24_ChatTests.Body(g.Recv(cmd)[i]); }
 
 	// the player walks and finds the record's second chapter (21183); its page opens, and return leads to the book
 	static void FindChapterAndOpenBook(TestGame g)
@@ -45,7 +44,7 @@ public class Job23_AchievementsTests
 
 		g.Command("click " + Book + "get");
 		Assert.True(g.WaitRecv(41153));
-		Job24_ChatTests.Body b = Sent(g, 41153);
+		TestGame.Body b = g.Sent(41153);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1, b.I32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Book + "collect/Text: 1")));
@@ -55,7 +54,7 @@ public class Job23_AchievementsTests
 
 		// the reward took the player to level 30: Veteran is found done and told (41036); the server confirms it (21073)
 		Assert.True(g.WaitRecv(41036));
-		b = Sent(g, 41036);
+		b = g.Sent(41036);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(2, b.I32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("AchievementShow_name: Veteran") && g.Screen().Contains("获得称号")));
@@ -89,7 +88,7 @@ public class Job23_AchievementsTests
 		g.Command("click achievement_appellationitem(Clone)");
 		g.Command("click Achievement_AppellationButton");
 		Assert.True(g.WaitRecv(41063));
-		Job24_ChatTests.Body b = Sent(g, 41063);
+		TestGame.Body b = g.Sent(41063);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1, b.I32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Achievement_AppellationTitle: Title：<color=#37FF00>幸存者</color>")));

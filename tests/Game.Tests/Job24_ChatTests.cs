@@ -1,26 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Xunit;
+using Body = TestGame.Body;
 
 // Job 24: chat (CChat: world / team / guild / private channels, 44003 speak, 44002 whisper, 30003/24002/24003 from the
 // server), notices 31002/31003 (CSystemPrompt, CChattipsBig), bubbles 33010 (CChatBubbles) and voice (CChatVoiceEvent,
 // CYunWaVoice over the YunvaIM stand-in; on a phone only) - tests/data/job24_chat.txt
 public class Job24_ChatTests
 {
-	// a client message body, big-endian as MsgPacket pushes it
-	internal sealed class Body
-	{
-		readonly byte[] m_b;
-		int m_i;
-		public Body(byte[] b) { m_b = b; }
-		public uint U32() { m_i += 4; return (uint)(m_b[m_i - 4] << 24 | m_b[m_i - 3] << 16 | m_b[m_i - 2] << 8 | m_b[m_i - 1]); }
-		public int I32() { return (int)U32(); }
-		public int U16() { m_i += 2; return m_b[m_i - 2] << 8 | m_b[m_i - 1]; }
-		public string Str() { int n = U16(); m_i += n; return Encoding.UTF8.GetString(m_b, m_i - n, n); }
-	}
-
 	internal static void OpenChat(TestGame g)
 	{
 		g.Command("click Chat_ChatPanelOpenButton");
@@ -44,7 +32,7 @@ public class Job24_ChatTests
 		OpenChat(g);
 		Say(g, "Hello camp");
 		Assert.True(g.WaitRecv(44003));
-		Body b = new Body(g.Recv(44003)[0]);
+		Body b = g.Sent(44003);
 		Assert.Equal(1001u, b.U32());        // sender
 		Assert.Equal(12, b.U16());           // level (21031 of the script)
 		Assert.Equal(1u, b.U32());           // ECHATCHANNEL.WORLD
@@ -74,7 +62,7 @@ public class Job24_ChatTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("gui label #0 \"Rook\"")));
 		Say(g, "you badword there?");
 		Assert.True(g.WaitRecv(44002));
-		Body b = new Body(g.Recv(44002)[0]);
+		Body b = g.Sent(44002);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(12, b.U16());
 		Assert.Equal("Rook", b.Str());

@@ -9,7 +9,6 @@ public class Job25_FriendsTests
 	const string List = "friendslist(Clone)/FriendsList_List/";
 	const string Row = List + "FriendsList_Name/FriendsList_Button";
 
-	static Job24_ChatTests.Body Sent(TestGame g, ushort cmd) { return new Job24_ChatTests.Body(g.Recv(cmd)[0]); }
 
 	static void OpenFriends(TestGame g)
 	{
@@ -35,7 +34,7 @@ public class Job25_FriendsTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Vale 将你添加为好友")));
 		g.Command("click " + Job26_TeamTests.YesButton(g, "Vale 将你添加为好友"));
 		Assert.True(g.WaitRecv(41013));
-		Job24_ChatTests.Body b = Sent(g, 41013);
+		TestGame.Body b = g.Sent(41013);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1004u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Row + "2/FriendsList_TextName: Vale")));
@@ -43,7 +42,7 @@ public class Job25_FriendsTests
 
 		g.Command("click " + List + "FriendsList_GiveButtonList/FriendsList_ButtonGive0");
 		Assert.True(g.WaitRecv(41095));
-		b = Sent(g, 41095);
+		b = g.Sent(41095);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"Stamina sent!\"")));
@@ -51,7 +50,7 @@ public class Job25_FriendsTests
 
 		g.Command("click " + List + "FriendsList_GetButtonList/FriendsList_ButtonGet0");
 		Assert.True(g.WaitRecv(41096));
-		b = Sent(g, 41096);
+		b = g.Sent(41096);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"You received 3 stamina.\"")));
@@ -62,7 +61,7 @@ public class Job25_FriendsTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("PlayerMenu_Button5/Text: Remove friend")));
 		g.Command("click PlayerMenu_Button5");
 		Assert.True(g.WaitRecv(41014));
-		b = Sent(g, 41014);
+		b = g.Sent(41014);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1003u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Row + "1/FriendsList_TextName: Vale")));
@@ -71,7 +70,7 @@ public class Job25_FriendsTests
 		// visiting Rook's home (level 16 and up) is asked of the server, which refuses it (21048 reason 1)
 		g.Command("click " + List + "FriendsList_HomeButtonList/FriendsList_ButtonHome0");
 		Assert.True(g.WaitRecv(41004));
-		b = Sent(g, 41004);
+		b = g.Sent(41004);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Its owner is defending that home now.")));

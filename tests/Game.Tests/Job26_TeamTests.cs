@@ -26,7 +26,6 @@ public class Job26_TeamTests
 
 	static bool MenuHas(TestGame g, int button) { return g.Screen().Split('\n').Any(l => l.EndsWith(Menu + "PlayerMenu_Button" + button)); }
 
-	static Job24_ChatTests.Body Sent(TestGame g, ushort cmd) { return new Job24_ChatTests.Body(g.Recv(cmd)[0]); }
 
 	static void JoinRooksTeam(TestGame g)
 	{
@@ -41,7 +40,7 @@ public class Job26_TeamTests
 	{
 		using TestGame g = TestGame.EnterWorld("job26_team.txt");
 		JoinRooksTeam(g);
-		Job24_ChatTests.Body b = Sent(g, 41010);
+		TestGame.Body b = g.Sent(41010);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());   // the inviter
 		string s = g.Screen();
@@ -56,7 +55,7 @@ public class Job26_TeamTests
 		Assert.True(MenuHas(g, 6) && MenuHas(g, 7) && MenuHas(g, 8));
 		g.Command("click " + Menu + "PlayerMenu_Button6");
 		Assert.True(g.WaitRecv(41030));
-		b = Sent(g, 41030);
+		b = g.Sent(41030);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1003u, b.U32());
 		Assert.True(g.RunUntil(() => !g.Screen().Contains(Bar + "Mika")));
@@ -65,7 +64,7 @@ public class Job26_TeamTests
 		OpenMenu(g, "Rook");
 		g.Command("click " + Menu + "PlayerMenu_Button7");
 		Assert.True(g.WaitRecv(41031));
-		b = Sent(g, 41031);
+		b = g.Sent(41031);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"你已移交队长\"")));
@@ -75,7 +74,7 @@ public class Job26_TeamTests
 		Assert.False(MenuHas(g, 6) || MenuHas(g, 7));
 		g.Command("click " + Menu + "PlayerMenu_Button8");
 		Assert.True(g.WaitRecv(41011));
-		Assert.Equal(1001u, Sent(g, 41011).U32());
+		Assert.Equal(1001u, g.Sent(41011).U32());
 		Assert.True(g.RunUntil(() => !g.Screen().Contains("teamgroup(Clone)/Team_TeamGroup/Rook")));
 	}
 

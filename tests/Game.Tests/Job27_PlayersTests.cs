@@ -11,7 +11,6 @@ public class Job27_PlayersTests
 	const string Menu = "playermenu(Clone)/PlayerMenu_Position/PlayerMenu_SizePhone/";
 	const string Look = "lookplayerwindow(Clone)/LookPlayer_bg/";
 
-	static Job24_ChatTests.Body Sent(TestGame g, ushort cmd) { return new Job24_ChatTests.Body(g.Recv(cmd)[0]); }
 
 	// the player walks, Rook comes into view; the friends group of the user buttons opens the nearby list
 	static void OpenNearby(TestGame g)
@@ -50,12 +49,12 @@ public class Job27_PlayersTests
 
 		g.Command("click " + Menu + "PlayerMenu_Button14");
 		Assert.True(g.WaitRecv(41084));
-		Job24_ChatTests.Body b = Sent(g, 41084);
+		TestGame.Body b = g.Sent(41084);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		// 21109 opens the window and asks for the gear (41146); the two 21177 fill two slots and the power
 		Assert.True(g.WaitRecv(41146));
-		b = Sent(g, 41146);
+		b = g.Sent(41146);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Look + "LookPlayerItemsGroup/Item1/Level: +1")));
@@ -80,7 +79,7 @@ public class Job27_PlayersTests
 		OpenMenuOnRook(g);
 		g.Command("click " + Menu + "PlayerMenu_Button2");
 		Assert.True(g.WaitRecv(41009));
-		Job24_ChatTests.Body b = Sent(g, 41009);
+		TestGame.Body b = g.Sent(41009);
 		Assert.Equal(1001u, b.U32());
 		Assert.Equal(1002u, b.U32());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"That player is already in a team.\"")));   // 21013 reason 0

@@ -135,6 +135,24 @@ public sealed class TestGame : IDisposable
 		return bodies;
 	}
 
+	// a client message body, big-endian as MsgPacket pushes it
+	internal sealed class Body
+	{
+		readonly byte[] m_b;
+		int m_i;
+		public Body(byte[] b) { m_b = b; }
+		public uint U32() { m_i += 4; return (uint)(m_b[m_i - 4] << 24 | m_b[m_i - 3] << 16 | m_b[m_i - 2] << 8 | m_b[m_i - 1]); }
+		public int I32() { return (int)U32(); }
+		public float F32() { return BitConverter.Int32BitsToSingle(I32()); }
+		public int U16() { m_i += 2; return m_b[m_i - 2] << 8 | m_b[m_i - 1]; }
+		public sbyte I8() { return (sbyte)m_b[m_i++]; }
+		public string Str() { int n = U16(); m_i += n; return Encoding.UTF8.GetString(m_b, m_i - n, n); }
+		public bool End { get { return m_i == m_b.Length; } }
+	}
+
+	// the i-th body of the client message cmd that the server got
+	internal Body Sent(ushort cmd, int i = 0) { return new Body(Recv(cmd)[i]); }
+
 	// runs frames until the server has got the client message cmd (count times in all)
 	public bool WaitRecv(ushort cmd, int maxFrames = 900, int count = 1)
 	{
