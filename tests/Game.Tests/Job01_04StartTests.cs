@@ -18,12 +18,7 @@ public class Job01_04StartTests
 	public void Job02_StartLoadsTheTablesLogsInAndSwitchesKeys()
 	{
 		using TestGame g = TestGame.Start();
-		g.RunUntil(() => g.Screen().Contains("TextDetails: "));
-		g.Command("click Board_ButtonOk");
-		g.RunUntil(() => g.Screen().Contains("textfield"));
-		g.Command("type shuru alice");
-		g.Frames(2);
-		g.Command("click 开始游戏");
+		g.LogIn();
 		Assert.True(g.WaitRecv(40003, 1800));
 		Assert.Contains("alice", Encoding.UTF8.GetString(g.Recv(40003)[0]));
 		Assert.Single(g.Recv(40007));

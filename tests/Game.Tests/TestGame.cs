@@ -73,16 +73,22 @@ public sealed class TestGame : IDisposable
 		return new TestGame(script, dataDir, platform, channel);
 	}
 
+	// past the notice, the start screen's account "alice" and Start
+	public void LogIn()
+	{
+		RunUntil(() => Screen().Contains("TextDetails: "));
+		Command("click Board_ButtonOk");
+		RunUntil(() => Screen().Contains("textfield"));
+		Command("type shuru alice");
+		Frames(2);
+		Command("click 开始游戏");
+	}
+
 	// boots, logs in as the new account of world.txt, creates the character and waits for the camp HUD
 	public static TestGame EnterWorld(string script = null, string dataDir = null)
 	{
 		TestGame g = Start(script, dataDir);
-		g.RunUntil(() => g.Screen().Contains("TextDetails: "));
-		g.Command("click Board_ButtonOk");
-		g.RunUntil(() => g.Screen().Contains("textfield"));
-		g.Command("type shuru alice");
-		g.Frames(2);
-		g.Command("click 开始游戏");
+		g.LogIn();
 		g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart") && g.Screen().Contains("gui textfield"), 1800);
 		g.Command("toggle CreateRole_RoleTogglBoy");
 		g.Command("toggle CreateRole_WeaponToggle0");
