@@ -302,7 +302,7 @@ public class CChattipsBig : CUIObject
         // In a dungeon or at home, fewer lines are shown for half as long, and the panel moves.
         // These limits are set only when the window is shown, so any tips beyond a lower limit
         // stay until they fade.
-        if (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben || CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.FIGHT)
+        if (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben || GameMap.IsInMap_home())
         {
             m_iShowTipsMaxNum = MAX_TIP_NUM_IN_FUBEN;
             m_iShowTipsTime = SHOW_TIME_IN_FUBEN;

@@ -227,7 +227,7 @@ public class CreateRole : MonoBehaviour
         if (NowRoleToggle == null)
             return;
 
-        if (name.Length == 0)
+        if (_name.Length == 0)
         {
             return;
         }

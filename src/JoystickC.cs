@@ -39,16 +39,16 @@ public class JoystickC : MonoBehaviour
 	void Awake ()
 	{		
 		DontDestroyOnLoad(transform.gameObject);
+		gui = GetComponent<GUITexture>();
 		
 		// Starts inactive, so Update does not run until something activates it.
 		gameObject.SetActive(false);
 		_bEnable = true;
 	}
 	
-	// Cache the GUITexture, the defaultRect, 
+	// Cache the defaultRect, 
 	void Start ()
 	{
-		gui = GetComponent<GUITexture>();
 		defaultRect = gui.pixelInset;
 		// Convert the transform's viewport position into pixels and fold it into the inset, then
 		// zero the transform so the inset alone places the texture; e.g. x 0.1 on a 1000 px screen

@@ -24,8 +24,16 @@ public class Job01_04StartTests
 		Assert.Single(g.Recv(40007));
 		// the new account goes to character creation; what it sends there arrives under the new keys
 		Assert.True(g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart") && g.Screen().Contains("gui textfield"), 1800));
+		// job 3: an empty name leaves the screen as it was and is not sent for checking
+		g.Command("type #0");
+		g.Frames(2);
+		g.Command("click CreateRole_RoleNext");
+		Assert.DoesNotContain("CreateRoleMask", g.Screen());
+		g.Command("type #0 Alice");
+		g.Frames(2);
 		g.Command("click CreateRole_RoleNext");
 		Assert.True(g.WaitRecv(40006));
+		Assert.EndsWith("Alice", Encoding.UTF8.GetString(g.Recv(40006)[0]));
 		Assert.Contains("keys", g.ServerLines());
 		Assert.DoesNotContain(g.ServerLines(), l => l.StartsWith("bad encode"));
 	}

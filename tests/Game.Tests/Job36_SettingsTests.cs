@@ -43,11 +43,13 @@ public class Job36_SettingsTests
 			g.Command("click SystemSetting_MyTitleButton");
 			g.Command("click SystemSetting_OkButton");
 			Assert.False(Visible(g, "CSystemSetting"));
+			Assert.Equal("no errors", g.Command("errors"));   // OK shows the joystick as set (CConfig.OnSettings)
 			Assert.True(File.Exists(Path.Combine(dir, "alice_config.chuan")));
 		}
 		// the host started again over the same persistent folder, the same account typed in
 		using (TestGame g = TestGame.EnterWorld("job36_settings.txt", dir))
 		{
+			Assert.Equal("no errors", g.Command("errors"));   // the login read the saved settings, then saved the account
 			OpenSettings(g);
 			Assert.EndsWith(": Off", Line(g, "SystemSetting_SoundText"));
 			Assert.EndsWith(": All", Line(g, "SystemSetting_PeopleNumberText"));   // kept as 99999
