@@ -47,9 +47,10 @@ public class Job08_PublicTests
 		Assert.Equal(1, b.I8());
 		Assert.Equal(9001, b.I32());
 		Assert.True(b.End);
+		// the row shows alive until the reply (21172) is read: dead, with its respawn time
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Boss + "TextAliveState: <color=#FF0000FF>(被击杀)</color>")));
 		s = g.Screen();
 		Assert.Contains(Boss + "TextBoss: Boss：Iron Brute", s);
-		Assert.Contains(Boss + "TextAliveState: <color=#FF0000FF>(被击杀)</color>", s);   // dead, with its respawn time
 		Assert.Contains(Boss + "TextRefreshTime: 预计刷新: ", s);
 		Assert.Contains(Boss + "TextNeedPowerNum: 需要体能: 10", s);
 

@@ -118,6 +118,11 @@ public class Job12_WeaponsTests
 		g.Command("toggle Role_WeaponSkill");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Skill + "WeaponSkill_OptionalSkillGroup/WeaponSkill_OptionalSkill0/Tips: Equipped")));
 		Assert.Contains("WeaponSkill_OptionalSkill2/Tips: LV 5", g.Screen());
+		// the slots are one toggle group: slot two, then one tap on slot one brings its choices back
+		g.Command("toggle " + Skill + "WeaponSkill_SkillGroup/WeaponSkill_Skill1");
+		g.Command("toggle " + Skill + "WeaponSkill_SkillGroup/WeaponSkill_Skill0");
+		Assert.Contains("WeaponSkill_Skill1 [off]", g.Screen());
+		Assert.Contains("WeaponSkill_OptionalSkill2/Tips: LV 5", g.Screen());
 
 		// a skill above the weapon's level is refused by the client
 		g.Command("toggle " + Skill + "WeaponSkill_OptionalSkillGroup/WeaponSkill_OptionalSkill2");
@@ -129,12 +134,22 @@ public class Job12_WeaponsTests
 		// I user id, i weapon type 0, I slot 1 (ONE), i skill 106
 		Assert.Equal(Body(0, 1, 106), g.Recv(41043)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("WeaponSkill_OptionalSkill1/Tips: Equipped")));
+		Assert.Contains("WeaponSkill_OptionalSkill0 [off]", g.Screen());   // the choices are one toggle group
+		Assert.Contains("WeaponSkill_OptionalSkill2 [off]", g.Screen());
 
 		g.Command("toggle " + Skill + "WeaponSkill_AttackTypeGroup/WeaponSkill_Attack1");
 		Assert.True(g.WaitRecv(41078));
 		Assert.Equal(Body(0, 1), g.Recv(41078)[0]);
 		Assert.True(g.RunUntil(() => (int)((dynamic)WornWeapon(g)).m_iAttackType == 1));
 		Assert.Contains("WeaponSkill_Attack1 [on]", g.Screen());
+		Assert.Contains("WeaponSkill_Attack0 [off]", g.Screen());   // the attack types are one toggle group
+
+		// one tap on attack type 0 changes it back
+		g.Command("toggle " + Skill + "WeaponSkill_AttackTypeGroup/WeaponSkill_Attack0");
+		Assert.True(g.WaitRecv(41078, 900, 2));
+		Assert.Equal(Body(0, 0), g.Recv(41078)[1]);
+		Assert.Contains("WeaponSkill_Attack0 [on]", g.Screen());
+		Assert.Contains("WeaponSkill_Attack1 [off]", g.Screen());
 	}
 
 	[Fact]

@@ -110,6 +110,12 @@ public class Job15_MachineTests
 		Assert.Equal(Uid.Concat(new byte[] { 0, 0, 0, 1, 0, 0, 0, 152 }), g.Recv(41038)[0]);
 		Assert.True(g.RunUntil(() => !g.Screen().Contains("ProcessingMachine_ResolveWareLvl: +3") && !g.Screen().Contains("CommonBagItemLevel2")));
 		Assert.Contains(Resolve + "ProcessingMachine_ResolveButtonResolve [disabled]", g.Screen());
+
+		// the tabs are one toggle group: the forging tab turns dismantling off, and the bag's pick is forged
+		g.Command("toggle " + PM + "ProcessingMachine_TabGroup/ProcessingMachine_Tab0Mask1/ProcessingMachine_Tab1");
+		Assert.Contains("ProcessingMachine_Tab3 [off]", g.Screen());
+		g.Command("click commonbagwindow(Clone)/CommonBagGroup/CommonBagItemList/CommonBagItem1");
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Forging + "ProcessingMachine_ForgingTextName: Tuned Crown")));
 	}
 
 	[Fact]
@@ -122,6 +128,7 @@ public class Job15_MachineTests
 		g.Command("click " + Synth + "ProcessingMachine_SynthesisMainPanel/ProcessingMachine_SynthesisContentGroup/Property0/NameAndButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Synth + "ProcessingMachine_SynthesisDerailed/ProcessingMachine_SynthesisFormulaName: Crown Recipe")));
 		string s = g.Screen();
+		Assert.Contains("ProcessingMachine_SynthesisTab0 [off]", s);   // the gear formulas' tab is on: its tabs are one toggle group
 		// 6 Iron Ore make 2 crowns at 3 each; one is made unless the count is raised
 		Assert.Contains("ProcessingMachine_SynthesisDataGroup/Data0/Text: 6/3", s);
 		Assert.Contains("ProcessingMachine_SynthesisCountText: 1/2", s);
@@ -138,7 +145,10 @@ public class Job15_MachineTests
 	public void Job15_ARecastPropertyIsChosenAndKept()
 	{
 		using TestGame g = EnterWorld();
+		g.Command("click UserButton_MiddleButton2_5");   // the HUD's "Dismantle" first: the recast takes the machine over
+		Assert.True(g.RunUntil(() => g.Screen().Contains("ProcessingMachine_Tab3 [on]")));
 		g.Command("click UserButton_MiddleButton2_2");   // the HUD's "Gear Recast"
+		Assert.Contains("ProcessingMachine_Tab3 [off]", g.Screen());
 		Assert.True(g.RunUntil(() => g.Screen().Contains("CommonBagItemLevel2: +3")));
 		g.Command("click commonbagwindow(Clone)/CommonBagGroup/CommonBagItemList/CommonBagItem1");
 		const string Recast = Forging + "ProcessingMachine_ForgingRecast/";
