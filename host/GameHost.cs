@@ -98,13 +98,16 @@ public class GameHost
 		{
 			case "screen": return Screen();
 			case "click": return Click(arg);
+			case "tap": return Tap();
+			case "hold": return HoldCmd(arg);
+			case "slide": return SlideCmd(arg);
 			case "toggle": return ToggleCmd(arg);
 			case "type": return TypeCmd(arg);
 			case "key": return Key(arg);
 			case "wait": return Wait(arg);
 			case "errors": return Errors();
 			case "quit": m_bQuit = true; return "bye";
-			default: return "commands: screen | click PATH|LABEL | toggle PATH | type PATH|FIELD TEXT | key KEYCODE | wait N | wait Ns | errors | quit";
+			default: return "commands: screen | click PATH|LABEL | tap | hold PATH SECONDS | slide PATH VALUE | toggle PATH | type PATH|FIELD TEXT | key KEYCODE | wait N | wait Ns | errors | quit";
 		}
 	}
 
@@ -142,6 +145,37 @@ public class GameHost
 		return "clicked gui " + what;
 	}
 
+	// a press and release of the mouse (a touch) with no object under it, a frame apart
+	string Tap()
+	{
+		EngineHost.MouseDown(0);
+		Frame();
+		EngineHost.MouseUp(0);
+		return "tapped";
+	}
+
+	// presses a uGUI object, keeps it down while SECONDS pass, then releases it
+	string HoldCmd(string arg)
+	{
+		int sp = arg.LastIndexOf(' ');
+		float seconds;
+		if (sp < 0 || !Number(arg.Substring(sp + 1), out seconds)) return "hold PATH SECONDS";
+		GameObject go = FindObject(arg.Substring(0, sp));
+		if (go == null) return "no object " + arg.Substring(0, sp);
+		return EngineHost.Hold(go, () => RunFor(seconds)) ? "held " + PathOf(go) : "nothing takes a press at " + PathOf(go);
+	}
+
+	// drags a Slider to VALUE
+	string SlideCmd(string arg)
+	{
+		int sp = arg.LastIndexOf(' ');
+		float value;
+		if (sp < 0 || !Number(arg.Substring(sp + 1), out value)) return "slide PATH VALUE";
+		GameObject go = FindObject(arg.Substring(0, sp));
+		if (!EngineHost.Slide(go, value)) return "no slider takes a drag at " + arg.Substring(0, sp);
+		return "slider " + PathOf(go) + " " + go.GetComponent<Slider>().value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	string ToggleCmd(string path)
 	{
 		GameObject go = FindObject(path);
@@ -171,12 +205,14 @@ public class GameHost
 		return "key " + key;
 	}
 
+	static bool Number(string s, out float f) { return float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f); }
+
 	// wait N: N frames; wait Ns: N seconds
 	string Wait(string arg)
 	{
 		float n;
 		bool seconds = arg.EndsWith("s");
-		if (!float.TryParse(seconds ? arg.Substring(0, arg.Length - 1) : arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out n)) return "wait N or wait Ns";
+		if (!Number(seconds ? arg.Substring(0, arg.Length - 1) : arg, out n)) return "wait N or wait Ns";
 		if (seconds) RunFor(n);
 		else for (int i = 0; i < (int)n && !Quit; i++) Frame();
 		return "";
@@ -202,8 +238,8 @@ public class GameHost
 		return null;
 	}
 
-	// a scene object by its path from a root ("BottomCanvas/mainmenuwindow(Clone)/..."), else the shown
-	// object whose path ends with it
+	// a shown object (as `screen` shows it) by its path from a root ("BottomCanvas/mainmenuwindow(Clone)/..."),
+	// else the shown object whose path ends with it
 	public static GameObject FindObject(string path)
 	{
 		if (path.Length == 0) return null;
@@ -211,7 +247,7 @@ public class GameHost
 		int n = 0, b = path.LastIndexOf('[');
 		if (b > 0 && path.EndsWith("]") && int.TryParse(path.Substring(b + 1, path.Length - b - 2), out n)) path = path.Substring(0, b);
 		GameObject go = n == 0 ? EngineHost.Find(path) : null;
-		if (go != null) return go;
+		if (go != null && go.activeInHierarchy && !EngineHost.Hidden(go)) return go;
 		string tail = "/" + path.Trim('/');
 		foreach (GameObject root in EngineHost.AllRoots())
 		{
@@ -224,7 +260,7 @@ public class GameHost
 	static GameObject FindTail(GameObject go, string tail, ref int n)
 	{
 		if (!go.activeInHierarchy) return null;
-		if (("/" + PathOf(go)).EndsWith(tail) && n-- == 0) return go;
+		if (("/" + PathOf(go)).EndsWith(tail) && !EngineHost.Hidden(go) && n-- == 0) return go;
 		foreach (Transform c in go.transform)
 		{
 			GameObject hit = FindTail(c.gameObject, tail, ref n);

@@ -93,7 +93,7 @@ public class Job22_TasksTests
 		Assert.DoesNotContain("Mine Sweep", s);
 
 		// Go on Visit Home asks to enter the home (41004); the server counts the task done (21112)
-		g.Command("click DailyTask_ItemButton");
+		Assert.StartsWith("clicked ", g.Command("click DailyTask_ItemButton"));   // though its handler closed the window
 		Assert.True(g.WaitRecv(41004));
 		TestGame.Body b = g.Sent(41004);
 		Assert.Equal(1001u, b.U32());

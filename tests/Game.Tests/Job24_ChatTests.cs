@@ -158,12 +158,8 @@ public class Job24_ChatTests
 		g.Frames(5);
 		Assert.Equal(0, (int)rook.Received.Count);
 
-		// held for over a second (the host's click can only tap: the button's own press and release are called)
-		object button = g.GameType("UnityEngine.EngineHost").GetMethod("Find").Invoke(null, new object[] { "MiddleCanvas/chatwindow(Clone)/Chat_ChatLeftDown/Chat_ChatVoice" });
-		dynamic voice = ((dynamic)button).GetComponent(g.GameType("CChatVoiceEvent"));
-		voice.OnPointerDown(null);
-		g.Frames(45);
-		voice.OnPointerUp(null);
+		// held for over a second
+		Assert.StartsWith("held ", g.Command("hold Chat_ChatVoice 1.5"));
 		Assert.True(g.RunUntil(() => (int)rook.Received.Count == 1));
 		dynamic clip = rook.Received[0];
 		Assert.Equal("world", (string)clip.wildcard);

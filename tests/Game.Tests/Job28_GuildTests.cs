@@ -26,14 +26,6 @@ public class Job28_GuildTests
 		g.Frames(3);
 	}
 
-	// the player drags a slider to a value
-	static void Drag(TestGame g, string path, float value)
-	{
-		dynamic go = g.GameType("GameHost").GetMethod("FindObject").Invoke(null, new object[] { path });
-		dynamic slider = go.GetComponent(g.GameType("UnityEngine.UI.Slider"));
-		slider.value = value;
-	}
-
 	// the camp at level 20, where the HUD shows the guild button
 	static TestGame Camp(string script)
 	{
@@ -173,6 +165,7 @@ public class Job28_GuildTests
 		Assert.Empty(g.Recv(41114));
 		Tab(g, "OrganizationManage", 41106);   // back to the members
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Members + "/Name: Brock")));
+		Assert.StartsWith("no object", g.Command("click OrganizationExit"));   // the closed panel's Leave is off the screen
 
 		// Aria's menu: change her rank
 		g.Command("click " + Members + "[1]");
@@ -245,7 +238,7 @@ public class Job28_GuildTests
 		// the tax slider snaps to 5% steps: 27% is sent as 25%
 		g.Command("click OrganizationAdjustedRate");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("RateText: 10%")));
-		Drag(g, "RateSlider", 0.27f);
+		g.Command("slide RateSlider 0.27");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("RateText: 25%")));
 		g.Command("click RateEnter");
 		Assert.True(g.WaitRecv(41133));

@@ -57,7 +57,7 @@ public class Job33_DefenceTests
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 20, 0, 0, 0, 2 }, g.Recv(41065)[0]);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("HomeBattleResult_AwardBtn [disabled]")));
 		g.Frames(10);
-		g.Command("click HomeBattleResult_Close");
+		Assert.StartsWith("clicked ", g.Command("click HomeBattleResult_Close"));
 		Assert.True(g.RunUntil(() => !g.Screen().Contains("HomeBattleResult_Close")));
 
 		// with stamina back to 30 the home panel's training runs: a timed fight

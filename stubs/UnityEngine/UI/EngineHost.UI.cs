@@ -118,7 +118,9 @@ namespace UnityEngine
 
 		// enter, press, release, click and exit on the object (press and click go to the nearest handler up the hierarchy);
 		// false when the object is not shown, a raycast filter lets the tap through, or nothing handles the press or click
-		public static bool Click(GameObject go)
+		public static bool Click(GameObject go) { return Hold(go, null); }
+		// a click that stays pressed while whileDown runs (a held press runs frames, a drag moves a slider)
+		public static bool Hold(GameObject go, Action whileDown)
 		{
 			if (go == null || !go.activeInHierarchy) return false;
 			PointerEventData data = new PointerEventData { position = ScreenPoint(go) };
@@ -136,14 +138,16 @@ namespace UnityEngine
 				// pressing something other than the selected object deselects it
 				if (es != null && Handler<Selectable>(go) != es.currentSelectedGameObject) es.SetSelectedGameObject(null);
 				GameObject press = Handler<IPointerDownHandler>(go);
+				bool taken = press != null || Handler<IPointerClickHandler>(go) != null;   // before the handlers, which may close or destroy it
 				Execute<IPointerDownHandler>(press, h => h.OnPointerDown(data));
 				if (press == null) press = Handler<IPointerClickHandler>(go);
 				data.pointerPress = press;
+				if (whileDown != null) whileDown();
 				Execute<IPointerUpHandler>(press, h => h.OnPointerUp(data));
 				bool clicked = press != null && press == Handler<IPointerClickHandler>(go);
 				if (clicked) Execute<IPointerClickHandler>(press, h => h.OnPointerClick(data));
 				foreach (GameObject g in entered) Execute<IPointerExitHandler>(g, h => h.OnPointerExit(data));
-				return press != null;
+				return taken;
 			}
 			finally { if (es != null) es.m_PointerOver = false; }
 		}
@@ -164,6 +168,14 @@ namespace UnityEngine
 			field.MoveTextEnd(false);
 			field.DeactivateInputField();
 			return true;
+		}
+
+		// drags a Slider to the value (its onValueChanged fires); false when it takes no drag
+		public static bool Slide(GameObject go, float value)
+		{
+			Slider slider = go != null ? go.GetComponent<Slider>() : null;
+			if (slider == null || !slider.IsActive() || !slider.IsInteractable()) return false;
+			return Hold(go, () => slider.value = value);
 		}
 
 		// what a player sees: uGUI texts, buttons, toggles and input fields of the scene, then the last frame's IMGUI
@@ -188,8 +200,8 @@ namespace UnityEngine
 				if (c.Kind == "label" || c.Kind == "button" || c.Kind == "textfield") sb.Append("gui ").Append(c).Append('\n');
 			return sb.ToString();
 		}
-		// under a canvas group of alpha 0, nothing shows
-		static bool Hidden(GameObject go)
+		// under a canvas group of alpha 0, nothing shows (the host's lookups take only what this shows)
+		public static bool Hidden(GameObject go)
 		{
 			// moved off the screen, where the game parks what it closes (CUIObject.vecLocal x 2000, the chat panel x 1400)
 			Vector3 p = go.transform.position;
