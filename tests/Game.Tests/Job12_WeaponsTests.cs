@@ -101,7 +101,7 @@ public class Job12_WeaponsTests
 		Assert.True(g.WaitRecv(41077));
 		// I user id, i weapon type 0, B 1 stack, i inst 122
 		Assert.Equal(Uid.Concat(new byte[] { 0, 0, 0, 0, 1, 0, 0, 0, 122 }), g.Recv(41077)[0]);
-		Assert.True(g.RunUntil(() => g.Screen().Contains(Adv + "WeaponAdvanced_Name: Basic(1)")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Adv + "WeaponAdvanced_Name: Refined(1)")));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_RMBNum: 628")));
 		Assert.Equal(1, (int)((dynamic)WornWeapon(g)).m_iWeaponPhase);
 	}

@@ -104,6 +104,7 @@ public class Job15_MachineTests
 		// what it would give back (from its upgrades, fightpowergrowlvl, and the machine's share): shown before
 		Assert.Contains("processingmachine_resolveresultdata/WareName: Iron Ore x 5", g.Screen());
 		Assert.Contains("processingmachine_resolveresultdata/WareName: TT Beans x 1", g.Screen());
+		Assert.Contains(Resolve + "ProcessingMachine_ResolveRate: Dismantle rate: 0%", g.Screen());
 		g.Command("click " + Resolve + "ProcessingMachine_ResolveButtonResolve");
 		Assert.True(g.WaitRecv(41038));
 		// I user id, i 1 piece, i inst 152 (the Scrap Crown)

@@ -29,6 +29,7 @@ public class Job31_LadderTests
 		Assert.Contains("HighLadder_RoleRankingContentGroup/Content2/Animator/Text4: Wolves", s);
 		Assert.Contains("HighLadder_RoleRankingText/HighLadder_RoleRankingLvl: 2", s);
 		Assert.Contains("HighLadder_SportsRankingText/HighLadder_SportsRankingLvl: 12", s);
+		Assert.Contains("HighLadder_AchievementRankingText: Achievement rank: ", s);
 		Assert.Contains("HighLadder_Page: <color=#c6ff18ff>1</color>/2", s);
 		Assert.Contains("HighLadder_Tips: Ranked by level.", s);
 

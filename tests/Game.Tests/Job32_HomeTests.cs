@@ -62,7 +62,7 @@ public class Job32_HomeTests
 		Assert.True(g.RunUntil(() => Regex.IsMatch(g.Screen(), @"HomeBuilding_BuildTimeText: 00:59:\d\d")));
 		Assert.Contains("HomeBuilding_UseMoneyText: 5", g.Screen());
 		g.Command("click HomeBuilding_DoneButton");
-		Assert.True(g.RunUntil(() => g.Screen().Contains("Finish now for 5 diamonds?")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Spend 5 diamonds?")));
 		ClickMsgBoxOk(g);
 		Assert.True(g.WaitRecv(41059));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 1, 0xf6 }, g.Recv(41059)[0]);
@@ -109,7 +109,7 @@ public class Job32_HomeTests
 		Assert.Contains("HomeBuilding_BuildLVText: LV 2", g.Screen());
 		Assert.Contains("HomeBuilding_UseMoneyText: 6", g.Screen());
 		g.Command("click HomeBuilding_DoneButton");
-		Assert.True(g.RunUntil(() => g.Screen().Contains("Finish now for 6 diamonds?")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Spend 6 diamonds?")));
 		ClickMsgBoxOk(g);
 		Assert.True(g.WaitRecv(41053));
 		// done at once: the tower is at its top level
