@@ -94,7 +94,7 @@ public static class Scenes
 		cam.tag = "MainCamera";
 		CCreateCharacterInit init = cam.AddComponent<CCreateCharacterInit>();
 		init.pos_player = b.Obj("pos_player").transform;
-		init.clothes = new int[] { 1, 2 };   // body ids of the outfits to try (clothes table, /tmp/team/IDS.md)
+		init.clothes = new int[] { 1, 2 };   // body ids of the outfits to try (Assets/StreamingAssets/data/src/clothes.txt)
 		init.weapons = new int[] { 1, 1 };   // weapon model id shown with each outfit
 
 		const string P = "CreateRoleWindows/CreateRolePanel/";
@@ -210,17 +210,19 @@ public static class Scenes
 		npc.GetComponent<CMapNpcShop>().ShopType = GameDefine.ESHOP_LABEL_TYPE.SHOP_LABEL_NPC_QUARTERMASTER;
 	}
 
-	// the camp's quest giver, a map NPC placed in the scene beside the start point (tasks 25/26 of the task table):
-	// CMapNpcTask opens the quest dialog (CTaskDetailt) when the player stands within its fTaskArea
+	// the camp's quest giver, a map NPC placed in the scene beside the start point: it gives and takes back each task
+	// whose row of the task table names the Quartermaster on the camp's map (31): 100001, 25, 26 and 3. CMapNpcTask
+	// opens the quest dialog (CTaskDetailt) when the player stands within its fTaskArea
 	static void CampTaskNpc(Build b)
 	{
 		GameObject npc = CampNpc(b, "npc_quartermaster", typeof(CMapNpcTask), new Vector3(27, 0, 25), "g1001");
 		CMapNpcTask task = npc.GetComponent<CMapNpcTask>();
-		task.taskIDList_accept = new[] { 26 };
-		task.taskSpeakList_accept = new[] { "g1004" };
-		task.taskSpeakList_accepted = new[] { "g1004" };
-		task.taskIDList_done = new[] { 26 };
-		task.taskSpeakList_done = new[] { "g1004" };
+		string[] speak = { "g1004", "g1004", "g1004", "g1004" };
+		task.taskIDList_accept = new[] { 100001, 25, 26, 3 };
+		task.taskSpeakList_accept = speak;
+		task.taskSpeakList_accepted = speak;
+		task.taskIDList_done = new[] { 100001, 25, 26, 3 };
+		task.taskSpeakList_done = speak;
 	}
 
 	// makes objects by their path from a root of the scene, with the components named; a child of a

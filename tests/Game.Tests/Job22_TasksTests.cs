@@ -64,6 +64,10 @@ public class Job22_TasksTests
 		Assert.Contains(Detail + "TaskDetail_zuizong", s);
 		Assert.DoesNotContain(Detail + "TaskDetail_finsih", s);
 		Assert.Empty(g.Recv(41143));
+		// the answer to the ping (after 30 s) has map 414 passed
+		g.GameType("UnityEngine.EngineHost").GetMethod("SkipTime").Invoke(null, new object[] { 31f });
+		dynamic user = g.GameType("GameGlobal").GetField("g_userData").GetValue(null);
+		Assert.True(g.WaitRecv(40005) && g.RunUntil(() => (bool)user.IsPassFuben(414)));
 		// closed without accepting or handing in: CheakTask25 runs, map 414 is passed, so the quest is finishable
 		g.Command("click TaskDetail_close");
 		Assert.True(g.WaitRecv(41143));
