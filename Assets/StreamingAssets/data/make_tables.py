@@ -68,6 +68,14 @@ TEXTS = {"illegalwords": ("illegalwordclient.txt", "|"),   # FilterHelper.SetReg
          "rn_girlname_ch": ("rn_girlname_ch.txt", ","),
          "rn_boyname_en": ("rn_boyname_en.txt", ","),
          "rn_girlname_en": ("rn_girlname_en.txt", ",")}
+# Blank placeholder bundles (../<folder>/<folder>_<id>.assetbundle) of the effects, sounds and skies that the game
+# loads from the camp to the recharge windows (on a phone from the update host, which GameRes asks 10 times for
+# a missing one): folder -> ids, what the first line says, the prefab's lines.
+BUNDLES = {"effect": ([10, 11, 12, 119, 1001, 1003, 1004, 1005, 1006, 1007, 1033, 1093, 10001, 10004, 10005, 10006,
+                       10011, 10012, 10013], "an effect, blank (src/EffectManager.cs clones it where it plays)", ""),
+           "sound": ([1] + list(range(101, 139)) + [1001, 1003, 1004, 1005, 1006, 1015, 1016],
+                     "a sound, blank (src/SoundManger.cs LoadSoundOk: no clip, so it plays nothing)", ""),
+           "sky": ([1], "the camp's sky, blank (src/CSkyManager.cs OnLoadSkyOk takes its CSky)", ".: CSky(_skyid=1)\n")}
 
 
 def lines(path):
@@ -146,6 +154,13 @@ def main():
         with open(os.path.join(HERE, dst), "w", encoding="utf-8", newline="") as f:
             f.write(sep.join(words))   # no trailing newline: it would end up inside the last word
         print("%-28s %d entries" % (dst, len(words)))
+    for folder, (ids, what, body) in BUNDLES.items():
+        os.makedirs(os.path.join(HERE, "..", folder), exist_ok=True)
+        for i in ids:
+            name = "%s_%d" % (folder, i)
+            with open(os.path.join(HERE, "..", folder, name + ".assetbundle"), "w", encoding="utf-8") as f:
+                f.write("# %s: %s\n%s" % (name, what, body))
+        print("%-28s %d placeholders" % ("../" + folder + "/", len(ids)))
     # the update host's version list on a phone (CPerfabVersion.ReadVersionBytes; world.txt serves StreamingAssets
     # as the update host): no bundles, the version number, no data files, so nothing is downloaded
     with open(os.path.join(HERE, "..", "dataversion.chuan"), "wb") as f:
