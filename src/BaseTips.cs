@@ -137,7 +137,8 @@ public class BaseTips : CUIBase
             m_rect.width = size.x;
         }
         
-        m_rect.height = lableStyle.CalcHeight(content,m_rect.width);
+        m_rect.height = lableStyle.CalcHeight(content,m_rect.width) + TIPS_MaxBoder*2;
+        m_rect.width += TIPS_MaxBoder*2;
         DrawStyle style = new DrawStyle();
         // The label is inset by TIPS_MaxBoder on every side, so its rect is 20 pixels narrower and
         // shorter than the window.
