@@ -145,7 +145,7 @@ public class CActive : CUIObject
                 // When the deleted activity is the one on screen, BindData re-sorts, rebuilds the
                 // buttons and selects the first one; if the list is now empty, it closes the
                 // window.
-                if(NowShowContent.m_iId == id)
+                if(NowShowContent != null && NowShowContent.m_iId == id)
                 {
                     BindData();
                 }
@@ -385,6 +385,7 @@ public class CActive : CUIObject
 
         foreach (ActivityType each in ActivityTypeList)
         {
+            each.Destroy();
             each.Ini(this.ActivityType, this.ButtonAllRect);
             // A missing sign sprite hides the sign image, so activities without a label type show
             // no badge.
@@ -574,7 +575,7 @@ public class CActive : CUIObject
             // offset, not the start time itself.
             foreach (Details each in data.ActiveData.list)
             {
-                if(each.m_uTimeStart > nowtime && m_uNearStartTime > each.m_uTimeStart)
+                if(each.m_uTimeStart > nowtime && m_uNearStartTime > (int)(each.m_uTimeStart - nowtime))
                 {
                     m_uNearStartTime = (int)(each.m_uTimeStart - nowtime);
                 }
@@ -1025,6 +1026,9 @@ class Activity_JiangliItem
         }
         else
         {
+            lingqu.gameObject.SetActive(true);
+            unlingqu.SetActive(false);
+
             // Only a claimable row gets a listener. The listener sends user id, activity id and
             // row index to the world server.
             lingqu.onClick.AddListener(() => 
