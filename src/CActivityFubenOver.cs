@@ -314,10 +314,6 @@ public class CActivityFubenOver : CUIObject {
     /// to the existing string, so it must be emptied with ResetBossName before a new list is built.
     /// </summary>
     public void SetBossName(int i, int length, string name) {
-        if (!IsIni()) {
-            return;
-        }
-
         m_iBossNum = length;
         // A length of 0 shows "0" in the separate zero text instead of an empty name list.
         if (length == 0) {
@@ -329,6 +325,9 @@ public class CActivityFubenOver : CUIObject {
         }
         else {
             m_sBossName = m_sBossName + name + ", ";
+        }
+        if (!IsIni()) {
+            return;
         }
         m_bossNumText.text = m_sBossName;
         m_bossNumZeroText.text = string.Empty;
@@ -357,37 +356,46 @@ public class CActivityFubenOver : CUIObject {
         if (!IsIni()) {
             return;
         }
+        // Earlier money rows are removed first, so each call leaves at most one row per currency.
+        awardItemList.RemoveAll(item => {
+            if (item.ware == null) {
+                item.Destroy();
+                return true;
+            }
+            return false;
+        });
         // Each non-zero currency gets its own row; a zero amount adds no row.
         if (paperMoneyNum != 0) {
             CActivitFubenOveryAwardItem awardItem = new CActivitFubenOveryAwardItem();
             awardItem.IniUI(m_awardContent, m_awardPanel);
             awardItem.SetMoneyData(paperMoneyNum, 0);
             awardItem.ShowMoneyContent();
+            awardItemList.Add(awardItem);
         }
         if (goldNum != 0) {
             CActivitFubenOveryAwardItem awardItem = new CActivitFubenOveryAwardItem();
             awardItem.IniUI(m_awardContent, m_awardPanel);
             awardItem.SetMoneyData(0, goldNum);
             awardItem.ShowMoneyContent();
+            awardItemList.Add(awardItem);
         }
     }
 
     /// <summary>
-    /// Items are recorded only while the window is initialised; a call made earlier is dropped and
-    /// never reaches awardItemList.
+    /// Items are recorded even before the window is initialised; Open then builds their rows.
     /// </summary>
     public void AddAwardContent(int itemID, int itemNum) {
+        CActivitFubenOveryAwardItem awardItem = new CActivitFubenOveryAwardItem();
+        awardItem.SetItemData(itemID, itemNum);
+
+        // Item and money rows are kept in awardItemList. Open re-creates missing item UI from this
+        // list, and ClearData destroys their copies.
+        awardItemList.Add(awardItem);
         if (!IsIni()) {
             return;
         }
-        CActivitFubenOveryAwardItem awardItem = new CActivitFubenOveryAwardItem();
         awardItem.IniUI(m_awardContent, m_awardPanel);
-        awardItem.SetItemData(itemID, itemNum);
         awardItem.ShowItemContent();
-
-        // Only item rewards are kept in awardItemList. Open re-creates their UI from this list,
-        // and ClearData destroys their copies.
-        awardItemList.Add(awardItem);
     }
 
     public void IsShowNoAward() {
@@ -420,11 +428,14 @@ public class CActivityFubenOver : CUIObject {
         }
         SetKillNum(m_iKillSum);
 
-        // Rows are rebuilt from the stored data each time the window opens, by copying
-        // m_awardContent.
+        // Rows without a live copy are rebuilt from the stored data each time the window opens,
+        // by copying m_awardContent.
         AddAwardAllMoney(m_uPaperMoneyNum, m_uGoldMoneyNum);
         if (awardItemList != null) {
             foreach (CActivitFubenOveryAwardItem awardItem in awardItemList) {
+                if (awardItem.contentGo != null) {
+                    continue;
+                }
                 awardItem.IniUI(m_awardContent, m_awardPanel);
                 awardItem.ShowItemContent();
             }
@@ -433,13 +444,10 @@ public class CActivityFubenOver : CUIObject {
     }
 
     /// <summary>
-    /// The flag is only stored once the window is initialised, and IsShowNoAward reads it when Open
-    /// runs.
+    /// The flag is stored even before the window is initialised, and IsShowNoAward reads it when
+    /// Open runs.
     /// </summary>
     public void IsNoAward(bool isNoAward) {
-        if (!IsIni()) {
-            return;
-        }
         m_bIsNoAward = isNoAward;
     }
 
