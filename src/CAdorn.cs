@@ -70,7 +70,7 @@ public class CAdorn : CUnit
 
     protected void OnLoadAdornOk(ResObj res)
     {
-        if (res == null)
+        if (res == null || m_bDestroy)
         {
             return;
         }
