@@ -452,6 +452,8 @@ public class CArena : CUIObject {
         // can't send
         if (m_iBasicChallenge - finish + m_iVipChallenge == 0) {
             m_bSend = false;
+        } else {
+            m_bSend = true;
         }
 
         // 胜利/总次数
