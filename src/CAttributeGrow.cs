@@ -178,7 +178,7 @@ public class CAttributeGrow : CUIObject
     public override void Clear()
     {
         base.Clear();
-        m_attriGrowInfoList.Clear();
+        m_attriGrowInfoList = new List<AttrGrowInfo>(MAX_NUM_SHOW);
         m_bIsMaxLevel = false;
         m_iMaxPercent = 0;
         m_bSend = true;
