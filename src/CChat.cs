@@ -977,7 +977,7 @@ public class CChat : CUIObject
         uint gagTime = (uint)msg.Pop('I');
         if (GameGlobal.g_userData.CheckUserState(GameDefine.EUSER_STATE.USER_STATE_SILENCE))
         {
-            GameGlobal.g_userData.SetUserState(userGag, GameGlobal.g_userData.GetUserStateTime(GameDefine.EUSER_STATE.USER_STATE_SILENCE) + gagTime);
+            GameGlobal.g_userData.SetUserState(userGag, GameGlobal.g_main.GetServerUTCTime() + gagTime);
         }
         else
         {
@@ -993,8 +993,14 @@ public class CChat : CUIObject
     /// <param name="isOnyClear">只清除内容</param>
     public void ChatReset(bool isOnyClear = false)
     {
-        // Each rebuild makes new empty stores. Rows already created under the groups stay as child
-        // objects.
+        // Each rebuild makes new empty stores. Rows already created under the groups are destroyed
+        // first.
+        if (WorldMsg != null) { WorldMsg.DestroyRows(); }
+        if (SystemTeamMsg != null) { SystemTeamMsg.DestroyRows(); }
+        if (GuildMsg != null) { GuildMsg.DestroyRows(); }
+        if (TeamMsg != null) { TeamMsg.DestroyRows(); }
+        if (PrivateMsg != null) { PrivateMsg.DestroyRows(); }
+        if (HistoryTempMsg != null) { HistoryTempMsg.DestroyRows(); }
         WorldMsg = new MyMsg(CHAT_MAX_CONTENT_SHOW, CHAT_MAX_CONTENT, Chat_WorldGroup, Chat_Chatcontenttext);
         SystemTeamMsg = new MyMsg(CHAT_MAX_CONTENT_SHOW, CHAT_MAX_CONTENT, Chat_SystemTeamGroup, Chat_Chatcontenttext);
         GuildMsg = new MyMsg(CHAT_MAX_CONTENT_SHOW, CHAT_MAX_CONTENT, Chat_GuildGroup, Chat_Chatcontenttext);
@@ -1420,7 +1426,7 @@ public class CChat : CUIObject
         // The cooldown and level checks apply only to the world channel. The wait shown is rounded
         // up by adding 1 before truncating. Example: limit 10 s and 3.4 s elapsed gives (int)(6.6
         // + 1) = 7.
-        if (ChatLabelType.Equals(ECHAT_TYPE.WORLD))
+        if (ChatType.Equals(GameDefine.ECHATCHANNEL.WORLD))
         {
             if (Time.time - m_fLastChatTimeWorld < CHAT_LIMIT_TIME_WORLD)
             {
@@ -2585,6 +2591,15 @@ public class CChat : CUIObject
             {
                 item.Clear();
             }
+        }
+
+        public void DestroyRows()
+        {
+            foreach (CChatContentText item in msgGoList)
+            {
+                UnityEngine.Object.Destroy(item._Go);
+            }
+            msgGoList.Clear();
         }
 
         /// <summary>
