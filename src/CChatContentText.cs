@@ -460,6 +460,7 @@ public class CChatContentText
     {
         // This row assumes the constructor found every child; any missing one throws here.
         _chatInfo = null;
+        isPlayVoice = false;
         _Content.text = string.Empty;
         _ContentShow.text = string.Empty;
         _Time.text = string.Empty;
