@@ -166,15 +166,18 @@ public class CChattipsBig : CUIObject
         tip.m_sInfo = str;
         tipList.Add(tip);
         int selectedIndex = 0;
-        if (tipList.Count > tipUIList.Count)
+        if (tipList.Count > tipUIList.Count || tipList.Count > m_iShowTipsMaxNum)
         {
-            // The list is full: the oldest tip is dropped and every remaining tip is rebound to
+            // The list is full: the oldest tips are dropped and every remaining tip is rebound to
             // the UI slot matching its new position, so the newest one lands in the last slot.
             if (tipList.Count > m_iShowTipsMaxNum)
             {
-                if (tipList[0].split != null)
-                    tipList[0].split.Clear();
-                tipList.RemoveAt(0);
+                while (tipList.Count > m_iShowTipsMaxNum)
+                {
+                    if (tipList[0].split != null)
+                        tipList[0].split.Clear();
+                    tipList.RemoveAt(0);
+                }
                 // Runs after RemoveAt(0), so slot i always holds tip i. This relies on tipUIList
                 // having at least as many entries as tipList.
                 for (int i = 0; i < tipList.Count; i++)
@@ -182,6 +185,8 @@ public class CChattipsBig : CUIObject
                     tipList[i].m_iIndexInTipUIList = i;
                     tipList[i].split.SetAllParent(tipUIList[i].tipText.transform);
                 }
+                for (int i = 0; i < tipUIList.Count; i++)
+                    tipUIList[i].SetActive(i < tipList.Count);
 
                 // The newest tip takes the last slot. This assumes tipUIList already holds
                 // m_iShowTipsMaxNum entries.
@@ -301,7 +306,7 @@ public class CChattipsBig : CUIObject
     {
         // In a dungeon or at home, fewer lines are shown for half as long, and the panel moves.
         // These limits are set only when the window is shown, so any tips beyond a lower limit
-        // stay until they fade.
+        // stay until they fade or a new tip arrives.
         if (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben || GameMap.IsInMap_home())
         {
             m_iShowTipsMaxNum = MAX_TIP_NUM_IN_FUBEN;
@@ -327,6 +332,11 @@ public class CChattipsBig : CUIObject
                     tipList[i].split.Clear();
             }
             tipList.Clear();
+        }
+        foreach (CTipsUI tipUI in tipUIList)
+        {
+            if (tipUI != null && tipUI.tipText != null)
+                tipUI.SetActive(false);
         }
         timer.StopTimer();
         m_fTime = 0;
