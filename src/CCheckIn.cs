@@ -368,8 +368,9 @@ public class CCheckIn : CUIObject
         Sprite abTemp = null;
         if (info.type >= GameDefine.EITEM_TYPE.EITEM_TYPE_WEAPON)
         {
-            // Assumes ware is set for ware types; if InitWare failed in SetData this line throws.
-            abTemp = info.ware.icoTexture;
+            // Ware types take the ware icon; if InitWare failed in SetData no icon is set.
+            if (info.ware != null)
+                abTemp = info.ware.icoTexture;
         }
         else
         {
