@@ -210,8 +210,8 @@ public class CDamageShowEffect
                 else
                 {
                     // The close and ranged paths depend on the local player's worn weapon, not on
-                    // the attacker. With no weapon, or an item type outside 0 to 3, m_ShowMethod
-                    // keeps its previous value.
+                    // the attacker. With no weapon, or an item type outside 0 to 3, the plain arc
+                    // path is used.
                     CWeapon weapon = CUserItemData.Inst().GetWearWeapon();
                     if (weapon != null)
                     {
@@ -231,6 +231,18 @@ public class CDamageShowEffect
                             InitInfo(CLOSE_INIT_SCALE, CLOSE_POS_INIT_SPEED_Y, CLOSE_POS_INIT_SPEED_X, CLOSE_SCALE_INIT_SPEED_1);
                             m_ShowMethod = ShowMethod_Other_Close;
                         }
+                        else
+                        {
+                            FixPosWhenTooHigh(ref m_vShowPosAtScreen);
+                            InitInfo(m_vDOTInitFontSize, m_fNorInitMoveY);
+                            m_ShowMethod = ShowMethod_Other;
+                        }
+                    }
+                    else
+                    {
+                        FixPosWhenTooHigh(ref m_vShowPosAtScreen);
+                        InitInfo(m_vDOTInitFontSize, m_fNorInitMoveY);
+                        m_ShowMethod = ShowMethod_Other;
                     }
                 }
             }
