@@ -462,8 +462,8 @@ public class CExplorationMessage : CUIObject
             }
         }
         // Each unlocked tab with runs left overwrites this in order Normal, Hard, End, VIP, so the
-        // last one wins. If every tab is locked or spent it stays NORMAL.
-        GameDefine.COPY_DIFFICULTY_TYPE showDifficulty = GameDefine.COPY_DIFFICULTY_TYPE.NORMAL;
+        // last one wins. If none has runs left it stays NORMAL, or NONE when Normal is locked.
+        GameDefine.COPY_DIFFICULTY_TYPE showDifficulty = normalCount == -1 ? GameDefine.COPY_DIFFICULTY_TYPE.NONE : GameDefine.COPY_DIFFICULTY_TYPE.NORMAL;
         
         if (normalCount == -1)
         {
@@ -542,6 +542,11 @@ public class CExplorationMessage : CUIObject
             case GameDefine.COPY_DIFFICULTY_TYPE.VIP:
                 ExplorationMessage_VIP.isOn = false;
                 ExplorationMessage_VIP.isOn = true;
+                break;
+            case GameDefine.COPY_DIFFICULTY_TYPE.NONE:
+                m_FBID = 0;
+                ExplorationMessage_Enter.interactable = false;
+                CUiShader.Inst().SetGray(ExplorationMessage_EnterImage);
                 break;
             default:
                 break;
@@ -690,9 +695,9 @@ public class CExplorationMessage : CUIObject
         AddWareToList(ref tempList, actionData.m_elevenOrdinary);
         AddWareToList(ref tempList, actionData.m_twoElite);
         AddWareToList(ref tempList, actionData.m_boss);
-        // Counts item ids only, before failed InitWare calls are dropped and without the RMB and
-        // gold cells, so paging can differ from the cells shown.
-        m_iNowWareCount = tempList.Count;
+        // Counts the RMB and gold cells plus item ids, before failed InitWare calls are dropped,
+        // so paging can differ from the cells shown.
+        m_iNowWareCount = dataIndex + tempList.Count;
 
         foreach (int itemId in tempList)
         {
