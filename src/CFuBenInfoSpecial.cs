@@ -207,30 +207,33 @@ public class CFuBenInfoSpecial : CUIObject
         m_typeText.text = m_fuBenInfo.m_sLabel1;
         m_adviceText0.text = m_fuBenInfo.m_sLabel2;
 
-        // If the dungeon has no card item, the panel stops here, leaving the third advice line,
-        // card slot, drops and team button as they were.
+        // If the dungeon has no card item, the third advice line is emptied and the card slot
+        // hidden; drops and team button are still filled.
         cardInfo = CWorldMap.Inst().GetBattleCardInfo(m_fubenType);
         if (cardInfo.ware == null)
         {
             Debug.Log("cardInfo.ware is null");
-            return;
-        }
-
-        m_adviceText1.text = m_fuBenInfo.m_sLabel3;
-        m_cardButton.gameObject.SetActive(true);
-        m_cardImage.sprite = cardInfo.ware.icoTexture;
-        m_cardQualityImage.sprite = GameGlobal.g_res.Load_ItemQualityIcon(cardInfo.ware.template.m_iQuality);
-        // Hide the quality frame when no sprite exists for this quality, so an empty image is not
-        // drawn.
-        if (m_cardQualityImage.sprite == null)
-        {
-            m_cardQualityImage.gameObject.SetActive(false);
+            m_adviceText1.text = string.Empty;
+            m_cardButton.gameObject.SetActive(false);
         }
         else
         {
-            m_cardQualityImage.gameObject.SetActive(true);
+            m_adviceText1.text = m_fuBenInfo.m_sLabel3;
+            m_cardButton.gameObject.SetActive(true);
+            m_cardImage.sprite = cardInfo.ware.icoTexture;
+            m_cardQualityImage.sprite = GameGlobal.g_res.Load_ItemQualityIcon(cardInfo.ware.template.m_iQuality);
+            // Hide the quality frame when no sprite exists for this quality, so an empty image is not
+            // drawn.
+            if (m_cardQualityImage.sprite == null)
+            {
+                m_cardQualityImage.gameObject.SetActive(false);
+            }
+            else
+            {
+                m_cardQualityImage.gameObject.SetActive(true);
+            }
+            m_cardNumText.text = cardInfo.num.ToString();
         }
-        m_cardNumText.text = cardInfo.num.ToString();
         if (dropDataList == null)
         {
             Debug.Log("CSeeDrop dropDataList == null");
@@ -442,14 +445,25 @@ public class CFuBenInfoSpecial : CUIObject
     }
 
     /// <summary>
-    /// Enters the hard variant of the puppet dungeon using the card check in ClickEnter; m_iMapID
-    /// is set back to 0 afterwards so a later ClickEnter cannot reuse the hard map.
+    /// Enters the hard variant of the puppet dungeon using the card check in ClickEnter; if entry
+    /// does not go through, the previous map, type and card are restored so a later ClickEnter
+    /// cannot reuse the hard map.
     /// </summary>
     public void EnterPuppetHard()
     {
+        int prevMapID = m_iMapID;
+        GameDefine.FubenType prevType = m_fubenType;
+        CBattleCardInfo prevCardInfo = cardInfo;
         m_iMapID = GameMap.GetFubenModeMapId(GameDefine.FubenType.PUPPET_CLOSET).hardMapId;
+        m_fubenType = GameDefine.FubenType.PUPPET_CLOSET;
+        cardInfo = CWorldMap.Inst().GetBattleCardInfo(m_fubenType);
         ClickEnter();
-        m_iMapID = 0;
+        if (m_fubenType != GameDefine.FubenType.NONE)
+        {
+            m_iMapID = prevMapID;
+            m_fubenType = prevType;
+            cardInfo = prevCardInfo;
+        }
     }
 
     public void Update()
