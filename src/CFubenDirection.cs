@@ -79,8 +79,8 @@ public class CFubenDirection : CUIBase
 
     public void SetDirection(FUBEN_DIRECTION dir)
     {
-        // Repeated calls with the same direction do nothing, so this can be called every frame.
-        if (m_dir == dir) return;
+        // Repeated calls with the same direction do nothing once its texture is set, so this can be called every frame.
+        if (m_dir == dir && DrawTexture != null) return;
         m_dir = dir;
         if (m_dir == FUBEN_DIRECTION.DIR_NULL) return;
         TextureRect.x = 20;
