@@ -429,7 +429,7 @@ public class CFubenOver : CUIObject
                 ShowMyAwardMask();
 
                 // m_bIsCheckNewGuide is set once the tutorial is shown, so it is shown only once
-                // per opening and, through the early return below, the automatic claim is then
+                // per opening and, through the check below, the automatic claim is then
                 // never made for this opening.
                 if (!m_bIsCheckNewGuide && GameGlobal.config.GetIsOpenNewGuide() && !UserTask.Inst().IsTaskFinished(100006))
                 {//出现新手指引
@@ -438,13 +438,9 @@ public class CFubenOver : CUIObject
                 }
                 else
                 {//没有新手指引或者新手指引已经通过了
-                    // This return also skips ShowAlreadyReceive and the frame blink below while
-                    // the tutorial flag is set.
-                    if (m_bIsCheckNewGuide)
-                    {
-                        return;
-                    }                    
-                    if (Time.time - m_fStartTime > AUTO_OPEN_MY_AWARD_TIME)
+                    // The automatic claim is skipped while the tutorial flag is set; ShowAlreadyReceive
+                    // and the frame blink below still run.
+                    if (!m_bIsCheckNewGuide && Time.time - m_fStartTime > AUTO_OPEN_MY_AWARD_TIME)
                     {//如果超时5秒
                         AutoOpenMyAward();
                     }
