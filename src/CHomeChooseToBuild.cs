@@ -459,8 +459,8 @@ public class CHomeChooseToBuild : CUIObject
                 return;
             }
             m_towerNeedMaterialButtonImages[i].sprite = ware.icoTexture;
-            // A listener is added every time this info is refreshed, and earlier listeners are not
-            // removed.
+            // Earlier listeners are removed before the listener for this material is added.
+            m_towerNeedMaterialButtons[i].onClick.RemoveAllListeners();
             m_towerNeedMaterialButtons[i].onClick.AddListener(()=>
             ItemTips.Inst().ShowTips(ware));
             int havingSum = CUserItemData.Inst().GetAllWareSum(one.Key);
@@ -520,6 +520,7 @@ public class CHomeChooseToBuild : CUIObject
             if (i < MAX_NUM_SHOW_FRUIT)
             {
                 m_plantFruitButtons[i].gameObject.SetActive(true);
+                m_plantFruitButtons[i].onClick.RemoveAllListeners();
 
                 switch(one.Key)
                 {
