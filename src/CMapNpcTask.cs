@@ -308,6 +308,10 @@ public class CMapNpcTask : MonoBehaviour
 		{
 			return;
 		}
+		if (_justTaskID == 0)
+		{
+			return;
+		}
 		//
 		CMapNpcInfo mapNpcInfo = _mapNpc.GetNpcInfo ();
 		if (mapNpcInfo == null) 
@@ -332,6 +336,10 @@ public class CMapNpcTask : MonoBehaviour
 		
 		gameObject.transform.parent = transform;
 		
+		if (_justTaskEffect != null)
+		{
+			GameObject.Destroy(_justTaskEffect);
+		}
 		_justTaskEffect = gameObject;
 	}
 	
