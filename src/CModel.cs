@@ -30,6 +30,7 @@ public class CModel : CUnitBase
 	
 	protected bool		m_bParentReset	= false;
 	private bool		m_bOrderLoadModel = false;
+	private int			m_iLoadModelID	= 0;
 	
 	private bool	m_bEnableShareMaterial = true;
 	private float	m_fScale		= 0.0f;		// 模型缩放
@@ -200,6 +201,7 @@ public class CModel : CUnitBase
 	
 	protected void LoadModelExEx(int modelid)
 	{
+		m_iLoadModelID = modelid;
 		GameGlobal.g_res.Load_Mesh_Model("model_"+modelid, DownLoadModelOK);     
 	}
     /// <summary>
@@ -216,7 +218,7 @@ public class CModel : CUnitBase
 		 }
 		 else
 		 {
-			 if (m_bEmptyModel) return;
+			 if (m_bEmptyModel || res._name != "model_"+m_iLoadModelID) return;
 		 }
 		 // ClearModel resets transform, animator, controller and component to null and destroys
 		 // body effects; LoadModelOK and the component's Init are expected to fill them again for
