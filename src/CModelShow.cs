@@ -197,6 +197,8 @@ public class CModelShow
         // resource name.
         if (res._name != "weaponshow_" + _justWeaponType + "_" + _justWeaponID)
             return;
+        if (_justWeapon != null)
+            return;
 
         _justWeapon = GameGlobal.g_res.GetMeshClone(res);
         if (_justWeapon == null)
