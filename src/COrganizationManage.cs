@@ -488,10 +488,10 @@ public class COrganizationManage : CUIObject
     void RateEnterClicked()
     {
         // The slider was snapped to a multiple of 0.05, but multiplying by 100 in float can land
-        // just below the whole number, such as 34.999 for 35, and the int cast then drops it to
-        // 34.
+        // just below the whole number, such as 34.999 for 35, so it is rounded to the nearest
+        // whole percent.
         float temp1 = RateSlider.value * 100;
-        int nowRate = (int)temp1;//0-100
+        int nowRate = Mathf.RoundToInt(temp1);//0-100
 
         COrganization.OrganizationInfo data = COrganization.Inst().GetOrganizationInfo();
         if (data == null)
