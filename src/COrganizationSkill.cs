@@ -337,6 +337,7 @@ public class COrganizationSkill : CUIObject
         if (m_bIsSendChangeAttrMsg)
         {
             Debug.Log("正在申请改变公会属性");
+            return;
         }
 
         //申请修改属性消息
