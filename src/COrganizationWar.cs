@@ -163,6 +163,11 @@ public class COrganizationWar : CUIObject
         if (m_NexusMessageInfoList.Count == 0)
         {
             Debug.Log("当前没有公会关系");
+
+            foreach (var one in m_MessageGameObjectList)
+            {
+                one.Clear();
+            }
         }
         else
         {
