@@ -77,10 +77,13 @@ public class CPVP_Doors : MonoBehaviour
         // Ignores calls that arrive after this object is destroyed.
         if (_bDestroyed) return;
 
-        // Snaps the rotation at once without changing bIsClosed or bMoveToClose, so later Open or
-        // Close calls still use the old state.
+        // Snaps the rotation at once, stops any movement in progress and sets bIsClosed and
+        // bMoveToClose to match, so later Open or Close calls use the new state.
         if (bJustNow)
         {
+            bMoving = false;
+            bIsClosed = !openOrNot;
+            bMoveToClose = !openOrNot;
             if (openOrNot)
             {
                 transform.rotation = Quaternion.Euler(vRotationOpen);
