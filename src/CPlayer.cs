@@ -538,6 +538,11 @@ public class CPlayer : CNpc
             {
                 this.m_bCanBeTreat = true;
             }
+            else
+            {
+                this.m_bCanBeTreat = false;
+                this.m_bCanTreatSomeone = false;
+            }
             return;
         }
         if (bCan)
