@@ -734,6 +734,12 @@ public class CPlayerMenu : CUIObject
     public void OpenMenu(EPLAYER_MENU_TYPE type, uint userID, string userName, GameObject go = null, bool isCalcPos = true, int yunWaID = 0)
     {
         PlaySound.Play(PlaySound.SoundType.Ui_common);
+        if (IsVisible())
+        {
+            if (SelectedGo == go)
+                SelectedGo = null;
+            Reset();
+        }
         Show();
         m_iUserID = userID;
         m_iYunWaID = yunWaID;
