@@ -55,8 +55,12 @@ public partial class CProcessingMachine : CUIObject
         Synthesis_Close();
         Resolve_Close();
 
-        // The pooled formula rows are dropped from the list only. Their GameObjects stay under the
-        // formula group, and the next Upgrade_SetContent instantiates new rows next to them.
+        // The pooled formula rows are destroyed and dropped from the list, so the next
+        // Upgrade_SetContent instantiates a fresh set under the formula group.
+        foreach (Transform child in ProcessingMachine_UpgradeFormulaGroup.transform)
+        {
+            Object.Destroy(child.gameObject);
+        }
         g_upgradeFormulaList.Clear();
 
         m_nowType = EPROCESSING_MACHINE.NONE;
