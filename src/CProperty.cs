@@ -1115,8 +1115,8 @@ public class CProperty : CUIObject
 
     /// <summary>
     /// Refreshes every overview line from the current user data and resets the local edit counters
-    /// to the server values. Without a worn weapon it returns early, so the counters and other
-    /// attribute values are not refreshed.
+    /// to the server values. Without a worn weapon the weapon-based overview lines are skipped,
+    /// while the counters and other attribute values are still refreshed.
     /// </summary>
     void GetCharacterValue()
     {
@@ -1135,7 +1135,7 @@ public class CProperty : CUIObject
 
         CWeapon weapon = CUserItemData.Inst().GetWearWeapon();
         // Later overview lines depend on weapon data, which is why this check comes before them.
-        if (weapon == null) { return; }
+        if (weapon == null) { goto SecondaryValues; }
 
         //生命值
         UnityEngine.Color hp_color = HpColor;
@@ -1233,6 +1233,7 @@ public class CProperty : CUIObject
             }
             );
 
+    SecondaryValues:
         //财富
         Property_DiplomacyValue.text = attribute.GetDiplomacy().ToString();
         //幸运
