@@ -353,6 +353,7 @@ public class CRole : CUIObject
     public override void Show()
     {
         base.Show();
+        this.Role_TabGroupMask.SetActive(false);
         CProperty.Inst().Show();
         this.SetModelShowAll();
         this.m_nowWeaponType = CUserItemData.Inst().GetWearWeapon().GetItemType();
@@ -597,7 +598,7 @@ public class CRole : CUIObject
             return;
         }
         // Asks the server to change the weapon. The mask blocks further tab clicks until
-        // UpdateWearWeapon hides it on the reply.
+        // UpdateWearWeapon hides it on the reply, or Show hides it when the window opens again.
         MsgPacket msgPacket = new MsgPacket();
         msgPacket.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_WORLD_CHANGE_WEAPON);
         msgPacket.Push('I', GameGlobal.g_userData._userID);
