@@ -105,15 +105,16 @@ public class CSDK : MonoBehaviour {
 
 
 	/// <summary>
-	/// Both feature flags are cleared first, so the LeaveChannel calls right after return at once
-	/// without touching voice chat, and OnDestroy then skips voice and analytics teardown.
+	/// Voice channels are left and the voice session is released before both feature flags are
+	/// cleared, so OnDestroy then skips voice and analytics teardown.
 	/// </summary>
 	public void DestroySDK()
 	{
-		IS_OPEN_YUNWA = false;
-		IS_OPEN_TalkingData = false;
 		LeaveChannelTeam();
 		LeaveChannelGuild();
+		YunWa_Destroy();
+		IS_OPEN_YUNWA = false;
+		IS_OPEN_TalkingData = false;
 		DestroyImmediate( gameObject );
 	}
 	
@@ -970,14 +971,14 @@ public class CSDK : MonoBehaviour {
 	//应用被切换到后台
 	public void SDK_Pause()
 	{
-		// Called when the app goes to the background, yet it starts the TalkingData session;
-		// SDK_Resume ends it. Keep this pairing in mind before changing either side.
-		TalkingData_Start();
+		// Called when the app goes to the background; it ends the TalkingData session and
+		// SDK_Resume starts it again. Keep this pairing in mind before changing either side.
+		TalkingData_End();
 	}
 	//应用被切换到前台
 	public void SDK_Resume()
 	{
-		TalkingData_End();
+		TalkingData_Start();
 	}
 	
 	
