@@ -50,7 +50,7 @@ public class CScene15_doors : MonoBehaviour
 
     public void OpenTheDoor()
     {
-        if (!bIsClosed || !bMoveToClose) return;
+        if (!bMoveToClose) return;
 
         bMoveToClose = false;
         bMoving = true;
