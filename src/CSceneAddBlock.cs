@@ -10,7 +10,7 @@ public class CSceneAddBlock : MonoBehaviour
     {
         float rayOffset = 0.8f;
         Vector3 vMin = new Vector3(100000,0,100000);
-        Vector3 vMax = new Vector3();
+        Vector3 vMax = new Vector3(-100000,0,-100000);
         Bounds bounds = GetComponent<Collider>().bounds;
         if (vMin.x > bounds.min.x) vMin.x = bounds.min.x;
         if (vMin.z > bounds.min.z) vMin.z = bounds.min.z;
