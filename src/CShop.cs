@@ -465,6 +465,10 @@ public class CShop : CUIObject
 				{
 					// Tabs 2 and 3 share the CShopWeaponClothes page. The open type set here
 					// decides which goods it shows, so it must be set before Open.
+					if(closeAction == new Action(CShopWeaponClothes.Inst ().Close))
+					{
+						closeAction = null;
+					}
 					CShopWeaponClothes.Inst ().SetOpenType(GameDefine.ESHOP_LABEL_TYPE.SHOP_LABEL_CLOTHES);
 					CShopWeaponClothes.Inst ().Open();
 				}
@@ -491,6 +495,10 @@ public class CShop : CUIObject
 				
 				if(active)
 				{
+					if(closeAction == new Action(CShopWeaponClothes.Inst ().Close))
+					{
+						closeAction = null;
+					}
 					CShopWeaponClothes.Inst ().SetOpenType(GameDefine.ESHOP_LABEL_TYPE.SHOP_LABEL_WEAPON);
 					CShopWeaponClothes.Inst ().Open();
 				}
@@ -982,7 +990,9 @@ public class CShop : CUIObject
 		
 		if(closeAction != null)
 		{
-			closeAction();
+			Action lastClose = closeAction;
+			closeAction = null;
+			lastClose();
 		}
 	}
 	
