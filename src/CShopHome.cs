@@ -272,7 +272,10 @@ public class CShopHome
         {
             return;
         }
-        ADTimer.StartTimer();
+        if (ADTimer != null)
+        {
+            ADTimer.StartTimer();
+        }
         ShopHome_ADButton_Image.sprite = ADSprite[i];
         ShopHome_ADButton_Image.gameObject.SetActive(true);
     }
@@ -363,8 +366,8 @@ public class CShopHome
         {
             ShopHome_ADPageGroupList.Clear();
         }
-        // The timer is created after the toggles, so ADToggleonValueChanged relies on InitAD
-        // having finished before any banner is switched on.
+        // The timer is created after the toggles, so ADToggleonValueChanged only restarts the
+        // rotation when InitAD finished.
         ADTimer = new CTimer();
     }
     void CloseAllAD()
@@ -465,7 +468,7 @@ public class CShopHome
     /// </summary>
     public void Update()
     {
-        if (!IsVisible())
+        if (!IsVisible() || ADTimer == null)
         {
             return;
         }
