@@ -256,8 +256,8 @@ public class CShopItems
     }
     /// <summary>
     /// While the sale is closed the page is still shown, but with its panels emptied and with the
-    /// start and end times converted from UTC to local time. The format uses hh, which is the
-    /// 12-hour clock.
+    /// start and end times converted from UTC to local time. The format uses HH, which is the
+    /// 24-hour clock.
     /// </summary>
     void UpdateFlashSale()
     {
@@ -267,8 +267,8 @@ public class CShopItems
             ShopItems_FlashSale.text =
                 string.Format(
                     DataManager.Inst().GetSystemTextByKey(1468),
-                     GameApi.UTCTimeToLocalTime(ShopData.Inst().m_iFlashSaleStartTime).ToString("yyyy/MM/dd hh:mm:ss"),
-                     GameApi.UTCTimeToLocalTime(ShopData.Inst().m_iFlashSaleEndTime).ToString("yyyy/MM/dd hh:mm:ss"));
+                     GameApi.UTCTimeToLocalTime(ShopData.Inst().m_iFlashSaleStartTime).ToString("yyyy/MM/dd HH:mm:ss"),
+                     GameApi.UTCTimeToLocalTime(ShopData.Inst().m_iFlashSaleEndTime).ToString("yyyy/MM/dd HH:mm:ss"));
             Show();
             CommodityGameObjectInfoList.ForEach(c => c.Clear());
         }
