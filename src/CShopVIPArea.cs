@@ -279,6 +279,7 @@ public class CShopVIPArea
         m_timer = new CTimer();
         CloseAllCommodityGroup();
         _fLastUpdateTime = 0;
+        _bIsAskShopDate = false;
     }
 
      /// <summary>
@@ -455,6 +456,7 @@ public class CShopVIPArea
             // runs again.
             _bIsAskShopDate = true;
             ShopVIPArea_BottomTimeValue.text = "00:00:00";
+            CShop.Inst().GetShopData(13, GetShopDataOk);
         }
     }
     public bool IsVisible()
