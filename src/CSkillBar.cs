@@ -253,6 +253,7 @@ public class CSkillBar : CUIObject
 
 			_CD.sprite = null;
 			_CD.gameObject.SetActive(false);
+			_CDTime.gameObject.SetActive(false);
 			_Status.gameObject.SetActive(false);
 
 			SetSkillShortcutsActive(false);
