@@ -464,8 +464,16 @@ public class CSplitText
             ++firstpos;
         }
 
+        int keep = t.text.Length;
+        if (t.preferredWidth > width && keep > 0)
+        {
+            keep--;
+            t.text = content.Substring(0, keep);
+        }
+        firstpos = keep + 1;
+
         // A return of 0 means nothing could be kept. The Text has already been changed here, so it
-        // now holds the prefix reached in the loop, or nothing if the first check already failed.
+        // now holds nothing.
         if (firstpos <= 1)
         {
             Debug.Log("当前Text格式下，无法显示至少一个字符");
