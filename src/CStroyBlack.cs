@@ -123,7 +123,8 @@ public class CStroyBlack : CUIBase
 				// _moveTime, so _moveTime is in milliseconds. For example, a 115 px bar with
 				// _moveTime 500 and deltaTime 0.02 grows 4.6 px per frame and is full after about
 				// 25 frames.
-				_moveTopCount += _topRect.height/(_moveTime)*1000*Time.deltaTime;
+				if (Event.current.type == EventType.Repaint)
+					_moveTopCount += _topRect.height/(_moveTime)*1000*Time.deltaTime;
 				if (_moveTopCount >= _topRect.height)
 				{
 					// OnBlackMoveDone runs once, from whichever bar finishes last, and only after
@@ -146,7 +147,8 @@ public class CStroyBlack : CUIBase
 			{
                 GUI.DrawTexture(new Rect(0, m_rect.height - _moveBottomCount, _bottomRect.width, _moveBottomCount), _blackImg);
 				
-				_moveBottomCount += _bottomRect.height/(_moveTime)*1000*Time.deltaTime;
+				if (Event.current.type == EventType.Repaint)
+					_moveBottomCount += _bottomRect.height/(_moveTime)*1000*Time.deltaTime;
 				if (_moveBottomCount >= _bottomRect.height)
 				{
 					_bMoveBottom = false;
