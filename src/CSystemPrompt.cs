@@ -728,7 +728,8 @@ public class CSystemPrompt : CUIBase
                 // split.
                 while (vector.x > rectWidth)
                 {
-                    str = str.Substring(0, str.LastIndexOf(' '));
+                    int iSpace = str.LastIndexOf(' ');
+                    str = str.Substring(0, iSpace > 0 ? iSpace : str.Length - 1);
                     sContent.text = str;
                     vector = info.m_gsInfo.CalcSize(sContent);
                 }
