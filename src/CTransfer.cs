@@ -211,7 +211,7 @@ public class CTransfer : CUIObject
                        m_iLastCampIndex = num;                      
                        // Only the switch-on event opens the confirmation; the matching switch-off
                        // from the group falls through.
-                       if (lastCampTransferPositionToggles[num].isOn)
+                       if (isOn && lastCampTransferPositionToggles[num].isOn)
                        {
                            PlaySound.Play(PlaySound.SoundType.Ui_common2);
                            MsgBox.Inst().ShowMsgBox(string.Format(ChineseCharacter.GetSureTransfer(), lastCampDeliverList[num].m_sName),
@@ -244,7 +244,7 @@ public class CTransfer : CUIObject
                            return;
                        }                       
                        m_iElevatorWayIndex = num;                       
-                       if (elevatorPassagewayTransferPositionToggles[num].isOn)
+                       if (isOn && elevatorPassagewayTransferPositionToggles[num].isOn)
                        {
                            PlaySound.Play(PlaySound.SoundType.Ui_common2);
                            MsgBox.Inst().ShowMsgBox(string.Format(ChineseCharacter.GetSureTransfer(), elevatorPassagewayDeliverList[num].m_sName),
@@ -276,7 +276,7 @@ public class CTransfer : CUIObject
                            return;
                        }
                        m_iCityUndergroundIndex = num;
-                       if (cityUndergroundTransferPositionToggles[num].isOn)
+                       if (isOn && cityUndergroundTransferPositionToggles[num].isOn)
                        {
                            PlaySound.Play(PlaySound.SoundType.Ui_common2);
                            MsgBox.Inst().ShowMsgBox(string.Format(ChineseCharacter.GetSureTransfer(), cityUndergroundDeliverList[num].m_sName),
@@ -309,7 +309,7 @@ public class CTransfer : CUIObject
                            return;
                        }
                        m_iWorldEndWarIndex = num;
-                       if (worldEndTransferPositionToggles[num].isOn)
+                       if (isOn && worldEndTransferPositionToggles[num].isOn)
                        {
                           PlaySound.Play(PlaySound.SoundType.Ui_common2);
                            MsgBox.Inst().ShowMsgBox(string.Format(ChineseCharacter.GetSureTransfer(), worldEndDeliverList[num].m_sName),
