@@ -185,8 +185,8 @@ public class CUserHeadInfoText : System.Collections.Generic.IComparer<CUserHeadI
             return;
         }
 
-        // Sprites reload only when the id changes; a failed load leaves the badge row hidden and
-        // m_bIsShowDesignation unchanged.
+        // Sprites reload only when the id changes; a failed load hides the badge row, clears
+        // m_bIsShowDesignation and forgets the id so the next call loads it again.
         if(m_iDesignationID!= designationId)
         {
             m_iDesignationID = designationId;
@@ -194,7 +194,12 @@ public class CUserHeadInfoText : System.Collections.Generic.IComparer<CUserHeadI
             CloseDesignation();
 
             if (!LoadDesignation())
-            { return; }
+            {
+                m_iDesignationID = 0;
+                m_bIsShowDesignation = false;
+                m_designationBind.SetActive(false);
+                return;
+            }
         }
 
         m_bIsShowDesignation = true;
