@@ -98,11 +98,13 @@ public class CWeather {
 	private void LoadBigSnow()
 	{
 		// Loading is asynchronous; the callback reads _mainCamera and _DirectionalLight when it
-		// runs, so ClearWeather before it fires leaves them null there.
+		// runs, so ClearWeather before it fires makes it do nothing.
 		GameGlobal.g_res.Load_Mesh("effect_"+ 100001, OnBigSnow);
 	}
 	void OnBigSnow(ResObj obj)
 	{
+		if (_mainCamera == null || _DirectionalLight == null)
+			return;
 		GameObject go = GameGlobal.g_res.GetMeshClone(obj);
 		ParticleEmitter pe = go.transform.GetComponent("ParticleEmitter") as ParticleEmitter;
 		if (pe != null)
@@ -141,6 +143,8 @@ public class CWeather {
 	}
 	void OnMiddleSnow(ResObj obj)
 	{
+		if (_mainCamera == null || _DirectionalLight == null)
+			return;
 		GameObject go = GameGlobal.g_res.GetMeshClone(obj);
 		ParticleEmitter pe = go.transform.GetComponent("ParticleEmitter") as ParticleEmitter;
 		if (pe != null)
@@ -178,6 +182,8 @@ public class CWeather {
 	}
 	void OnNightRain(ResObj obj)
 	{
+		if (_mainCamera == null || _DirectionalLight == null)
+			return;
 		GameObject go = GameGlobal.g_res.GetMeshClone(obj);
 		ParticleEmitter pe = go.transform.GetComponent("ParticleEmitter") as ParticleEmitter;
 		// The emitter is looked up but left at its asset defaults.
@@ -210,6 +216,8 @@ public class CWeather {
 	}
 	void OnSmallRain(ResObj obj)
 	{
+		if (_mainCamera == null || _DirectionalLight == null)
+			return;
 		GameObject go = GameGlobal.g_res.GetMeshClone(obj);
 		ParticleEmitter pe = go.transform.GetComponent("ParticleEmitter") as ParticleEmitter;
 		if (pe != null)
