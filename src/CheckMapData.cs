@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class CheckMapData : MonoBehaviour 
 {
@@ -143,36 +144,49 @@ public class CheckMapData : MonoBehaviour
 	{
 		// Cell states: 0 open and not yet reached, 1 blocked, 2 blocked cell touching the reached
 		// area, 3 reached. Values above 1 are already settled, so each cell is visited at most
-		// once. Recursion depth can reach the number of open cells, up to about a million on a
-		// 1000 by 1000 grid.
-		if (_data[j * gird_width + i] > 1)
+		// once. Pending cells are kept on an explicit stack, which can grow to several entries
+		// per open cell on a 1000 by 1000 grid.
+		Stack<int> pending = new Stack<int>();
+		pending.Push(i);
+		pending.Push(j);
+		while (pending.Count > 0)
 		{
-			return;
-		}
+			int cj = pending.Pop();
+			int ci = pending.Pop();
 
-		if (_data[j * gird_width + i] == 1)
-		{
-			_data[j * gird_width + i] = 2;
-			return;
-		}
+			if (_data[cj * gird_width + ci] > 1)
+			{
+				continue;
+			}
 
-		_data[j * gird_width + i] = 3;
+			if (_data[cj * gird_width + ci] == 1)
+			{
+				_data[cj * gird_width + ci] = 2;
+				continue;
+			}
 
-		if (j > 0)
-		{
-			CheckThePos(i, j - 1);
-		}
-		if (i > 0)
-		{
-			CheckThePos(i - 1, j);
-		}
-		if (i < gird_width - 1)
-		{
-			CheckThePos(i + 1, j);
-		}
-		if (j < gird_height - 1)
-		{
-			CheckThePos(i, j + 1);
+			_data[cj * gird_width + ci] = 3;
+
+			if (cj < gird_height - 1)
+			{
+				pending.Push(ci);
+				pending.Push(cj + 1);
+			}
+			if (ci < gird_width - 1)
+			{
+				pending.Push(ci + 1);
+				pending.Push(cj);
+			}
+			if (ci > 0)
+			{
+				pending.Push(ci - 1);
+				pending.Push(cj);
+			}
+			if (cj > 0)
+			{
+				pending.Push(ci);
+				pending.Push(cj - 1);
+			}
 		}
 	}
 
