@@ -130,18 +130,18 @@ public class DailyTask : CUIObject
 
             var i = m_iBeginID + 4;
 
-            // The clamp uses the full configured task count for the area, not ItemList.Count. Rows
-            // hidden by the unlock checks therefore still count toward the paging range.
-            if (i > DataManager.Inst().GetEveryDayTaskList(m_iAreaID).Count - 4)
+            // The clamp uses ItemList.Count, the rows actually shown. Rows hidden by the unlock
+            // checks therefore do not count toward the paging range.
+            if (i > ItemList.Count - 4)
             {
-                i = DataManager.Inst().GetEveryDayTaskList(m_iAreaID).Count - 4;
+                i = ItemList.Count - 4;
             }
             m_iBeginID = i;
 
             // The begin index is converted to a scrollbar position. The numbers passed in are
             // layout figures that this call depends on, so they must change together with the
             // prefab.
-            Scrollbar.value = CUiApi.CalcVerticalScrollbarValue(110f, 494f, DataManager.Inst().GetEveryDayTaskList(m_iAreaID).Count, i, 18, 0, 0);
+            Scrollbar.value = CUiApi.CalcVerticalScrollbarValue(110f, 494f, ItemList.Count, i, 18, 0, 0);
         });
 
         DailyTask_Last.onClick.AddListener(() =>
@@ -157,7 +157,7 @@ public class DailyTask : CUIObject
             }
             m_iBeginID = i;
 
-            Scrollbar.value = CUiApi.CalcVerticalScrollbarValue(110f, 494f, DataManager.Inst().GetEveryDayTaskList(m_iAreaID).Count, i, 18, 0, 0);
+            Scrollbar.value = CUiApi.CalcVerticalScrollbarValue(110f, 494f, ItemList.Count, i, 18, 0, 0);
         });
         return true;
     }
