@@ -32,8 +32,7 @@ public class FriendSort : IComparer, IComparer<CFriendInfo>
 	{
 		/// <summary>
 		/// Online friends come before offline ones; among offline friends the larger m_iOfflineTime
-		/// comes first. Two offline friends with equal times return 1 both ways, so the order is
-		/// not symmetric.
+		/// comes first. Two offline friends with equal times compare as equal.
 		/// </summary>
 		public int Compare(CFriendInfo x, CFriendInfo y)
 		{
@@ -47,7 +46,11 @@ public class FriendSort : IComparer, IComparer<CFriendInfo>
 				{
 					return -1;
 				}
-				return 1;
+				if (x.m_iOfflineTime < y.m_iOfflineTime)
+				{
+					return 1;
+				}
+				return 0;
 			}
 			if (x.m_bIsOnline && y.m_bIsOnline)
 			{
