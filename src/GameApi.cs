@@ -1214,7 +1214,7 @@ public class GameApi
 
     /// <summary>
     /// This adds up breakdown results over many items. ResolveItemNum can return null for items
-    /// that cannot be broken down, and the loop over temp does not check for it.
+    /// that cannot be broken down, and such items are skipped.
     /// </summary>
     static public Dictionary<int, int> ResolveItemNumForList(Dictionary<int, CWare> wareList, int breakDown,out int TTsum)
     {
@@ -1225,6 +1225,7 @@ public class GameApi
             int sum = 0;
             Dictionary<int, int> temp = ResolveItemNum(ware, breakDown, out sum);
             TTsum = TTsum + sum;
+            if (temp == null) continue;
             foreach (var kv in temp)
             {
                 if (ret.ContainsKey(kv.Key))
