@@ -233,7 +233,7 @@ public class GameRes : MonoBehaviour
 
     protected IEnumerator Load_AssetbundleAsync(string path, string name, LoadResourceCallBack func)
     {
-        var raquest = AssetBundle.LoadFromFileAsync(_persistentDataPath + "/" + path + name + ".assetbundle");
+        var raquest = AssetBundle.LoadFromFileAsync(Application.persistentDataPath + "/" + path + name + ".assetbundle");
         yield return raquest;
 
         if (func != null)
