@@ -78,8 +78,8 @@ public class CGuildTerritory : CUIObject
         MsgPacket msg = new MsgPacket();
         msg.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_WORLD_REQUEST_GUILD_OCCUPIED);//获取各公会领地数据及端口
         msg.Push('I', GameGlobal.g_userData._userID);//自己的ID
-        // Sends 1 here, so the request names map 1 rather than asking for all maps with 0.
-        msg.Push('i', 1);// mapid为0时，返回全部，否则返回指定id
+        // Sends 0 here, so the request asks for all maps rather than naming one.
+        msg.Push('i', 0);// mapid为0时，返回全部，否则返回指定id
         GameGlobal.SendMsg(msg);
         Debug.Log("请求公会领地数据");
     }
