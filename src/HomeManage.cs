@@ -542,10 +542,13 @@ public class HomeManage : CUIObject
         HomeManageMain_MangerTitle.text = DataManager.Inst().GetSystemTextByKey(830, string.Empty) + ":";
 
 
-        // The row map is replaced on initialisation and the text counter is reset. Stored messages
-        // in m_messageInfoMap are kept.
+        // The row map is replaced on initialisation and the text counter is reset when no text
+        // messages are stored. Stored messages in m_messageInfoMap are kept.
         m_messageMap = new Dictionary<string, MessageGameObject>();
-        m_iMessageInfoID = 0;
+        if (0 == m_textMessageKey.Count)
+        {
+            m_iMessageInfoID = 0;
+        }
 
         HomeManageMain_ShowText.text = DataManager.Inst().GetSystemTextByKey(660, string.Empty);
 
