@@ -344,8 +344,15 @@ public class MovieCamera
     /// </summary>
     public void ClearShots()
     {
+        if (m_bStartMovieMode)
+        {
+            StopMovie();
+            return;
+        }
         m_shotList.Clear();
         MovieSubtitle.Inst().StopSubtitle();
+        m_lastSubtitleTime = 0;
+        m_lastSubtitleShotIndex = 0;
     }
 
     /// <summary>
