@@ -38,6 +38,8 @@ public class MsgBox : CUIBase
 	
 	private MsgBox.MsgBoxBack _func;
 	
+	private bool _bPromptOpen;
+	
 	private UnityEngine.GUIStyle _bkStyle;
 	
 	private UnityEngine.GUIStyle _btOKStyle;
@@ -208,6 +210,7 @@ public class MsgBox : CUIBase
 			this._msg = msg;
 			this._btMark = mark;
 			this._func = func;
+			this._bPromptOpen = true;
 			UnityEngine.Vector2 vector = this._labelStyle.CalcSize(new UnityEngine.GUIContent(this._msg));
 			// Width is measured against the large background (m_rect) even when the small layout
 			// is used later.
@@ -354,6 +357,7 @@ public class MsgBox : CUIBase
 		}
 		if (!this.m_enable)
 		{
+			this._bPromptOpen = false;
 			if (this._func != null)
 			{
 				this._func(mark);
@@ -395,6 +399,7 @@ public class MsgBox : CUIBase
 		}
 		if (!this.m_enable)
 		{
+			this._bPromptOpen = false;
 			if (this._func != null)
 			{
 				this._func(mark);
@@ -436,6 +441,10 @@ public class MsgBox : CUIBase
 		if (UnityEngine.GUI.Button(new UnityEngine.Rect(1360f - this._btOKRect.width - 10f, 768f - this._btOKRect.height - 10f, this._btOKRect.width, this._btOKRect.height), System.String.Empty, this._btOKStyle))
 		{
 			this.Close();
+			if (!this.m_enable && this._bPromptOpen)
+			{
+				this.Show();
+			}
 			PlaySound.Play(PlaySound.SoundType.Ui_closeUI);
 		}
 		if (UnityEngine.GUI.Button(new UnityEngine.Rect(1360f - this._btOKRect.width - 10f - this._btOKRect.width, 768f - this._btOKRect.height - 10f, this._btOKRect.width, this._btOKRect.height), "Restart", this._btOKStyle))
@@ -468,7 +477,9 @@ public class MsgBox : CUIBase
 		// callback and the prompt queue are both deferred.
 		if (!this.m_enable)
 		{
-			if (this._func != null)
+			bool answered = this._bPromptOpen;
+			this._bPromptOpen = false;
+			if (answered && this._func != null)
 			{
 				this._func(mark);
 			}
