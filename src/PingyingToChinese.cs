@@ -1351,7 +1351,7 @@ public class PingyingToChinese
                 case "zengjiadianwuqidianshu":
                     return "{0}이 {1}점 무기 속성을 증가한다";
                 case "chenggongjinjiedao":
-                    return "{}급에 진급 성공";
+                    return "진급 성공: ";
                 case "qiehuanputongshanghaichenggong":
                     return "보통 공격 데미지 유형 변환 성공。";
                 case "zijibeibierentiaozhan":
