@@ -126,7 +126,10 @@ public class RoleClothesSkin : CUIObject
         CClothes currentClothes = CUserItemData.Inst().GetWearClothes();
         // The model is reset to the worn clothes, so a preview left from an earlier visit does not
         // show on reopening.
-        CRole.Inst().SetModelShowClothes(currentClothes.clothesTemp.m_iBodyID, currentClothes.clothesTemp);
+        if (currentClothes != null)
+        {
+            CRole.Inst().SetModelShowClothes(currentClothes.clothesTemp.m_iBodyID, currentClothes.clothesTemp);
+        }
 
         // The slots are reset to the plain sprite before the list is filled. UpdateClothesList
         // does not reset the sprite of the worn slot, so a highlight left from an earlier
@@ -352,7 +355,7 @@ public class RoleClothesSkin : CUIObject
     public string GetClothesDescription()
     {
         CClothes currentClothes = CUserItemData.Inst().GetWearClothes();
-        return currentClothes.clothesTemp.m_sDescription;
+        return currentClothes != null ? currentClothes.clothesTemp.m_sDescription : string.Empty;
     }
 
     public void CloseUI()
