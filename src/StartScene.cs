@@ -558,11 +558,11 @@ public class StartScene : MonoBehaviour
                                     SaveFiles(wwwDownload.bytes, wwwDownload.bytes.Length, Application.persistentDataPath + "/" + sname);
 
                                     GameGlobal.g_res._resVersion.SetInPersistentDataPath(sname);
+                                    myVersion.SetTheDataVersion(sname, oVersion);
+                                    myVersion.WriteVersion();
                                 }
                                 wwwDownload.Dispose();
                                 wwwDownload = null;
-                                myVersion.SetTheDataVersion(sname, oVersion);
-                                myVersion.WriteVersion();
                             }
                             else
                             {
@@ -617,11 +617,11 @@ public class StartScene : MonoBehaviour
                                         downloadTimer.StartTimer();
                                         SaveFiles(wwwDownload.bytes, wwwDownload.bytes.Length, finalPath_save + "/" + sname);
                                         GameGlobal.g_res._resVersion.SetInPersistentDataPath(sname);
+                                        myVersion.SetVersion(sname, oVersion);
+                                        myVersion.WriteVersion();
                                     }
                                     wwwDownload.Dispose();
                                     wwwDownload = null;
-                                    myVersion.SetVersion(sname, oVersion);
-                                    myVersion.WriteVersion();
                                 }
 
                                 GameGlobal.g_res._resVersion.SetToUpdate(sname, oVersion);
@@ -738,7 +738,7 @@ public class StartScene : MonoBehaviour
 
     public void ReChangeToMain()
     {
-        m_bReChangeToMain = false;
+        m_bReChangeToMain = true;
     }
 
     public bool IsReChangeToMain()
