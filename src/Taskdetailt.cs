@@ -295,6 +295,7 @@ public class CTaskDetailt : CUIObject
         }
 
         //奖励显示
+        awardList.Clear();
         int index = 1;
         TaskAwardData awardData = null;
         if (task.taskTemp.m_iExp != 0)
