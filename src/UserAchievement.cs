@@ -905,7 +905,7 @@ public class UserAchievement
     /// <summary>
     /// Achievement63 to Achievement65 are checked with the dungeon's map id once the dungeon ends.
     /// The local player must still exist and not be dead at that moment. This check matches the
-    /// DEFAULT difficulty, while Achievement3 checks NORMAL.
+    /// NORMAL difficulty, the same one Achievement3 checks.
     /// </summary>
     public void Achievement63(int mapID)
     {
@@ -915,7 +915,7 @@ public class UserAchievement
         }
         GameDefine.COPY_DIFFICULTY_TYPE type = GameMap.GetFubenDifficulty(mapID);
         //普通地狱无伤通关
-        if (type == GameDefine.COPY_DIFFICULTY_TYPE.DEFAULT)
+        if (type == GameDefine.COPY_DIFFICULTY_TYPE.NORMAL)
         {
             if (CUnitManager.Inst()._MyPlayer != null && !CUnitManager.Inst()._MyPlayer.IsDead())
             {
