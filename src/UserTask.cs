@@ -216,6 +216,11 @@ public class UserTask
             {
                 return;
             }
+
+            if (GetCanReceiveTask(taskData.m_iNextTaskId) != null)
+            {
+                return;
+            }
             // The follow-up is only shown as available on the client; it is really accepted when
             // the player talks to the NPC.
             TaskData nextTask = new TaskData();
@@ -341,7 +346,7 @@ public class UserTask
         }
 
         // Re-running FinishTaskOk on the highest finished main and side task offers their
-        // follow-ups again, unless these are already finished or received.
+        // follow-ups again, unless these are already finished, received or available.
         if (mainMax > 1)
         {
             FinishTaskOk(mainMax);
