@@ -309,7 +309,9 @@ public class CWeaponSkill : CUIObject
 
         m_iNowPage += page;
 
+        m_bIsFirstShow = true;
         SetOptionalSkill(m_nowSkillType);
+        m_bIsFirstShow = false;
     }
 
     private void AttackTabChanged(ATTACK_TAB_TYPE type, Toggle to)
