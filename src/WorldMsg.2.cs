@@ -463,7 +463,7 @@ partial class WorldMsg
         CProcessingMachine.Inst().UpdateDate();
         CTowerUpgrade.Inst().UpdateData();
 
-        if (isShow)
+        if (isShow && ware.template != null)
         {
             // Gain popups appear only when the server asks for them, so silent grants show
             // nothing.
@@ -867,13 +867,16 @@ partial class WorldMsg
     {
         int clothesPatternID = (int)msg.Pop('i');
         CClothes clothes = CUserItemData.Inst().AddClothes(clothesPatternID);
-        clothes.m_bIsNew = true;
+        if (clothes != null)
+        {
+            clothes.m_bIsNew = true;
+        }
         if (RoleClothesSkin.Inst().IsVisible())
         {
             RoleClothesSkin.Inst().UpdateClothesList();
         }
         
-       // AddClothes's result is dereferenced above to set m_bIsNew before this null check runs.
+       // AddClothes's result is checked for null both where m_bIsNew is set and here.
        if (clothes != null)
        {
             CGainItemManager.Inst().Add(ChineseCharacter.GetClothes()+": " + clothes.clothesTemp.m_sName, 1,false);
