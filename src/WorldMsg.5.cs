@@ -256,10 +256,9 @@ partial class WorldMsg
         CWeapon weapon = CUserItemData.Inst().GetWeapon(weaponId);
         if (weapon != null)
         {
-            // UInt32 subtraction: if the new point total is lower than the stored one, the
-            // difference wraps to a huge positive value instead of going negative, and the prompt
-            // shows it as a gain.
-            UInt32 changePoint = weaponPoint - weapon.m_IWeaponPoint;
+            // The difference is taken as long, so a new point total lower than the stored one
+            // gives a negative value and no gain prompt is shown.
+            long changePoint = (long)weaponPoint - (long)weapon.m_IWeaponPoint;
             if (changePoint > 0)
             {
                 // The formatted tip is trimmed at the end, a space when more than one point was
