@@ -96,6 +96,12 @@ public class Job24_ChatTests
 		Assert.True(g.WaitRecv(44003));
 		Say(g, "Hello again");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ContentShow: Please wait ")));
+		// Rook's chat history (his name's menu) is on the world channel too: the wait holds there
+		g.Command("click Chat_WorldGroup/Chat_Chatcontenttext(Clone)/Title[1]");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("PlayerMenu_Button13/Text: Chat history")));
+		g.Command("click PlayerMenu_Button13");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Chat_HistoryGroup/Chat_Chatcontenttext(Clone)/Content/ContentShow: Anyone for the canyon?")));
+		Say(g, "Hello from the history");
 		g.Command("toggle Chat_ChatLabelToggleTeam");
 		g.Frames(2);
 		Say(g, "team?");
