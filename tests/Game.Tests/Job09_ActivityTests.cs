@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 9: activity dungeons (CExploration, CExplorationMessage: enter 41085; CActivityFubenOver: 21111, leave 42004)
@@ -79,6 +80,14 @@ public class Job09_ActivityTests
 		Assert.Contains("ui_activityfubenover_awardscrollrect_panel_content(Clone)/TextName: Iron Ore", s);
 		Assert.Contains("ui_activityfubenover_awardscrollrect_panel_content(Clone)/TextNum: 3", s);
 
+		// the flip card (21099) comes after the result; taking it opens the result again, each reward row once
+		Assert.True(g.RunUntil(() => g.Screen().Contains("FlopItem_item1/name: Small Potion")));
+		g.Command("click FlopItem_Button");
+		Assert.True(g.RunUntil(() => !g.Screen().Contains("FlopItem_Button")));
+		s = g.Screen();
+		Assert.Equal(2, Regex.Matches(s, @"panel_content\(Clone\)/TextName: ").Count);     // the coins and the Iron Ore
+		Assert.Contains(Over + "ActivityFubenOver_TextBoss/TextNum: Raider Chief", s);
+
 		// leave (42004): back to the camp
 		g.Command("click ActivityFubenOver_ButtonClose");
 		Assert.True(g.WaitRecv(42004));
@@ -94,7 +103,8 @@ public class Job09_ActivityTests
 		Assert.True(g.WaitRecv(42010));
 		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 0 }, g.Recv(42010)[0]);
 		g.Command("click SkillBar_Attack/SkillDown");
-		Assert.True(g.RunUntil(() => g.Screen().Contains(Over + "ActivityFubenOver_ButtonClose/Text: Leave")));
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Over + "ActivityFubenOver_ButtonClose/Text: Leave") && g.Screen().Contains("FlopItem_Button")));
+		g.Command("click FlopItem_Button");
 		g.Command("click ActivityFubenOver_ButtonClose");
 		Assert.True(g.WaitRecv(43002, 1800, 2));
 		Assert.True(g.RunUntil(() => Job05_MoveTests.MapId(g) == 31 && g.Screen().Contains("UserButtonBottomButton_tansuo")));
