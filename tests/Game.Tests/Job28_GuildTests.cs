@@ -424,7 +424,7 @@ public class Job28_GuildTests
 		using TestGame g = Camp("job28_guild.txt");
 		OpenGuildPlace(g);
 		Assert.True(g.WaitRecv(41135));
-		Assert.Equal(Uid + "00000001", Hex(g, 41135));
+		Assert.Equal(Uid + "00000000", Hex(g, 41135));   // map 0: all the territories
 		Assert.True(g.RunUntil(() => g.Screen().Contains("areaItem(Clone)/guild: Iron Wolves")));
 		string s = g.Screen();
 		Assert.Contains("areaItem(Clone)/placename: Canyon", s);
