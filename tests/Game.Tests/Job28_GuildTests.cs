@@ -295,6 +295,7 @@ public class Job28_GuildTests
 		Assert.Contains("OrganizationSkillSelect2/SkillText: Opens at level 3", g.Screen());
 
 		g.Command("click OrganizationPropertyAttack/Add");
+		g.Command("click OrganizationPropertyAttack/Add");   // a second tap before the reply sends nothing
 		Assert.True(g.WaitRecv(41128));
 		Assert.Equal(Uid + "0000000001", Hex(g, 41128));   // attack, add
 		Assert.True(g.RunUntil(() => g.Screen().Contains("OrganizationPropertyAttack/Point: 6")));
@@ -302,6 +303,7 @@ public class Job28_GuildTests
 
 		g.Command("click OrganizationSkillSelect1/SkillImage");
 		Assert.True(g.WaitRecv(41129));
+		Assert.Single(g.Recv(41128));
 		Assert.Equal(Uid + "00000386", Hex(g, 41129));   // skill 902
 		Assert.True(g.RunUntil(() => g.Screen().Contains("OrganizationNowSkillName: Bulwark")));
 		// skill 903 wants guild level 3: the client says so and sends nothing
