@@ -77,6 +77,8 @@ public class Job05_MoveTests
 	{
 		using TestGame g = InCamp();
 		Assert.Equal(31, MapId(g));
+		// on a town map the player wears the town model (model_3 for model 1)
+		Assert.True(g.RunUntil(() => (bool)Call(MyPlayer(g), "IsLoadModelOK") && !(bool)Call(MyPlayer(g), "IsEmptyModel")));
 
 		// W walks the player on the camp (a town map: 43003) and the server walks the Quartermaster (33002)
 		g.Command("key W");
