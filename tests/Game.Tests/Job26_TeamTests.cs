@@ -53,6 +53,11 @@ public class Job26_TeamTests
 		// as captain, the menu on a member can remove them and hand over the captaincy
 		OpenMenu(g, "Mika");
 		Assert.True(MenuHas(g, 6) && MenuHas(g, 7) && MenuHas(g, 8));
+		// the own portrait's menu opened over it keeps none of the member's buttons
+		g.Command("click head_Panel/head_Icon");
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Menu + "PlayerMenu_Name: Tester")));
+		Assert.False(MenuHas(g, 6) || MenuHas(g, 7));
+		OpenMenu(g, "Mika");
 		g.Command("click " + Menu + "PlayerMenu_Button6");
 		Assert.True(g.WaitRecv(41030));
 		b = g.Sent(41030);
