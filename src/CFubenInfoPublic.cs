@@ -348,8 +348,9 @@ public class CFubenInfoPublic : CUIObject
         int p = areaList.Count / MAX_SHOW_AREA + ((areaList.Count % MAX_SHOW_AREA) > 0 ? 1 : 0);//总页数
         int nowPage = 0;//现在是第几页
         // Reads the index of the first visible row back from the current scrollbar position, so
-        // paging works from wherever the user has dragged to.
-        m_iShowAreaIndex = CUiApi.CalcVerticalScrollbarIndex(m_fAreaCellSizeY, m_fAreaShowHeight, areaList.Count, areaScrollBar.value, m_fAreaSpacingY, m_fAreaPaddingTop, m_fAreaPaddingButtom);
+        // paging works from wherever the user has dragged to. CalcVerticalScrollbarValue flips the
+        // value it writes, so it is flipped back here with 1 - value.
+        m_iShowAreaIndex = CUiApi.CalcVerticalScrollbarIndex(m_fAreaCellSizeY, m_fAreaShowHeight, areaList.Count, 1 - areaScrollBar.value, m_fAreaSpacingY, m_fAreaPaddingTop, m_fAreaPaddingButtom);
         switch (type)
         {
             case EPAGE.EPAGE_DEFAULT:
@@ -392,8 +393,8 @@ public class CFubenInfoPublic : CUIObject
         // channels give 3 pages, and paging down from row 6 snaps back to row 6.
         int p = channelList.Count / MAX_SHOW_CHANNEL + ((channelList.Count % MAX_SHOW_CHANNEL) > 0 ? 1 : 0);//总页数
         int nowPage = 0;//现在是第几页
-        // This scrollbar's value runs the other way from the area bar, so it is flipped here with
-        // 1 - value. The value written back at the end of this method is not flipped.
+        // As for the area bar, the value is flipped here with 1 - value; the value written back at
+        // the end of this method is flipped by CalcVerticalScrollbarValue.
         m_iShowChannelIndex = CUiApi.CalcVerticalScrollbarIndex(m_fChannelCellSizeY, m_fChannelShowHeight, channelList.Count, 1 - channelScrollBar.value, m_fChannelSpacingY, m_fChannelPaddingTop, m_fChannelPaddingButtom);
         switch (type)
         {
