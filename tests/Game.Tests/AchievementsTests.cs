@@ -4,7 +4,7 @@ using Xunit;
 
 // Job 23: the history book (CHistoryBookContent opened by 21183, CHistoryBook, its claim 41153 / 21184), achievements
 // (UserAchievement finds one done and sends 41036; AchievementShow pops up on 21073; CAchievement lists them) and titles
-// (21080, changed with 41063 / 21079). tests/data/job23_achievements.txt
+// (21080, changed with 41063 / 21079). tests/data/achievements.txt
 public class AchievementsTests
 {
 	const string Book = "historybook(Clone)/Background/";
@@ -32,7 +32,7 @@ public class AchievementsTests
 	[Fact]
 	public void AClaimedRecordLevelsThePlayerUpAndTheAchievementIsTold()
 	{
-		using TestGame g = TestGame.EnterWorld("job23_achievements.txt");
+		using TestGame g = TestGame.EnterWorld("achievements.txt");
 		FindChapterAndOpenBook(g);
 		string s = g.Screen();
 		Assert.Contains(Book + "cata/viewport/content/cata_1/Text: The Fall", s);
@@ -67,7 +67,7 @@ public class AchievementsTests
 	[Fact]
 	public void TheNewTitleIsWornAndTheSameOneIsNotAskedForAgain()
 	{
-		using TestGame g = TestGame.EnterWorld("job23_achievements.txt");
+		using TestGame g = TestGame.EnterWorld("achievements.txt");
 		FindChapterAndOpenBook(g);
 		g.Command("click " + Book + "get");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"获得称号: 幸存者\"")));
@@ -106,7 +106,7 @@ public class AchievementsTests
 	[Fact]
 	public void WithoutATitleThereIsNothingToChange()
 	{
-		using TestGame g = TestGame.EnterWorld("job23_achievements.txt");
+		using TestGame g = TestGame.EnterWorld("achievements.txt");
 		OpenAchievements(g);
 		g.Command("click Achievement_ChangeAppellationButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("You have no titles yet.")));

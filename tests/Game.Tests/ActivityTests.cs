@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 9: activity dungeons (CExploration, CExplorationMessage: enter 41085; CActivityFubenOver: 21111, leave 42004)
-// and placing towers (CActivityFubenTowerArrange: 23008, start 42010) - tests/data/job09_activity.txt (level 20, a
+// and placing towers (CActivityFubenTowerArrange: 23008, start 42010) - tests/data/activity_dungeons.txt (level 20, a
 // Gun Tower at home; the coin run, activity map 4101, has one run a day).
 public class ActivityTests
 {
@@ -28,7 +28,7 @@ public class ActivityTests
 	// into the coin run, one step: the tower panel comes up
 	static TestGame InCoinRunPlacingTowers()
 	{
-		TestGame g = TestGame.EnterWorld("job09_activity.txt");
+		TestGame g = TestGame.EnterWorld("activity_dungeons.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
 		OpenCoinRun(g);
 		g.Command("click ExplorationMessage_Enter");
@@ -43,7 +43,7 @@ public class ActivityTests
 	[Fact]
 	public void TheCoinRunIsEnteredItsTowersPlacedAndItsResultShown()
 	{
-		using TestGame g = TestGame.EnterWorld("job09_activity.txt");
+		using TestGame g = TestGame.EnterWorld("activity_dungeons.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
 		OpenCoinRun(g);
 		string s = g.Screen();

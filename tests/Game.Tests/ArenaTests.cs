@@ -2,7 +2,7 @@ using System;
 using Xunit;
 
 // Job 29: the arena (CArena 45005, challenge 41087 and join 41088, the fight on map 5001, CArenaSettlement 21118) -
-// tests/data/job29_arena.txt. The login data is extended to level 20 with one arena challenge a day.
+// tests/data/arena.txt. The login data is extended to level 20 with one arena challenge a day.
 public class ArenaTests
 {
 	const string Win = "arenawindow(Clone)/";
@@ -11,7 +11,7 @@ public class ArenaTests
 	// the camp HUD's Explore button, then the arena entry of the explore window
 	static TestGame OpenArena(int times = 1)
 	{
-		TestGame g = TestGame.EnterWorld("job29_arena.txt");
+		TestGame g = TestGame.EnterWorld("arena.txt");
 		g.Command("click UserButtonBottomButton_tansuo");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Exploration_ChallengeButton0/Name: Arena")));
 		g.Command("click Exploration_ChallengeButton0");

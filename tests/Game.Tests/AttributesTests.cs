@@ -2,14 +2,14 @@ using System.Linq;
 using Xunit;
 
 // Job 11: the character panel (CRole) with attribute points (CProperty: add 41026, subtract 41090, reset 41027)
-// and attribute strengthening (CAttributeGrow 41032) - tests/data/job11_attributes.txt. The script raises the
+// and attribute strengthening (CAttributeGrow 41032) - tests/data/attributes.txt. The script raises the
 // player to level 20 with 6 unspent points and gives 3 Gene Sample and 1 Bio Gel.
 public class AttributesTests
 {
 	const string Attr = "propertywindow(Clone)/Property_Character/Property_AdvancedProperty/";
 	const string Grow = "attributegrow(Clone)/AttributeGrow_Panel/";
 
-	static TestGame OpenRole(string script = "job11_attributes.txt")
+	static TestGame OpenRole(string script = "attributes.txt")
 	{
 		TestGame g = TestGame.EnterWorld(script);
 		if (script != null) Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));

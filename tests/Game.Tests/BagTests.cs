@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 10: the bag (CBag: tabs, pages, sort), item tips (ItemTips: use 41029, use all 41089, wear 41033), the drop
-// query (CItemDropQuery) - tests/data/job10_bag.txt. The bag holds, in this order: 0 Iron Ore x5, 1 Small Potion x2,
+// query (CItemDropQuery) - tests/data/bag.txt. The bag holds, in this order: 0 Iron Ore x5, 1 Small Potion x2,
 // 2 Supply Pack x3, 3 Uniform Box, 4 Stamina Drink, 5 Scrap Crown +3.
 public class BagTests
 {
@@ -13,7 +13,7 @@ public class BagTests
 
 	static TestGame OpenBag()
 	{
-		TestGame g = TestGame.EnterWorld("job10_bag.txt");
+		TestGame g = TestGame.EnterWorld("bag.txt");
 		Assert.True(g.RunUntil(() => g.Recv(41069).Count > 0) && g.RunUntil(() => g.ServerLines().Any(l => l.StartsWith("send 21005"))));
 		g.Frames(5);
 		g.Command("click UserButtonMainButton_beibao");

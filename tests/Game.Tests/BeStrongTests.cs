@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 
 // Job 34: the be-strong guide (CBeStrong: tabs and Go buttons) and the new-function tips (CNewFunctionTips)
-// - tests/data/job34_bestrong.txt (the character reaches level 20 with attribute points to spend)
+// - tests/data/bestrong.txt (the character reaches level 20 with attribute points to spend)
 public class BeStrongTests
 {
 	const string TABS = "MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_TabGroupMask/BeStrong_TabGroup";
@@ -43,7 +43,7 @@ public class BeStrongTests
 	[Fact]
 	public void TheGuideShowsTheOpenTabsAndItsGoButtonOpensTheFeature()
 	{
-		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("bestrong.txt");
 		OpenGuide(g);
 		// level 20, no dungeon passed: no equipment tab (team dungeons, sweeps and the open world are still shut)
 		Assert.Equal(new[] { "Experience", "Coins", "Materials", "TT beans" }, Shown(g, TABS, "Text"));
@@ -56,7 +56,7 @@ public class BeStrongTests
 	[Fact]
 	public void ATabListsOnlyItsOpenRowsAndEachGoButtonOpensItsOwnFeature()
 	{
-		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("bestrong.txt");
 		OpenGuide(g);
 		ClickChild(g, TABS, 4, "");   // TT beans (child 0 is the hidden template)
 		Assert.Equal(new[] { "Home defence", "Mall", "VIP" }, Shown(g, ROWS, "Title"));
@@ -72,7 +72,7 @@ public class BeStrongTests
 	[Fact]
 	public void TheGoldDungeonWithNoRunsLeftAnswersWithAPrompt()
 	{
-		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("bestrong.txt");
 		OpenGuide(g);
 		ClickChild(g, TABS, 2, "");   // Coins
 		Assert.Equal(new[] { "Gold dungeon" }, Shown(g, ROWS, "Title"));
@@ -95,7 +95,7 @@ public class BeStrongTests
 	public void DoNotShowAgainIsKeptForTheNextStart()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job34-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = TestGame.EnterWorld("job34_bestrong.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("bestrong.txt", dir))
 		{
 			OpenGuide(g);
 			Assert.Contains("toggle MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_Prompt [off]", g.Screen());
@@ -103,7 +103,7 @@ public class BeStrongTests
 			ClickChild(g, ROWS, 1, "GoButton");   // leaving through a Go button closes the guide
 			Assert.False(Visible(g, "CBeStrong"));
 		}
-		using (TestGame g = TestGame.EnterWorld("job34_bestrong.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("bestrong.txt", dir))
 		{
 			OpenGuide(g);
 			Assert.Contains("toggle MiddleCanvas/bestrongwindow(Clone)/BeStrongPanel/BeStrong_Prompt [on]", g.Screen());
@@ -116,7 +116,7 @@ public class BeStrongTests
 	[Fact]
 	public void ANewFunctionTipOpensItsFeatureAndFollowsTheTutorialSetting()
 	{
-		using TestGame g = TestGame.EnterWorld("job34_bestrong.txt");
+		using TestGame g = TestGame.EnterWorld("bestrong.txt");
 		// the first ping comes after 30 s of the game's clock; the answer brings points to spend
 		g.GameType("UnityEngine.EngineHost").GetMethod("SkipTime").Invoke(null, new object[] { 31f });
 		Assert.True(g.WaitRecv(40005));

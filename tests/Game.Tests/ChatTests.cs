@@ -6,7 +6,7 @@ using Body = TestGame.Body;
 
 // Job 24: chat (CChat: world / team / guild / private channels, 44003 speak, 44002 whisper, 30003/24002/24003 from the
 // server), notices 31002/31003 (CSystemPrompt, CChattipsBig), bubbles 33010 (CChatBubbles) and voice (CChatVoiceEvent,
-// CYunWaVoice over the YunvaIM stand-in; on a phone only) - tests/data/job24_chat.txt
+// CYunWaVoice over the YunvaIM stand-in; on a phone only) - tests/data/chat.txt
 public class ChatTests
 {
 	internal static void OpenChat(TestGame g)
@@ -28,7 +28,7 @@ public class ChatTests
 	[Fact]
 	public void AWorldLineIsSpokenAndTheCampAnswers()
 	{
-		using TestGame g = TestGame.EnterWorld("job24_chat.txt");
+		using TestGame g = TestGame.EnterWorld("chat.txt");
 		OpenChat(g);
 		Say(g, "Hello camp");
 		Assert.True(g.WaitRecv(44003));
@@ -53,7 +53,7 @@ public class ChatTests
 	[Fact]
 	public void AnIllegalWordIsStarredAndASilencedPlayerCannotSpeak()
 	{
-		using TestGame g = TestGame.EnterWorld("job24_chat.txt");
+		using TestGame g = TestGame.EnterWorld("chat.txt");
 		OpenChat(g);
 		Say(g, "Hello camp");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("[Private]Rook:Want to team up?")));
@@ -79,7 +79,7 @@ public class ChatTests
 	[Fact]
 	public void AnEmptyLineIsNotSent()
 	{
-		using TestGame g = TestGame.EnterWorld("job24_chat.txt");
+		using TestGame g = TestGame.EnterWorld("chat.txt");
 		OpenChat(g);
 		Say(g, "");
 		g.Frames(30);
@@ -90,7 +90,7 @@ public class ChatTests
 	[Fact]
 	public void ChannelRules_WorldWaitsTenSecondsTeamAndGuildNeedOne()
 	{
-		using TestGame g = TestGame.EnterWorld("job24_chat.txt");
+		using TestGame g = TestGame.EnterWorld("chat.txt");
 		OpenChat(g);
 		Say(g, "Hello camp");
 		Assert.True(g.WaitRecv(44003));
@@ -151,7 +151,7 @@ public class ChatTests
 	[Fact]
 	public void VoiceClipsGoThroughTheVoiceService()
 	{
-		using TestGame g = EnterWorldOnAPhone("job24_chat.txt");
+		using TestGame g = EnterWorldOnAPhone("chat.txt");
 		// Rook, another user of the voice service, listens on the world channel
 		dynamic rook = Activator.CreateInstance(g.GameType("YunvaIM.YunVaImSDK"));
 		rook.YunVa_Init(0, 1u, Path.GetTempPath(), false);

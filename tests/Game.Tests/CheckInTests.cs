@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 20: the daily sign-in (CCheckIn: 41045 asks, 41046 signs) - tests/data/job20_checkin.txt. The first 41045
+// Job 20: the daily sign-in (CCheckIn: 41045 asks, 41046 signs) - tests/data/checkin.txt. The first 41045
 // answers "can sign, online an hour yesterday, 2 days in a row, 20 sign-ins"; the second "signed, not online".
 public class CheckInTests
 {
@@ -8,7 +8,7 @@ public class CheckInTests
 
 	static TestGame OpenCheckIn()
 	{
-		TestGame g = TestGame.EnterWorld("job20_checkin.txt");
+		TestGame g = TestGame.EnterWorld("checkin.txt");
 		g.Command("click MainMenu_ECSignButton");
 		Assert.True(g.WaitRecv(41045));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("CheckIn_ButtonTomorrowItem1/CheckIn_TextItemNum: 10")));

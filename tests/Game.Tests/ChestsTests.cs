@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 17: treasure chests (Chests: 41079 coin chest, 41080 gold chest, [I uid, B draws]; 21101/21103 prizes) and
-// box rewards (CBaoXiangOpen, 21187) - tests/data/job17_chests.txt. Login data (world.txt): both chests free,
+// box rewards (CBaoXiangOpen, 21187) - tests/data/chests.txt. Login data (world.txt): both chests free,
 // coin chest 1000 coins, gold chest 100 gold, free again after 10 / 1440 minutes, a sure prize every 10 draws;
 // the player has 12,345 coins and 678 gold, and an Iron Box in the bag.
 public class ChestsTests
@@ -12,7 +12,7 @@ public class ChestsTests
 
 	static TestGame OpenChests()
 	{
-		TestGame g = TestGame.EnterWorld("job17_chests.txt");
+		TestGame g = TestGame.EnterWorld("chests.txt");
 		g.Command("click MainMenu_EBaozangButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Win + "Chests_RMB/Time: Free")));
 		return g;
@@ -91,7 +91,7 @@ public class ChestsTests
 	[Fact]
 	public void UsingABoxFromTheBagShowsWhatWasInIt()
 	{
-		using TestGame g = TestGame.EnterWorld("job17_chests.txt");
+		using TestGame g = TestGame.EnterWorld("chests.txt");
 		Assert.True(g.WaitRecv(41069));
 		g.Frames(5);
 		g.Command("click UserButtonMainButton_beibao");

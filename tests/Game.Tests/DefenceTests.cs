@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 33: home defence (CDefensiveLadder 41071, training 41070, the invasion and HomeFightInfo 33025/33029,
-// HomeBattleResult 33026 and its claim 41065) - tests/data/job33_defence.txt. Level 20, 8 stamina of 100,
+// HomeBattleResult 33026 and its claim 41065) - tests/data/defence.txt. Level 20, 8 stamina of 100,
 // training costs 10 and a ladder floor 1; the first claim refills stamina to 30.
 public class DefenceTests
 {
@@ -19,7 +19,7 @@ public class DefenceTests
 	[Fact]
 	public void ALadderFloorStartedFromTheCampIsDefendedClaimedAndThenTrainingRuns()
 	{
-		using TestGame g = TestGame.EnterWorld("job33_defence.txt");
+		using TestGame g = TestGame.EnterWorld("defence.txt");
 		g.Command("click UserButtonBottomButton_jiayuan");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Panel/TianTi/Text: Defense Ladder")));
 		g.Command("click Panel/TianTi");
@@ -77,7 +77,7 @@ public class DefenceTests
 	[Fact]
 	public void TrainingWithTooLittleStaminaIsRefused()
 	{
-		using TestGame g = TestGame.EnterWorld("job33_defence.txt");
+		using TestGame g = TestGame.EnterWorld("defence.txt");
 		g.Command("click UserButtonBottomButton_jiayuan");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("homejoinwindow(Clone)/Panel/Join")));
 		g.Command("click Panel/Join");

@@ -2,7 +2,7 @@ using System.Text;
 using Xunit;
 
 // Job 7: choosing a dungeon (CDungeons: difficulties, drops, enter 41003 / 41101, sweep once / ten times 41060 / 41144,
-// strategies 45002 / 45003, publishing 41025) - tests/data/job07_dungeons.txt (the first region passed, 12 sweep cards,
+// strategies 45002 / 45003, publishing 41025) - tests/data/dungeons.txt (the first region passed, 12 sweep cards,
 // 60 stamina; its hard mode costs 58).
 public class DungeonsTests
 {
@@ -12,7 +12,7 @@ public class DungeonsTests
 
 	static TestGame OpenCanyon()
 	{
-		TestGame g = TestGame.EnterWorld("job07_dungeons.txt");
+		TestGame g = TestGame.EnterWorld("dungeons.txt");
 		Assert.True(g.RunUntil(() => g.Recv(41149).Count > 0));
 		g.Frames(5);
 		g.Command("click UserButtonBottomButton_moshi");
@@ -162,7 +162,7 @@ public class DungeonsTests
 	[Fact]
 	public void TheSpecialDungeonOpensOnceTheRegionIsPassedAndIsEnteredWithItsCard()
 	{
-		using TestGame g = TestGame.EnterWorld("job07_dungeons.txt");
+		using TestGame g = TestGame.EnterWorld("dungeons.txt");
 		Assert.True(g.RunUntil(() => g.Recv(41149).Count > 0));
 		g.Frames(5);
 		g.Command("click UserButtonBottomButton_moshi");

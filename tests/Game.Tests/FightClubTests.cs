@@ -1,7 +1,7 @@
 using Xunit;
 
 // Job 30: the fight club (CFightClub: match 41091, join 41092 on map 6001; CFightSettlement 21120) -
-// tests/data/job30_fightclub.txt. The login data is extended to level 20 with one match a day.
+// tests/data/fightclub.txt. The login data is extended to level 20 with one match a day.
 public class FightClubTests
 {
 	const string Club = "fightclub(Clone)/";
@@ -18,7 +18,7 @@ public class FightClubTests
 	[Fact]
 	public void AMatchOnHardRollsTheReelFightsTheBoutShowsTheResultAndUsesTheDaysMatch()
 	{
-		using TestGame g = TestGame.EnterWorld("job30_fightclub.txt");
+		using TestGame g = TestGame.EnterWorld("fightclub.txt");
 		OpenClub(g);
 		string s = g.Screen();
 		Assert.Contains(Club + "FightClub_TextLeftChallengeNum: 1<color=#47ff01>+0</color>", s);

@@ -5,7 +5,7 @@ using Body = TestGame.Body;
 // Job 6: fighting in a dungeon: the skill bar (CSkillBar, CMyPlayer: 42005; 33008 / 33011 update HP and the damage
 // numbers), the target head (CTargetHead), death and revival (33003, CRevival: 42007 / 42009, 33022), the result
 // (CFubenOver: 21042 / 21043, claim 41028, leave 42004) and the flip card (CFlopItemWindow: 21099, 41086)
-// - tests/data/job06_fight.txt (one teammate; the raider, unit 3, comes out at the first step).
+// - tests/data/fight.txt (one teammate; the raider, unit 3, comes out at the first step).
 public class FightTests
 {
 	const string Over = "fubenoverwindow(Clone)/Panel_First/";
@@ -44,7 +44,7 @@ public class FightTests
 	// attack, die, revive, kill the raider: the result and the flip card are up
 	static TestGame ToTheResult()
 	{
-		TestGame g = InCanyonWithTheRaider("job06_fight.txt");
+		TestGame g = InCanyonWithTheRaider("fight.txt");
 		Attack(g, 1);
 		Assert.True(g.WaitRecv(42005, 900, 2));           // the attack goes on by itself: the raider kills the player
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Revival + "Revival_Text: Free revival")));
@@ -59,7 +59,7 @@ public class FightTests
 	[Fact]
 	public void TheRaiderIsHitKillsThePlayerWhoRevivesWinsAndTakesTheRewards()
 	{
-		using TestGame g = InCanyonWithTheRaider("job06_fight.txt");
+		using TestGame g = InCanyonWithTheRaider("fight.txt");
 		Attack(g, 1);
 		// I user, i skill (the shield's normal attack), i target (the nearest enemy: the raider), f look x, z, f pos x, z
 		Body a = g.Sent(42005);
@@ -135,7 +135,7 @@ public class FightTests
 	[Fact]
 	public void LeavingDeadWithATeamAsksFirstThenGoesBackToTheCamp()
 	{
-		using TestGame g = InCanyonWithTheRaider("job06_fight.txt");
+		using TestGame g = InCanyonWithTheRaider("fight.txt");
 		Attack(g, 1);
 		Assert.True(g.WaitRecv(42005, 900, 2));
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Revival + "Revival_ButtonLeave_border/Revival_ButtonLeave/Revival_ButtonLeaveText")));

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 // Job 25: friends (CFriendsList: the list 41097/41020, a friend request 21020 -> 41013, stamina gifts 41095/41096,
-// removing a friend 41014 through the friend menu, visiting a home 41004 / 21048). tests/data/job25_friends.txt
+// removing a friend 41014 through the friend menu, visiting a home 41004 / 21048). tests/data/friends.txt
 public class FriendsTests
 {
 	const string List = "friendslist(Clone)/FriendsList_List/";
@@ -20,7 +20,7 @@ public class FriendsTests
 	[Fact]
 	public void FriendsAreListedAddedGivenStaminaAndRemoved()
 	{
-		using TestGame g = TestGame.EnterWorld("job25_friends.txt");
+		using TestGame g = TestGame.EnterWorld("friends.txt");
 		OpenFriends(g);
 		string s = g.Screen();
 		Assert.Contains(Row + "0/FriendsList_TextLevel: 14<color=#03f1fe> (+3)</color>", s);
@@ -79,7 +79,7 @@ public class FriendsTests
 	[Fact]
 	public void StaminaPastTheDailyLimitIsNotAskedFor()
 	{
-		using TestGame g = TestGame.EnterWorld("job25_friends.txt");
+		using TestGame g = TestGame.EnterWorld("friends.txt");
 		OpenFriends(g);
 		g.Command("click " + List + "FriendsList_GetButtonList/FriendsList_ButtonGet0");
 		Assert.True(g.WaitRecv(41096));

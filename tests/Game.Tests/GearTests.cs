@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 14: main-board gear (CFightEquipment: wear 41033, take off 41034, gear pages 41074/41075, core 41035) and
-// the new-gear popup (NewEquipBox) - tests/data/job14_gear.txt. The player is level 12 and has the crowns
+// the new-gear popup (NewEquipBox) - tests/data/gear.txt. The player is level 12 and has the crowns
 // 4001 Scrap (+3), 4002 Tuned, 4004 Veteran (level 20), 8 Core Cells and a Gear Box.
 public class GearTests
 {
@@ -13,7 +13,7 @@ public class GearTests
 
 	static TestGame OpenGear()
 	{
-		TestGame g = TestGame.EnterWorld("job14_gear.txt");
+		TestGame g = TestGame.EnterWorld("gear.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 12")));
 		g.Command("click UserButtonMainButton_juese");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Role_MainBoardEquip")));
@@ -115,7 +115,7 @@ public class GearTests
 	[Fact]
 	public void GearFromAPackPopsUpAndIsWornFromThePopup()
 	{
-		using TestGame g = TestGame.EnterWorld("job14_gear.txt");
+		using TestGame g = TestGame.EnterWorld("gear.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 12")));
 		g.Command("click UserButtonMainButton_beibao");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("bagwindow")));

@@ -8,7 +8,7 @@ using Xunit;
 // 41115/41123/41133), applications (CGuildApplication 41109/41119), skills (COrganizationSkill 41108/41128/41129),
 // the store (COrganizationStore 41111/41130), donations (COrganizationContribution 41127), relations, gifts, plunder
 // and the war machine (COrganizationWar, COrganizationPlunderAndGift 41110/41132/41131/41154), the territories
-// (CGuildTerritory 41135/41134). tests/data/job28_guild.txt: the founder of "Falcons"; job28_member.txt: a member.
+// (CGuildTerritory 41135/41134). tests/data/guild.txt: the founder of "Falcons"; guild_member.txt: a member.
 public class GuildTests
 {
 	const string Uid = "000003E9";   // the player's user id 1001, the first field of every request
@@ -45,7 +45,7 @@ public class GuildTests
 	// the founder creates "Falcons" from the list and lands in its hub with the members and records
 	static TestGame Founder()
 	{
-		TestGame g = Camp("job28_guild.txt");
+		TestGame g = Camp("guild.txt");
 		OpenList(g);
 		g.Command("click GuildCreateButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("GuildCreateUI_MoneyNumText: 10000")));
@@ -67,7 +67,7 @@ public class GuildTests
 	[Fact]
 	public void TheGuildButtonListsTheGuildsAndApplyingThenCancellingTogglesTheRow()
 	{
-		using TestGame g = Camp("job28_guild.txt");
+		using TestGame g = Camp("guild.txt");
 		OpenList(g);
 		Assert.Equal(Uid, Hex(g, 41112));
 		string s = g.Screen();
@@ -97,7 +97,7 @@ public class GuildTests
 	[Fact]
 	public void AFourthPendingApplicationIsRefusedByTheClientItself()
 	{
-		using TestGame g = Camp("job28_guild.txt");
+		using TestGame g = Camp("guild.txt");
 		OpenList(g);
 		// two are pending (Red Hawks, Stone Bears): a third goes out, a fourth does not
 		g.Command("click ApplyButton0");
@@ -112,7 +112,7 @@ public class GuildTests
 	[Fact]
 	public void CreatingAGuildChecksTheNameThenOpensTheHubWithItsMembersAndRecords()
 	{
-		using TestGame g = Camp("job28_guild.txt");
+		using TestGame g = Camp("guild.txt");
 		OpenList(g);
 		g.Command("click GuildCreateButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("GuildCreateUI_MoneyNumText: 10000")));
@@ -423,7 +423,7 @@ public class GuildTests
 	[Fact]
 	public void TheWorldMapsGuildPlaceListsTheTerritoriesAndOnlyAGuildMayEnter()
 	{
-		using TestGame g = Camp("job28_guild.txt");
+		using TestGame g = Camp("guild.txt");
 		OpenGuildPlace(g);
 		Assert.True(g.WaitRecv(41135));
 		Assert.Equal(Uid + "00000000", Hex(g, 41135));   // map 0: all the territories
@@ -455,11 +455,11 @@ public class GuildTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("The guild has too few points.")));
 	}
 
-	// ---- job28_member.txt: two invitations while browsing, membership of Lynxes
+	// ---- guild_member.txt: two invitations while browsing, membership of Lynxes
 
 	static TestGame Invited()
 	{
-		TestGame g = Camp("job28_member.txt");
+		TestGame g = Camp("guild_member.txt");
 		OpenList(g);
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Brock invites you to join the guild Wolves.")));
 		return g;

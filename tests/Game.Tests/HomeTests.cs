@@ -3,7 +3,7 @@ using Xunit;
 
 // Job 32: the home (HomeJoin 41004, HomeManage, CHomeChooseToBuild 41047/41048, CBuildingUI 41049/41053/41059,
 // CTowerUpgrade 41051/41055, harvest 41058, harvest all 41066, rename 41064, CHome_BuildBase's timers) -
-// tests/data/job32_home.txt. The host's home scene has plots unit_9101 (plant, plot 0), unit_9102 (tower, plot 1),
+// tests/data/home.txt. The host's home scene has plots unit_9101 (plant, plot 0), unit_9102 (tower, plot 1),
 // unit_9103 (plant, plot 2) and the steward unit_9100, all in reach of the start point.
 public class HomeTests
 {
@@ -12,7 +12,7 @@ public class HomeTests
 	// the camp HUD's Home button, then Go Home
 	static TestGame GoHome()
 	{
-		TestGame g = TestGame.EnterWorld("job32_home.txt");
+		TestGame g = TestGame.EnterWorld("home.txt");
 		g.Command("click UserButtonBottomButton_jiayuan");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("homejoinwindow(Clone)/Panel/Join/Text: Go Home")));
 		g.Command("click Panel/Join");

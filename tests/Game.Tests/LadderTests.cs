@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 31: the leaderboards (CHighLadder: 45004 players, 45007 guilds; 25004/25010) - tests/data/job31_ladder.txt.
+// Job 31: the leaderboards (CHighLadder: 45004 players, 45007 guilds; 25004/25010) - tests/data/ladder.txt.
 // The server's first level ranking has the player 2nd (level) and 12th (arena), unranked for achievements.
 public class LadderTests
 {
@@ -9,7 +9,7 @@ public class LadderTests
 	// the camp HUD's Explore button, then the ladder button of the explore window
 	static TestGame OpenLadder()
 	{
-		TestGame g = TestGame.EnterWorld("job31_ladder.txt");
+		TestGame g = TestGame.EnterWorld("ladder.txt");
 		g.Command("click UserButtonBottomButton_tansuo");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Exploration_Ladder")));
 		g.Command("click Exploration_Ladder");

@@ -1,7 +1,7 @@
 using Xunit;
 
 // Job 15: the processing machine's gear inherit (CProcessingMachine.EquipInherit): the old piece's upgrades pass to
-// a target of the same type and quality, 41147 -> 21178 - tests/data/job15_inherit.txt. The bag holds Tuned Crowns
+// a target of the same type and quality, 41147 -> 21178 - tests/data/machine_inherit.txt. The bag holds Tuned Crowns
 // +3 (inst 161) and +1 (162), Veteran Crowns +2 (163) and +1 (164); the player has 300 coins and no gold.
 public class MachineInheritTests
 {
@@ -12,7 +12,7 @@ public class MachineInheritTests
 	// source bag and the target from the bag the old one filters
 	static TestGame PickPair(int oldItem, int targetItem)
 	{
-		TestGame g = TestGame.EnterWorld("job15_inherit.txt");
+		TestGame g = TestGame.EnterWorld("machine_inherit.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
 		MachineSkillTests.OpenTheForgingTab(g);
 		g.Command("click ProcessingMachine_ForgingButtonEquipInherit");

@@ -1,7 +1,7 @@
 using Xunit;
 
 // Job 15: the processing machine's equipment skill pane (CProcessingMachine.EquipSkill, opens at level 30): a skill
-// chip fitted to gear, 41142 -> 21175 - tests/data/job15_skill.txt. The player is level 30 with the Veteran Crown +2
+// chip fitted to gear, 41142 -> 21175 - tests/data/machine_skill.txt. The player is level 30 with the Veteran Crown +2
 // (inst 161, needs level 20), the Thorns chip (162, skill level 20) and the Overload chip (163, skill level 40).
 public class MachineSkillTests
 {
@@ -20,7 +20,7 @@ public class MachineSkillTests
 	// the pane opens on the chip bag; chip n, then the gear slot and the crown from the gear bag
 	static TestGame ChooseChipAndCrown(int chip)
 	{
-		TestGame g = TestGame.EnterWorld("job15_skill.txt");
+		TestGame g = TestGame.EnterWorld("machine_skill.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
 		OpenTheForgingTab(g);
 		g.Command("click ProcessingMachine_ForgingButtonEquipSkill");

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 21: mail (CEmail: 41102 list, 41103 one mail, 41104 claim or delete) - tests/data/job21_mail.txt. The box holds
+// Job 21: mail (CEmail: 41102 list, 41103 one mail, 41104 claim or delete) - tests/data/mail.txt. The box holds
 // mail 11 "Welcome gift" (GM, 500 coins and 2 Small Potions) and the older mail 12 "Maintenance" (system notice).
 public class MailTests
 {
@@ -10,7 +10,7 @@ public class MailTests
 
 	static TestGame OpenMail()
 	{
-		TestGame g = TestGame.EnterWorld("job21_mail.txt");
+		TestGame g = TestGame.EnterWorld("mail.txt");
 		// the Mail button shows once the server says there is mail (21126)
 		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_ECEmailButton\n")));
 		g.Command("click MainMenu_ECEmailButton");

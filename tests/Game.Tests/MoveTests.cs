@@ -8,7 +8,7 @@ using Body = TestGame.Body;
 
 // Job 5: moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
 // the world map (CWorldMap, region pages CWorldMap_Map1-4), auto-moving through the walk grid (FindMapPath,
-// CAutoMapPath, CMyPlayerAutoPath) - tests/data/job05_move.txt (level 20, one teleport card).
+// CAutoMapPath, CMyPlayerAutoPath) - tests/data/move.txt (level 20, one teleport card).
 public class MoveTests
 {
 	const string Transfer = "transferwindow(Clone)/";
@@ -49,7 +49,7 @@ public class MoveTests
 
 	static TestGame InCamp()
 	{
-		TestGame g = TestGame.EnterWorld("job05_move.txt");
+		TestGame g = TestGame.EnterWorld("move.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));
 		return g;
 	}
@@ -237,7 +237,7 @@ public class MoveTests
 	public void TheWorldMapPagesOnlyBetweenReachedRegions()
 	{
 		// the account of job 8: the second region's last dungeon (127) is passed, so the map opens on the third
-		using TestGame g = TestGame.EnterWorld("job08_public.txt");
+		using TestGame g = TestGame.EnterWorld("public_maps.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
 		g.Command("click UserButtonBottomButton_moshi");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #3")));

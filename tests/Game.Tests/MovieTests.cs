@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 37: a dungeon's opening shots on its first visit (OpeningMovie with MovieCamera, the letterbox of
-// CStroyBlack, then the map's name in CFadeTips), kept as visited by CConfig - tests/data/job37_movie.txt
+// CStroyBlack, then the map's name in CFadeTips), kept as visited by CConfig - tests/data/movie.txt
 public class MovieTests
 {
 	static dynamic Camera(TestGame g) { return g.GameType("UnityEngine.Camera").GetProperty("main").GetValue(null); }
@@ -37,7 +37,7 @@ public class MovieTests
 	public void TheFirstVisitPlaysTheOpeningWhichSkipsToTheMapNameAndLaterVisitsDoNot()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job37-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = TestGame.EnterWorld("job37_movie.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("movie.txt", dir))
 		{
 			EnterCanyon(g, 1);
 			Assert.True(g.RunUntil(() => (bool)Movie(g).BeInMovie()));
@@ -63,7 +63,7 @@ public class MovieTests
 			Assert.True(Controlled(g));
 		}
 		// started again over the same persistent folder: the Canyon is still a visited dungeon
-		using (TestGame g = TestGame.EnterWorld("job37_movie.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("movie.txt", dir))
 		{
 			EnterCanyon(g, 1);
 			g.Frames(10);
@@ -76,7 +76,7 @@ public class MovieTests
 	[Fact]
 	public void TheOpeningEndsByItselfAfterItsShots()
 	{
-		using TestGame g = TestGame.EnterWorld("job37_movie.txt");
+		using TestGame g = TestGame.EnterWorld("movie.txt");
 		EnterCanyon(g, 1);
 		Assert.True(g.RunUntil(() => (bool)Movie(g).BeInMovie()));
 		// the Canyon's shots last 8.5 s of real time (MovieCamera's timer), then 1.5 s of fading in

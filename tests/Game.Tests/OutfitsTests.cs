@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 13: outfits (RoleClothesSkin, change 41008) - tests/data/job13_outfits.txt. The player is level 8,
+// Job 13: outfits (RoleClothesSkin, change 41008) - tests/data/outfits.txt. The player is level 8,
 // wears the Camp Uniform (2001) and gets the Scout Coat (2002).
 public class OutfitsTests
 {
@@ -17,7 +17,7 @@ public class OutfitsTests
 	[Fact]
 	public void AnOutfitPickedInTheWardrobeIsPreviewedAndWorn()
 	{
-		using TestGame g = TestGame.EnterWorld("job13_outfits.txt");
+		using TestGame g = TestGame.EnterWorld("outfits.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 8")));
 		g.Command("click UserButtonMainButton_juese");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Role_Clothes")));

@@ -6,7 +6,7 @@ using System.Text;
 using Xunit;
 
 // Job 38: the phone path - the host on Android with a channel (CSDK, the channel SDK stand-ins of stubs/Sdk,
-// TalkingData, Google Play purchases through CIAPCrossAndroid, the account result 20009) - tests/data/job38_*.txt
+// TalkingData, Google Play purchases through CIAPCrossAndroid, the account result 20009) - tests/data/phone*.txt
 public class PhoneTests
 {
 	static object Static(TestGame g, string type, string member)
@@ -43,7 +43,7 @@ public class PhoneTests
 	public void OnAPhoneTheChannelSdkStartsAndAGuestGetsItsAccountFromTheServer()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job38-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = PhoneStart("job38_phone.txt", dir))
+		using (TestGame g = PhoneStart("phone.txt", dir))
 		{
 			// the SDK came up through the Facebook stand-in; analytics run under the host's app id and channel
 			Assert.Contains("TalkingDataGA.OnStart HostAnalytics facebook", Analytics(g));
@@ -70,7 +70,7 @@ public class PhoneTests
 			Assert.Contains("TDGAAccount.SetAccount sob1001", Analytics(g));
 		}
 		// the phone started again: the guest account of 20009 was kept, so it starts as that guest at once
-		using (TestGame g = TestGame.Start("job38_phone.txt", dir, "Android", "facebook"))
+		using (TestGame g = TestGame.Start("phone.txt", dir, "Android", "facebook"))
 		{
 			Assert.True(g.RunUntil(() => g.Screen().Contains("TextDetails: ")));
 			g.Command("click Board_ButtonOk");
@@ -84,7 +84,7 @@ public class PhoneTests
 	[Fact]
 	public void AnAccountTheServerRefusesEndsInTheCodesMessageAndTheStartScreen()
 	{
-		using TestGame g = PhoneStart("job38_refused.txt");
+		using TestGame g = PhoneStart("phone_refused.txt");
 		g.Command("click 游客登录");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("开始游戏")));
 		g.Command("click 开始游戏");
@@ -99,7 +99,7 @@ public class PhoneTests
 	public void AChannelLoginTakesOnlyTheAccountATestSignsIn()
 	{
 		// the UC channel: its SDK is the app's Java side (stubs/Sdk/Android.cs), which signs no one in by itself
-		using TestGame g = TestGame.Start("job38_phone.txt", null, "Android", "uc");
+		using TestGame g = TestGame.Start("phone.txt", null, "Android", "uc");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("TextDetails: ")));
 		Assert.Contains("UCSDK_Create", (IEnumerable<string>)Static(g, "AndroidActivity", "Calls"));
 		g.Command("click Board_ButtonOk");
@@ -145,7 +145,7 @@ public class PhoneTests
 	[Fact]
 	public void APurchaseGoesToGooglePlayWhichTakesNoPaymentUnlessATestBuysIt()
 	{
-		using TestGame g = PhoneCamp("job38_phone.txt");
+		using TestGame g = PhoneCamp("phone.txt");
 		// the offers of 21180 connected the billing with one product a gold amount
 		dynamic iap = g.GameType("IAPC.Android.Core.IAPCross").GetField("Instance").GetValue(null);
 		Assert.True(g.RunUntil(() => (bool)iap.IsInventoryLoaded));

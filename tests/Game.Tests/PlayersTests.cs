@@ -4,7 +4,7 @@ using Xunit;
 
 // Job 27: other players - nearby players (CNearPlayer, fed by 22004 MoveMsg.OnUnitIn), the player menu (CPlayerMenu
 // TARGET: view info 41084, invite to team 41009) and viewing a player (CLookPlayerWindow: 21109, then 41146 / 21177 for
-// the gear). tests/data/job27_players.txt
+// the gear). tests/data/players.txt
 public class PlayersTests
 {
 	const string Near = "nearfriend(Clone)/NearFriend_List/NearFriend_ListName/NearFriend_Button0";
@@ -33,7 +33,7 @@ public class PlayersTests
 	[Fact]
 	public void ANearbyPlayerIsViewedFromTheMenu()
 	{
-		using TestGame g = TestGame.EnterWorld("job27_players.txt");
+		using TestGame g = TestGame.EnterWorld("players.txt");
 		OpenNearby(g);
 		string s = g.Screen();
 		Assert.Contains(Near + "/NearFriend_TextLevel: 14", s);
@@ -74,7 +74,7 @@ public class PlayersTests
 	[Fact]
 	public void AnInvitationTheServerRefusesIsTold()
 	{
-		using TestGame g = TestGame.EnterWorld("job27_players.txt");
+		using TestGame g = TestGame.EnterWorld("players.txt");
 		OpenNearby(g);
 		OpenMenuOnRook(g);
 		g.Command("click " + Menu + "PlayerMenu_Button2");

@@ -2,7 +2,7 @@ using Xunit;
 using Body = TestGame.Body;
 
 // Job 8: public maps (CFubenInfoPublic: areas, channels 41081, boss search 41140, entering 41003) -
-// tests/data/job08_public.txt (level 30, 60 stamina; Front Line's boss costs 10 stamina, Institute's 80).
+// tests/data/public_maps.txt (level 30, 60 stamina; Front Line's boss costs 10 stamina, Institute's 80).
 public class PublicTests
 {
 	const string W = "fubeninfopublicwindow(Clone)/";
@@ -12,7 +12,7 @@ public class PublicTests
 	// the world map opens on the third region (its dungeons are reached); its Five-Meters public button
 	static TestGame OpenFrontLine()
 	{
-		TestGame g = TestGame.EnterWorld("job08_public.txt");
+		TestGame g = TestGame.EnterWorld("public_maps.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
 		g.Command("click UserButtonBottomButton_moshi");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("WorldMap_TextAreaNum: Area #3")));

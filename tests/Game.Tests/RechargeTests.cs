@@ -5,7 +5,7 @@ using Xunit;
 
 // Job 18: VIP (CVip: 41069 -> 21089, claim 41073), recharge (CRecharge: offers 41149 -> 21180; buying goes through
 // CSDK.OnRecharge to the billing stand-in, which on the phone answers unpaid; the server's 21189 completes an order),
-// the first recharge gift (CFirstCharge: 41098, claim 41094) - tests/data/job18_recharge.txt. The player is VIP 1
+// the first recharge gift (CFirstCharge: 41098, claim 41094) - tests/data/recharge.txt. The player is VIP 1
 // with 100 gold recharged and 678 gold.
 public class RechargeTests
 {
@@ -14,7 +14,7 @@ public class RechargeTests
 	// as TestGame.EnterWorld, on an Android player (where CSDK buys through CIAPCrossAndroid and the billing stand-in)
 	static TestGame EnterWorldOnAndroid()
 	{
-		TestGame g = TestGame.Start("job18_recharge.txt", null, "Android");
+		TestGame g = TestGame.Start("recharge.txt", null, "Android");
 		// the notice is read in before its OK is pressed
 		Assert.True(g.RunUntil(() => g.Screen().Contains("TextDetails: Welcome"), 1800));
 		g.Command("click Board_ButtonOk");
@@ -42,7 +42,7 @@ public class RechargeTests
 	[Fact]
 	public void TheVipWindowShowsTheLevelAndClaimsTheDailyReward()
 	{
-		using TestGame g = TestGame.EnterWorld("job18_recharge.txt");
+		using TestGame g = TestGame.EnterWorld("recharge.txt");
 		Assert.True(g.WaitRecv(41069));
 		g.Frames(10);
 		g.Command("click MainMenu_ECVipButton");
@@ -65,7 +65,7 @@ public class RechargeTests
 	[Fact]
 	public void TheFirstRechargeGiftAndTheRechargeWindowWithItsVipPrivileges()
 	{
-		using TestGame g = TestGame.EnterWorld("job18_recharge.txt");
+		using TestGame g = TestGame.EnterWorld("recharge.txt");
 		Assert.True(g.WaitRecv(41149));
 		g.Frames(10);
 		// not yet recharged: the gift window shows its rewards and sends the player to recharge

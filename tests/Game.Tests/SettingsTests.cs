@@ -5,7 +5,7 @@ using System.Text;
 using Xunit;
 
 // Job 36: settings (CSystemSetting, kept by CConfig in persistentDataPath), the bug report (41150) and the survey
-// (41151/21182, 41152) - tests/data/job36_settings.txt
+// (41151/21182, 41152) - tests/data/settings.txt
 public class SettingsTests
 {
 	const string P = "systemsettings(Clone)/SystemSetting_Panel/SystemSetting_PanelScroll/SystemSetting_PanelScroll_ScrollRect/";
@@ -31,7 +31,7 @@ public class SettingsTests
 	public void SettingsChangedInTheWindowAreReadBackAfterARestart()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "job36-" + Guid.NewGuid().ToString("N"));
-		using (TestGame g = TestGame.EnterWorld("job36_settings.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("settings.txt", dir))
 		{
 			OpenSettings(g);
 			Assert.EndsWith(": On", Line(g, "SystemSetting_SoundText"));
@@ -47,7 +47,7 @@ public class SettingsTests
 			Assert.True(File.Exists(Path.Combine(dir, "alice_config.chuan")));
 		}
 		// the host started again over the same persistent folder, the same account typed in
-		using (TestGame g = TestGame.EnterWorld("job36_settings.txt", dir))
+		using (TestGame g = TestGame.EnterWorld("settings.txt", dir))
 		{
 			Assert.Equal("no errors", g.Command("errors"));   // the login read the saved settings, then saved the account
 			OpenSettings(g);
@@ -62,7 +62,7 @@ public class SettingsTests
 	[Fact]
 	public void PlayerCountStopsAtTheEndsOfItsList()
 	{
-		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("settings.txt");
 		OpenSettings(g);
 		for (int i = 0; i < 5; i++) g.Command("click SystemSetting_PeopleSubtractButton");
 		Assert.EndsWith(": 0", Line(g, "SystemSetting_PeopleNumberText"));
@@ -75,7 +75,7 @@ public class SettingsTests
 	[Fact]
 	public void AnEmptyBugReportIsRefusedAndAFilledOneIsSent()
 	{
-		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_BugReportButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ImageTitle/Text: Report a bug")));
@@ -98,7 +98,7 @@ public class SettingsTests
 	[Fact]
 	public void TheSurveyWantsEveryAnswerAndAPhoneThenSendsThemForTheReward()
 	{
-		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_SurveyButton");
 		Assert.True(g.WaitRecv(41151));
@@ -142,7 +142,7 @@ public class SettingsTests
 	[Fact]
 	public void SwitchingAccountAsksFirstThenGoesBackToTheStartScreen()
 	{
-		using TestGame g = TestGame.EnterWorld("job36_settings.txt");
+		using TestGame g = TestGame.EnterWorld("settings.txt");
 		OpenSettings(g);
 		g.Command("click SystemSetting_ChangeUserButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("Log out and switch to another account?")));

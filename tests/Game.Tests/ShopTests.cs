@@ -2,8 +2,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Job 16: the mall (CShop and its pages, through ShopData: 41068 first page, 41018 a tab, 41019 buy) -
-// tests/data/job16_mall.txt; the camp storekeeper's store (CStore, CShopDialog: 41018, 41019, sell 41062) -
-// tests/data/job16_store.txt; the home store (HomeStore, from the Home button's window) - tests/data/job16_homestore.txt.
+// tests/data/mall.txt; the camp storekeeper's store (CStore, CShopDialog: 41018, 41019, sell 41062) -
+// tests/data/camp_store.txt; the home store (HomeStore, from the Home button's window) - tests/data/homestore.txt.
 // The player has 12,345 coins and 678 gold and wears the Camp Uniform (2001).
 public class ShopTests
 {
@@ -12,7 +12,7 @@ public class ShopTests
 
 	static TestGame OpenMall()
 	{
-		TestGame g = TestGame.EnterWorld("job16_mall.txt");
+		TestGame g = TestGame.EnterWorld("mall.txt");
 		g.Command("click MainMenu_ECShopButton");
 		Assert.True(g.WaitRecv(41068));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ShopHome_CommodityName: Scout Coat")));
@@ -95,7 +95,7 @@ public class ShopTests
 
 	static TestGame WalkToTheStore()
 	{
-		TestGame g = TestGame.EnterWorld("job16_store.txt");
+		TestGame g = TestGame.EnterWorld("camp_store.txt");
 		Assert.True(g.WaitRecv(41069));
 		// the storekeeper stands three steps north of the start point
 		for (int i = 0; i < 5; i++) g.Command("key W");
@@ -161,7 +161,7 @@ public class ShopTests
 	[Fact]
 	public void TheHomeStoreSellsForTtBeans()
 	{
-		using TestGame g = TestGame.EnterWorld("job16_homestore.txt");
+		using TestGame g = TestGame.EnterWorld("homestore.txt");
 		Assert.True(g.WaitRecv(41069));
 		g.Command("click UserButtonBottomButton_jiayuan");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("homejoinwindow(Clone)/Panel/shangdian")));

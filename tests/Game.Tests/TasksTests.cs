@@ -4,7 +4,7 @@ using Xunit;
 
 // Job 22: quests - the tracker (CSimpleTask), the quest giver's dialog (CTaskDetailt, opened by the map NPC's CMapNpcTask):
 // accept 41015, hand in 41016, TaskApi's checks (41143 when a quest turns finishable) - and the daily tasks (DailyTask,
-// 21112/21113). tests/data/job22_tasks.txt, job22_front.txt
+// 21112/21113). tests/data/tasks.txt, front_line_quest.txt
 public class TasksTests
 {
 	const string Detail = "MiddleCanvas/taskdetail(Clone)/";
@@ -13,7 +13,7 @@ public class TasksTests
 	[Fact]
 	public void TheQuestGiverGivesAQuestAndTakesItBack()
 	{
-		using TestGame g = TestGame.EnterWorld("job22_tasks.txt");
+		using TestGame g = TestGame.EnterWorld("tasks.txt");
 		// quest 25 is done, so 26 is offered: the tracker says so, and the quest giver beside the start point opens it
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Detail + "TaskDetail_accept")));
 		string s = g.Screen();
@@ -54,7 +54,7 @@ public class TasksTests
 	[Fact]
 	public void ADungeonQuestIsCheckedWhenItsDialogClosesAndTurnsFinishable()
 	{
-		using TestGame g = TestGame.EnterWorld("job22_front.txt");
+		using TestGame g = TestGame.EnterWorld("front_line_quest.txt");
 		// quest 25 came with the world data, unchecked: the tracker taps open its dialog, without a hand-in button
 		Assert.True(g.RunUntil(() => g.Screen().Contains("SimpleTask_name1: The Front Line")));
 		g.Command("click SimpleTask_button_kongbai");
@@ -84,7 +84,7 @@ public class TasksTests
 	[Fact]
 	public void DailyTasksShowTheOpenOnesAndCountWhatTheServerFinishes()
 	{
-		using TestGame g = TestGame.EnterWorld("job22_tasks.txt");
+		using TestGame g = TestGame.EnterWorld("tasks.txt");
 		// level 20, the Canyon passed, Canyon Patrol done today; Mine Sweep waits for the Mine (104) and is not listed
 		Assert.True(g.RunUntil(() => g.Screen().Contains("dayTask/Text: Daily tasks  1 / 2")));
 		g.Command("click dianjiquyuyanshen");

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 // Job 26: the team - the invitation box (CTeamInvitation, 21014 -> 41010), the team bar (CTeam, 21015-21018) and the
-// member menu (CPlayerMenu TEAM: kick 41030, make captain 41031, leave 41011). tests/data/job26_team.txt
+// member menu (CPlayerMenu TEAM: kick 41030, make captain 41031, leave 41011). tests/data/team.txt
 public class TeamTests
 {
 	const string Bar = "BottomCanvas/teamgroup(Clone)/Team_TeamGroup/";
@@ -38,7 +38,7 @@ public class TeamTests
 	[Fact]
 	public void JoinAKickAHandOverAndLeave()
 	{
-		using TestGame g = TestGame.EnterWorld("job26_team.txt");
+		using TestGame g = TestGame.EnterWorld("team.txt");
 		JoinRooksTeam(g);
 		TestGame.Body b = g.Sent(41010);
 		Assert.Equal(1001u, b.U32());
@@ -86,7 +86,7 @@ public class TeamTests
 	[Fact]
 	public void AnInvitationWhileInATeamGetsNoAnswer()
 	{
-		using TestGame g = TestGame.EnterWorld("job26_team.txt");
+		using TestGame g = TestGame.EnterWorld("team.txt");
 		JoinRooksTeam(g);
 		// Vale's invitation came after the player joined: Yes only closes the box
 		Assert.True(g.RunUntil(() => g.Screen().Contains("\"Vale invites you to a team. Join?\"")));

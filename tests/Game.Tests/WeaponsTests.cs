@@ -3,7 +3,7 @@ using Xunit;
 
 // Job 12: weapons on the character panel: choosing one of four (CRole 41007), skills (CWeaponSkill 41043/41078,
 // 41042), mastery (CWeaponTiming 41076, points 41024), advancement (CWeaponAdvanced 41077), skins (RoleWeaponSkin
-// 41023) - tests/data/job12_weapons.txt. The player is level 20 and wears the shield (weapon level 1, 60/100
+// 41023) - tests/data/weapons.txt. The player is level 20 and wears the shield (weapon level 1, 60/100
 // experience, 3 weapon points) with 2 Gun Oil and 2 Alloy Plates.
 public class WeaponsTests
 {
@@ -11,7 +11,7 @@ public class WeaponsTests
 	const string Skill = "weaponskillwindow(Clone)/WeaponSkillPanel/";
 	static readonly byte[] Uid = { 0, 0, 3, 0xe9 };
 
-	static TestGame OpenRole(string script = "job12_weapons.txt")
+	static TestGame OpenRole(string script = "weapons.txt")
 	{
 		TestGame g = TestGame.EnterWorld(script);
 		if (script != null) Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 20")));

@@ -5,8 +5,8 @@ using Xunit;
 
 // Job 19: the welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
 // window (CActive: 41136) with its text, redeem code and stamina gift events (Activity_OnlyText, Activity_Coding:
-// 41138, Activity_TiNeng: 41137) - tests/data/job19_welfare.txt; the daily surprise claim (41137), the strongest-guild
-// and daily recharge events (Activity_StrongEmblem, Activity_EveryDayChongzhi) - tests/data/job19_events.txt.
+// 41138, Activity_TiNeng: 41137) - tests/data/welfare.txt; the daily surprise claim (41137), the strongest-guild
+// and daily recharge events (Activity_StrongEmblem, Activity_EveryDayChongzhi) - tests/data/events.txt.
 // The player is level 5.
 public class WelfareTests
 {
@@ -15,7 +15,7 @@ public class WelfareTests
 
 	static TestGame OpenWelfare()
 	{
-		TestGame g = TestGame.EnterWorld("job19_welfare.txt");
+		TestGame g = TestGame.EnterWorld("welfare.txt");
 		g.Command("click MainMenu_ECFuliButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Rows + "/Text1: Reach level 10")));
 		return g;
@@ -23,17 +23,17 @@ public class WelfareTests
 
 	static TestGame OpenEvents()
 	{
-		TestGame g = TestGame.EnterWorld("job19_welfare.txt");
+		TestGame g = TestGame.EnterWorld("welfare.txt");
 		g.Command("click MainMenu_EChuodongButton");
 		Assert.True(g.WaitRecv(41136));
 		Assert.True(g.RunUntil(() => g.Screen().Contains(Coding + "title: Gift codes")));
 		return g;
 	}
 
-	// the events window of job19_events.txt: the daily surprise is shown first
+	// the events window of events.txt: the daily surprise is shown first
 	static TestGame OpenEventPanels()
 	{
-		TestGame g = TestGame.EnterWorld("job19_events.txt");
+		TestGame g = TestGame.EnterWorld("events.txt");
 		g.Command("click MainMenu_EChuodongButton");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("EveryJiangliItem(Clone)/title/titleText: Log in today")));
 		return g;
