@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Job 23: the history book (CHistoryBookContent opened by 21183, CHistoryBook, its claim 41153 / 21184), achievements
+// The history book (CHistoryBookContent opened by 21183, CHistoryBook, its claim 41153 / 21184), achievements
 // (UserAchievement finds one done and sends 41036; AchievementShow pops up on 21073; CAchievement lists them) and titles
 // (21080, changed with 41063 / 21079). tests/data/achievements.txt
 public class AchievementsTests

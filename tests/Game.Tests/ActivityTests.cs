@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 9: activity dungeons (CExploration, CExplorationMessage: enter 41085; CActivityFubenOver: 21111, leave 42004)
+// Activity dungeons (CExploration, CExplorationMessage: enter 41085; CActivityFubenOver: 21111, leave 42004)
 // and placing towers (CActivityFubenTowerArrange: 23008, start 42010) - tests/data/activity_dungeons.txt (level 20, a
 // Gun Tower at home; the coin run, activity map 4101, has one run a day).
 public class ActivityTests

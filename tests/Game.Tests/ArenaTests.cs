@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Job 29: the arena (CArena 45005, challenge 41087 and join 41088, the fight on map 5001, CArenaSettlement 21118) -
+// The arena (CArena 45005, challenge 41087 and join 41088, the fight on map 5001, CArenaSettlement 21118) -
 // tests/data/arena.txt. The login data is extended to level 20 with one arena challenge a day.
 public class ArenaTests
 {

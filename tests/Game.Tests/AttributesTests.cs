@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 11: the character panel (CRole) with attribute points (CProperty: add 41026, subtract 41090, reset 41027)
+// The character panel (CRole) with attribute points (CProperty: add 41026, subtract 41090, reset 41027)
 // and attribute strengthening (CAttributeGrow 41032) - tests/data/attributes.txt. The script raises the
 // player to level 20 with 6 unspent points and gives 3 Gene Sample and 1 Bio Gel.
 public class AttributesTests

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 10: the bag (CBag: tabs, pages, sort), item tips (ItemTips: use 41029, use all 41089, wear 41033), the drop
+// The bag (CBag: tabs, pages, sort), item tips (ItemTips: use 41029, use all 41089, wear 41033), the drop
 // query (CItemDropQuery) - tests/data/bag.txt. The bag holds, in this order: 0 Iron Ore x5, 1 Small Potion x2,
 // 2 Supply Pack x3, 3 Uniform Box, 4 Stamina Drink, 5 Scrap Crown +3.
 public class BagTests

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 34: the be-strong guide (CBeStrong: tabs and Go buttons) and the new-function tips (CNewFunctionTips)
+// The be-strong guide (CBeStrong: tabs and Go buttons) and the new-function tips (CNewFunctionTips)
 // - tests/data/bestrong.txt (the character reaches level 20 with attribute points to spend)
 public class BeStrongTests
 {
@@ -94,7 +94,7 @@ public class BeStrongTests
 	[Fact]
 	public void DoNotShowAgainIsKeptForTheNextStart()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "job34-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "bestrong-" + Guid.NewGuid().ToString("N"));
 		using (TestGame g = TestGame.EnterWorld("bestrong.txt", dir))
 		{
 			OpenGuide(g);

@@ -4,7 +4,7 @@ using System.Linq;
 using Xunit;
 using Body = TestGame.Body;
 
-// Job 24: chat (CChat: world / team / guild / private channels, 44003 speak, 44002 whisper, 30003/24002/24003 from the
+// Chat (CChat: world / team / guild / private channels, 44003 speak, 44002 whisper, 30003/24002/24003 from the
 // server), notices 31002/31003 (CSystemPrompt, CChattipsBig), bubbles 33010 (CChatBubbles) and voice (CChatVoiceEvent,
 // CYunWaVoice over the YunvaIM stand-in; on a phone only) - tests/data/chat.txt
 public class ChatTests
@@ -173,7 +173,7 @@ public class ChatTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("[World]Tester:[语音消息]")));
 
 		// Rook's clip comes in on the world channel
-		string file = Path.Combine(Path.GetTempPath(), "job24-" + Guid.NewGuid().ToString("N") + ".amr");
+		string file = Path.Combine(Path.GetTempPath(), "chat-" + Guid.NewGuid().ToString("N") + ".amr");
 		File.WriteAllBytes(file, new byte[] { 0x23, 0x21, 0x41, 0x4D, 0x52, 0x0A });
 		Assert.Equal(0, (int)rook.SendChannelVoiceMessage(file, 2000, "world", "", null, "Rook,7,1,0,1002,14,2", ""));
 		Assert.True(g.RunUntil(() => g.Screen().Contains("[World]Rook:[语音消息]")));

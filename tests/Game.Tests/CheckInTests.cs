@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 20: the daily sign-in (CCheckIn: 41045 asks, 41046 signs) - tests/data/checkin.txt. The first 41045
+// The daily sign-in (CCheckIn: 41045 asks, 41046 signs) - tests/data/checkin.txt. The first 41045
 // answers "can sign, online an hour yesterday, 2 days in a row, 20 sign-ins"; the second "signed, not online".
 public class CheckInTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 17: treasure chests (Chests: 41079 coin chest, 41080 gold chest, [I uid, B draws]; 21101/21103 prizes) and
+// Treasure chests (Chests: 41079 coin chest, 41080 gold chest, [I uid, B draws]; 21101/21103 prizes) and
 // box rewards (CBaoXiangOpen, 21187) - tests/data/chests.txt. Login data (world.txt): both chests free,
 // coin chest 1000 coins, gold chest 100 gold, free again after 10 / 1440 minutes, a sure prize every 10 draws;
 // the player has 12,345 coins and 678 gold, and an Iron Box in the bag.

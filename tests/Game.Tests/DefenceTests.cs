@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 33: home defence (CDefensiveLadder 41071, training 41070, the invasion and HomeFightInfo 33025/33029,
+// Home defence (CDefensiveLadder 41071, training 41070, the invasion and HomeFightInfo 33025/33029,
 // HomeBattleResult 33026 and its claim 41065) - tests/data/defence.txt. Level 20, 8 stamina of 100,
 // training costs 10 and a ladder floor 1; the first claim refills stamina to 30.
 public class DefenceTests

@@ -1,7 +1,7 @@
 using System.Text;
 using Xunit;
 
-// Job 7: choosing a dungeon (CDungeons: difficulties, drops, enter 41003 / 41101, sweep once / ten times 41060 / 41144,
+// Choosing a dungeon (CDungeons: difficulties, drops, enter 41003 / 41101, sweep once / ten times 41060 / 41144,
 // strategies 45002 / 45003, publishing 41025) - tests/data/dungeons.txt (the first region passed, 12 sweep cards,
 // 60 stamina; its hard mode costs 58).
 public class DungeonsTests

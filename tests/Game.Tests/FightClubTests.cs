@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 30: the fight club (CFightClub: match 41091, join 41092 on map 6001; CFightSettlement 21120) -
+// The fight club (CFightClub: match 41091, join 41092 on map 6001; CFightSettlement 21120) -
 // tests/data/fightclub.txt. The login data is extended to level 20 with one match a day.
 public class FightClubTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using Body = TestGame.Body;
 
-// Job 6: fighting in a dungeon: the skill bar (CSkillBar, CMyPlayer: 42005; 33008 / 33011 update HP and the damage
+// Fighting in a dungeon: the skill bar (CSkillBar, CMyPlayer: 42005; 33008 / 33011 update HP and the damage
 // numbers), the target head (CTargetHead), death and revival (33003, CRevival: 42007 / 42009, 33022), the result
 // (CFubenOver: 21042 / 21043, claim 41028, leave 42004) and the flip card (CFlopItemWindow: 21099, 41086)
 // - tests/data/fight.txt (one teammate; the raider, unit 3, comes out at the first step).

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Job 25: friends (CFriendsList: the list 41097/41020, a friend request 21020 -> 41013, stamina gifts 41095/41096,
+// Friends (CFriendsList: the list 41097/41020, a friend request 21020 -> 41013, stamina gifts 41095/41096,
 // removing a friend 41014 through the friend menu, visiting a home 41004 / 21048). tests/data/friends.txt
 public class FriendsTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 14: main-board gear (CFightEquipment: wear 41033, take off 41034, gear pages 41074/41075, core 41035) and
+// Main-board gear (CFightEquipment: wear 41033, take off 41034, gear pages 41074/41075, core 41035) and
 // the new-gear popup (NewEquipBox) - tests/data/gear.txt. The player is level 12 and has the crowns
 // 4001 Scrap (+3), 4002 Tuned, 4004 Veteran (level 20), 8 Core Cells and a Gear Box.
 public class GearTests

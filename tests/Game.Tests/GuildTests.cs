@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 28: the guild. Without one: the list (CGuildSystem 41112, apply 41117, cancel 41118) and creating one
+// The guild. Without one: the list (CGuildSystem 41112, apply 41117, cancel 41118) and creating one
 // (CGuildCreate 41113); in one: the hub (COrganization 41105), members, records and invitations (COrganizationMain
 // 41106/41107/41116/41120/41121/41124), management (COrganizationManage, CGuildRename: 41122/41125/41126/41114/
 // 41115/41123/41133), applications (CGuildApplication 41109/41119), skills (COrganizationSkill 41108/41128/41129),

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 32: the home (HomeJoin 41004, HomeManage, CHomeChooseToBuild 41047/41048, CBuildingUI 41049/41053/41059,
+// The home (HomeJoin 41004, HomeManage, CHomeChooseToBuild 41047/41048, CBuildingUI 41049/41053/41059,
 // CTowerUpgrade 41051/41055, harvest 41058, harvest all 41066, rename 41064, CHome_BuildBase's timers) -
 // tests/data/home.txt. The host's home scene has plots unit_9101 (plant, plot 0), unit_9102 (tower, plot 1),
 // unit_9103 (plant, plot 2) and the steward unit_9100, all in reach of the start point.

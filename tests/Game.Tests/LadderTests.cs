@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 31: the leaderboards (CHighLadder: 45004 players, 45007 guilds; 25004/25010) - tests/data/ladder.txt.
+// The leaderboards (CHighLadder: 45004 players, 45007 guilds; 25004/25010) - tests/data/ladder.txt.
 // The server's first level ranking has the player 2nd (level) and 12th (arena), unranked for achievements.
 public class LadderTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 15: the processing machine's gear inherit (CProcessingMachine.EquipInherit): the old piece's upgrades pass to
+// The processing machine's gear inherit (CProcessingMachine.EquipInherit): the old piece's upgrades pass to
 // a target of the same type and quality, 41147 -> 21178 - tests/data/machine_inherit.txt. The bag holds Tuned Crowns
 // +3 (inst 161) and +1 (162), Veteran Crowns +2 (163) and +1 (164); the player has 300 coins and no gold.
 public class MachineInheritTests

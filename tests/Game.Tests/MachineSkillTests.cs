@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 15: the processing machine's equipment skill pane (CProcessingMachine.EquipSkill, opens at level 30): a skill
+// The processing machine's equipment skill pane (CProcessingMachine.EquipSkill, opens at level 30): a skill
 // chip fitted to gear, 41142 -> 21175 - tests/data/machine_skill.txt. The player is level 30 with the Veteran Crown +2
 // (inst 161, needs level 20), the Thorns chip (162, skill level 20) and the Overload chip (163, skill level 40).
 public class MachineSkillTests

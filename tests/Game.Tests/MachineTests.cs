@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 15: the processing machine (CProcessingMachine): machine level 41037, gear upgrade 41040, buying missing
+// The processing machine (CProcessingMachine): machine level 41037, gear upgrade 41040, buying missing
 // materials (CAKeyReserve 41082/41083), dismantling 41038, synthesis 41039, recast 41041/41044 - tests/data/machine.txt. The
 // player is level 20 with the Tuned Crown (inst 151), the Scrap Crown +3 (152), 6 Iron Ore and formula 1.
 public class MachineTests

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 21: mail (CEmail: 41102 list, 41103 one mail, 41104 claim or delete) - tests/data/mail.txt. The box holds
+// Mail (CEmail: 41102 list, 41103 one mail, 41104 claim or delete) - tests/data/mail.txt. The box holds
 // mail 11 "Welcome gift" (GM, 500 coins and 2 Small Potions) and the older mail 12 "Maintenance" (system notice).
 public class MailTests
 {

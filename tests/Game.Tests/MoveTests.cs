@@ -6,7 +6,7 @@ using System.Reflection;
 using Xunit;
 using Body = TestGame.Body;
 
-// Job 5: moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
+// Moving (42003 / 43003 on town maps, 33002 moves other units), teleport cards (CTransfer: 41061 + 41002),
 // the world map (CWorldMap, region pages CWorldMap_Map1-4), auto-moving through the walk grid (FindMapPath,
 // CAutoMapPath, CMyPlayerAutoPath) - tests/data/move.txt (level 20, one teleport card).
 public class MoveTests
@@ -236,7 +236,7 @@ public class MoveTests
 	[Fact]
 	public void TheWorldMapPagesOnlyBetweenReachedRegions()
 	{
-		// the account of job 8: the second region's last dungeon (127) is passed, so the map opens on the third
+		// the account of public_maps.txt: the second region's last dungeon (127) is passed, so the map opens on the third
 		using TestGame g = TestGame.EnterWorld("public_maps.txt");
 		Assert.True(g.RunUntil(() => g.Screen().Contains("head_LV: 30")));
 		g.Command("click UserButtonBottomButton_moshi");

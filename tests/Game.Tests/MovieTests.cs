@@ -3,7 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 37: a dungeon's opening shots on its first visit (OpeningMovie with MovieCamera, the letterbox of
+// A dungeon's opening shots on its first visit (OpeningMovie with MovieCamera, the letterbox of
 // CStroyBlack, then the map's name in CFadeTips), kept as visited by CConfig - tests/data/movie.txt
 public class MovieTests
 {
@@ -36,7 +36,7 @@ public class MovieTests
 	[Fact]
 	public void TheFirstVisitPlaysTheOpeningWhichSkipsToTheMapNameAndLaterVisitsDoNot()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "job37-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "movie-" + Guid.NewGuid().ToString("N"));
 		using (TestGame g = TestGame.EnterWorld("movie.txt", dir))
 		{
 			EnterCanyon(g, 1);

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 13: outfits (RoleClothesSkin, change 41008) - tests/data/outfits.txt. The player is level 8,
+// Outfits (RoleClothesSkin, change 41008) - tests/data/outfits.txt. The player is level 8,
 // wears the Camp Uniform (2001) and gets the Scout Coat (2002).
 public class OutfitsTests
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
-// Job 38: the phone path - the host on Android with a channel (CSDK, the channel SDK stand-ins of stubs/Sdk,
+// The phone path - the host on Android with a channel (CSDK, the channel SDK stand-ins of stubs/Sdk,
 // TalkingData, Google Play purchases through CIAPCrossAndroid, the account result 20009) - tests/data/phone*.txt
 public class PhoneTests
 {
@@ -42,7 +42,7 @@ public class PhoneTests
 	[Fact]
 	public void OnAPhoneTheChannelSdkStartsAndAGuestGetsItsAccountFromTheServer()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "job38-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
 		using (TestGame g = PhoneStart("phone.txt", dir))
 		{
 			// the SDK came up through the Facebook stand-in; analytics run under the host's app id and channel

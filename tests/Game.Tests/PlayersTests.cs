@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Job 27: other players - nearby players (CNearPlayer, fed by 22004 MoveMsg.OnUnitIn), the player menu (CPlayerMenu
+// Other players - nearby players (CNearPlayer, fed by 22004 MoveMsg.OnUnitIn), the player menu (CPlayerMenu
 // TARGET: view info 41084, invite to team 41009) and viewing a player (CLookPlayerWindow: 21109, then 41146 / 21177 for
 // the gear). tests/data/players.txt
 public class PlayersTests

@@ -1,7 +1,7 @@
 using Xunit;
 using Body = TestGame.Body;
 
-// Job 8: public maps (CFubenInfoPublic: areas, channels 41081, boss search 41140, entering 41003) -
+// Public maps (CFubenInfoPublic: areas, channels 41081, boss search 41140, entering 41003) -
 // tests/data/public_maps.txt (level 30, 60 stamina; Front Line's boss costs 10 stamina, Institute's 80).
 public class PublicTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 18: VIP (CVip: 41069 -> 21089, claim 41073), recharge (CRecharge: offers 41149 -> 21180; buying goes through
+// VIP (CVip: 41069 -> 21089, claim 41073), recharge (CRecharge: offers 41149 -> 21180; buying goes through
 // CSDK.OnRecharge to the billing stand-in, which on the phone answers unpaid; the server's 21189 completes an order),
 // the first recharge gift (CFirstCharge: 41098, claim 41094) - tests/data/recharge.txt. The player is VIP 1
 // with 100 gold recharged and 678 gold.

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
-// Job 36: settings (CSystemSetting, kept by CConfig in persistentDataPath), the bug report (41150) and the survey
+// Settings (CSystemSetting, kept by CConfig in persistentDataPath), the bug report (41150) and the survey
 // (41151/21182, 41152) - tests/data/settings.txt
 public class SettingsTests
 {
@@ -30,7 +30,7 @@ public class SettingsTests
 	[Fact]
 	public void SettingsChangedInTheWindowAreReadBackAfterARestart()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "job36-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
 		using (TestGame g = TestGame.EnterWorld("settings.txt", dir))
 		{
 			OpenSettings(g);

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 16: the mall (CShop and its pages, through ShopData: 41068 first page, 41018 a tab, 41019 buy) -
+// The mall (CShop and its pages, through ShopData: 41068 first page, 41018 a tab, 41019 buy) -
 // tests/data/mall.txt; the camp storekeeper's store (CStore, CShopDialog: 41018, 41019, sell 41062) -
 // tests/data/camp_store.txt; the home store (HomeStore, from the Home button's window) - tests/data/homestore.txt.
 // The player has 12,345 coins and 678 gold and wears the Camp Uniform (2001).

@@ -1,7 +1,7 @@
 using System.Text;
 using Xunit;
 
-// Jobs 1-4: the start screen, logging in, creating a character, entering the world (stubs/GameServer/world.txt)
+// The start screen, logging in, creating a character, entering the world (stubs/GameServer/world.txt)
 public class StartTests
 {
 	[Fact]
@@ -24,7 +24,7 @@ public class StartTests
 		Assert.Single(g.Recv(40007));
 		// the new account goes to character creation; what it sends there arrives under the new keys
 		Assert.True(g.RunUntil(() => g.Screen().Contains("CreateRole_WeaponStart") && g.Screen().Contains("gui textfield"), 1800));
-		// job 3: an empty name leaves the screen as it was and is not sent for checking
+		// an empty name leaves the screen as it was and is not sent for checking
 		g.Command("type #0");
 		g.Frames(2);
 		g.Command("click CreateRole_RoleNext");

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Job 22: quests - the tracker (CSimpleTask), the quest giver's dialog (CTaskDetailt, opened by the map NPC's CMapNpcTask):
+// Quests - the tracker (CSimpleTask), the quest giver's dialog (CTaskDetailt, opened by the map NPC's CMapNpcTask):
 // accept 41015, hand in 41016, TaskApi's checks (41143 when a quest turns finishable) - and the daily tasks (DailyTask,
 // 21112/21113). tests/data/tasks.txt, front_line_quest.txt
 public class TasksTests

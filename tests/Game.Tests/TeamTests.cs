@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// Job 26: the team - the invitation box (CTeamInvitation, 21014 -> 41010), the team bar (CTeam, 21015-21018) and the
+// The team - the invitation box (CTeamInvitation, 21014 -> 41010), the team bar (CTeam, 21015-21018) and the
 // member menu (CPlayerMenu TEAM: kick 41030, make captain 41031, leave 41011). tests/data/team.txt
 public class TeamTests
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 12: weapons on the character panel: choosing one of four (CRole 41007), skills (CWeaponSkill 41043/41078,
+// Weapons on the character panel: choosing one of four (CRole 41007), skills (CWeaponSkill 41043/41078,
 // 41042), mastery (CWeaponTiming 41076, points 41024), advancement (CWeaponAdvanced 41077), skins (RoleWeaponSkin
 // 41023) - tests/data/weapons.txt. The player is level 20 and wears the shield (weapon level 1, 60/100
 // experience, 3 weapon points) with 2 Gun Oil and 2 Alloy Plates.

@@ -3,7 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 19: the welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
+// The welfare platform (CAwardPlatform: level rewards of the gamereward table, claim 41141), the events
 // window (CActive: 41136) with its text, redeem code and stamina gift events (Activity_OnlyText, Activity_Coding:
 // 41138, Activity_TiNeng: 41137) - tests/data/welfare.txt; the daily surprise claim (41137), the strongest-guild
 // and daily recharge events (Activity_StrongEmblem, Activity_EveryDayChongzhi) - tests/data/events.txt.
