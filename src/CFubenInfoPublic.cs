@@ -673,11 +673,11 @@ public class CFubenInfoPublic : CUIObject
         }
         if (GameGlobal.g_userData.m_HLevel >= 25)
         {
-            CUiApi.SetButtonIsGray(enterButton, true);
+            CUiApi.SetButtonUnGray(enterButton, true);
         }
         else
         {
-            CUiApi.SetButtonIsGray(enterButton, false);
+            CUiApi.SetButtonUnGray(enterButton, false);
         }
     }
 

@@ -856,7 +856,7 @@ public class COrganizationWar : CUIObject
             // The text box is widened to fit its text, so a long cost value is not cut off.
             NeedAssets.rectTransform.sizeDelta = new Vector2(NeedAssets.preferredWidth, NeedAssets.rectTransform.sizeDelta.y);
 
-            CUiApi.SetButtonIsGray(Upgrade, GameGlobal.g_userData.m_iGuildJob == 3);
+            CUiApi.SetButtonUnGray(Upgrade, GameGlobal.g_userData.m_iGuildJob == 3);
         }
     }
 }

@@ -860,7 +860,7 @@ public class CUiApi {
             return;
         // The grey look follows interactable: true shows the normal image, false greys it.
         button.interactable = b;
-        SetButtonIsGray(button,b);
+        SetButtonUnGray(button,b);
     }
 
 	/// <summary>
@@ -868,7 +868,7 @@ public class CUiApi {
 	/// </summary>
 	/// <param name="button"></param>
 	/// <param name="b"></param>
-    static public void SetButtonIsGray(Button button, bool b)
+    static public void SetButtonUnGray(Button button, bool b)
     {
         // Only the Image on the button itself is greyed; Images on its children keep their
         // colours.

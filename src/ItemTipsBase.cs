@@ -661,7 +661,7 @@ public class ItemTipsBase : CUIObject
                         // Uses the same level-30 test as the click handler in IniElement, so the
                         // button's look and its click result agree; changing one of them means
                         // changing the other.
-                        CUiApi.SetButtonIsGray(ItemTips_ButtonEquipSkill, GameGlobal.g_userData.m_HLevel >= ATTR_TEXT_SUM);
+                        CUiApi.SetButtonUnGray(ItemTips_ButtonEquipSkill, GameGlobal.g_userData.m_HLevel >= ATTR_TEXT_SUM);
                     }
                     break;
                 case SHOW_BUTTON_TYPE.FUBEN:
