@@ -42,8 +42,8 @@ class Activity_Coding : ActiveContentBase
 			MsgPacket msg = new MsgPacket();
 
 			msg.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_WORLD_REQUEST_CODE);
-			msg.Push('I', (object)GameGlobal.g_userData._userID);
-			msg.Push('s', (object)shuruKuang.text);
+			msg.Push('I', GameGlobal.g_userData._userID);
+			msg.Push('s', shuruKuang.text);
 			GameGlobal.SendMsg(msg);
 		});
 

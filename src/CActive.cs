@@ -1037,7 +1037,7 @@ class Activity_JiangliItem
 
                     msg.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_WORLD_REQUEST_COMPLATE_ACTIVITY);
                     msg.Push('I', GameGlobal.g_userData._userID);
-                    msg.Push('i', (int)id);
+                    msg.Push('i', id);
                     msg.Push('i', cursor);
 
                     GameGlobal.SendMsg(msg);

@@ -670,7 +670,7 @@ public class CArena : CUIObject {
 
         // Reaching the player's own row also updates the rank shown in the header.
         if (info.m_iUserID == GameGlobal.g_userData._userID) {
-            m_iMyRank = (int)info.m_iRank;
+            m_iMyRank = info.m_iRank;
 
             m_myRankNumText.text = info.m_iRank.ToString();
         }

@@ -122,7 +122,7 @@ public class CArenaRankInfo : IComparer, IComparer<CArenaRankInfo> {
 
         // Sorts ascending by rank; subtracting ints can overflow only for ranks far apart near the
         // int limits.
-        return ( int ) (x.m_iRank - y.m_iRank);
+        return x.m_iRank - y.m_iRank;
     }
 
     public int Compare(object x, object y) {

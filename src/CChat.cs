@@ -1796,7 +1796,7 @@ public class CChat : CUIObject
         newInfo.userID = GameGlobal.g_userData._userID;
         // A private voice message needs a recipient voice ID and the last chat info for the
         // recipient's name, level and VIP level. Otherwise no local echo is added.
-        if (ChangeType((int)channel) == ECHAT_TYPE.PRIVATE)
+        if (ChangeType(channel) == ECHAT_TYPE.PRIVATE)
         {
             if (m_LastChatInfo != null && m_iPrivateReviceYunWaID != 0)
             {
@@ -1848,7 +1848,7 @@ public class CChat : CUIObject
             return;
         }
         CChatInfo newInfo = new CChatInfo();
-        newInfo._chatType = ChangeType((int)channel);
+        newInfo._chatType = ChangeType(channel);
         newInfo.IYunWaID = info.yunwaID;
         newInfo.SVoiceUrl = info.url;
         newInfo.SContent = PingyingToChinese.GetUiText("yuyinxiaoxi");

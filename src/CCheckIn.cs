@@ -656,7 +656,7 @@ public class CCheckIn : CUIObject
         // Online time is held in seconds; under one hour it is shown in whole minutes, otherwise
         // in whole hours, with the remainder dropped. For example 3000 seconds shows 50 minutes
         // and 7300 seconds shows 2 hours.
-        if (m_iYesterdayOnlineTimeNum / 60 / 60 < (uint)(1))
+        if (m_iYesterdayOnlineTimeNum / 60 / 60 < 1)
         {
             m_yesterdayOnlineTimeNumText.text = ((int)m_iYesterdayOnlineTimeNum / 60).ToString() +
                  PingyingToChinese.GetFen((uint)m_iYesterdayOnlineTimeNum / 60, true);
@@ -665,7 +665,7 @@ public class CCheckIn : CUIObject
         else
         {
             m_yesterdayOnlineTimeNumText.text = ((int)m_iYesterdayOnlineTimeNum / 60 / 60).ToString() +
-                PingyingToChinese.GetXiaoshi((uint)m_iYesterdayOnlineTimeNum / (uint)(60) / (uint)(60), true);
+                PingyingToChinese.GetXiaoshi((uint)m_iYesterdayOnlineTimeNum / 60 / 60, true);
         }
         m_yesterdayOnlineTimeRateNumText.text = "x" + ((int)(m_iYesterdayOnlineTimeRate * 100)).ToString() + "%";
         m_vipLevelNumText.text = m_iVipLevelNum.ToString();

@@ -325,7 +325,7 @@ public class CConfig
 
             m_sLoginName = reader.ReadString();
             m_bLoginOpenMovie = reader.ReadBoolean();
-            m_fMusicVolume =  (float)reader.ReadSingle();
+            m_fMusicVolume =  reader.ReadSingle();
             m_bSoundMute = reader.ReadBoolean();
             reader.Close();
             file.Close();
@@ -367,8 +367,8 @@ public class CConfig
             reader = new BinaryReader(file);
 
             m_bSoundMute = reader.ReadBoolean();
-            m_fSoundVolume = (float)reader.ReadSingle();
-            m_fMusicVolume = (float)reader.ReadSingle();
+            m_fSoundVolume = reader.ReadSingle();
+            m_fMusicVolume = reader.ReadSingle();
             m_iPlayerSum = reader.ReadInt32();
 
             // Camera entries are stored as a count followed by sceneId/camera pairs; a duplicate

@@ -735,7 +735,7 @@ public class CEmail : CUIObject
         // The packet is the user id, the delete-all flag as one byte, the id count, then each id;
         // the server reads them in this order.
         pakage.Push('b', (sbyte)(m_bIsDelAll?1:0));
-        pakage.Push('i', (int)emailInstIdList.Count);
+        pakage.Push('i', emailInstIdList.Count);
         foreach (int instId in emailInstIdList)
         {
             pakage.Push('i', instId);

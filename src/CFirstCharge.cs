@@ -264,7 +264,7 @@ public class CFirstCharge : CUIObject
                 if (itemList[i].ware != null)
                 {
                     itemQualityImage[i].gameObject.SetActive(true);
-                    itemQualityImage[i].sprite = GameGlobal.g_res.Load_ItemQualityIcon((int)(itemList[i].ware.template.m_iQuality));
+                    itemQualityImage[i].sprite = GameGlobal.g_res.Load_ItemQualityIcon(itemList[i].ware.template.m_iQuality);
                     itemNameText[i].text = itemList[i].ware.template.m_sName;
                     itemNumText[i].text = itemList[i].ware.m_iNum.ToString();
                 }
