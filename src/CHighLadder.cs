@@ -741,9 +741,9 @@ public class CHighLadder:CUIObject{
         HighLadder_NameTitle.text = DataManager.Inst().GetSystemTextByKey(280) + ": ";
         HighLadder_LvlTitle.text = "LV: ";
         HighLadder_LvlAnd.text = "+";
-        // Language type 0 gets ": " appended to the rank labels. Other languages show the text
+        // Chinese gets ": " appended to the rank labels. Other languages show the text
         // alone.
-        if((int)GameDefine.LangueType == 0)
+        if(GameDefine.LangueType == GameDefine.ELANGUE_TYPE.CHINESE)
         {
             HighLadder_RoleRankingText.text = ChineseCharacter.GetRoleRank() + ": ";
             HighLadder_AchievementRankingText.text = ChineseCharacter.GetAchievementRank() + ": ";
