@@ -80,8 +80,7 @@ public class BaseTips : CUIBase
     }
     protected GUIStyle CreateFontStyle(Color color, int size, FontStyle fontStylle = FontStyle.Normal)
     {
-        GUIStyle lableStyle = new GUIStyle() { fontSize = size, normal = { textColor = color }, wordWrap = true,richText = true ,fontStyle = fontStylle , alignment = TextAnchor.MiddleLeft, };
-        return lableStyle;
+        return new GUIStyle() { fontSize = size, normal = { textColor = color }, wordWrap = true,richText = true ,fontStyle = fontStylle , alignment = TextAnchor.MiddleLeft, };
     }
     public override void Render()
     {

@@ -1589,8 +1589,7 @@ public class CChat : CUIObject
     /// <returns></returns>
     public Color GetChatColor(ECHAT_TYPE type, bool isSelf = false)
     {
-        Color returnColor = Color.black;
-        return returnColor;
+        return Color.black;
     }
 
     /// <summary>
@@ -1731,8 +1730,7 @@ public class CChat : CUIObject
     {
         if (Chat_SplitText != null)
         {
-            GameObject go = MonoBehaviour.Instantiate<GameObject>(Chat_SplitText);
-            return go;
+            return MonoBehaviour.Instantiate<GameObject>(Chat_SplitText);
         }
         return null;
     }

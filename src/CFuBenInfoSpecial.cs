@@ -265,12 +265,9 @@ public class CFuBenInfoSpecial : CUIObject
 
     private string CutSpecialContent(string content, string itemName)
     {
-        string tempContent = content;
         // Wraps the item name in orange rich text and puts it into the {0} slot of content;
         // content without {0} comes back unchanged.
-        var tempItemName = PAGE_COLOR_START + itemName + PAGE_COLOR_END;
-        tempContent = string.Format(content, tempItemName);
-        return tempContent;
+        return string.Format(content, PAGE_COLOR_START + itemName + PAGE_COLOR_END);
     }
 
     /// <summary>
