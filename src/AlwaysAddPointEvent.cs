@@ -42,7 +42,7 @@ public class AlwaysAddPointEvent : MonoBehaviour, IPointerDownHandler, IPointerU
     public float MaxSpeedDelay = 0.05f;
 
    
-    private Coroutine ccc;
+    private Coroutine repeatCoroutine;
 	static IEnumerator DelayToInvokDe(System.Action action,float delaySeconds){
 		yield return new WaitForSeconds(delaySeconds);
 		action();
@@ -100,7 +100,7 @@ public class AlwaysAddPointEvent : MonoBehaviour, IPointerDownHandler, IPointerU
         }
         // The next step is scheduled before the speed values change, so it uses the current
         // interval.
-        ccc=StartCoroutine(DelayToInvokDe(()=> { AddPoint(); }, NowSpeed));
+        repeatCoroutine=StartCoroutine(DelayToInvokDe(()=> { AddPoint(); }, NowSpeed));
         NowSpeed -= NowSpeedDelay;
         NowSpeedDelay += SpeedDelay;
     }
@@ -147,7 +147,7 @@ public class AlwaysAddPointEvent : MonoBehaviour, IPointerDownHandler, IPointerU
     }
 
 	void ClearCoroutine(){
-		if(ccc!=null){
+		if(repeatCoroutine!=null){
 			// Stops every coroutine on this component, not only the stored one.
 			StopAllCoroutines();
 		}
