@@ -95,9 +95,9 @@ public class CActivityFubenTowerArrange : CUIObject
                 // The 45 characters skipped are the length of the
                 // "ActivityFubenTowerArrange_PanelChoosed_Button" prefix, so only the slot digit
                 // remains. Renaming the button objects breaks this parse.
-                string text = EventSystem.current.currentSelectedGameObject.name.Substring(45);
+                string slotText = EventSystem.current.currentSelectedGameObject.name.Substring(45);
                 int index = 0;
-                if (!int.TryParse(text, out index))
+                if (!int.TryParse(slotText, out index))
                 {
                     Debug.Log("响应按钮转换出错！");
                 }
@@ -119,9 +119,9 @@ public class CActivityFubenTowerArrange : CUIObject
                 // The 42 characters skipped are the length of the
                 // "ActivityFubenTowerArrange_PanelHave_Button" prefix. The slot number parsed here
                 // is relative to the current page.
-                string text2 = EventSystem.current.currentSelectedGameObject.name.Substring(42);
-                int num = 0;
-                if (!int.TryParse(text2, out num))
+                string slotText = EventSystem.current.currentSelectedGameObject.name.Substring(42);
+                int slot = 0;
+                if (!int.TryParse(slotText, out slot))
                 {
                     Debug.Log("响应按钮转换出错！");
                 }
@@ -129,7 +129,7 @@ public class CActivityFubenTowerArrange : CUIObject
                 {
                     // Turns the slot on the visible page into an index in the whole owned list.
                     // For example, page 2, slot 3 gives (2-1)*6+3 = 9.
-                    int index = (m_iHaveNowPage - 1) * 6 + num;
+                    int index = (m_iHaveNowPage - 1) * 6 + slot;
                     UpdateHaveList(index);
                 }
 			});
