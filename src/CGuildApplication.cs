@@ -106,9 +106,9 @@ public class CGuildApplication : CUIObject
                         return;
 
                     //处理接受按钮
-                    string num = EventSystem.current.currentSelectedGameObject.name.Substring(12);
+                    string rowText = EventSystem.current.currentSelectedGameObject.name.Substring(12);
                     int index = 0;
-                    if (!int.TryParse(num, out index))
+                    if (!int.TryParse(rowText, out index))
                     {
                         Debug.Log("响应按钮转换出错！");
                         return;
@@ -117,8 +117,8 @@ public class CGuildApplication : CUIObject
                         return;
                     // Turns the row on the page into a list position. Row 2 on page 3 becomes 2 +
                     // 2*6 = 14.
-                    uint agreeName = m_guildApplicationsList[index + (m_iCurPageNum - 1) * (NUM_PER_PAGE)].m_IUserID;
-                    this.ReplyApplication(true, agreeName);
+                    uint applicantID = m_guildApplicationsList[index + (m_iCurPageNum - 1) * (NUM_PER_PAGE)].m_IUserID;
+                    this.ReplyApplication(true, applicantID);
                 });
 
 
@@ -129,17 +129,17 @@ public class CGuildApplication : CUIObject
                     if (EventSystem.current.currentSelectedGameObject == null)
                         return;
                     //处理拒绝按钮
-                    string num = EventSystem.current.currentSelectedGameObject.name.Substring(12);
+                    string rowText = EventSystem.current.currentSelectedGameObject.name.Substring(12);
                     int index = 0;
-                    if (!int.TryParse(num, out index))
+                    if (!int.TryParse(rowText, out index))
                     {
                         Debug.Log("响应按钮转换出错！");
                         return;
                     }
                     if (!this.CheckGuildPosition())
                         return;
-                    uint agreeName = m_guildApplicationsList[index + (m_iCurPageNum - 1) * (NUM_PER_PAGE)].m_IUserID;
-                    this.ReplyApplication(false, agreeName);
+                    uint applicantID = m_guildApplicationsList[index + (m_iCurPageNum - 1) * (NUM_PER_PAGE)].m_IUserID;
+                    this.ReplyApplication(false, applicantID);
                 }
              );
 
