@@ -98,8 +98,8 @@ public class CGuildSystem : CUIObject
                     // "ApplyButton" is 11 characters, so this leaves only the digits. For example,
                     // "ApplyButton3" becomes "3".
                     string sName = EventSystem.current.currentSelectedGameObject.name.Substring(11);//截去其他，仅保留数字
-                    int num = 0;
-                    if (!(int.TryParse(sName, out num)))
+                    int row = 0;
+                    if (!(int.TryParse(sName, out row)))
                     {
                         Debug.Log("响应按钮转换出错！");
                         return;
@@ -107,7 +107,7 @@ public class CGuildSystem : CUIObject
                     CGuildInfo guild = null;
                     // Converts the row on the current page to a list index. Row 3 on page 2 gives
                     // 3 + 6 = 9.
-                    guild = m_NowGuilsdList[num + (m_iCurPageNum - 1) * NUM_PER_PAGE];
+                    guild = m_NowGuilsdList[row + (m_iCurPageNum - 1) * NUM_PER_PAGE];
                     // A guild already requested toggles to a cancel request. Otherwise a join
                     // request is sent only if the player is in no guild and is under the request
                     // limit.
