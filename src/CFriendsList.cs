@@ -700,18 +700,18 @@ public class CFriendsList : CUIObject {
         packet.Push('I', GameGlobal.g_userData._userID);
         packet.Push('I', m_uCurInvitedUserID);
         m_uCurInvitedUserID = 0;
-        sbyte flag = 0;
+        sbyte accept = 0;
         // The server receives 1 for accept and 0 for refuse.
         if (mark == MsgBox._Mark._OK) {
-            flag = 1;
+            accept = 1;
         }
         else if (mark == MsgBox._Mark._Cancel) {
-            flag = 0;
+            accept = 0;
         }
         else {
             return;
         }
-        packet.Push('b', flag);
+        packet.Push('b', accept);
         GameGlobal.SendMsg(packet);
     }
 
