@@ -74,10 +74,10 @@ class Activity_TiNeng : ActiveContentBase
         }
 
         //详细介绍 第二个参数是体能的领取时间与当前时间的差 以小时计算
-        double tt = System.TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).TotalSeconds;
+        double localUtcOffset = System.TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).TotalSeconds;
         // Seconds to add to a server time to get local time, e.g. local +28800 and server +3600
         // gives 25200.
-        int myZoneTest = (int)tt - GameGlobal.g_main._serverTimeZone;
+        int myZoneTest = (int)localUtcOffset - GameGlobal.g_main._serverTimeZone;
 
         try
         {
