@@ -20,20 +20,20 @@ public class CDungenonsDropData
 
         public override int Compare(int x, int y)
         {
-            bool ret1 = GameMap.IsInMapByID_FinalFB(x);
-            bool ret2 = GameMap.IsInMapByID_FinalFB(y);
+            bool xIsFinal = GameMap.IsInMapByID_FinalFB(x);
+            bool yIsFinal = GameMap.IsInMapByID_FinalFB(y);
 
             // Maps in the same group compare equal, so the order within a group is not kept stable
             // by List.Sort.
-            if (ret1 == ret2)
+            if (xIsFinal == yIsFinal)
             {
                 return 0;
             }
-            else if (ret1 && !ret2)
+            else if (xIsFinal && !yIsFinal)
             {
                 return 1;
             }
-            else if(!ret1 && ret2)
+            else if(!xIsFinal && yIsFinal)
             {
                 return -1;
             }
