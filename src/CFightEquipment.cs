@@ -928,14 +928,14 @@ public class CFightEquipment : CUIObject
         int EndIndex = BeginIndex + ITEM_SUM_PER_PAGE;
 
         int index = 0;
-        int ti = 0;
+        int cell = 0;
         foreach (CWare ware in bagItemList)
         {
             if (index >= BeginIndex && index < EndIndex)
             {
-                // ti counts the cells filled on this page and never goes past 15 because the page
+                // cell counts the cells filled on this page and never goes past 15 because the page
                 // window is 16 wide.
-                itemobj = bagList[ti];
+                itemobj = bagList[cell];
                 itemobj.m_iIndex = index;
 
                 itemobj.image.gameObject.SetActive(true);
@@ -972,7 +972,7 @@ public class CFightEquipment : CUIObject
                     itemobj.Level.text = string.Empty;
                 }
 
-                ti++;
+                cell++;
             }
 
             index++;
