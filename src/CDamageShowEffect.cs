@@ -643,10 +643,10 @@ public class CDamageShowEffect
 
     void ColorAlphaSlowDown()
     {
-        var tmp2 = m_DamageLabel.color;
+        var color = m_DamageLabel.color;
         // Alpha falls by 1 per second, so a full fade takes the whole 1 s lifetime.
-        tmp2.a = tmp2.a - Time.deltaTime;
-        m_DamageLabel.color = tmp2;
+        color.a = color.a - Time.deltaTime;
+        m_DamageLabel.color = color;
     }
 
     /// <summary>
