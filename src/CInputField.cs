@@ -115,12 +115,11 @@ public class CInputField : CUIBase
         // Worked example for a name 50 wide: name rect 0..60, colon at x=50 width 10, chat field
         // from x=60 with the rest of the width. A blank name measuring 0 gives a 10-wide name
         // rect, no colon, and the chat field from x=0.
-        Rect temp = new Rect(0, 0, (float)CChat.Inst().INPUT_FIELD_RECT.width, (float)CChat.Inst().INPUT_FIELD_RECT.height);
+        Rect temp = new Rect(0, 0, CChat.Inst().INPUT_FIELD_RECT.width, CChat.Inst().INPUT_FIELD_RECT.height);
         GUIContent _GUIContent = new GUIContent(drawStyle._content);
         drawStyle._style.CalcSize(_GUIContent);
         float width = drawStyle._style.CalcSize(_GUIContent).x;
         Rect rectName = temp;
-        rectName = temp;
         rectName.width = width + 10;
         tempRect = rectName;
         tempRect.x += tempRect.width - 10;
