@@ -41,8 +41,8 @@ public class CConfig
         // and save methods return before using it.
         if (Application.platform == RuntimePlatform.Android)
         {
-			// mended: was Application.dataPath + "/StreamingAssets/config", a folder inside the APK, which
-			// can't be written, so a phone never kept a setting or its guest account
+			// Not Application.dataPath + "/StreamingAssets/config": that folder is inside the APK and
+			// can't be written, so a phone would keep no setting and no guest account
 			m_sPath = Application.persistentDataPath;
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
