@@ -872,9 +872,9 @@ public class CHomeChooseToBuild : CUIObject
             }
             // The instance ids of the owned stacks that cover the needed amount are sent. The
             // array length goes first so the server can read the ids.
-            int[] array = CUserItemData.Inst().CalcUseWareInstID(one.Key, one.Value);
-            packet.Push('I', (uint)array.Length);
-            foreach (int value in array)
+            int[] wareInstIDs = CUserItemData.Inst().CalcUseWareInstID(one.Key, one.Value);
+            packet.Push('I', (uint)wareInstIDs.Length);
+            foreach (int value in wareInstIDs)
             {
                 packet.Push('i', value);
             }
