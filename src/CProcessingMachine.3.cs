@@ -15,7 +15,7 @@ public partial class CProcessingMachine : CUIObject
 		{
 			current.Clear();
 		}
-		((Component)this.ProcessingMachine_ForgingRecastAKey).gameObject.SetActive(false);
+		this.ProcessingMachine_ForgingRecastAKey.gameObject.SetActive(false);
 	}
 
 	private void Forging_UpgradeReset()
@@ -34,7 +34,7 @@ public partial class CProcessingMachine : CUIObject
 	{
 		foreach (Text text in this.g_forgingUpgradeNextPropertyList)
 		{
-			((Component)text).gameObject.SetActive(false);
+			text.gameObject.SetActive(false);
 			text.text = string.Empty;
 		}
 	}
@@ -45,7 +45,7 @@ public partial class CProcessingMachine : CUIObject
 		{
 			current.Clear();
 		}
-		((Component)this.ProcessingMachine_ForgingUpgradeAKey).gameObject.SetActive(false);
+		this.ProcessingMachine_ForgingUpgradeAKey.gameObject.SetActive(false);
 	}
 
 	private void Synthesis_Open()
@@ -57,7 +57,7 @@ public partial class CProcessingMachine : CUIObject
 		this.ProcessingMachine_SynthesisTab2.isOn = false;
 		this.ProcessingMachine_SynthesisTab0.isOn = true;
 		this.ProcessingMachine_Synthesis.SetActive(true);
-		((Component)this.ProcessingMachine_SynthesisMainPanelBK).gameObject.SetActive(true);
+		this.ProcessingMachine_SynthesisMainPanelBK.gameObject.SetActive(true);
 		// Swipes inside this screen rectangle are routed to Animation, which turns them into page
 		// changes.
 		GameApi.SetSlideResponse(new Rect(128f, 120f, 562f, 458f), false,
@@ -94,14 +94,14 @@ public partial class CProcessingMachine : CUIObject
 			this.m_type = type;
 			// Any tab switch returns to the first page, because the new list can have fewer pages.
 			this.m_iSynthesisNowPage = 1;
-			((Component)to).transform.parent.SetAsLastSibling();
+			to.transform.parent.SetAsLastSibling();
 			if (type == CProcessingMachine.ETAB_TYPE.TAB0)
 			{
-				((Component)this.ProcessingMachine_SynthesisTab2).transform.parent.SetAsFirstSibling();
+				this.ProcessingMachine_SynthesisTab2.transform.parent.SetAsFirstSibling();
 			}
 			else if (type == CProcessingMachine.ETAB_TYPE.TAB2)
 			{
-				((Component)this.ProcessingMachine_SynthesisTab0).transform.parent.SetAsFirstSibling();
+				this.ProcessingMachine_SynthesisTab0.transform.parent.SetAsFirstSibling();
 			}
 			this.Synthesis_SetContent();
 		}
@@ -180,10 +180,10 @@ public partial class CProcessingMachine : CUIObject
 		// An empty category shows the empty tip and leaves the page count unchanged.
 		if (list == null || list.Count == 0)
 		{
-			((Component)this.ProcessingMachine_SynthesisContentTips).gameObject.SetActive(true);
+			this.ProcessingMachine_SynthesisContentTips.gameObject.SetActive(true);
 			return;
 		}
-		((Component)this.ProcessingMachine_SynthesisContentTips).gameObject.SetActive(false);
+		this.ProcessingMachine_SynthesisContentTips.gameObject.SetActive(false);
 		// Rounds up to whole pages of 8. For example, 17 recipes give (17 - 1) / 8 + 1 = 3 pages,
 		// and 16 recipes give 2.
 		this.m_iSynthesisMaxPage = (list.Count - 1) / 8 + 1;
@@ -281,7 +281,7 @@ public partial class CProcessingMachine : CUIObject
 			this.m_iSynthesisFormulaNowWare = 1;
 			this.Synthesis_FormulaSetContent();
 			this.ProcessingMachine_SynthesisDerailed.SetActive(true);
-			((Component)this.ProcessingMachine_SynthesisDerailedBK).gameObject.SetActive(true);
+			this.ProcessingMachine_SynthesisDerailedBK.gameObject.SetActive(true);
 		}
 	}
 
@@ -390,25 +390,25 @@ public partial class CProcessingMachine : CUIObject
 				{
 					if (cWare.icoTexture == null)
 					{
-						((Component)this.ProcessingMachine_SynthesisWareIcon).gameObject
+						this.ProcessingMachine_SynthesisWareIcon.gameObject
 							.SetActive(false);
 					}
 					else
 					{
 						this.ProcessingMachine_SynthesisWareIconImage.sprite = cWare.icoTexture;
-						((Component)this.ProcessingMachine_SynthesisWareIcon).gameObject
+						this.ProcessingMachine_SynthesisWareIcon.gameObject
 							.SetActive(true);
 					}
 					Sprite sprite = GameGlobal.g_res.Load_ItemQualityIcon(cWare.template.m_iQuality);
 					if (sprite == null)
 					{
-						((Component)this.ProcessingMachine_SynthesisWareQuality).gameObject
+						this.ProcessingMachine_SynthesisWareQuality.gameObject
 							.SetActive(false);
 					}
 					else
 					{
 						this.ProcessingMachine_SynthesisWareQuality.sprite = sprite;
-						((Component)this.ProcessingMachine_SynthesisWareQuality).gameObject
+						this.ProcessingMachine_SynthesisWareQuality.gameObject
 							.SetActive(true);
 					}
 					this.Synthesis_ClearSynthesisFormulaData();
@@ -460,12 +460,11 @@ public partial class CProcessingMachine : CUIObject
 					}
 					else
 					{
-						num3 = (uint) ((long) formulaData._rmb *
-						               (long) ((ulong) this.m_iSynthesisFormulaNowWare));
+						num3 = (uint) (formulaData._rmb * this.m_iSynthesisFormulaNowWare);
 					}
 					// The cost is shown in red when the player's gold is below it. Crafting is
 					// still decided by GameApi.IsGameMoneyEnough.
-					if (gameMoney >= (long) ((ulong) num3))
+					if (gameMoney >= num3)
 					{
 						this.ProcessingMachine_SynthesisConsumeGold.text =
 							DataManager.Inst().GetSystemTextByKey(201, string.Empty) +
@@ -491,7 +490,7 @@ public partial class CProcessingMachine : CUIObject
 						this.ProcessingMachine_SynthesisButtonMake.interactable = false;
 						CUiShader.Inst()
 							.SetGray(this.ProcessingMachine_SynthesisButtonMakeImage);
-						((Component)this.ProcessingMachine_SynthesisTips).gameObject.SetActive(true);
+						this.ProcessingMachine_SynthesisTips.gameObject.SetActive(true);
 					}
 					else
 					{
@@ -503,7 +502,7 @@ public partial class CProcessingMachine : CUIObject
 						this.ProcessingMachine_SynthesisButtonMake.interactable = true;
 						CUiShader.Inst()
 							.SetUnGray(this.ProcessingMachine_SynthesisButtonMakeImage);
-						((Component)this.ProcessingMachine_SynthesisTips).gameObject.SetActive(false);
+						this.ProcessingMachine_SynthesisTips.gameObject.SetActive(false);
 					}
 					this.Synthesis_SetSynthesisCountText();
 				}
@@ -539,8 +538,7 @@ public partial class CProcessingMachine : CUIObject
 				}
 				else
 				{
-					uint rmb = (uint) ((long) formulaData._rmb *
-					                   (long) ((ulong) this.m_iSynthesisFormulaNowWare));
+					uint rmb = (uint) (formulaData._rmb * this.m_iSynthesisFormulaNowWare);
 					// EnterMake runs only through this money check. A cancel there ends the craft.
 					GameApi.IsGameMoneyEnough(rmb, new MoneyEnoughMsgBox.MsgBoxBack(this.EnterMake));
 				}
@@ -750,9 +748,9 @@ public partial class CProcessingMachine : CUIObject
 		CUiApi.SetButonInteractable(this.ProcessingMachine_SynthesisButtonAdd, true);
 		CUiApi.SetButonInteractable(this.ProcessingMachine_SynthesisButtonCut, true);
 		this.ProcessingMachine_SynthesisWareEffect.SetActive(false);
-		((Component)this.ProcessingMachine_SynthesisWareIcon).gameObject.SetActive(false);
+		this.ProcessingMachine_SynthesisWareIcon.gameObject.SetActive(false);
 		this.ProcessingMachine_SynthesisDerailed.SetActive(false);
-		((Component)this.ProcessingMachine_SynthesisTips).gameObject.SetActive(false);
+		this.ProcessingMachine_SynthesisTips.gameObject.SetActive(false);
 		this.Synthesis_ClearSynthesisFormulaData();
 	}
 
@@ -786,8 +784,8 @@ public partial class CProcessingMachine : CUIObject
 		this.ProcessingMachine_ResolveRate.text =
 			DataManager.Inst().GetSystemTextByKey(537, string.Empty) + ": " +
 			GameGlobal.g_userData.GetBreakDown() + "%";
-		((Component)this.ProcessingMachine_ResolveBK).gameObject.SetActive(true);
-		((Component)this.ProcessingMachine_ResolveTips).gameObject.SetActive(true);
+		this.ProcessingMachine_ResolveBK.gameObject.SetActive(true);
+		this.ProcessingMachine_ResolveTips.gameObject.SetActive(true);
 	}
 
 	public void Resolve_ButtonResolveClick(bool isAKey = false)
@@ -1011,7 +1009,7 @@ public partial class CProcessingMachine : CUIObject
 		this.ProcessingMachine_ResolveButtonResolve.interactable = false;
 		CUiShader.Inst().SetGray(this.ProcessingMachine_ResolveButtonResolveImage);
 		this.ProcessingMachine_ResolveWareEffect.SetActive(false);
-		((Component)this.ProcessingMachine_ResolveTips).gameObject.SetActive(false);
+		this.ProcessingMachine_ResolveTips.gameObject.SetActive(false);
 		this.Resolve_IsShowMsgBox = false;
 		this.Resolve_IsPlayEffect = false;
 		this.Resolve_ClearNowWare();
@@ -1028,8 +1026,8 @@ public partial class CProcessingMachine : CUIObject
 			this._resolveWare = null;
 		}
 		this.ProcessingMachine_ResolveWareLvl.text = string.Empty;
-		((Component)this.ProcessingMachine_ResolveWareIconImage).gameObject.SetActive(false);
-		((Component)this.ProcessingMachine_ResolveWareQuality).gameObject.SetActive(false);
+		this.ProcessingMachine_ResolveWareIconImage.gameObject.SetActive(false);
+		this.ProcessingMachine_ResolveWareQuality.gameObject.SetActive(false);
 		this.ProcessingMachine_ResolveButtonResolve.interactable = false;
 	}
 
