@@ -188,14 +188,14 @@ public partial class CProcessingMachine : CUIObject
 		// and 16 recipes give 2.
 		this.m_iSynthesisMaxPage = (list.Count - 1) / 8 + 1;
 		this.Synthesis_SetButtonPageState();
-		int num = 8;
+		int showSum = 8;
 		// Only the last page can be partly filled. For example, with 17 recipes on page 3, 17 - 2
 		// * 8 = 1 slot is filled.
 		if (list.Count < this.m_iSynthesisNowPage * 8)
 		{
-			num = list.Count - (this.m_iSynthesisNowPage - 1) * 8;
+			showSum = list.Count - (this.m_iSynthesisNowPage - 1) * 8;
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < showSum; i++)
 		{
 			// The index into the full list is the page offset plus the slot. Page 2, slot 3 reads
 			// list[11].
@@ -219,11 +219,11 @@ public partial class CProcessingMachine : CUIObject
 						        string.Format(systemTextByKey, cWare.fpgTmp.needLvl) +
 						        ") " + sText;
 					}
-					int num2 = GameApi.CalcFormulaMakeSum(formulaInfo._id);
+					int makeSum = GameApi.CalcFormulaMakeSum(formulaInfo._id);
 					// A recipe counts as affordable when at least one unit can be made from
 					// current stock.
-					bool isEnough = num2 > 0;
-					List<CProcessingMachine.TextButtonInfo> list2 =
+					bool isEnough = makeSum > 0;
+					List<CProcessingMachine.TextButtonInfo> buttonList =
 						new List<CProcessingMachine.TextButtonInfo>();
 					// Every slot on the page is passed to each button along with its own recipe.
 					foreach (CProcessingMachine.SynthesisTextButtonInfo current in this.g_synthesisFormulaList)
@@ -231,10 +231,10 @@ public partial class CProcessingMachine : CUIObject
 						CProcessingMachine.TextButtonInfo item = current;
 						if (item != null)
 						{
-							list2.Add(item);
+							buttonList.Add(item);
 						}
 					}
-					this.g_synthesisFormulaList[i].SetContent(formulaInfo, sText, isEnough, list2,
+					this.g_synthesisFormulaList[i].SetContent(formulaInfo, sText, isEnough, buttonList,
 						new Action<object>(this.Synthesis_FormulaOpen));
 					this.g_synthesisFormulaList[i]
 						.SetShowTextColor(GameApi.GetWareQualityColor(cWare.template.m_iQuality));
@@ -291,7 +291,7 @@ public partial class CProcessingMachine : CUIObject
 		{
 			return;
 		}
-		int num = 0;
+		int index = 0;
 		List<FormulaInfo> list = this.Synthesis_GetFormulaList();
 		foreach (FormulaInfo current in list)
 		{
@@ -299,10 +299,10 @@ public partial class CProcessingMachine : CUIObject
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
 		// Converts a zero-based list index to a page number. Index 9 is page 9 / 8 + 1 = 2.
-		int num2 = num / 8 + 1;
+		int num2 = index / 8 + 1;
 		this.m_iSynthesisNowPage = num2;
 	}
 
@@ -316,17 +316,17 @@ public partial class CProcessingMachine : CUIObject
 		// to click.
 		this.Synthesis_FormulaSetPageByTempID(tempID);
 		this.Synthesis_SetContent();
-		bool flag = false;
+		bool found = false;
 		foreach (CProcessingMachine.SynthesisTextButtonInfo current in this.g_synthesisFormulaList)
 		{
 			if (current.GetItemID() == tempID)
 			{
 				current.ButtonClicked();
-				flag = true;
+				found = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!found)
 		{
 			CSystemPrompt.Inst()
 				.ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI,
@@ -412,7 +412,7 @@ public partial class CProcessingMachine : CUIObject
 							.SetActive(true);
 					}
 					this.Synthesis_ClearSynthesisFormulaData();
-					int num = 0;
+					int dataIndex = 0;
 					// The maximum starts at the 999 cap and is lowered to the smallest stock /
 					// needed ratio across all materials.
 					this.m_iSynthesisFormulaMaxWare = 999;
@@ -426,59 +426,59 @@ public partial class CProcessingMachine : CUIObject
 								.GetAllWareSum(current.Key, false);
 							// Integer division gives whole crafts only. With 10 owned and 3 needed
 							// per craft, at most 3 can be made.
-							int num2 = allWareSum / current.Value;
+							int makeSum = allWareSum / current.Value;
 							if (this.m_iSynthesisFormulaMaxWare > 999)
 							{
 								this.m_iSynthesisFormulaMaxWare = 999;
 							}
-							if (this.m_iSynthesisFormulaMaxWare > num2)
+							if (this.m_iSynthesisFormulaMaxWare > makeSum)
 							{
-								this.m_iSynthesisFormulaMaxWare = num2;
+								this.m_iSynthesisFormulaMaxWare = makeSum;
 							}
 							// A quantity of 0 shows the per-unit amounts. Otherwise each material
 							// amount is scaled by the quantity.
 							if (this.m_iSynthesisFormulaNowWare == 0)
 							{
-								this.g_synthesisFormulaDataList[num].SetContent(current.Key,
+								this.g_synthesisFormulaDataList[dataIndex].SetContent(current.Key,
 									current.Value);
 							}
 							else
 							{
-								this.g_synthesisFormulaDataList[num].SetContent(current.Key,
+								this.g_synthesisFormulaDataList[dataIndex].SetContent(current.Key,
 									current.Value * this.m_iSynthesisFormulaNowWare);
 							}
-							num++;
+							dataIndex++;
 						}
 					}
 					long gameMoney = GameGlobal.g_userData.GetGameMoney();
-					uint num3 = 0u;
+					uint goldCost = 0u;
 					// The gold cost is the per-unit price times the quantity, computed in long and
 					// stored as uint. For example, 50 gold × 3 = 150.
 					if (this.m_iSynthesisFormulaNowWare <= 0)
 					{
-						num3 = formulaData._rmb;
+						goldCost = formulaData._rmb;
 					}
 					else
 					{
-						num3 = (uint) (formulaData._rmb * this.m_iSynthesisFormulaNowWare);
+						goldCost = (uint) (formulaData._rmb * this.m_iSynthesisFormulaNowWare);
 					}
 					// The cost is shown in red when the player's gold is below it. Crafting is
 					// still decided by GameApi.IsGameMoneyEnough.
-					if (gameMoney >= num3)
+					if (gameMoney >= goldCost)
 					{
 						this.ProcessingMachine_SynthesisConsumeGold.text =
 							DataManager.Inst().GetSystemTextByKey(201, string.Empty) +
-							": " + num3;
+							": " + goldCost;
 					}
 					else
 					{
 						this.ProcessingMachine_SynthesisConsumeGold.text =
 							DataManager.Inst().GetSystemTextByKey(201, string.Empty) +
-							": <color=red>" + num3 + "</color>";
+							": <color=red>" + goldCost + "</color>";
 					}
 					// Material slots past this recipe's material count are cleared, so leftovers
 					// from an earlier recipe are not shown.
-					for (int i = num; i < this.g_synthesisFormulaDataList.Count; i++)
+					for (int i = dataIndex; i < this.g_synthesisFormulaDataList.Count; i++)
 					{
 						this.g_synthesisFormulaDataList[i].SetContent(0, 0);
 					}
@@ -613,9 +613,9 @@ public partial class CProcessingMachine : CUIObject
 				}
 				else
 				{
-					foreach (KeyValuePair<int, int> current2 in formulaData._dataList)
+					foreach (KeyValuePair<int, int> current in formulaData._dataList)
 					{
-						dictionary.Add(current2.Key, current2.Value * this.m_iSynthesisFormulaNowWare);
+						dictionary.Add(current.Key, current.Value * this.m_iSynthesisFormulaNowWare);
 					}
 				}
 				CAKeyReserve.Inst().Open(dictionary, CAKeyReserve.EOpenType.Compose);
@@ -685,11 +685,11 @@ public partial class CProcessingMachine : CUIObject
 									}
 									return;
 								}
-								int[] array = CUserItemData.Inst().CalcUseWareInstID(current.Key,
+								int[] instIDs = CUserItemData.Inst().CalcUseWareInstID(current.Key,
 									current.Value * this.m_iSynthesisFormulaNowWare);
 								// Instance counts and the material count are sent as single bytes.
-								msgPacket.Push('B', (byte) array.Length);
-								int[] array3 = array;
+								msgPacket.Push('B', (byte) instIDs.Length);
+								int[] array3 = instIDs;
 								for (int k = 0; k < array3.Length; k++)
 								{
 									int num2 = array3[k];
@@ -836,11 +836,11 @@ public partial class CProcessingMachine : CUIObject
 					}
 					else
 					{
-						string text = this._resolveWare.template.m_sName;
+						string wareName = this._resolveWare.template.m_sName;
 						GameApi.GetColorToSixteenWithStr(
-							GameApi.GetWareQualityColor(this._resolveWare.template.m_iQuality), text);
+							GameApi.GetWareQualityColor(this._resolveWare.template.m_iQuality), wareName);
 						MsgBox.Inst()
-							.ShowMsgBox(string.Format(ChineseCharacter.GetSureResolve(), text),
+							.ShowMsgBox(string.Format(ChineseCharacter.GetSureResolve(), wareName),
 								MsgBox._Mark._OK_Cancel,
 								new MsgBox.MsgBoxBack(this.Resolve_EnterResolve));
 					}
@@ -867,30 +867,30 @@ public partial class CProcessingMachine : CUIObject
 			return;
 		}
 		this.ResolveWaitWareList.Clear();
-		bool flag = false;
+		bool isFull = false;
 		// Once the 30-item cap is hit, the remaining quality tiers are skipped. Lower qualities
 		// are taken first.
-		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle0.isOn && !flag)
+		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle0.isOn && !isFull)
 		{
-			flag = this.AddWareListToResolveWaitWareList(
+			isFull = this.AddWareListToResolveWaitWareList(
 				CUserItemData.Inst()
 					.GetEquipForQuality(GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_WHITE));
 		}
-		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle1.isOn && !flag)
+		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle1.isOn && !isFull)
 		{
-			flag = this.AddWareListToResolveWaitWareList(
+			isFull = this.AddWareListToResolveWaitWareList(
 				CUserItemData.Inst()
 					.GetEquipForQuality(GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_GREEN));
 		}
-		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle2.isOn && !flag)
+		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle2.isOn && !isFull)
 		{
-			flag = this.AddWareListToResolveWaitWareList(
+			isFull = this.AddWareListToResolveWaitWareList(
 				CUserItemData.Inst()
 					.GetEquipForQuality(GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_BLUE));
 		}
-		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle3.isOn && !flag)
+		if (this.ProcessingMachine_ResolveButtonAKeyResolveToggle3.isOn && !isFull)
 		{
-			flag = this.AddWareListToResolveWaitWareList(
+			isFull = this.AddWareListToResolveWaitWareList(
 				CUserItemData.Inst()
 					.GetEquipForQuality(GameDefine.EITEM_QUALITY_TYPE.ITEM_QUALITY_PURPLE));
 		}
@@ -902,7 +902,7 @@ public partial class CProcessingMachine : CUIObject
 			return;
 		}
 		// Tells the player that only 30 items were queued this time.
-		if (flag)
+		if (isFull)
 		{
 			CSystemPrompt.Inst()
 				.ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI,
