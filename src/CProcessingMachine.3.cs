@@ -228,10 +228,9 @@ public partial class CProcessingMachine : CUIObject
 					// Every slot on the page is passed to each button along with its own recipe.
 					foreach (CProcessingMachine.SynthesisTextButtonInfo current in this.g_synthesisFormulaList)
 					{
-						CProcessingMachine.TextButtonInfo item = current;
-						if (item != null)
+						if (current != null)
 						{
-							buttonList.Add(item);
+							buttonList.Add(current);
 						}
 					}
 					this.g_synthesisFormulaList[i].SetContent(formulaInfo, sText, isEnough, buttonList,
@@ -302,8 +301,7 @@ public partial class CProcessingMachine : CUIObject
 			index++;
 		}
 		// Converts a zero-based list index to a page number. Index 9 is page 9 / 8 + 1 = 2.
-		int num2 = index / 8 + 1;
-		this.m_iSynthesisNowPage = num2;
+		this.m_iSynthesisNowPage = index / 8 + 1;
 	}
 
 	private void Synthesis_FormulaOpenByTempID(int tempID)
@@ -689,11 +687,9 @@ public partial class CProcessingMachine : CUIObject
 									current.Value * this.m_iSynthesisFormulaNowWare);
 								// Instance counts and the material count are sent as single bytes.
 								msgPacket.Push('B', (byte) instIDs.Length);
-								int[] array3 = instIDs;
-								for (int k = 0; k < array3.Length; k++)
+								foreach (int instID in instIDs)
 								{
-									int num2 = array3[k];
-									msgPacket.Push('i', num2);
+									msgPacket.Push('i', instID);
 								}
 							}
 						}
