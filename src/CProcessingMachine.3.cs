@@ -186,20 +186,20 @@ public partial class CProcessingMachine : CUIObject
 		this.ProcessingMachine_SynthesisContentTips.gameObject.SetActive(false);
 		// Rounds up to whole pages of 8. For example, 17 recipes give (17 - 1) / 8 + 1 = 3 pages,
 		// and 16 recipes give 2.
-		this.m_iSynthesisMaxPage = (list.Count - 1) / 8 + 1;
+		this.m_iSynthesisMaxPage = (list.Count - 1) / SYNTHESIS_FORMULA_SUM + 1;
 		this.Synthesis_SetButtonPageState();
-		int showSum = 8;
+		int showSum = SYNTHESIS_FORMULA_SUM;
 		// Only the last page can be partly filled. For example, with 17 recipes on page 3, 17 - 2
 		// * 8 = 1 slot is filled.
-		if (list.Count < this.m_iSynthesisNowPage * 8)
+		if (list.Count < this.m_iSynthesisNowPage * SYNTHESIS_FORMULA_SUM)
 		{
-			showSum = list.Count - (this.m_iSynthesisNowPage - 1) * 8;
+			showSum = list.Count - (this.m_iSynthesisNowPage - 1) * SYNTHESIS_FORMULA_SUM;
 		}
 		for (int i = 0; i < showSum; i++)
 		{
 			// The index into the full list is the page offset plus the slot. Page 2, slot 3 reads
 			// list[11].
-			FormulaInfo formulaInfo = list[(this.m_iSynthesisNowPage - 1) * 8 + i];
+			FormulaInfo formulaInfo = list[(this.m_iSynthesisNowPage - 1) * SYNTHESIS_FORMULA_SUM + i];
 			if (formulaInfo._ware != null)
 			{
 				CWare cWare = CUserItemData.Inst().InitWare(formulaInfo._ware.m_iItemID, 1);
@@ -301,7 +301,7 @@ public partial class CProcessingMachine : CUIObject
 			index++;
 		}
 		// Converts a zero-based list index to a page number. Index 9 is page 9 / 8 + 1 = 2.
-		this.m_iSynthesisNowPage = index / 8 + 1;
+		this.m_iSynthesisNowPage = index / SYNTHESIS_FORMULA_SUM + 1;
 	}
 
 	private void Synthesis_FormulaOpenByTempID(int tempID)
@@ -903,7 +903,7 @@ public partial class CProcessingMachine : CUIObject
 			CSystemPrompt.Inst()
 				.ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI,
 					string.Format(DataManager.Inst().GetSystemTextByKey(1224, string.Empty),
-						30), default(Color));
+						RESOLVE_EQUIP_MAX), default(Color));
 		}
 		this.Resolve_SendMsg();
 		this.ProcessingMachine_ResolveButtonAKeyResolvePanel.SetActive(false);
@@ -922,7 +922,7 @@ public partial class CProcessingMachine : CUIObject
 			if (!this.ResolveWaitWareList.ContainsKey(current.m_iInstID))
 			{
 				// Returns true when the list already holds 30 and another item is waiting.
-				if (this.ResolveWaitWareList.Count >= 30)
+				if (this.ResolveWaitWareList.Count >= RESOLVE_EQUIP_MAX)
 				{
 					return true;
 				}
