@@ -127,10 +127,10 @@ public class CRanger : CUnit
         // Server times appear to be in milliseconds: the remaining time is clamped to at least 1
         // so the speed division below never divides by zero or goes negative when the deadline has
         // already passed.
-        float num = (float)endTime * 1f - (float)CUnitManager.Inst().GetSelfTime() * 1f;
-        if (num < 1f)
+        float remainTime = (float)endTime - (float)CUnitManager.Inst().GetSelfTime();
+        if (remainTime < 1f)
         {
-            num = 1f;
+            remainTime = 1f;
         }
         Vector3 position_xz = this.GetPosition_xz();
         endPos.y = 0f;
@@ -139,7 +139,7 @@ public class CRanger : CUnit
         // Speed is chosen so the unit covers the distance exactly by the deadline, e.g. 3 units in
         // 1500 ms gives 3 / 1.5 = 2 units per second. It is set before the validity check, so a
         // rejected move still leaves this value until StopMove clears it.
-        this.m_realSpeed = magnitude / (num * 0.001f);
+        this.m_realSpeed = magnitude / (remainTime * 0.001f);
         // Targets closer than 0.01 are treated as already reached and the unit stops instead of
         // walking.
         if (!this.IsMoveValueable(magnitude))
@@ -196,7 +196,7 @@ public class CRanger : CUnit
         }
         this.moveDirection.x = 0f;
         this.moveDirection.z = 0f;
-        bool flag = false;
+        bool isMoveEnd = false;
         if (this.IsGrounded())
         {
             this.moveDirection.y = 0f;
@@ -205,16 +205,16 @@ public class CRanger : CUnit
                 // The step adds the drift between the ideal distance (speed times elapsed time)
                 // and the distance actually covered, so frame jitter does not build up. A negative
                 // correction is clamped to 0, so the unit can pause but never walks backwards.
-                float num = this.m_realSpeed * deltaTime + this._fMoveCheckLen;
-                if (num < 0f)
+                float step = this.m_realSpeed * deltaTime + this._fMoveCheckLen;
+                if (step < 0f)
                 {
-                    num = 0f;
+                    step = 0f;
                 }
-                this._nowmoveDis += num;
+                this._nowmoveDis += step;
                 if (this._nowmoveDis < this._moveMaxDis)
                 {
-                    this.moveDirection.x = this.m_moveDirSave.x * num;
-                    this.moveDirection.z = this.m_moveDirSave.z * num;
+                    this.moveDirection.x = this.m_moveDirSave.x * step;
+                    this.moveDirection.z = this.m_moveDirSave.z * step;
                     this._totalMoveTime += deltaTime;
                     // Drift example: speed 2 with 0.5 s elapsed should be at 1.0. If 0.9 has been
                     // covered, the next step adds 0.1.
@@ -222,31 +222,31 @@ public class CRanger : CUnit
                 }
                 else
                 {
-                    flag = true;
+                    isMoveEnd = true;
                 }
             }
             else if (this.m_bSmoothDisplace)
             {
-                float num2 = this.m_smoothSpeed * deltaTime + this._fMoveCheckLen;
-                if (num2 < 0f)
+                float step = this.m_smoothSpeed * deltaTime + this._fMoveCheckLen;
+                if (step < 0f)
                 {
-                    num2 = 0f;
+                    step = 0f;
                 }
-                this._nowmoveDis += num2;
+                this._nowmoveDis += step;
                 if (this._nowmoveDis < this._moveMaxDis)
                 {
-                    this.moveDirection.x = this.m_moveDirSave.x * num2;
-                    this.moveDirection.z = this.m_moveDirSave.z * num2;
+                    this.moveDirection.x = this.m_moveDirSave.x * step;
+                    this.moveDirection.z = this.m_moveDirSave.z * step;
                     this._totalMoveTime += deltaTime;
                     this._fMoveCheckLen = this.m_smoothSpeed * this._totalMoveTime - this._nowmoveDis;
                 }
                 else
                 {
-                    flag = true;
+                    isMoveEnd = true;
                 }
             }
         }
-        if (flag)
+        if (isMoveEnd)
         {
             // On the last frame the remaining offset to the exact end point replaces the step, so
             // the unit lands on the target instead of overshooting it.
@@ -254,7 +254,7 @@ public class CRanger : CUnit
             this.moveDirection.z = this._moveEnd.z - this.GetPosition().z;
         }
         base.OnMove(deltaTime);
-        if (flag)
+        if (isMoveEnd)
         {
             // A finished glide only clears the move data without changing state, because the glide
             // runs outside the moving state.
@@ -316,17 +316,17 @@ public class CRanger : CUnit
     public void BeginSmoothDisplace(uint endTime, Vector3 endPos)
     {
         this.m_moveEndTime = endTime;
-        float num = (float)endTime * 1f - (float)CUnitManager.Inst().GetSelfTime() * 1f;
-        if (num < 1f)
+        float remainTime = (float)endTime - (float)CUnitManager.Inst().GetSelfTime();
+        if (remainTime < 1f)
         {
-            num = 1f;
+            remainTime = 1f;
         }
         Vector3 position = this.GetPosition();
         endPos.y = 0f;
         position.y = 0f;
         Vector3 vector = endPos - position;
         float magnitude = vector.magnitude;
-        this.m_smoothSpeed = magnitude / (num * 0.001f);
+        this.m_smoothSpeed = magnitude / (remainTime * 0.001f);
         if (!this.IsMoveValueable(magnitude))
         {
             this.SetSmoothDisplace(false);
