@@ -661,7 +661,7 @@ public class CPlayer : CNpc
             {
                 return;
             }
-            if (this.GetState() == 2u)
+            if (this.GetState() == (uint)eModelState.Move)
             {
                 this.StopMove();
             }

@@ -83,14 +83,14 @@ public class CPlayerAction : CAction
         }
         this._justAction.Copy(this._nextAction);
         this._nextAction.Clear();
-        if (this._justAction._state == 2u)
+        if (this._justAction._state == (uint)CUnit.State.S_Run)
         {
             this._animator.SetBool(CAction._aid_bRun, true);
             this._animator.SetBool(CAction._aid_bVertigo, false);
             this._animator.SetBool(CAction._aid_bCast, false);
             this._animator.SetInteger(CAction._aid_iAid, 0);
         }
-        else if (this._justAction._state == 3u)
+        else if (this._justAction._state == (uint)CUnit.State.S_CastSkill)
         {
             // Cast timing restarts and the skill's action id and cast value go to the animator,
             // with run, stun and hurt cleared.
@@ -102,7 +102,7 @@ public class CPlayerAction : CAction
             this._animator.SetBool(CAction._aid_bVertigo, false);
             this._animator.SetBool(CAction._aid_bHurt, false);
         }
-        else if (this._justAction._state == 12u)
+        else if (this._justAction._state == (uint)CUnit.State.S_Dead)
         {
             // Range(0, 2) with ints yields 0 or 1, picking one of two death animations.
             this._animator.SetFloat(CAction._aid_fDie, (float)UnityEngine.Random.Range(0, 2));
@@ -114,7 +114,7 @@ public class CPlayerAction : CAction
             this._animator.SetBool(CAction._aid_bCast, false);
             this._animator.SetInteger(CAction._aid_iAid, 0);
         }
-        else if (this._justAction._state == 11u)
+        else if (this._justAction._state == (uint)CUnit.State.S_Vertigo)
         {
             // Stun clears run, hurt, cast and the action id so only the stun animation plays.
             this._animator.SetBool(CAction._aid_bVertigo, true);

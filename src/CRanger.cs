@@ -88,7 +88,7 @@ public class CRanger : CUnit
     {
         // Any state other than moving clears the walk, unless a knockback glide is running. States
         // above 10 cancel the glide instead and keep the move data.
-        if (state != 2 && !this.m_bSmoothDisplace)
+        if (state != (uint)eModelState.Move && !this.m_bSmoothDisplace)
         {
             this.ResetMove();
             this.SetMoveDirection(Vector3.zero);
@@ -163,13 +163,13 @@ public class CRanger : CUnit
         // from running its reset path in the middle of a move.
         if (!base.IsState_move())
         {
-            this.SetState(2u);
+            this.SetState((uint)eModelState.Move);
         }
     }
 
     public virtual void StopMove()
     {
-        this.SetState(1u);
+        this.SetState((uint)eModelState.Stand);
         this.ResetMove();
         this.SetMoveDirection(Vector3.zero);
     }
@@ -200,7 +200,7 @@ public class CRanger : CUnit
         if (this.IsGrounded())
         {
             this.moveDirection.y = 0f;
-            if (this.GetState() == 2)
+            if (this.GetState() == (uint)eModelState.Move)
             {
                 // The step adds the drift between the ideal distance (speed times elapsed time)
                 // and the distance actually covered, so frame jitter does not build up. A negative
@@ -358,7 +358,7 @@ public class CRanger : CUnit
     {
         // While walking, the requested facing is stored instead of applied, so it does not fight
         // the facing of the walk.
-        if (this.GetState() == 2)
+        if (this.GetState() == (uint)eModelState.Move)
         {
             this._nextDir = lookDir;
         }
