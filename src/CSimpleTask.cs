@@ -105,11 +105,11 @@ public class CSimpleTask : CUIObject
 
 		SimpleTask_button_kongbai.onClick.AddListener(delegate() 
 		{
-			// Taps are ignored in daily dungeons and in home state 0. The daily-quest button and
+			// Taps are ignored in daily dungeons and in the home FIGHT state. The daily-quest button and
 			// UpdateDayTask check the same condition.
 			if(CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben // 日常副本
 				|| (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Home 
-			        && (int)CHomeManager.Inst().GetHomeState() == 0)
+			        && CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.FIGHT)
 				)
 			{
 				return;
@@ -172,7 +172,7 @@ public class CSimpleTask : CUIObject
 		{
 			if(CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben // 日常副本
 				|| (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Home 
-			    && (int)CHomeManager.Inst().GetHomeState() == 0)
+			    && CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.FIGHT)
 				)
 			{
 				return;
@@ -382,7 +382,7 @@ public class CSimpleTask : CUIObject
 
 		if(CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Fuben //日常副本
 		    || (CUIManager.Inst().GetUIState() == CUIManager.UIState.UIState_Home 
-		    && (int)CHomeManager.Inst().GetHomeState() == 0)
+		    && CHomeManager.Inst().GetHomeState() == CHomeManager.HOME_STATE.FIGHT)
 		   )
 		{
 			dayTask.gameObject.SetActive(false);
