@@ -109,22 +109,22 @@ public class CPlayer : CNpc
         this.m_bLoadModelOk = false;
         // An empty model loads id 0; model ids 1 and 2 are swapped for 3 and 4 while the map is a
         // move map.
-        int num = (!this.m_bEmptyModel) ? this.m_iModelID : 0;
-        if (num == 1)
+        int modelID = (!this.m_bEmptyModel) ? this.m_iModelID : 0;
+        if (modelID == 1)
         {
             if (GameMap.IsInMap_move())
             {
-                num = 3;
+                modelID = 3;
             }
         }
-        else if (num == 2)
+        else if (modelID == 2)
         {
             if (GameMap.IsInMap_move())
             {
-                num = 4;
+                modelID = 4;
             }
         }
-        LoadModelExEx(num);
+        LoadModelExEx(modelID);
     }
     protected override bool LoadModelOK(ResObj res)
     {
@@ -288,15 +288,15 @@ public class CPlayer : CNpc
         Transform transform_right = CPlayer.FindWeapon_right(meshClone.transform);
         if (transform_right != null)
         {
-            SkinnedMeshRenderer component = myWeaponRight.GetComponent<SkinnedMeshRenderer>();
-            if (component == null)
+            SkinnedMeshRenderer myskinMeshRender = myWeaponRight.GetComponent<SkinnedMeshRenderer>();
+            if (myskinMeshRender == null)
             {
                 this.m_iWeaponID = 0;
                 Debug.Log("单位装备武器错误，myWeaponRight MyskinMeshRender null.");
                 return false;
             }
-            SkinnedMeshRenderer component2 = transform_right.GetComponent<SkinnedMeshRenderer>();
-            if (component2 == null)
+            SkinnedMeshRenderer srcSkinMeshRender = transform_right.GetComponent<SkinnedMeshRenderer>();
+            if (srcSkinMeshRender == null)
             {
                 this.m_iWeaponID = 0;
                 Debug.Log("单位装备武器错误，Weapon_Right SrcSkinMeshRender null.");
@@ -304,7 +304,7 @@ public class CPlayer : CNpc
             }
             // The cloned mesh's renderer data is moved onto the unit's own weapon slot; the slot
             // is fetched again afterwards before use.
-            this.ChangeSkinMeshRender(ref component, ref component2);
+            this.ChangeSkinMeshRender(ref myskinMeshRender, ref srcSkinMeshRender);
             myWeaponRight = this.component.GetWeaponModel_right();
             if (myWeaponRight == null)
             {
@@ -318,21 +318,21 @@ public class CPlayer : CNpc
         Transform transform_left = CPlayer.FindWeapon_left(meshClone.transform);
         if (transform_left != null)
         {
-            SkinnedMeshRenderer component = myWeaponLeft.GetComponent<SkinnedMeshRenderer>();
-            if (component == null)
+            SkinnedMeshRenderer myskinMeshRender = myWeaponLeft.GetComponent<SkinnedMeshRenderer>();
+            if (myskinMeshRender == null)
             {
                 this.m_iWeaponID = 0;
                 Debug.Log("单位装备武器错误，myWeaponLeft MyskinMeshRender null.");
                 return false;
             }
-            SkinnedMeshRenderer component3 = transform_left.GetComponent<SkinnedMeshRenderer>();
-            if (component3 == null)
+            SkinnedMeshRenderer srcSkinMeshRender = transform_left.GetComponent<SkinnedMeshRenderer>();
+            if (srcSkinMeshRender == null)
             {
                 this.m_iWeaponID = 0;
                 Debug.Log("单位装备武器错误，Weapon_Left SrcSkinMeshRender null.");
                 return false;
             }
-            this.ChangeSkinMeshRender(ref component, ref component3);
+            this.ChangeSkinMeshRender(ref myskinMeshRender, ref srcSkinMeshRender);
             myWeaponLeft = this.component.GetWeaponModel_left();
             if (myWeaponLeft == null)
             {
@@ -343,43 +343,43 @@ public class CPlayer : CNpc
             myWeaponLeft.gameObject.SetActive(true);
             this.component.SetShow_weaponLeft(true);
         }
-        Transform transform_right2 = CPlayer.FindWeaponEffect_right(meshClone.transform);
-        if (transform_right2 != null)
+        Transform effect_right = CPlayer.FindWeaponEffect_right(meshClone.transform);
+        if (effect_right != null)
         {
             Transform mainWeapon = this.GetMainWeapon();
             if (mainWeapon != null)
             {
                 Transform parent = null;
-                SkinnedMeshRenderer component3 = mainWeapon.GetComponent<SkinnedMeshRenderer>();
-                if (component3 != null)
+                SkinnedMeshRenderer skinMeshRender = mainWeapon.GetComponent<SkinnedMeshRenderer>();
+                if (skinMeshRender != null)
                 {
                     // Effects hang from the weapon renderer's root bone at zero offset so they
                     // follow the weapon while animating.
-                    parent = component3.rootBone;
-                    transform_right2.parent = parent;
-                    transform_right2.localPosition = Vector3.zero;
-                    transform_right2.localRotation = Quaternion.Euler(Vector3.zero);
-                    transform_right2.gameObject.SetActive(true);
-                    this.m_weaponEffects.Add(transform_right2.gameObject);
+                    parent = skinMeshRender.rootBone;
+                    effect_right.parent = parent;
+                    effect_right.localPosition = Vector3.zero;
+                    effect_right.localRotation = Quaternion.Euler(Vector3.zero);
+                    effect_right.gameObject.SetActive(true);
+                    this.m_weaponEffects.Add(effect_right.gameObject);
                 }
             }
         }
-        Transform transform_left2 = CPlayer.FindWeaponEffect_left(meshClone.transform);
-        if (transform_left2 != null)
+        Transform effect_left = CPlayer.FindWeaponEffect_left(meshClone.transform);
+        if (effect_left != null)
         {
             Transform assistantWeapon = this.GetAssistantWeapon();
             if (assistantWeapon != null)
             {
                 Transform parent = null;
-                SkinnedMeshRenderer component4 = assistantWeapon.GetComponent<SkinnedMeshRenderer>();
-                if (component4 != null)
+                SkinnedMeshRenderer skinMeshRender = assistantWeapon.GetComponent<SkinnedMeshRenderer>();
+                if (skinMeshRender != null)
                 {
-                    parent = component4.rootBone;
-                    transform_left2.parent = parent;
-                    transform_left2.localPosition = Vector3.zero;
-                    transform_left2.localRotation = Quaternion.Euler(Vector3.zero);
-                    transform_left2.gameObject.SetActive(true);
-                    this.m_weaponEffects.Add(transform_left2.gameObject);
+                    parent = skinMeshRender.rootBone;
+                    effect_left.parent = parent;
+                    effect_left.localPosition = Vector3.zero;
+                    effect_left.localRotation = Quaternion.Euler(Vector3.zero);
+                    effect_left.gameObject.SetActive(true);
+                    this.m_weaponEffects.Add(effect_left.gameObject);
                 }
             }
         }
@@ -625,10 +625,10 @@ public class CPlayer : CNpc
             return;
         }
         this.m_iTreatSpeakCount++;
-        float num = Vector3.Distance(GetPosition_xz(), myPlayer.GetPosition_xz());
+        float distance = Vector3.Distance(GetPosition_xz(), myPlayer.GetPosition_xz());
         // A help bubble shows when the local player is out of revive reach but within 20 units, at
         // most once per 26 checks, about 6.5 s.
-        if (num > this.GetVolumeRadius() * 2f + 1f && num < 20f && this.m_iTreatSpeakCount > 25)
+        if (distance > this.GetVolumeRadius() * 2f + 1f && distance < 20f && this.m_iTreatSpeakCount > 25)
         {
             this.m_iTreatSpeakCount = 0;
             CChatBubbles.Inst().ShowChatBubbles(this.m_iUnitID, this.GetPosition_Name(), PingyingToChinese.GetGameLanguage("helpme"), 5000, 0);
@@ -639,7 +639,7 @@ public class CPlayer : CNpc
             return;
         }
         // Reach is twice the volume radius plus one, measured on the xz plane.
-        if (num < this.GetVolumeRadius() * 2f + 1f)
+        if (distance < this.GetVolumeRadius() * 2f + 1f)
         {
             this.m_bCanTreatSomeone = true;
             myPlayer.SetOtherPlayerCanTreat(this, true);
