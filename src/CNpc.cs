@@ -128,10 +128,10 @@ public class CNpc : CRanger
         {
             this.action.OnHurt(true);
         }
-        int num = this.GetCurHP() - lesshp;
+        int leftHp = this.GetCurHP() - lesshp;
         // Effect plays at once when the remaining HP is above 3% of max; e.g. max 1000, HP 500,
         // damage 100 leaves 400, which is 40%.
-        if (num * 1f / (float)this.GetMaxHP() > 0.03f)
+        if (leftHp * 1f / (float)this.GetMaxHP() > 0.03f)
         {
             this.OnHurtEffectDimian();
             this.m_iHurtHpInSec = 0;
@@ -154,7 +154,7 @@ public class CNpc : CRanger
             {
                 // Within that second, the remaining HP after each hit is added up, not the damage,
                 // and the effect fires once the sum passes 3% of max.
-                this.m_iHurtHpInSec += num;
+                this.m_iHurtHpInSec += leftHp;
                 if (this.m_iHurtHpInSec * 1f / (float)this.GetMaxHP() > 0.03f)
                 {
                     this.m_iHurtHpInSec = 0;
@@ -210,13 +210,13 @@ public class CNpc : CRanger
     /// </summary>
     public string GetName_noHouZhui()
     {
-        string[] array = GetName().Split(new char[]
+        string[] parts = GetName().Split(new char[]
         {
             '('
         });
-        if (array != null && array.Length > 1)
+        if (parts != null && parts.Length > 1)
         {
-            return array[0];
+            return parts[0];
         }
         return GetName();
     }
