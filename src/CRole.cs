@@ -309,18 +309,18 @@ public class CRole : CUIObject
         CWeapon wearWeapon = CUserItemData.Inst().GetWearWeapon();
         if (wearWeapon != null)
         {
-            bool flag = false;
+            bool hasNewShape = false;
             // One new shape in ownShape is enough to keep the contour hint.
             foreach (int key in wearWeapon.ownShape)
             {
                 WeaponShapeData weaponShapeDataByKey = DataManager.Inst().GetWeaponShapeDataByKey(key);
                 if (weaponShapeDataByKey.m_bIsNew)
                 {
-                    flag = true;
+                    hasNewShape = true;
                     break;
                 }
             }
-            if (!flag)
+            if (!hasNewShape)
             {
                 CNewFunctionTips.Inst().DeleteFunctionInfo(CNewFunctionTips.EJACKAROO_GUIDE_TYPE.WEAPON_CONTOUR);
             }
@@ -330,16 +330,16 @@ public class CRole : CUIObject
             }
         }
         ArrayList clothesList = CUserItemData.Inst().GetClothesList();
-        bool flag2 = false;
+        bool hasNewClothes = false;
         foreach (CClothes cclothes in clothesList)
         {
             if (cclothes.m_bIsNew)
             {
-                flag2 = true;
+                hasNewClothes = true;
                 break;
             }
         }
-        if (!flag2)
+        if (!hasNewClothes)
         {
             CNewFunctionTips.Inst().DeleteFunctionInfo(CNewFunctionTips.EJACKAROO_GUIDE_TYPE.CLOTHES_CONTOUR);
         }
@@ -446,41 +446,41 @@ public class CRole : CUIObject
     }
 
     /// <summary>
-    /// Prompt for a locked sub-panel. num2 is the unlock level and fills the placeholder in the
+    /// Prompt for a locked sub-panel. openLevel is the unlock level and fills the placeholder in the
     /// text. The levels match those in UpdaButtonIsOpen (TAB1 5, TAB2 9, TAB3 10, TAB4 8, TAB5 6).
     /// </summary>
     private void FunctionIsOpenClicked(CRole.TAB_BUTTON_TYPE type)
     {
-        int num = 0;
-        int num2 = 0;
+        int textKey = 0;
+        int openLevel = 0;
         switch (type)
         {
             case CRole.TAB_BUTTON_TYPE.TAB1:
-                num2 = 5;
-                num = 0x433;
+                openLevel = 5;
+                textKey = 0x433;
                 break;
             case CRole.TAB_BUTTON_TYPE.TAB2:
-                num2 = 9;
-                num = 0x434;
+                openLevel = 9;
+                textKey = 0x434;
                 break;
             case CRole.TAB_BUTTON_TYPE.TAB3:
-                num2 = 10;
-                num = 0x435;
+                openLevel = 10;
+                textKey = 0x435;
                 break;
             case CRole.TAB_BUTTON_TYPE.TAB4:
-                num2 = 8;
-                num = 0x436;
+                openLevel = 8;
+                textKey = 0x436;
                 break;
             case CRole.TAB_BUTTON_TYPE.TAB5:
-                num2 = 6;
-                num = 0x437;
+                openLevel = 6;
+                textKey = 0x437;
                 break;
             // Any other type plays no sound and shows no prompt.
             default:
                 return;
         }
         PlaySound.Play(PlaySound.SoundType.Ui_common2);
-        CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, string.Format(DataManager.Inst().GetSystemTextByKey(num, string.Empty), num2));
+        CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, string.Format(DataManager.Inst().GetSystemTextByKey(textKey, string.Empty), openLevel));
     }
 
     private void Init()
@@ -613,13 +613,13 @@ public class CRole : CUIObject
     /// </summary>
     private void TabChanged(CRole.TAB_TYPE type, Toggle to)
     {
-        bool flag = to.isOn;
-        if (this.m_nowTab == type && flag)
+        bool isOn = to.isOn;
+        if (this.m_nowTab == type && isOn)
         {
             return;
         }
         PlaySound.Play(PlaySound.SoundType.Ui_chaKa);
-        if (flag)
+        if (isOn)
         {
             // Below level 20 a switch is refused once a tab is current. The previous toggle is
             // forced back on, and this toggle is turned off.
@@ -654,7 +654,7 @@ public class CRole : CUIObject
             // Animator "State" 1 marks selected and 2 marks deselected. Only the current tab gets
             // state 2 when it turns off.
             to.animator.SetInteger("State", 1);
-            this.SetTabContent(type, flag);
+            this.SetTabContent(type, isOn);
         }
         else if (this.m_nowTab == type)
         {
