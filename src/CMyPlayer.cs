@@ -1112,11 +1112,11 @@ public class CMyPlayer : CPlayer {
         if (GetCurMP() < GetMaxMP()) {
             // Adds a tenth of a minute's regeneration each call. Example: recover 120 gives 0.2
             // per call, so 1 MP every 5 calls; the fraction carries over in m_fRecoveryMp.
-            this.m_fRecoveryMp += (float)this.GetMprecover() * 1f / (60f * 10f);
-			int num = (int)this.m_fRecoveryMp;
-			if (num > 0) {
-				SetCurMP(GetCurMP() + num);
-				m_fRecoveryMp -= (float)num * 1f;
+            this.m_fRecoveryMp += (float)this.GetMprecover() / (60f * 10f);
+			int wholeMp = (int)this.m_fRecoveryMp;
+			if (wholeMp > 0) {
+				SetCurMP(GetCurMP() + wholeMp);
+				m_fRecoveryMp -= wholeMp;
 			}
         }
         return true;
