@@ -60,12 +60,12 @@ public class CShareMaterials
         }
         else
         {
-            Material material2 = UnityEngine.Object.Instantiate<Material>(unitMaterial);
-            GameApi.ToonShader_OutlineMaterial(material2, cl, perLight, fOutline);
-            Hashtable hashtable2 = new Hashtable();
-            hashtable2.Add(cl, material2);
-            this._unitMaterialsMap.Add(mName, hashtable2);
-            return material2;
+            Material material = UnityEngine.Object.Instantiate<Material>(unitMaterial);
+            GameApi.ToonShader_OutlineMaterial(material, cl, perLight, fOutline);
+            Hashtable hashtable = new Hashtable();
+            hashtable.Add(cl, material);
+            this._unitMaterialsMap.Add(mName, hashtable);
+            return material;
         }
     }
 
