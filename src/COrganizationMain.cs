@@ -1229,9 +1229,9 @@ public class COrganizationMain : CUIObject
 
     public void CheckGuildInviteList()
     {
-        // Mended: a second invitation opened its box over the first one and took its place as
-        // the current invitation, so the answer to the first box went to the second inviter. The
-        // next invitation now waits until the open box is answered.
+        // The next invitation waits until the open box is answered. Opening its box over the first
+        // one would make it the current invitation, and the answer to the first box would go to
+        // the second inviter.
         if (m_GuildInviteInfoList.Count > 0 && null == m_NowGuildInviteInfo)
         {
             // While the player is in the map that GameMap.IsInMap_fb reports, invitations stay
@@ -1279,8 +1279,8 @@ public class COrganizationMain : CUIObject
         GameGlobal.SendMsg(msg);
 
         // Accepting drops every other queued invitation, so no second box opens. Declining moves
-        // straight on to the next invitation in the queue (mended: the answered invitation is
-        // cleared first, since clearing it afterwards dropped the next one's box unanswered).
+        // straight on to the next invitation in the queue. The answered invitation is cleared
+        // first, since clearing it afterwards would drop the next one's box unanswered.
         m_NowGuildInviteInfo = null;
         if (isAgree)
         {

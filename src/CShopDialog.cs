@@ -502,8 +502,8 @@ public class CShopDialog : CUIObject {
         this.ShopDialog_WareName.color = GameApi.GetWareQualityColor(_guildShopInfo.ware.template.m_iQuality);
         m_iCount = 1;
         this.ShopDialog_Inputfield.text = m_iCount.ToString();
-        // Mended: nothing binds the currency handler below, so the guild store's unit price stayed 0
-        // and the dialog showed a total of 0; its merit branch now sets the price and the total.
+        // Nothing binds the currency handler below, so it is called here: its merit branch sets the
+        // guild store's unit price and the total, which would otherwise stay 0.
         UseCurrencyOnValueChange(false);
     }
 
