@@ -286,7 +286,7 @@ public class COrganization : CUIObject
         OrganizationLvl.text = string.Empty;
         OrganizationExp.fillAmount = 0.0f;
         OrganizationBoss.text = string.Empty;
-        OrganizationAsset.text = ((int)0).ToString();
+        OrganizationAsset.text = 0.ToString();
         OrganizationExpText.text = "0/0";
 
         return true;
