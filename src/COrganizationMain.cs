@@ -323,7 +323,7 @@ public class COrganizationMain : CUIObject
                                 // is the merit shown, and 0 stays if there is none.
                                 if (0 != item.Value)
                                 {
-                                    iMedal = (int)item.Value;
+                                    iMedal = item.Value;
                                     break;
                                 }
                             }
@@ -348,7 +348,7 @@ public class COrganizationMain : CUIObject
                                 if (null != buyGoodsData)
                                 {
                                     itemname = buyGoodsData.m_sName;
-                                    count = (int)item.Value;
+                                    count = item.Value;
                                     color = GameApi.GetWareQualityColor(buyGoodsData.m_iQuality);
                                     break;
                                 }
@@ -373,7 +373,7 @@ public class COrganizationMain : CUIObject
                             {
                                 if (0 != item.Value)
                                 {
-                                    tax = (int)item.Value;
+                                    tax = item.Value;
                                     break;
                                 }
                             }
@@ -399,7 +399,7 @@ public class COrganizationMain : CUIObject
                             {
                                 if (0 != item.Value)
                                 {
-                                    position = (int)item.Value;
+                                    position = item.Value;
                                     break;
                                 }
                             }
@@ -419,7 +419,7 @@ public class COrganizationMain : CUIObject
                             {
                                 if (0 != item.Value)
                                 {
-                                    level = (int)item.Value;
+                                    level = item.Value;
                                     break;
                                 }
                             }
@@ -439,7 +439,7 @@ public class COrganizationMain : CUIObject
                                 // taken from the first entry with a non-zero value.
                                 if (0 != item.Value)
                                 {
-                                    machineid = (int)item.Key;
+                                    machineid = item.Key;
                                     break;
                                 }
                             }
@@ -458,7 +458,7 @@ public class COrganizationMain : CUIObject
                             {
                                 if (0 != item.Value)
                                 {
-                                    machineid = (int)item.Key;
+                                    machineid = item.Key;
                                     break;
                                 }
                             }
@@ -476,7 +476,7 @@ public class COrganizationMain : CUIObject
                             {
                                 if (0 != item.Value)
                                 {
-                                    machineid = (int)item.Key;
+                                    machineid = item.Key;
                                     break;
                                 }
                             }
@@ -495,8 +495,8 @@ public class COrganizationMain : CUIObject
                             // the id and its value as the level, even if the value is 0.
                             foreach (var item in record.items)
                             {
-                                machineid = (int)item.Key;
-                                machinelv = (int)item.Value;
+                                machineid = item.Key;
+                                machinelv = item.Value;
                                 break;
                             }
                         }

@@ -243,7 +243,7 @@ partial class CProcessingMachine : CUIObject
             }
             // Counts are cast to byte, so the layout only holds while there are at most 255 cost
             // entries and at most 255 instance IDs per template.
-            int[] ids = CUserItemData.Inst().CalcUseWareInstID(tmp.Key, (int)tmp.Value);
+            int[] ids = CUserItemData.Inst().CalcUseWareInstID(tmp.Key, tmp.Value);
             packet.Push('B', (byte)ids.Length);
             foreach (int instID in ids)
             {

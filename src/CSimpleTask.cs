@@ -150,7 +150,7 @@ public class CSimpleTask : CUIObject
 				{
 					if(task.taskTemp.m_iMapID >= 5)
 					{//前往副本，需要检查进度
-						CWorldMap.Inst().ForceOpenArea((GameDefine.EDAY_TASK_AREA)GameApi.GetFubenProgress());
+						CWorldMap.Inst().ForceOpenArea(GameApi.GetFubenProgress());
 					}
 					else
 					{

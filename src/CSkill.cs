@@ -62,7 +62,7 @@ public class CSkill : IComparer<CSkill>
         m_uCastTime = m_template.m_uCastTime;
         m_iExpend = m_template.m_iExpend;
         // A table degree of 0 is stored as 1, so every skill casts at least once.
-        m_uDegree = (uint)((m_template.m_uDegree == 0) ? 1 : m_template.m_uDegree);
+        m_uDegree = (m_template.m_uDegree == 0) ? 1 : m_template.m_uDegree;
         m_uEndTime = m_template.m_uEndTime;
         // Table distance is in thousandths of a unit. For example, 1500 becomes 1.5.
         m_fDistance = ((float)m_template.m_distance) * 0.001f;
