@@ -361,34 +361,34 @@ public class CPerfabVersion
         string strToEN = "_" + GameDefine.ELANGUE_TYPE.ENGLISH.ToString().ToLower() + strBin;
         string strToKO = "_" + GameDefine.ELANGUE_TYPE.KOREAN.ToString().ToLower() + strBin;
 
-        string countryname = name + strBin;
-        if (!_dataVersions.ContainsKey(countryname))
+        string fileName = name + strBin;
+        if (!_dataVersions.ContainsKey(fileName))
         {
-            _dataVersions.Add(countryname, verson);
+            _dataVersions.Add(fileName, verson);
         }
         else
         {
-            _dataVersions[countryname] = verson;
+            _dataVersions[fileName] = verson;
         }
 
-        countryname = name + strToEN;
-        if (!_dataVersions.ContainsKey(countryname))
+        fileName = name + strToEN;
+        if (!_dataVersions.ContainsKey(fileName))
         {
-            _dataVersions.Add(countryname, verson);
+            _dataVersions.Add(fileName, verson);
         }
         else
         {
-            _dataVersions[countryname] = verson;
+            _dataVersions[fileName] = verson;
         }
 
-        countryname = name + strToKO;
-        if (!_dataVersions.ContainsKey(countryname))
+        fileName = name + strToKO;
+        if (!_dataVersions.ContainsKey(fileName))
         {
-            _dataVersions.Add(countryname, verson);
+            _dataVersions.Add(fileName, verson);
         }
         else
         {
-            _dataVersions[countryname] = verson;
+            _dataVersions[fileName] = verson;
         }
 
         return;
