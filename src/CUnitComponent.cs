@@ -37,7 +37,7 @@ public class CUnitComponent : MonoBehaviour
 
 	public virtual void Init(CUnit _unit)
 	{
-		if (_unit == (CUnit)null)
+		if (_unit == null)
 		{
 			return;
 		}
@@ -49,7 +49,7 @@ public class CUnitComponent : MonoBehaviour
 		_unit.animator = this.transform.GetComponent<Animator>();
 		_unit.controller = this.transform.GetComponent<CharacterController>();
 		_unit.component = this;
-		_unit.shadow = (object)this.transform.GetComponent("CUnitShadow") as CUnitShadow;
+		_unit.shadow = this.transform.GetComponent("CUnitShadow") as CUnitShadow;
 		_unit.InitAnimator();
 		// Re-applied after the unit takes this transform, so parenting uses the new scene object.
 		_unit.SetParent(_unit.parent, false);
@@ -68,7 +68,7 @@ public class CUnitComponent : MonoBehaviour
 	public void DestroyUnit()
 	{
 		// Cleared first so a late Update or animation event on this frame does nothing.
-		this.unit = (CUnit)null;
+		this.unit = null;
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
 
@@ -119,7 +119,7 @@ public class CUnitComponent : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.unit == (CUnit)null)
+		if (this.unit == null)
 		{
 			return;
 		}
@@ -129,21 +129,21 @@ public class CUnitComponent : MonoBehaviour
 	private void SkillEffectEvent(int effectID)
 	{
 		// Effect ID 0 is treated as no effect.
-		if (this.unit == (CUnit)null || effectID == 0)
+		if (this.unit == null || effectID == 0)
 		{
 			Debug.Log("SkillEffectEvent " + effectID + " . error!");
 			return;
 		}
 		GameObject effect = EffectManager.Inst().GetEffect(effectID);
-		if (effect == (GameObject)null)
+		if (effect == null)
 		{
 			return;
 		}
 		Component component = effect.GetComponent("CEffectActEvent");
-		if (component != (Component)null)
+		if (component != null)
 		{
 			CEffectActEvent cEffectActEvent = (CEffectActEvent)component;
-			if (cEffectActEvent != (CEffectActEvent)null)
+			if (cEffectActEvent != null)
 			{
 				cEffectActEvent.InitEvent(this.unit);
 			}
@@ -157,7 +157,7 @@ public class CUnitComponent : MonoBehaviour
 	/// </summary>
 	private void SkillEffectSkillIDEvent(string szEffect)
 	{
-		if (this.unit == (CUnit)null || szEffect == null || szEffect.Length == 0)
+		if (this.unit == null || szEffect == null || szEffect.Length == 0)
 		{
 			Debug.Log("SkillEffectSkillIDEvent " + szEffect + " . error!");
 			return;
@@ -196,7 +196,7 @@ public class CUnitComponent : MonoBehaviour
 			return;
 		}
 		this.m_bShow = bShow;
-		if (this.BodyModel != (Transform)null)
+		if (this.BodyModel != null)
 		{
 			this.BodyModel.gameObject.SetActive(bShow);
 		}
@@ -204,22 +204,22 @@ public class CUnitComponent : MonoBehaviour
 		// regardless.
 		if (bShow)
 		{
-			if (this.Weapon_Right != (Transform)null && this.m_bShowWeapon_right)
+			if (this.Weapon_Right != null && this.m_bShowWeapon_right)
 			{
 				this.Weapon_Right.gameObject.SetActive(bShow);
 			}
-			if (this.Weapon_Left != (Transform)null && this.m_bShowWeapon_left)
+			if (this.Weapon_Left != null && this.m_bShowWeapon_left)
 			{
 				this.Weapon_Left.gameObject.SetActive(bShow);
 			}
 		}
 		else
 		{
-			if (this.Weapon_Right != (Transform)null)
+			if (this.Weapon_Right != null)
 			{
 				this.Weapon_Right.gameObject.SetActive(bShow);
 			}
-			if (this.Weapon_Left != (Transform)null)
+			if (this.Weapon_Left != null)
 			{
 				this.Weapon_Left.gameObject.SetActive(bShow);
 			}
