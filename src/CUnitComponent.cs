@@ -162,22 +162,21 @@ public class CUnitComponent : MonoBehaviour
 			Debug.Log("SkillEffectSkillIDEvent " + szEffect + " . error!");
 			return;
 		}
-		string[] array = szEffect.Split(',');
-		if (array.Length == 0)
+		string[] pairs = szEffect.Split(',');
+		if (pairs.Length == 0)
 		{
 			return;
 		}
-		string[] array2 = array;
-		foreach (string text in array2)
+		foreach (string pair in pairs)
 		{
-			string[] array3 = text.Split(':');
-			if (array3.Length == 2)
+			string[] parts = pair.Split(':');
+			if (parts.Length == 2)
 			{
 				// Non-numeric parts make Convert.ToInt32 throw.
-				int num = Convert.ToInt32(array3[0]);
-				if (num == this.m_iSkillEffectSkillID)
+				int skillID = Convert.ToInt32(parts[0]);
+				if (skillID == this.m_iSkillEffectSkillID)
 				{
-					int effectID = Convert.ToInt32(array3[1]);
+					int effectID = Convert.ToInt32(parts[1]);
 					this.SkillEffectEvent(effectID);
 				}
 			}
