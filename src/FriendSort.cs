@@ -87,18 +87,18 @@ public class FriendSort : IComparer, IComparer<CFriendInfo>
 		{
 			return 0;
 		}
-		int num = new IsGetTili().Compare(x, y);
-		num = new IsOnline().Compare(x, y);
-		if (num != 0)
+		int result = new IsGetTili().Compare(x, y);
+		result = new IsOnline().Compare(x, y);
+		if (result != 0)
 		{
-			return num;
+			return result;
 		}
-		num = new LevelMaxToMin().Compare(x, y);
-		if (num != 0)
+		result = new LevelMaxToMin().Compare(x, y);
+		if (result != 0)
 		{
-			return num;
+			return result;
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -111,12 +111,12 @@ public class FriendSort : IComparer, IComparer<CFriendInfo>
 		{
 			return 0;
 		}
-		CFriendInfo cFriendInfo = x as CFriendInfo;
-		CFriendInfo cFriendInfo2 = y as CFriendInfo;
-		if (cFriendInfo == null || cFriendInfo2 == null)
+		CFriendInfo friendX = x as CFriendInfo;
+		CFriendInfo friendY = y as CFriendInfo;
+		if (friendX == null || friendY == null)
 		{
 			return 0;
 		}
-		return this.Compare(cFriendInfo, cFriendInfo2);
+		return this.Compare(friendX, friendY);
 	}
 }
