@@ -18,9 +18,9 @@ public sealed class FilterHelper
             string[] strWords = str.Split(' ');
             foreach (string word in _words)
             {
-                foreach (string str2 in strWords)
+                foreach (string token in strWords)
                 {
-                    if (str2 == word)
+                    if (token == word)
                         return true;
                 }
             }
@@ -46,24 +46,24 @@ public sealed class FilterHelper
         {
             string result = string.Empty;
             string[] strWords = str.Split(' ');
-            foreach (string str2 in strWords)
+            foreach (string token in strWords)
             {
-                string str3 = str2;
-                if (str3 == string.Empty)
-                    str3 = " ";
+                string output = token;
+                if (output == string.Empty)
+                    output = " ";
                 else
                 {
                     foreach (string word in _words)
                     {
                         // Comparing the lowered token too lets "Bad" match a listed "bad".
-                        if (str2 == word || str2.ToLower() == word)
+                        if (token == word || token.ToLower() == word)
                         {
-                            str3 = "**";
+                            output = "**";
                             break;
                         }
                     }
                 }
-                result = result + " " + str3;
+                result = result + " " + output;
             }
             str = result;
         }
