@@ -795,21 +795,21 @@ public class CUserButton : CUIObject
 	{
 		// Clears the level-change flag because the slots are rebuilt here from the current level.
 		this.m_bLevleChange = false;
-		int num = 0;
-		num = this.CheakLevelOpenMiddleButton(19, CUserButton.MiddleButtonType.shuxingqianghua, num, this.middleButtonList1);
-		num = this.CheakLevelOpenMiddleButton(10, CUserButton.MiddleButtonType.zhubanzhuangbei, num, this.middleButtonList1);
-		num = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.jiagongjiqi, num, this.middleButtonList1);
-		num = this.CheakLevelOpenMiddleButton(9, CUserButton.MiddleButtonType.wuqijineng, num, this.middleButtonList1);
-		num = 0;
-		num = this.CheakLevelOpenMiddleButton(11, CUserButton.MiddleButtonType.zhuangbeishengji, num, this.middleButtonList2);
-		num = this.CheakLevelOpenMiddleButton(16, CUserButton.MiddleButtonType.zhuangbeichongzhu, num, this.middleButtonList2);
-		num = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.zhuangbeizhizao, num, this.middleButtonList2);
-		num = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.cailiaozhizao, num, this.middleButtonList2);
-		num = this.CheakLevelOpenMiddleButton(12, CUserButton.MiddleButtonType.wupinfenjie, num, this.middleButtonList2);
-		num = 0;
-		num = this.CheakLevelOpenMiddleButton(13, CUserButton.MiddleButtonType.dituchuansong, num, this.middleButtonList3);
-		num = this.CheakLevelOpenMiddleButton(20, CUserButton.MiddleButtonType.gonghui, num, this.middleButtonList3);
-		num = this.CheakLevelOpenMiddleButton(7, CUserButton.MiddleButtonType.fujinwanjia, num, this.middleButtonList3);
+		int index = 0;
+		index = this.CheakLevelOpenMiddleButton(19, CUserButton.MiddleButtonType.shuxingqianghua, index, this.middleButtonList1);
+		index = this.CheakLevelOpenMiddleButton(10, CUserButton.MiddleButtonType.zhubanzhuangbei, index, this.middleButtonList1);
+		index = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.jiagongjiqi, index, this.middleButtonList1);
+		index = this.CheakLevelOpenMiddleButton(9, CUserButton.MiddleButtonType.wuqijineng, index, this.middleButtonList1);
+		index = 0;
+		index = this.CheakLevelOpenMiddleButton(11, CUserButton.MiddleButtonType.zhuangbeishengji, index, this.middleButtonList2);
+		index = this.CheakLevelOpenMiddleButton(16, CUserButton.MiddleButtonType.zhuangbeichongzhu, index, this.middleButtonList2);
+		index = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.zhuangbeizhizao, index, this.middleButtonList2);
+		index = this.CheakLevelOpenMiddleButton(17, CUserButton.MiddleButtonType.cailiaozhizao, index, this.middleButtonList2);
+		index = this.CheakLevelOpenMiddleButton(12, CUserButton.MiddleButtonType.wupinfenjie, index, this.middleButtonList2);
+		index = 0;
+		index = this.CheakLevelOpenMiddleButton(13, CUserButton.MiddleButtonType.dituchuansong, index, this.middleButtonList3);
+		index = this.CheakLevelOpenMiddleButton(20, CUserButton.MiddleButtonType.gonghui, index, this.middleButtonList3);
+		index = this.CheakLevelOpenMiddleButton(7, CUserButton.MiddleButtonType.fujinwanjia, index, this.middleButtonList3);
 	}
 
 	/// <summary>
