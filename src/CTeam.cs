@@ -73,7 +73,7 @@ public class CTeam : CUIObject
 
 	protected override bool IniElement() {
 		m_Team_TeamGroup		= CUiApi.FindGameObject("Team_TeamGroup", windowObject.transform).GetComponent<GridLayoutGroup>();
-        if ((Object)m_Team_TeamGroup == (Object)null )
+        if (m_Team_TeamGroup == null )
         {
             Debug.Log("队伍大框 未找到");
             return false;
@@ -141,7 +141,7 @@ public class CTeam : CUIObject
         playerinfo.player = player;
 
         GameObject go_teammate = GameGlobal.g_res.Load_UIPerfab("team_teamheadbutton") as GameObject;
-        if ((Object)go_teammate == (Object)null )
+        if (go_teammate == null )
         {
             Debug.Log("队友信息框 没找到");
             return;
