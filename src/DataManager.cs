@@ -2285,7 +2285,7 @@ public class DataManager
         byte[] bytes = res.GetBytes();
         int readOffset = 0;
 
-        int len = (int)ReadInt(bytes, ref readOffset);
+        int len = ReadInt(bytes, ref readOffset);
 
         for (int i = 0; i < len; i++)
         {
