@@ -1651,43 +1651,43 @@ public class GameApi
         if (NewWare == null) return result;
         if (!NewWare.IsPlayerLevelEnough()) return result;
         if (NewWare.fpgTmp == null) return result;
-        bool flag = false;
+        bool showBox = false;
         CWare oldware = null;
         switch (NewWare.fpgTmp.type)
         {
             case 3://胸甲
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(3);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 3;
                 break;
             case 4://裤
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(4);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 4;
                 break;
             case 2://靴子
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(2);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 2;
                 break;
             case 1://护腕
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(1);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 1;
                 break;
             case 6://护颈
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(6);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 6;
                 break;
             case 5://项链
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(5);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 5;
                 break;
             case 0://头冠
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(0);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 0;
                 break;
             case 7://右手
@@ -1718,7 +1718,7 @@ public class GameApi
                 }
                 if (rightFlag)
                 {
-                    flag = true;
+                    showBox = true;
                 }
                 else
                 {
@@ -1727,38 +1727,38 @@ public class GameApi
                     CWare oldware2 = CUserItemData.Inst().GetFightPowerGrowItemByIndex(8);
                     // Each comparison moves the candidate to the next ring when that ring does not
                     // score better than the current candidate.
-                    bool flag2 = IsShowNewEquipBox(oldware, oldware2);
-                    if (!flag2)//装备戒指1和戒指2做对比
+                    bool nextRingBetter = IsShowNewEquipBox(oldware, oldware2);
+                    if (!nextRingBetter)//装备戒指1和戒指2做对比
                     {
                         oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(8);
                         result = 8;
                     }
                     oldware2 = CUserItemData.Inst().GetFightPowerGrowItemByIndex(9);
-                    flag2 = IsShowNewEquipBox(oldware, oldware2);
-                    if (!flag2)//装备戒指2和戒指3做对比
+                    nextRingBetter = IsShowNewEquipBox(oldware, oldware2);
+                    if (!nextRingBetter)//装备戒指2和戒指3做对比
                     {
                         oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(9);
                         result = 9;
                     }
                     oldware2 = CUserItemData.Inst().GetFightPowerGrowItemByIndex(10);
-                    flag2 = IsShowNewEquipBox(oldware, oldware2);
-                    if (!flag2)//装备戒指3和戒指4做对比
+                    nextRingBetter = IsShowNewEquipBox(oldware, oldware2);
+                    if (!nextRingBetter)//装备戒指3和戒指4做对比
                     {
                         oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(10);
                         result = 10;
                     }
-                    flag = IsShowNewEquipBox(oldware, NewWare);
+                    showBox = IsShowNewEquipBox(oldware, NewWare);
                 }
                 break;
             case 8://左手
                 oldware = CUserItemData.Inst().GetFightPowerGrowItemByIndex(11);
-                flag = IsShowNewEquipBox(oldware, NewWare);
+                showBox = IsShowNewEquipBox(oldware, NewWare);
                 result = 11;
                 break;
             default:
                     break;
         }
-        if (!flag && !isAll)
+        if (!showBox && !isAll)
         {
             result = -1;
         }
