@@ -1178,7 +1178,7 @@ public class GameApi
             if (skillData != null)
             {
                 if (!reData.ContainsKey(skillData.m_itemId))
-                    reData.Add(skillData.m_itemId, (int)1);
+                    reData.Add(skillData.m_itemId, 1);
             }
         }
      
@@ -1187,7 +1187,7 @@ public class GameApi
         {
             if (!reData.ContainsKey(recastData.Key))
             {
-                reData.Add(recastData.Key, (int)recastData.Value);
+                reData.Add(recastData.Key, recastData.Value);
             }
         }
 
@@ -1356,7 +1356,7 @@ public class GameApi
             k = 1;
         }
 
-        float n = (float)attrVal * n1 + (float)k * (lvl - 1) * n2;
+        float n = (float)attrVal * n1 + k * (lvl - 1) * n2;
         if (n < 1)
         {
             n = 1;
@@ -3149,7 +3149,7 @@ public class GameApi
     {
         if (GameGlobal.g_res == null || GameGlobal.g_userData == null) return null;
         // If no outfit is worn, head 1 is used. Otherwise the worn outfit's head id is used.
-        return GetHeadIconSpriteBySexAndID((int)GameGlobal.g_userData._sex, CUserItemData.Inst().GetWearClothesTempID() == 0 ? 1 : CUserItemData.Inst().GetWearClothes().clothesTemp.m_iHeadID);
+        return GetHeadIconSpriteBySexAndID(GameGlobal.g_userData._sex, CUserItemData.Inst().GetWearClothesTempID() == 0 ? 1 : CUserItemData.Inst().GetWearClothes().clothesTemp.m_iHeadID);
     }
 
     //通过性别和ID取得头像Sprite
