@@ -41,8 +41,8 @@ public class CStroyBlack : CUIBase
         
 		// The bar rects are computed from this size, so it must be set before SetBlack_TopHeight
 		// and SetBlack_BottomHeight.
-		m_rect.width = 1360;
-		m_rect.height = 768;
+		m_rect.width = GameGlobal.RESOLUTION_X;
+		m_rect.height = GameGlobal.RESOLUTION_Y;
 		if (GameGlobal.g_res == null)
 		{
 			// error
@@ -71,13 +71,13 @@ public class CStroyBlack : CUIBase
 		_topRect.y = 0;
 		_topRect.width = m_rect.width;
 		// h is given against a 768-high reference. With m_rect.height at 768, 115 stays 115.
-		_topRect.height = h*1.0f/768 * m_rect.height;
+		_topRect.height = h*1.0f/GameGlobal.RESOLUTION_Y * m_rect.height;
 	}
 	
 	public void SetBlack_BottomHeight(int h)
 	{
 		_bottomRect.width = m_rect.width;
-		_bottomRect.height = h*1.0f/768 * m_rect.height;
+		_bottomRect.height = h*1.0f/GameGlobal.RESOLUTION_Y * m_rect.height;
 		_bottomRect.x = 0;
 		_bottomRect.y = m_rect.height - _bottomRect.height;
 	}
@@ -99,13 +99,13 @@ public class CStroyBlack : CUIBase
 		GUI.matrix = Matrix4x4.TRS(
 			Vector3.zero,
 			Quaternion.identity,
-			new Vector3(Screen.width*1.0f/1360, 
-			Screen.height*1.0f/768, 
+			new Vector3(Screen.width*1.0f/GameGlobal.RESOLUTION_X, 
+			Screen.height*1.0f/GameGlobal.RESOLUTION_Y, 
 			1.0f));
 		
 		CUiApi.SetGUIFont();
 		
-		GUI.BeginGroup( new Rect(0, 0, 1360, 768) );
+		GUI.BeginGroup( new Rect(0, 0, GameGlobal.RESOLUTION_X, GameGlobal.RESOLUTION_Y) );
 			DoMyWindow ();
 		GUI.EndGroup();
 	}

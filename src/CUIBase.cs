@@ -48,8 +48,8 @@ public class CUIBase
             return false;
         if (m_penetrate)
             return false;
-        float x = Screen.width * 1.0f / 1360f;
-        float y = Screen.height * 1.0f / 768f;
+        float x = Screen.width * 1.0f / GameGlobal.RESOLUTION_X;
+        float y = Screen.height * 1.0f / GameGlobal.RESOLUTION_Y;
         Rect rect = new Rect(m_rect.x * x, m_rect.y * y, m_rect.width * x, m_rect.height * y);
         return GameApi.IsHurtRect(rect);
     }
