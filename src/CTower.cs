@@ -203,10 +203,9 @@ public class CTower : CNpc
                     this.CheckShareMaterial_tower(towerLevel_model.transform);
                     // Only direct children get the shared material. Renderers deeper in the
                     // hierarchy keep their own.
-                    foreach (object obj in towerLevel_model.transform)
+                    foreach (Transform child in towerLevel_model.transform)
                     {
-                        Transform transform = (Transform)obj;
-                        this.CheckShareMaterial_tower(transform.transform);
+                        this.CheckShareMaterial_tower(child);
                     }
                 }
             }
