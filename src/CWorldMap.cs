@@ -273,7 +273,7 @@ public class CWorldMap : CUIObject
             return false;
         }
 
-        bool b = false;
+        bool isFinish = false;
 
         foreach (var item in areaFubenList)
         {
@@ -293,12 +293,12 @@ public class CWorldMap : CUIObject
                 
                 if (GameGlobal.g_userData.IsPassFuben(commmon) || GameGlobal.g_userData.IsPassFuben(hard))
                 {
-                    b = true;
+                    isFinish = true;
                 }
                 break;
             }
         }
-        return b;
+        return isFinish;
     }
 
     private void OpenFubenUI(CPositionInfo fuben, bool open)
@@ -598,7 +598,7 @@ public class CWorldMap : CUIObject
     {
         // Returns true when the type is not found in the shown area; false only when it is found
         // and the arrow is hidden or elsewhere.
-        bool b = true;
+        bool haveArrow = true;
         int areaID = (int)GameApi.GetAreaByFubenType(type);
         foreach (var item in areaFubenList)
         {
@@ -610,13 +610,13 @@ public class CWorldMap : CUIObject
                     {
                         if (m_ArrowImage == null || (!m_ArrowImage.gameObject.activeSelf || m_ArrowImage.transform.localPosition != item1.positionButton.transform.localPosition + new Vector3(10, 67, 0)))
                         {
-                            b = false;
+                            haveArrow = false;
                         }
                     }
                 }
             }
         }
-        return b;
+        return haveArrow;
     }
 
     /// <summary>
