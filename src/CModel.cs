@@ -353,7 +353,7 @@ public class CModel : CUnitBase
 				int i=0;
 				foreach (string name in tarbones)
 				{
-					GameObject effect_obj = bodyeffect.GetEffectObjByBonesName(i); i++;
+					GameObject effect_obj = bodyeffect.GetEffectObjByBoneIndex(i); i++;
 					if (effect_obj == null) continue;
 					for (int j=0; j<bones.Length; j++)
 					{

@@ -24,7 +24,7 @@ public class CUnitBodyEffect : MonoBehaviour {
         return this.onBones;
     }
 
-    public GameObject GetEffectObjByBonesName(int iIndex)
+    public GameObject GetEffectObjByBoneIndex(int iIndex)
     {
         // A negative index is not guarded.
         if (this.onBones == null || this.effects == null || iIndex >= this.onBones.Length)
