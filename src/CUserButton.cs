@@ -269,12 +269,12 @@ public class CUserButton : CUIObject
 		this.cameraButton.onClick.AddListener(delegate()
 		{
 			PlaySound.Play(PlaySound.SoundType.Ui_common2);
-			CUserControl component = Camera.main.GetComponent("CUserControl") as CUserControl;
-			if (component == null)
+			CUserControl userControl = Camera.main.GetComponent("CUserControl") as CUserControl;
+			if (userControl == null)
 			{
 				return;
 			}
-			component.ChangeCameraSight();
+			userControl.ChangeCameraSight();
 			if (!GameMap.IsInMap_move() && !GameMap.IsInMap_home())
 			{
 				CSimpleTask.Inst().CloseTaskTips();
@@ -771,16 +771,16 @@ public class CUserButton : CUIObject
 		{
 			while (enumerator.MoveNext())
 			{
-				MiddleButtonInf middleButtonInf2 = enumerator.Current;
-				middleButtonInf2.SetEnbale(enable);
+				MiddleButtonInf middleButtonInf = enumerator.Current;
+				middleButtonInf.SetEnbale(enable);
 			}
 		}
 		using (List<MiddleButtonInf>.Enumerator enumerator = this.middleButtonList3.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				MiddleButtonInf middleButtonInf3 = enumerator.Current;
-				middleButtonInf3.SetEnbale(enable);
+				MiddleButtonInf middleButtonInf = enumerator.Current;
+				middleButtonInf.SetEnbale(enable);
 			}
 		}
 		this.UserButton_zhezhao.SetActive(enable);
