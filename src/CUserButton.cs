@@ -1264,7 +1264,7 @@ public class CUserButton : CUIObject
 	/// </summary>
 	public bool GetMainButtonEnable()
 	{
-		// Mended: a level change (21031) that comes before the HUD is made found no close button.
+		// A level change (21031) can come before the HUD is made, when there is no close button yet.
 		if (!this.IsIni())
 		{
 			return false;
