@@ -71,7 +71,7 @@ public class GameApi
         Application.targetFrameRate = iTargetFrameRate;
 		// The refresh rate argument is the target frame rate, so on phones the resolution request
 		// also asks for 30 Hz.
-		Screen.SetResolution(1360, 768, bFullScreen, iTargetFrameRate);
+		Screen.SetResolution(GameGlobal.RESOLUTION_X, GameGlobal.RESOLUTION_Y, bFullScreen, iTargetFrameRate);
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.runInBackground = true;				                //失去焦点保持后台运行
 
