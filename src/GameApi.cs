@@ -1362,8 +1362,7 @@ public class GameApi
             n = 1;
         }
 
-        int cor = (int)n;
-        return cor;
+        return (int)n;
     }
 
     //计算装备属性
