@@ -924,7 +924,7 @@ public class GameApi
         }
 
 
-        if(ware.template.m_iType == 15)
+        if(ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_FORMULA)
         {
             if(GameGlobal.g_userData.IsHaveFormulaByID(ware.template.m_iSkillID))
             {
@@ -932,7 +932,7 @@ public class GameApi
                 return;
             }
         }
-        else if(ware.template.m_iType == 17)
+        else if(ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_WEAPON_ITEM)
         {
             if(CUserItemData.Inst().IsHasWeaponShape(ware.template.m_iSkillID))
             {
@@ -940,7 +940,7 @@ public class GameApi
                 return;
             }
         }
-        else if (ware.template.m_iType == 18)
+        else if (ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_CLOTHES_ITEM)
         {
             if (CUserItemData.Inst().GetClothes(ware.template.m_iSkillID) != null)
             {
@@ -948,7 +948,7 @@ public class GameApi
                 return;
             }
         }
-        else if(ware.template.m_iType == 13)
+        else if(ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE)
         {
             if(!CheckPackageCanUse(ware))
             {
@@ -962,7 +962,7 @@ public class GameApi
                 MsgBox.Inst().ShowMsgBox(PingyingToChinese.GetTipsStr("wufachongfuhuoquwaixingheshizhuang"), MsgBox._Mark._OK);
             }
         }
-        else if(ware.template.m_iType == 12)
+        else if(ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PROP)
         {
             if(ware.template.m_iSkillID == 23)
             {
@@ -3274,7 +3274,7 @@ public class GameApi
     //判断礼包是否可使用
     static public bool CheckPackageCanUse(CWare ware)
     {
-        if(ware != null && ware.template != null && ware.template.m_iType == 13)
+        if(ware != null && ware.template != null && ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE)
         {
             List<PackageAward> packageList = DataManager.Inst().GetPacketAwardData(ware.template.m_iSkillID);
             foreach(var item in packageList)
@@ -3310,7 +3310,7 @@ public class GameApi
     //礼包内是否有重复的外形和时装
     static public bool CheckIsHavePackageContour(CWare ware)
     {
-        if (ware != null && ware.template != null && ware.template.m_iType == 13)
+        if (ware != null && ware.template != null && ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE)
         {
             List<PackageAward> packageList = DataManager.Inst().GetPacketAwardData(ware.template.m_iSkillID);
             foreach (var item in packageList)
@@ -3338,7 +3338,7 @@ public class GameApi
     //礼包中是否有外形和时装
     static public bool CheckPackageIsHaveContour(CWare ware)
     {
-        if (ware != null && ware.template != null && ware.template.m_iType == 13)
+        if (ware != null && ware.template != null && ware.template.m_iType == (int)GameDefine.EITEM_TYPE.ITEM_TYPE_PACKAGE)
         {
             List<PackageAward> packageList = DataManager.Inst().GetPacketAwardData(ware.template.m_iSkillID);
             foreach (var item in packageList)
