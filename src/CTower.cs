@@ -12,7 +12,7 @@ public class CTower : CNpc
 
     public CTower()
     {
-        this.m_iUnitType = 8;
+        this.m_iUnitType = (int)GameDefine.EUNIT_TYPE.UNIT_TYPE_TOWER;
         this._lockTargetTimer = new CTimer_timeOut();
         this._lockTargetTimer.StartTimer();
     }
