@@ -930,19 +930,19 @@ public class CUnit : CModel
 			return;
 		
 		// 攻击的rig区域
-		int effectId2 = EffectID.GetEID_hurtModel(m_iModelID);
-		if (effectId2 != 0)
+		int hurtModelEffectId = EffectID.GetEID_hurtModel(m_iModelID);
+		if (hurtModelEffectId != 0)
 		{
-			GameObject effectz = EffectManager.Inst().GetEffect(effectId2);
-			if (effectz != null)
+			GameObject hurtModelEffect = EffectManager.Inst().GetEffect(hurtModelEffectId);
+			if (hurtModelEffect != null)
 			{
-				var meffect = effectz.transform.GetComponent("CHurtEffect") as CHurtEffect;
+				var meffect = hurtModelEffect.transform.GetComponent("CHurtEffect") as CHurtEffect;
 				if (meffect != null)
 				{
 					meffect.InitHurt(this, attackter);
 				}
 
-				effectz.SetActive(true);
+				hurtModelEffect.SetActive(true);
 			}
 		}
 
