@@ -926,7 +926,7 @@ public class CUnit : CModel
 		}
 
 		// 疗伤不做特效支持
-		if (damageType == 100)
+		if (damageType == (int)GameDefine.EDAMAGE_TYPE.DAMAGE_TYPE_TREAT)
 			return;
 		
 		// 攻击的rig区域
