@@ -358,7 +358,7 @@ class CUnitManager
 		{
 			// 根据距离远近顺序加载模型
 			float disMin = 100;
-			CUnit Ximg = null;
+			CUnit nearestUnit = null;
 			float disCurr = 0;
 	        foreach (CUnit unit in _CunitList.Values)
 	        {
@@ -367,11 +367,11 @@ class CUnitManager
 				disCurr = (unit.GetPosition() - _MyPlayer.GetPosition()).magnitude;
 				if( disCurr < disMin ){
 					disMin = disCurr;
-					Ximg = unit;
+					nearestUnit = unit;
 				}
 	        }	
-			if( Ximg != null ){
-				Ximg.LoadModel();
+			if( nearestUnit != null ){
+				nearestUnit.LoadModel();
 			}
 		}
     }
