@@ -3121,19 +3121,19 @@ public class GameApi
     //副本类型对应副本进度
     static public GameDefine.EDAY_TASK_AREA GetAreaByFubenType(GameDefine.FubenType type)
     {
-        if ((int)type > 1 && (int)type < 13)
+        if (type > GameDefine.FubenType.AREA_ONE && type < GameDefine.FubenType.AREA_TWO)
         {
             return GameDefine.EDAY_TASK_AREA.DAY_TASK_AREA_1;
         }
-        else if ((int)type > 13 && (int)type < 28)
+        else if (type > GameDefine.FubenType.AREA_TWO && type < GameDefine.FubenType.AREA_Three)
         {
             return GameDefine.EDAY_TASK_AREA.DAY_TASK_AREA_2;
         }
-        else if ((int)type > 28 && (int)type < 35)
+        else if (type > GameDefine.FubenType.AREA_Three && type < GameDefine.FubenType.AREA_Four)
         {
             return GameDefine.EDAY_TASK_AREA.DAY_TASK_AREA_3;
         }
-        else if ((int)type > 35 && (int)type < 52)
+        else if (type > GameDefine.FubenType.AREA_Four && type < GameDefine.FubenType.AREA_Five)
         {
             return GameDefine.EDAY_TASK_AREA.DAY_TASK_AREA_4;
         }
