@@ -221,7 +221,7 @@ public class CUnit : CModel
 	{
 		// Leaving a cast for any state numbered above 10 cancels the cast and tears down its
 		// effects; other state changes leave the cast running.
-		if (m_uState == (uint)eModelState.Cast && state > 10)
+		if (m_uState == (uint)eModelState.Cast && state > (uint)GameDefine.EUNIT_STATE.UNIT_STATE_BOUNDS)
 		{
 			OnCastStop();
 		}
