@@ -67,20 +67,20 @@ public class Login
 			MsgBox.Inst().ShowMsgBox(text, MsgBox._Mark._OK);
 			return;
 		}
-		int num = (int)msg.Pop('i');
-		int[] array = new int[num];
-		for (int i = 0; i < num; i++)
+		int sendKeyLength = (int)msg.Pop('i');
+		int[] sendKey = new int[sendKeyLength];
+		for (int i = 0; i < sendKeyLength; i++)
 		{
-			array[i] = (byte)msg.Pop('B');
+			sendKey[i] = (byte)msg.Pop('B');
 		}
-		int num2 = (int)msg.Pop('i');
-		int[] array2 = new int[num2];
-		for (int j = 0; j < num2; j++)
+		int readKeyLength = (int)msg.Pop('i');
+		int[] readKey = new int[readKeyLength];
+		for (int j = 0; j < readKeyLength; j++)
 		{
-			array2[j] = (byte)msg.Pop('B');
+			readKey[j] = (byte)msg.Pop('B');
 		}
-		GameGlobal.GetClientSocket()._sendRc4.Setup(array);
-		GameGlobal.GetClientSocket()._readRc4.Setup(array2);
+		GameGlobal.GetClientSocket()._sendRc4.Setup(sendKey);
+		GameGlobal.GetClientSocket()._readRc4.Setup(readKey);
 		uint serverTime = (uint)msg.Pop('I');
 		if ((bool)GameGlobal.g_main)
 		{
@@ -136,50 +136,50 @@ public class Login
 			msgPacket.SetCmd(PUBLIC_AGREEMENT.CS_CLIENT_TO_GW_REQUEST_LOGIN);
 			msgPacket.Push('s', m_sAccount);
 			msgPacket.Push('B', m_iAdult);
-			bool flag = false;
+			bool serverCheckAccount = false;
 			if (!IsAccoutYouKe(m_sAccount) && (bool)GameGlobal.g_sdk)
 			{
-				flag = GameGlobal.g_sdk.IsServerCheckAccount();
+				serverCheckAccount = GameGlobal.g_sdk.IsServerCheckAccount();
 			}
-			msgPacket.Push('b', (sbyte)(flag ? 1 : 0));
+			msgPacket.Push('b', (sbyte)(serverCheckAccount ? 1 : 0));
 			msgPacket.Push('i', m_serverID);
-			string o = string.Empty;
+			string platform = string.Empty;
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				o = "android";
+				platform = "android";
 			}
 			else if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				o = "ios";
+				platform = "ios";
 			}
 			else if (Application.platform == RuntimePlatform.WindowsWebPlayer)
 			{
-				o = "web";
+				platform = "web";
 			}
 			else if (Application.platform == RuntimePlatform.WP8Player)
 			{
-				o = "wp";
+				platform = "wp";
 			}
 			else
 			{
-				o = "pc";
+				platform = "pc";
 			}
-			msgPacket.Push('s', o);
-			string str = string.Empty;
-			string str2 = string.Empty;
-			string str3 = string.Empty;
-			string str4 = string.Empty;
+			msgPacket.Push('s', platform);
+			string deviceImei = string.Empty;
+			string deviceModel = string.Empty;
+			string deviceBrand = string.Empty;
+			string channelName = string.Empty;
 			if ((bool)GameGlobal.g_sdk)
 			{
-				str = GameGlobal.g_sdk.Device_imei;
-				str2 = GameGlobal.g_sdk.Device_model;
-				str3 = GameGlobal.g_sdk.Device_brand;
-				str4 = GameGlobal.g_sdk.GetQuDaoName();
+				deviceImei = GameGlobal.g_sdk.Device_imei;
+				deviceModel = GameGlobal.g_sdk.Device_model;
+				deviceBrand = GameGlobal.g_sdk.Device_brand;
+				channelName = GameGlobal.g_sdk.GetQuDaoName();
 			}
-			msgPacket.Push('s', str);
-			msgPacket.Push('s', str2);
-			msgPacket.Push('s', str3);
-			msgPacket.Push('s', str4);
+			msgPacket.Push('s', deviceImei);
+			msgPacket.Push('s', deviceModel);
+			msgPacket.Push('s', deviceBrand);
+			msgPacket.Push('s', channelName);
 			msgPacket.Push('b', (sbyte)(m_bBindAccount ? 1 : 0));
 			GameGlobal.SendMsg(msgPacket);
 		}
@@ -208,13 +208,13 @@ public class Login
 
 	private void OnAccountResult(MsgPacket msg)
 	{
-		string text = (string)msg.Pop('s');
+		string account = (string)msg.Pop('s');
 		m_bBindAccountResult = msg.ReadBool();
-		if (text.Length > 0)
+		if (account.Length > 0)
 		{
-			m_sAccount = text;
-			GameGlobal.g_sdk.MyAccount = text;
-			GameGlobal.config.SetLoginName(text);
+			m_sAccount = account;
+			GameGlobal.g_sdk.MyAccount = account;
+			GameGlobal.config.SetLoginName(account);
 			GameGlobal.g_sdk.TalkingData_InitUser();
 		}
 		else
