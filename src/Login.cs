@@ -104,7 +104,7 @@ public class Login
 	private void ConnetFail()
 	{
 		Debug.Log("连接服务器失败 : " + m_iReconnectCount);
-		if (m_iReconnectCount < 3)
+		if (m_iReconnectCount < MAX_RECONNET_COUNT)
 		{
 			m_iReconnectCount++;
 			LoginGateWay();
