@@ -193,11 +193,11 @@ public class MsgBox : CUIBase
 					return;
 				}
 			}
-			MsgBoxInfo msgBoxInfo2 = new MsgBoxInfo();
-			msgBoxInfo2._msg = msg;
-			msgBoxInfo2._mark = mark;
-			msgBoxInfo2._func = func;
-			this._msgRecordList.Add(msgBoxInfo2);
+			MsgBoxInfo queuedInfo = new MsgBoxInfo();
+			queuedInfo._msg = msg;
+			queuedInfo._mark = mark;
+			queuedInfo._func = func;
+			this._msgRecordList.Add(queuedInfo);
 		}
 		else
 		{
@@ -238,9 +238,9 @@ public class MsgBox : CUIBase
 				this._titleRect.height = 47f;
 				// Large-layout positions scale with the background texture size, while the small
 				// layout uses fixed pixels tuned to its own texture.
-				float num = this.m_rect.height * 0.855f;
-				this._btCancelRect.y = num;
-				this._btOKRect.y = num;
+				float buttonY = this.m_rect.height * 0.855f;
+				this._btCancelRect.y = buttonY;
+				this._btOKRect.y = buttonY;
 				if (mark == MsgBox._Mark._OK_Cancel)
 				{
 					this._btCancelRect.x = this.m_rect.width * 0.015f;
@@ -264,9 +264,9 @@ public class MsgBox : CUIBase
 				this._titleRect.y = 10f;
 				this._titleRect.width = 150f;
 				this._titleRect.height = 25f;
-				float num2 = 146f;
-				this._btCancelRect.y = num2;
-				this._btOKRect.y = num2;
+				float buttonY = 146f;
+				this._btCancelRect.y = buttonY;
+				this._btOKRect.y = buttonY;
 				if (mark == MsgBox._Mark._OK_Cancel)
 				{
 					this._btCancelRect.x = 12f;
