@@ -1,5 +1,5 @@
 // The scenes that the code loads by name, built as the Unity editor had laid them out: the objects, components
-// and inspector fields that src looks up (ref/SURVEY.md section 1.1).
+// and inspector fields that src looks up.
 using System;
 using System.Collections;
 using System.Collections.Generic;
