@@ -186,7 +186,7 @@ public static class Scenes
 		GameObject ground = b.Obj("Terrain", typeof(Collider));
 		ground.transform.position = new Vector3(0f, -0.5f, 0f);
 		ground.transform.localScale = new Vector3(2000f, 1f, 2000f);
-		if (scene == 1) { CampTaskNpc(b); CampStoreNpc(b); }
+		if (scene == (int)GameMap.GameSceneID.GameSceneID_camp) { CampTaskNpc(b); CampStoreNpc(b); }
 		if (scene == (int)GameMap.GameSceneID.GameSceneID_home_1) HomeScene.Build();
 	}
 
