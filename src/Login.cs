@@ -53,7 +53,7 @@ public class Login
 	private void OnLoginedOk(MsgPacket msg)
 	{
 		uint roleId = (uint)msg.Pop('I');
-		if ((bool)GameGlobal.g_main)
+		if (GameGlobal.g_main)
 		{
 			GameGlobal.g_main._serverTimeZone = (int)msg.Pop('i');
 		}
@@ -82,14 +82,14 @@ public class Login
 		GameGlobal.GetClientSocket()._sendRc4.Setup(sendKey);
 		GameGlobal.GetClientSocket()._readRc4.Setup(readKey);
 		uint serverTime = (uint)msg.Pop('I');
-		if ((bool)GameGlobal.g_main)
+		if (GameGlobal.g_main)
 		{
 			GameGlobal.g_main.SetLoginServerUTCTime(serverTime);
 		}
 		CLoadingProgress.Inst().SetRadio(30);
 		if (roleId == 0)
 		{
-			if ((bool)GameGlobal.g_main)
+			if (GameGlobal.g_main)
 			{
 				GameGlobal.g_main.ChangeToCreateChracter();
 			}
@@ -121,7 +121,7 @@ public class Login
 		{
 			m_bLogin = true;
 			m_sAccount = GameApi.ModifyString(m_sAccount);
-			if ((bool)GameGlobal.g_sdk)
+			if (GameGlobal.g_sdk)
 			{
 				GameGlobal.g_sdk.Device_imei = GameApi.ModifyString(GameGlobal.g_sdk.Device_imei);
 				GameGlobal.g_sdk.Device_model = GameApi.ModifyString(GameGlobal.g_sdk.Device_model);
@@ -137,7 +137,7 @@ public class Login
 			msgPacket.Push('s', m_sAccount);
 			msgPacket.Push('B', m_iAdult);
 			bool serverCheckAccount = false;
-			if (!IsAccoutYouKe(m_sAccount) && (bool)GameGlobal.g_sdk)
+			if (!IsAccoutYouKe(m_sAccount) && GameGlobal.g_sdk)
 			{
 				serverCheckAccount = GameGlobal.g_sdk.IsServerCheckAccount();
 			}
@@ -169,7 +169,7 @@ public class Login
 			string deviceModel = string.Empty;
 			string deviceBrand = string.Empty;
 			string channelName = string.Empty;
-			if ((bool)GameGlobal.g_sdk)
+			if (GameGlobal.g_sdk)
 			{
 				deviceImei = GameGlobal.g_sdk.Device_imei;
 				deviceModel = GameGlobal.g_sdk.Device_model;
@@ -196,7 +196,7 @@ public class Login
 
 	public void OnExitGame(MsgBox._Mark mark)
 	{
-		if ((bool)GameGlobal.g_main)
+		if (GameGlobal.g_main)
 		{
 			GameGlobal.g_main.OnReLoadGame();
 		}
