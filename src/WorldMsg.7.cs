@@ -334,7 +334,7 @@ partial class WorldMsg
 			act.m_sTitle = (string)msg.Pop('s');
 			act.m_uTimeStart = (UInt32)msg.Pop('I');
 			act.m_uTimeEnd = (UInt32)msg.Pop('I');
-			act.m_bEnable = (bool)msg.ReadBool();
+			act.m_bEnable = msg.ReadBool();
             act.m_lvl = (SByte)msg.Pop('b');
             byte size = (byte)msg.Pop('B');
             for (byte i = 0; i < size; i++)
@@ -370,9 +370,9 @@ partial class WorldMsg
             if (id != 0)
             {
                 string getTime = (string)msg.Pop('s');
-                bool active = (bool)msg.ReadBool();
+                bool active = msg.ReadBool();
                 CActive.Inst().AddActiveContent(id, getTime, active);
-                bool bshow = (bool)msg.ReadBool();
+                bool bshow = msg.ReadBool();
                 if (bshow)
                 {
                     int type = (int)msg.Pop('i');
@@ -426,7 +426,7 @@ partial class WorldMsg
     private void ActiveChange(MsgPacket msg)
     {
         // bshow false means the activity is removed and no state fields follow the id.
-        bool bshow = (bool)msg.ReadBool();
+        bool bshow = msg.ReadBool();
         int id = (int)msg.Pop('i');
         if (bshow)
         {
@@ -742,10 +742,10 @@ partial class WorldMsg
     /// </summary>
     private void SurveyData(MsgPacket msg)
     {
-        bool bover = (bool)msg.ReadBool();
+        bool bover = msg.ReadBool();
         if (bover == true)
         {
-            bool havegold = (bool)msg.ReadBool();
+            bool havegold = msg.ReadBool();
             UInt16 size = (UInt16)msg.Pop('H');
             for (int i = 0; i < size; i++)
             {
