@@ -20,9 +20,9 @@ public class GuildGift :Comparer<GuildGift>{
         if (x == null || y == null) return 0;
         // A subtraction can overflow when the two values lie far apart in sign and size, and then
         // the order comes out reversed.
-        int reVal = (int)(x.m_gold - y.m_gold);
+        int reVal = x.m_gold - y.m_gold;
         if (reVal != 0) return reVal;
-        reVal = (int)(x.m_val - y.m_val);
+        reVal = x.m_val - y.m_val;
         return reVal;
     }
 }

@@ -208,7 +208,7 @@ public class MsgPacket
             UnityEngine.Debug.Log("Socket读取超出长度");
             return 0;
         }
-        return (byte)this.data[this.read_offset++];
+        return this.data[this.read_offset++];
     }
     private sbyte ReadByte()
     {

@@ -440,7 +440,7 @@ public class NewEquipBox : CUIObject
                     // from the list so one slot is never handed to two candidates.
                     if (emptyGem.Count > 0)
                     {
-                        tmp0.ItemID = (uint)emptyGem[0];
+                        tmp0.ItemID = emptyGem[0];
                         emptyGem.RemoveAt(0);
                     }
                     else

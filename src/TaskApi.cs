@@ -131,7 +131,7 @@ public class TaskApi
         }
         // Item types 0–3 map to 800 + 4 × type; for example, type 2 gives 808. Any other type
         // falls back to 800.
-        switch ((int)weapon.GetItemType())
+        switch (weapon.GetItemType())
         {
             case 0:
                 return 800;

@@ -877,7 +877,7 @@ public class UserData
 
     public int GetHomeTerrainID()
     {
-        return (int)m_iTerrainID;
+        return m_iTerrainID;
     }
     public void SetHomeTerrainID(int id)
     {

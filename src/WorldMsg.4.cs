@@ -994,7 +994,7 @@ internal partial class WorldMsg
 
         // The count is sent as an unsigned 16-bit value, so 0 to 65535 entries. Each entry is
         // appended to HomeShopDataList, and this handler never clears that list.
-        int count = (int)(UInt16)msg.Pop('H');
+        int count = (UInt16)msg.Pop('H');
         for (int i = 0; i < count; i++)
         {
             CHomeShopGoodsData homeShopGoodsData = new CHomeShopGoodsData();
