@@ -123,9 +123,9 @@ public class ItemTipsBase : CUIObject
             }
         });
 
-        // Non-zero language types use single-column attribute rows 410 by 30 with no spacing, to
+        // Languages other than Chinese use single-column attribute rows 410 by 30 with no spacing, to
         // fit longer text.
-        if ((int)GameDefine.LangueType != 0)
+        if (GameDefine.LangueType != GameDefine.ELANGUE_TYPE.CHINESE)
         {
             var gridLayoutGroup = ItemTips_AttrContent0.GetComponent<GridLayoutGroup>();
             if (gridLayoutGroup != null)
@@ -427,9 +427,9 @@ public class ItemTipsBase : CUIObject
                         CalcAttrShow(ware);
                         if(_attrList0.Count!=0)
                         {
-                            // Group headings show only for language type 0; other languages use
+                            // Group headings show only for Chinese; other languages use
                             // the one-column layout set in IniElement and no heading.
-                            if ((int)GameDefine.LangueType == 0)
+                            if (GameDefine.LangueType == GameDefine.ELANGUE_TYPE.CHINESE)
                                 ItemTips_AttrName0.gameObject.SetActive(true);
                             ItemTips_AttrContent0.SetActive(true);
                             // Slot index follows list order, so a group may hold at most
@@ -445,7 +445,7 @@ public class ItemTipsBase : CUIObject
                         }
                         if(_attrList1.Count!=0)
                         {
-                            if ((int)GameDefine.LangueType == 0)
+                            if (GameDefine.LangueType == GameDefine.ELANGUE_TYPE.CHINESE)
                                 ItemTips_AttrName1.gameObject.SetActive(true);
                             ItemTips_AttrContent1.SetActive(true);
                             int index = 0;
@@ -459,7 +459,7 @@ public class ItemTipsBase : CUIObject
                         }
                         if(_attrList2.Count!=0)
                         {
-                            if ((int)GameDefine.LangueType == 0)
+                            if (GameDefine.LangueType == GameDefine.ELANGUE_TYPE.CHINESE)
                                 ItemTips_AttrName2.gameObject.SetActive(true);
                             ItemTips_AttrContent2.SetActive(true);
                             int index = 0;
