@@ -118,9 +118,9 @@ partial class WorldMsg
         Byte jucount = (Byte)msg.Pop('B');
         for (int i = 0; i < jucount; i++)
         {
-            int num1 = (int)msg.Pop('i');
-            int num2 = (int)msg.Pop('i');
-            GameGlobal.g_userData.AddHuodongFuben(num1, num2);
+            int mapID = (int)msg.Pop('i');
+            int passNum = (int)msg.Pop('i');
+            GameGlobal.g_userData.AddHuodongFuben(mapID, passNum);
         }
 
         // 成就数据
