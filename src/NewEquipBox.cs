@@ -774,8 +774,7 @@ public class NewEquipItem
         ware = newWara;
 
         // 初始化装备，添加列表（按钮）
-        UnityEngine.Object obj = new UnityEngine.Object();
-        obj = GameGlobal.g_res.Load_UIPerfab("newequipbox_item");
+        UnityEngine.Object obj = GameGlobal.g_res.Load_UIPerfab("newequipbox_item");
         if (obj == null)
         {
             Debug.Log("加载 newequipbox_item 失败");
@@ -787,8 +786,7 @@ public class NewEquipItem
             Debug.Log("加载perfab副本失败");
         }
 
-        Transform transform = null;
-        transform = go.transform;
+        Transform transform = go.transform;
 
         btn = transform.GetComponent<Button>();
         qua = CUiApi.FindImage("NewEquipBox_ItemQuality", btn.transform);
