@@ -90,8 +90,8 @@ public partial class CProcessingMachine : CUIObject
         GetTextButtonInfoFromTransform(g_forgingRecastPropertyNowList, trans, 30);
 
         g_forgingRecastDataList = new List<DataButtonInfo>();
-        var go2 = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastDataMask/ProcessingMachine_ForgingRecastDataGroup", ProcessingMachine_ForgingRecast.transform);
-        trans = go2.transform;
+        var recastDataGroup = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastDataMask/ProcessingMachine_ForgingRecastDataGroup", ProcessingMachine_ForgingRecast.transform);
+        trans = recastDataGroup.transform;
         // Four material slots for recasting. The upgrade panel uses the same count below.
         GetDataButtonInfoFromTransform(g_forgingRecastDataList, trans, 4);
 
@@ -119,14 +119,14 @@ public partial class CProcessingMachine : CUIObject
         ProcessingMachine_ForgingRecastWareIconLvl = CUiApi.FindText("ProcessingMachine_ForgingRecastWareIconLvl", ProcessingMachine_ForgingRecastWareIcon.transform);
         //重铸前保留属性
         ProcessingMachine_ForgingRecastPropertyRecastRetainText = CUiApi.FindText("ProcessingMachine_ForgingRecastPropertyRecastRetainText", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
-        var go5 = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastPropertyRecastRetain", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
-        g_forgingRecastPropertyRetain = new TextButtonInfo(go5.transform);
+        var recastRetain = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastPropertyRecastRetain", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
+        g_forgingRecastPropertyRetain = new TextButtonInfo(recastRetain.transform);
         //重铸前可选属性
         ProcessingMachine_ForgingRecastPropertyRecastOptionalText = CUiApi.FindText("ProcessingMachine_ForgingRecastPropertyRecastOptionalText", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
 
         g_forgingRecastPropertyOptionalList = new List<TextButtonInfo>();
-        var go4 = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastPropertyRecastOptionalGroup", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
-        trans = go4.transform;
+        var recastOptionalGroup = CUiApi.FindGameObject("ProcessingMachine_ForgingRecastPropertyRecastOptionalGroup", ProcessingMachine_ForgingRecastPropertyRecastPanel.transform);
+        trans = recastOptionalGroup.transform;
         // Three optional slots. With the retained slot added in front they make four.
         GetTextButtonInfoFromTransform(g_forgingRecastPropertyOptionalList, trans, 3);
 
@@ -145,8 +145,8 @@ public partial class CProcessingMachine : CUIObject
         ProcessingMachine_ForgingUpgradeNextPropertyTitle = CUiApi.FindText("ProcessingMachine_ForgingUpgradeNextPropertyTitle", ProcessingMachine_ForgingUpgrade.transform);
         ProcessingMachine_ForgingUpgradeNextPropertyGroupMask = CUiApi.FindGameObject("ProcessingMachine_ForgingUpgradeNextPropertyGroupMask", ProcessingMachine_ForgingUpgrade.transform);
         g_forgingUpgradeNextPropertyList = new List<Text>();
-        var go3 = CUiApi.FindGameObject("ProcessingMachine_ForgingUpgradeNextPropertyGroupMask/ProcessingMachine_ForgingUpgradeNextPropertyGroup0/ProcessingMachine_ForgingUpgradeNextPropertyGroup", ProcessingMachine_ForgingUpgrade.transform);
-        trans = go3.transform;
+        var nextPropertyGroup = CUiApi.FindGameObject("ProcessingMachine_ForgingUpgradeNextPropertyGroupMask/ProcessingMachine_ForgingUpgradeNextPropertyGroup0/ProcessingMachine_ForgingUpgradeNextPropertyGroup", ProcessingMachine_ForgingUpgrade.transform);
+        trans = nextPropertyGroup.transform;
         // The preview texts are bound by name, so the group must hold exactly
         // FORGING_UPGRADE_NEXT_PROPERTY_SUM children. An extra or missing child stops the whole
         // setup here, before any listener is attached.
@@ -160,25 +160,25 @@ public partial class CProcessingMachine : CUIObject
             // Children are looked up by the names Property0, Property1 and so on, not by sibling
             // order. Reordering them in the hierarchy does not change which list slot each one
             // fills, but renaming them does.
-            var trans2 = trans.Find("Property" + iTemp);
-            if (trans2 == null)
+            var propertyTrans = trans.Find("Property" + iTemp);
+            if (propertyTrans == null)
             {
                 Debug.Log("未找到Property" + iTemp + "对象");
                 return false;
             }
             // A child with the right name but no Text component also fails the whole setup rather
             // than leaving a gap in the list.
-            var obj = trans2.GetComponent<Text>();
-            if (obj == null)
+            var propertyText = propertyTrans.GetComponent<Text>();
+            if (propertyText == null)
             {
                 Debug.Log("获取Text失败");
                 return false;
             }
-            g_forgingUpgradeNextPropertyList.Add(obj);
+            g_forgingUpgradeNextPropertyList.Add(propertyText);
         }
         g_forgingUpgradeDataList = new List<DataButtonInfo>();
-        var go6 = CUiApi.FindGameObject("ProcessingMachine_ForgingUpgradeDataMask/ProcessingMachine_ForgingUpgradeDataGroup", ProcessingMachine_ForgingUpgrade.transform);
-        trans = go6.transform;
+        var upgradeDataGroup = CUiApi.FindGameObject("ProcessingMachine_ForgingUpgradeDataMask/ProcessingMachine_ForgingUpgradeDataGroup", ProcessingMachine_ForgingUpgrade.transform);
+        trans = upgradeDataGroup.transform;
         GetDataButtonInfoFromTransform(g_forgingUpgradeDataList, trans, 4);
 
         ProcessingMachine_ForgingUpgradeButtonUpgrade = CUiApi.FindButton("ProcessingMachine_ForgingUpgradeButtonUpgrade", ProcessingMachine_ForgingUpgrade.transform);
@@ -231,9 +231,9 @@ public partial class CProcessingMachine : CUIObject
         ProcessingMachine_SynthesisButtonPageDownImage = CUiApi.FindImage("ProcessingMachine_SynthesisButtonPageDown", ProcessingMachine_SynthesisMainPanel.transform);
         g_synthesisFormulaList = new List<SynthesisTextButtonInfo>();
         var parentGo = CUiApi.FindGameObject("ProcessingMachine_SynthesisContentGroup", ProcessingMachine_SynthesisMainPanel.transform);
-        var go7 = parentGo.transform;
+        var formulaGroup = parentGo.transform;
         // Eight recipe rows per page. Paging moves through recipes in steps of this size.
-        GetTextButtonInfoFromTransform(g_synthesisFormulaList, go7, 8);
+        GetTextButtonInfoFromTransform(g_synthesisFormulaList, formulaGroup, 8);
 
         ProcessingMachine_SynthesisDerailed = CUiApi.FindGameObject("ProcessingMachine_SynthesisDerailed", ProcessingMachine_Synthesis.transform);
 
@@ -243,9 +243,9 @@ public partial class CProcessingMachine : CUIObject
 
         g_synthesisFormulaDataList = new List<DataButtonInfo>();
         var parentGo2 = CUiApi.FindGameObject("ProcessingMachine_SynthesisDataGroup", ProcessingMachine_SynthesisDerailed.transform);
-        var go8 = parentGo2.transform;
+        var formulaDataGroup = parentGo2.transform;
         // Eight material slots for the selected recipe.
-        GetDataButtonInfoFromTransform(g_synthesisFormulaDataList, go8, 8);
+        GetDataButtonInfoFromTransform(g_synthesisFormulaDataList, formulaDataGroup, 8);
 
         ProcessingMachine_SynthesisTips = CUiApi.FindText("ProcessingMachine_SynthesisTips", ProcessingMachine_SynthesisDerailed.transform);
         ProcessingMachine_SynthesisButtonAdd = CUiApi.FindButton("ProcessingMachine_SynthesisButtonAdd", ProcessingMachine_SynthesisDerailed.transform);
