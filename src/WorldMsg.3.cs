@@ -812,7 +812,7 @@ partial class WorldMsg
     {
         uint uMoney = (uint)msg.Pop('I');
         uint uRMB = (uint)msg.Pop('I');
-        uint value3 = (uint)msg.Pop('I');
+        uint uTT = (uint)msg.Pop('I');
         int iMoneyType = (int)msg.Pop('i');
 
         // All four fields are read before the null check, so the packet is always consumed in
@@ -822,7 +822,7 @@ partial class WorldMsg
 
         GameGlobal.g_userData.SetGameMoney(uMoney, true, iMoneyType);
         GameGlobal.g_userData.SetRMB(uRMB, true, iMoneyType);
-        GameGlobal.g_userData.SetTT(value3, true);
+        GameGlobal.g_userData.SetTT(uTT, true);
 
     }
 
@@ -1011,8 +1011,8 @@ partial class WorldMsg
         ushort value = (ushort)msg.Pop('H');
         ushort oldValue = GameGlobal.g_userData.GetDNALevel();
         GameGlobal.g_userData.SetDNALevel(value);
-        int value1 = (int)msg.Pop('i');
-        GameGlobal.g_userData.SetDNACostItemSum(value1);
+        int costItemSum = (int)msg.Pop('i');
+        GameGlobal.g_userData.SetDNACostItemSum(costItemSum);
 
         // A rise in level recounts attributes and checks achievements 45 to 47. No rise plays the
         // non-growth animation.
@@ -1035,20 +1035,20 @@ partial class WorldMsg
 
     void GeneEquipmentChange(MsgPacket msg)
     {
-        uint instID = (uint)msg.Pop('I');
-        int itemID = (int)msg.Pop('i');
-        int value3 = (int)msg.Pop('i');
+        uint slot = (uint)msg.Pop('I');
+        int takeOffInstID = (int)msg.Pop('i');
+        int wearInstID = (int)msg.Pop('i');
 
-        CUserItemData.Inst().TakeOffFightPowerGrowItem(instID, itemID);
-        // The slot index is the active toggle minus 1, so toggle 1 maps to slot 0.
-        CUserItemData.Inst().SetFightPowerGorwItem(CUserItemData.Inst().m_iNowActiveFightPowerToggle - 1, instID, value3);
+        CUserItemData.Inst().TakeOffFightPowerGrowItem(slot, takeOffInstID);
+        // The page index is the active toggle minus 1, so toggle 1 maps to page 0.
+        CUserItemData.Inst().SetFightPowerGorwItem(CUserItemData.Inst().m_iNowActiveFightPowerToggle - 1, slot, wearInstID);
 
         CFightEquipment.Inst().UpdateBagItemList();
         CFightEquipment.Inst().ShowBag();
         GameGlobal.g_userData.attribute.Count();
         CBag.Inst().UpDateBag();
         CRole.Inst().UpdateGeneralAbilityScore();
-        Debug.Log("穿戴装备:" + value3 + ",脱下装备: " + itemID);
+        Debug.Log("穿戴装备:" + wearInstID + ",脱下装备: " + takeOffInstID);
         PlaySound.Play(PlaySound.SoundType.Ui_equip);
     }
 }
