@@ -20,13 +20,13 @@ partial class WorldMsg
             case GameDefine.EGUILD_OPERATION.GUILD_OPERATION_OK:
                 {
                     uint uTotalGold = (uint)msg.Pop('I');
-                    int n = (int)msg.Pop('i');
+                    int guildID = (int)msg.Pop('i');
                     int nexusGift = (int)msg.Pop('i');
 
                     COrganization.Inst().ModifyOrganizationAsset(uTotalGold);
                     // The final true marks this as a gift; plunder passes false to the same call
                     // with the same field layout.
-                    COrganizationWar.Inst().ModifyGuilaNexus(n, nexusGift, true);
+                    COrganizationWar.Inst().ModifyGuilaNexus(guildID, nexusGift, true);
                     CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, DataManager.Inst().GetSystemTextByKey(1406));
                     Debug.Log("送礼成功");
                     break;
@@ -57,14 +57,14 @@ partial class WorldMsg
             case GameDefine.EGUILD_OPERATION.GUILD_OPERATION_OK:
                 {
                     uint uTotalGold = (uint)msg.Pop('I');
-                    int n = (int)msg.Pop('i');
+                    int guildID = (int)msg.Pop('i');
                     int nexusGift = (int)msg.Pop('i');
 
-                    // The plunder count goes up by n, the same value that is later passed as the
-                    // relation change.
-                    COrganization.Inst().AddOrganizationPlunder(n);
+                    // The plundered guild's ID goes on the plunder list, and the same ID picks the row
+                    // whose relation changes.
+                    COrganization.Inst().AddOrganizationPlunder(guildID);
                     COrganization.Inst().ModifyOrganizationAsset(uTotalGold);
-                    COrganizationWar.Inst().ModifyGuilaNexus(n, nexusGift, false);
+                    COrganizationWar.Inst().ModifyGuilaNexus(guildID, nexusGift, false);
                     CSystemPrompt.Inst().ShowPrompt(CSystemPrompt.EPROMPT_TYPE.PROMPT_TYPE_UI, DataManager.Inst().GetSystemTextByKey(1408));
                     Debug.Log("掠夺成功");
                     break;
