@@ -727,8 +727,8 @@ partial class WorldMsg
     //副本结算推送
     private void GameOverOpenCount(MsgPacket msg)
     {
-        int chapterID = (int)msg.Pop('i');
-        int sectionID = (int)msg.Pop('i');
+        int mapID = (int)msg.Pop('i');
+        int star = (int)msg.Pop('i');
         uint time = (uint)msg.Pop('I');
         byte playerSum = (byte)msg.Pop('B');
         // The player entries come first. The award ID and count follow the got flag only when that
@@ -749,7 +749,7 @@ partial class WorldMsg
         }
         bool isGot = (sbyte)msg.Pop('b') > 0 ? true : false;
         CFubenOver.Inst().SetIsGot(isGot);
-        CFubenOver.Inst().SetTextContentData(chapterID, sectionID, time);
+        CFubenOver.Inst().SetTextContentData(mapID, star, time);
         if (isGot)
         {
             int tempID = (int)msg.Pop('i');
@@ -758,9 +758,9 @@ partial class WorldMsg
         }
         CFubenOver.Inst().m_bIsOpen = true;
         CFubenOver.Inst().Show();
-        // The section is recorded as cleared before the task, achievement and daily checks run, so
+        // The map is recorded as cleared before the task, achievement and daily checks run, so
         // those checks can see it.
-        GameGlobal.g_userData.AddFuben(chapterID, sectionID);
+        GameGlobal.g_userData.AddFuben(mapID, star);
 
         //检测任务
         UserTask.Inst().CheakTask();
@@ -773,7 +773,7 @@ partial class WorldMsg
 
         if (GameGlobal.g_sdk != null)
         {
-            GameGlobal.g_sdk.TalkingData_FuBenCompleted(chapterID);
+            GameGlobal.g_sdk.TalkingData_FuBenCompleted(mapID);
         }
     }
 
