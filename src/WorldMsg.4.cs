@@ -227,9 +227,9 @@ internal partial class WorldMsg
     private void UserAttrResulte(MsgPacket msg)
     {
         int id = (int)msg.Pop('i');
-        int maxCount = (int)msg.Pop('i');
-        int nowCount = (int)msg.Pop('i');
-        int successTime = (int)msg.Pop('i');
+        int attUID = (int)msg.Pop('i');
+        int attr = (int)msg.Pop('i');
+        int percent = (int)msg.Pop('i');
         // Only a forced result applies the new attributes and refreshes the bag and equipment
         // views. Otherwise only the forging counters are stored.
         bool isForce = msg.ReadBool();
@@ -240,7 +240,7 @@ internal partial class WorldMsg
             return;
         }
 
-        ware.SetForgingAttr(maxCount, nowCount, successTime);
+        ware.SetForgingAttr(attUID, attr, percent);
 
         if (isForce)
         {
