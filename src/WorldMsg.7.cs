@@ -291,15 +291,15 @@ partial class WorldMsg
     /// </summary>
     private void GuildOccupiedData(MsgPacket msg)
     {
-        int zoneNum = 0;
+        int mapID = 0;
         string guildName;
         bool enableJoin = msg.ReadBool();
         byte count = (byte)msg.Pop('B');
         for (byte i = 0; i < count; ++i)
         {
-            zoneNum = (int)msg.Pop('i');
+            mapID = (int)msg.Pop('i');
             guildName = (string)msg.Pop('s');
-            CGuildTerritory.Inst().AddGuildZoneData(zoneNum, guildName, enableJoin);
+            CGuildTerritory.Inst().AddGuildZoneData(mapID, guildName, enableJoin);
         }
         // The four time fields come after the zone list, so they can only be read once all zones
         // are consumed.
@@ -313,8 +313,8 @@ partial class WorldMsg
 
     private void GuildZoneEnterFailed(MsgPacket msg)
     {
-        int zoneNum = (int)msg.Pop('i');
-        CGuildTerritory.Inst().OnEnterFailed(zoneNum);
+        int failType = (int)msg.Pop('i');
+        CGuildTerritory.Inst().OnEnterFailed(failType);
     }
 
     /// <summary>
