@@ -738,13 +738,13 @@ partial class WorldMsg
             for (int i = 0; i < playerSum; i++)
             {
                 string playerName = (string)msg.Pop('s');
-                int exp = (int)msg.Pop('i');
-                int money = (int)msg.Pop('i');
-                int isMvp = (int)msg.Pop('i');
-                int isDead = (int)msg.Pop('i');
-                int hurt = (int)msg.Pop('i');
-                int cure = (int)msg.Pop('i');
-                CFubenOver.Inst().AddPlayerInfoData(playerName, exp, money, isMvp, isDead, hurt, cure);
+                int allDam = (int)msg.Pop('i');
+                int maxDam = (int)msg.Pop('i');
+                int bearDam = (int)msg.Pop('i');
+                int healDam = (int)msg.Pop('i');
+                int deadTimes = (int)msg.Pop('i');
+                int reviveOthers = (int)msg.Pop('i');
+                CFubenOver.Inst().AddPlayerInfoData(playerName, allDam, maxDam, bearDam, healDam, deadTimes, reviveOthers);
             }
         }
         bool isGot = (sbyte)msg.Pop('b') > 0 ? true : false;
