@@ -481,9 +481,9 @@ partial class WorldMsg
         int count = (int)msg.Pop('i');
         for (int i = 0; i < count; i++)
         {
-            int iChapter = (int)msg.Pop('i');
-            int iSection = (int)msg.Pop('i');
-            GameGlobal.g_userData.AddFuben(iChapter, iSection);
+            int iMapID = (int)msg.Pop('i');
+            int iStar = (int)msg.Pop('i');
+            GameGlobal.g_userData.AddFuben(iMapID, iStar);
         }
     }
 
