@@ -837,12 +837,12 @@ partial class WorldMsg
     // 换武器
     void ChangeWeapon(MsgPacket msg)
     {
-        int index = (int)msg.Pop('i');
+        int weaponType = (int)msg.Pop('i');
 
-        CUserItemData.Inst().OnMasterChangeWeapon(index);
+        CUserItemData.Inst().OnMasterChangeWeapon(weaponType);
         GameGlobal.g_userData.attribute.LifeAttrCount();
-        CRole.Inst().UpdateWearWeapon(index);
-        Debug.Log("武器换:" + index);
+        CRole.Inst().UpdateWearWeapon(weaponType);
+        Debug.Log("武器换:" + weaponType);
     }
 
     // 换衣服
