@@ -340,11 +340,11 @@ partial class WorldMsg
 
             case 1:
                 strUserName = (string)msg.Pop('s');
-                int iVipLevelNeed = (int)msg.Pop('i');
+                int iMapID = (int)msg.Pop('i');
                 strMsgTipsTable = (string)msg.Pop('s');
 
                 // The lookup here passes false, unlike cases 0 and 3, which pass true.
-                strFubenName = GameMap.GetSceneCharacterName(iVipLevelNeed, false);
+                strFubenName = GameMap.GetSceneCharacterName(iMapID, false);
                 if (strFubenName == string.Empty)
                 {
                     Debug.Log("没有取到对应的副本名称");
@@ -358,9 +358,9 @@ partial class WorldMsg
                 strUserName = (string)msg.Pop('s');
                 // C# shares this variable's scope across the switch sections, so case 2 must
                 // assign it before use, as it does here.
-                iVipLevelNeed = (int)msg.Pop('i');
+                iMapID = (int)msg.Pop('i');
  
-                strFubenName = GameMap.GetSceneCharacterName(iVipLevelNeed, false);
+                strFubenName = GameMap.GetSceneCharacterName(iMapID, false);
                 if (strFubenName == string.Empty)
                 {
                     Debug.Log("没有取到对应的副本名称");
