@@ -274,14 +274,14 @@ partial class WorldMsg
 
 	private void GuildExpChange(MsgPacket msg)
 	{
-		UInt32 guildRank = (UInt32)msg.Pop('I');
-		// Weekly exp is read as 16 bits while total exp is 32 bits; this order must match the
-		// server layout.
-		UInt16 guildWeekExp = (UInt16)msg.Pop('H');
-		UInt32 guildAllExp = (UInt32)msg.Pop('I');
-		UInt32 guildLvlup = (UInt32)msg.Pop('I');
+		UInt32 guildExp = (UInt32)msg.Pop('I');
+		// The level is read as 16 bits while the experience fields are 32 bits; this order must
+		// match the server layout.
+		UInt16 guildLvl = (UInt16)msg.Pop('H');
+		UInt32 guildNowLvExp = (UInt32)msg.Pop('I');
+		UInt32 guildNowLvMaxExp = (UInt32)msg.Pop('I');
 		UInt32 guildAttrPoint = (UInt32)msg.Pop('I');
-		COrganization.Inst().ModifyOrganizationExp(guildWeekExp, guildRank, guildAllExp, guildLvlup);
+		COrganization.Inst().ModifyOrganizationExp(guildLvl, guildExp, guildNowLvExp, guildNowLvMaxExp);
         COrganizationSkill.Inst().ModifyGuildAttrPoint(guildAttrPoint);
 	}
 
