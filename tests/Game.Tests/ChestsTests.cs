@@ -82,7 +82,7 @@ public class ChestsTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("MainMenu_CoinsNum: 2,345")));
 		string s = g.Screen();
 		Assert.Equal(10, Regex.Matches(s, @"Chests_Result/ItemGroup/Item\(Clone\)/Name: ").Count);
-		// 1 + 10 draws passes the sure prize of every 10th: the count starts over (WorldMsg.5 ChestsGameMoneyResult)
+		// 1 + 10 draws passes the sure prize of every 10th: the count starts over (WorldMsg.VipWeaponsChestsPvp ChestsGameMoneyResult)
 		Assert.Contains("Chests_Lottery/BiZhong: Sure prize: in 10 draws", s);
 		// a paid draw leaves the timer of the free one running
 		Assert.Matches(@"Chests_GameMoney/Time: Free in 00:(10:00|09:\d\d)", s);
