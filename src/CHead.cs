@@ -259,13 +259,11 @@ public class CHead : CUIObject
             m_HeadEXPPosNow = m_HeadEXPPos;
         }
 
-        // These refreshes run before the null check on g_userData below, so they read user data
-        // without checking it.
-        SetHeadEXP();
-        SetVipLv();
         UpdateSound();
         if(GameGlobal.g_userData == null)
             return;
+        SetHeadEXP();
+        SetVipLv();
         m_Head_Name.text = GameGlobal.g_userData._name;
         m_Head_fbName.text = GameGlobal.g_userData._name;
         UpdateHeadIcon();
