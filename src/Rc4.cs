@@ -25,7 +25,7 @@ public class Rc4
         for (i = begin; i < begin + len; i++)
         {
             x = (_index1 += 1) % 256;
-            y = (_index2 + _perm[x]) % 256;
+            y = (_index2 += _perm[x]) % 256;
             z = _perm[x];
             _perm[x] = _perm[y];
             _perm[y] = z;

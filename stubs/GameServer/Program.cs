@@ -384,7 +384,7 @@ public class GameServer
 	}
 }
 
-// The client's cipher, step for step as src/Rc4.cs (whose _index2 is never advanced by Process).
+// The client's cipher, step for step as src/Rc4.cs: textbook RC4.
 public class Rc4
 {
 	uint[] _perm = new uint[256];
@@ -397,7 +397,7 @@ public class Rc4
 		for (uint i = begin; i < begin + len; i++)
 		{
 			uint x = (_index1 += 1) % 256;
-			uint y = (_index2 + _perm[x]) % 256;
+			uint y = (_index2 += _perm[x]) % 256;
 			uint z = _perm[x];
 			_perm[x] = _perm[y];
 			_perm[y] = z;

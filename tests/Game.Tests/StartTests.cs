@@ -36,6 +36,11 @@ public class StartTests
 		Assert.EndsWith("Alice", Encoding.UTF8.GetString(g.Recv(40006)[0]));
 		Assert.Contains("keys", g.ServerLines());
 		Assert.DoesNotContain(g.ServerLines(), l => l.StartsWith("bad encode"));
+		// the client's Rc4 is textbook RC4: key "Key" turns "Plaintext" into BB F3 16 E8 D9 40 AF 0A D3
+		byte[] data = Encoding.ASCII.GetBytes("Plaintext");
+		dynamic rc4 = System.Activator.CreateInstance(g.GameType("Rc4"), new int[] { 'K', 'e', 'y' });
+		rc4.Process(data, (uint)data.Length, 0u);
+		Assert.Equal(new byte[] { 0xBB, 0xF3, 0x16, 0xE8, 0xD9, 0x40, 0xAF, 0x0A, 0xD3 }, data);
 	}
 
 	[Fact]
