@@ -265,14 +265,13 @@ public class CShopDialog : CUIObject {
     }
 
     /// <summary>
-    /// No cap here; limits are only enforced when the input field finishes editing.
+    /// Goes through CountValueChange, as an edit does, so the shop type's limit applies.
     /// </summary>
     void CountAddClick()
     {
         m_iCount += 1;
 
-        ShopDialog_Inputfield.text = m_iCount.ToString();
-        UpdatePrice();
+        CountValueChange(m_iCount.ToString());
     }
 
     void CancelClick()

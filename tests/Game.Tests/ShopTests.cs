@@ -91,6 +91,14 @@ public class ShopTests
 		Assert.True(g.RunUntil(() => g.Screen().Contains("ShopDialog_WareName: Supply Pack")));
 		// 50 at 80%
 		Assert.Contains("ShopDialog_AllPrice: 40", g.Screen());
+		// 3 buys left: the third add stops at 3 and says so, and the buy sends 3
+		for (int i = 0; i < 3; i++) g.Command("click ShopDialog_AddCount");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("每次最多只能购买3个物品")));
+		Assert.Contains("ShopDialog_Inputfield: 3\n", g.Screen());
+		g.Command("click ShopDialog_Buy");
+		Assert.True(g.WaitRecv(41019));
+		// [I uid, i label 5, i item type 13, i goods 3101, I count 3, I unit price 40, i price type 1 gold]
+		Assert.Equal(new byte[] { 0, 0, 3, 0xe9, 0, 0, 0, 5, 0, 0, 0, 13, 0, 0, 0x0c, 0x1d, 0, 0, 0, 3, 0, 0, 0, 40, 0, 0, 0, 1 }, g.Recv(41019)[0]);
 	}
 
 	static TestGame WalkToTheStore()
