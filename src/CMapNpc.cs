@@ -299,7 +299,7 @@ public class CMapNpc : MonoBehaviour
                     moveDirection.y = 0;
                 }
                 moveDirection.y -= 9.8f * deltaTime;
-                collisionFlags = _controller.Move(moveDirection);
+                collisionFlags = _controller.Move(IsGrounded() ? moveDirection : new Vector3(moveDirection.x, moveDirection.y * deltaTime, moveDirection.z));
             }
             if (m_bLookRotation)
             {

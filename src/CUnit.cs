@@ -170,9 +170,9 @@ public class CUnit : CModel
 			// the fall recovery below starts from rest.
 			if (GetPosition().y > -100)
 			{
-				// Gravity is added to moveDirection, which is passed straight to
-				// CharacterController.Move, so moveDirection acts as this frame's displacement and
-				// y keeps growing each frame until something resets it.
+				// moveDirection.y is the fall speed: gravity adds to it each frame until something
+				// resets it. In the air the move goes by it times the frame's time; on the ground it
+				// goes by it whole, which keeps a unit walking down a slope on the ground.
 				moveDirection.y -= m_bGravity * deltaTime;
 			}
 			else
@@ -180,7 +180,7 @@ public class CUnit : CModel
 				moveDirection.y = 0;
 			}
 			
-			collisionFlags = controller.Move(moveDirection);
+			collisionFlags = controller.Move(IsGrounded() ? moveDirection : new Vector3(moveDirection.x, moveDirection.y * deltaTime, moveDirection.z));
 			
 			// A unit below y = -100 is treated as fallen through the world and snapped back onto
 			// the terrain.

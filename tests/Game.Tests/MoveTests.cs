@@ -92,6 +92,14 @@ public class MoveTests
 		object npc = Unit(g, 2);
 		Assert.True(g.RunUntil(() => X(Call(npc, "GetPosition")) > 30.9f && Z(Call(npc, "GetPosition")) > 28.9f));
 
+		// a teleport on this map to a point 10 above the ground (as DailyTask.GoTo sends the player up to y 14 on the
+		// home map): the player falls under gravity 19.6, so he lands after about sqrt(2 * 10 / 19.6) = 1 s
+		object player = MyPlayer(g), pos = Call(player, "GetPosition");
+		Static(g, "GameApi", "RequestSameMapChange", Activator.CreateInstance(pos.GetType(), X(pos), 10f, Z(pos)));
+		System.Diagnostics.Stopwatch fall = System.Diagnostics.Stopwatch.StartNew();
+		Assert.True(g.RunUntil(() => (float)Get(Call(player, "GetPosition"), "y") < 0.01f));
+		Assert.InRange(fall.Elapsed.TotalSeconds, 0.6, 3);
+
 		// the world map's first region, then its teleport button
 		OpenTransferFromWorldMap(g);
 		string s = g.Screen();
