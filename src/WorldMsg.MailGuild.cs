@@ -578,8 +578,8 @@ partial class WorldMsg
     }
 
     /// <summary>
-    /// Both outcomes clear the local guild id and role and close the panel; only the message
-    /// differs.
+    /// Both outcomes close the panel with a message; only a successful exit clears the local guild
+    /// id and role.
     /// </summary>
     private void ExitGuild(MsgPacket msg)
     {
@@ -594,8 +594,6 @@ partial class WorldMsg
         }
         else
         {
-            GameGlobal.g_userData.m_iGuildJob = (int)GameDefine.EGUILD_PERMISSION.GUILD_NULL;
-            GameGlobal.g_userData.IGuildID = 0;
             MsgBox.Inst().ShowMsgBox(DataManager.Inst().GetSystemTextByKey((int)GameDefine.ESystemTextID.STID_EXIT_GUILD_MASTER_FAIL, string.Empty), MsgBox._Mark._OK, null);
             COrganization.Inst().Close();
         }

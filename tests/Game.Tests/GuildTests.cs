@@ -258,6 +258,18 @@ public class GuildTests
 		Tab(g, "OrganizationManage", 41105);
 		Assert.Contains("OrganizationRenamed [disabled]", g.Screen());
 		Assert.DoesNotContain("OrganizationExit [disabled]", g.Screen());
+		// his leaving is refused: the hub closes, but he keeps the guild and the guild button opens its hub again
+		g.Command("click OrganizationExit");
+		Assert.True(g.RunUntil(() => g.Screen().Contains("Leave the guild?")));
+		MsgBox(g, 0);
+		Assert.True(g.WaitRecv(41115));
+		Assert.True(g.RunUntil(() => g.Screen().Contains("The leader cannot leave the guild.") && !g.Screen().Contains(Hub + "Top/OrganizationName")));
+		MsgBox(g, 0);
+		int n = g.Recv(41105).Count;
+		g.Command("click UserButtonMainButton_gonghui");
+		Assert.True(g.WaitRecv(41105, 900, n + 1));
+		Assert.True(g.RunUntil(() => g.Screen().Contains(Hub + "Top/OrganizationName")));
+		Assert.Single(g.Recv(41112));
 	}
 
 	[Fact]
